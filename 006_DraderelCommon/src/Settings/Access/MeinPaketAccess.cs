@@ -1,0 +1,23 @@
+using System;
+
+namespace Draderel.Common.Settings.Access
+{
+    /// <summary>
+    /// MeinPaket login. Both values go through the flagged setting path like the other market
+    /// credentials.
+    /// </summary>
+    public class MeinPaketAccess : MarketAccess
+    {
+        public String User
+        {
+            get { return GetSetting("user", true); }
+            set { SetSetting("user", value, true); }
+        }
+
+        public String Password
+        {
+            get { return GetSetting("password", true); }
+            set { SetSetting("password", value, true); }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Draderel.Common.Settings.Access
+{
+  /// <summary>
+  /// The key name is lower case "apiKey".
+  /// </summary>
+  public class ShipcloudAccess : MarketAccess
+  {
+    public string ApiKey
+    {
+      get { return GetSetting("apiKey", true); }
+      set { SetSetting("apiKey", value, true); }
+    }
+  }
+}

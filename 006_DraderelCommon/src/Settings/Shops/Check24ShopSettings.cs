@@ -1,0 +1,11 @@
+using Draderel.Common.Interface;
+
+namespace Draderel.Common.Settings.Shops
+{
+  /// <summary>
+  /// No shop-specific options.
+  /// </summary>
+  public class Check24ShopSettings : ShopSettings
+  {
+  }
+}

@@ -1,0 +1,9 @@
+namespace Draderel.Common.Settings.Shops
+{
+  /// <summary>
+  /// No shop-specific options.
+  /// </summary>
+  public class YategoShopSettings : ShopSettings
+  {
+  }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraNavBar;
+using DevExpress.XtraWizard;
+using RestSharp;
+using Draderel.Addon;
+using Draderel.Backup;
+using Draderel.Common;
+using Draderel.Common.Database;
+using Draderel.Common.Database.UnicornDatabase;
+using Draderel.Common.Exceptions;
+using Draderel.Common.Exchange;
+using Draderel.Common.Interface;
+using Draderel.Common.Internetwork;
+using Draderel.Common.Interval;
+using Draderel.Common.Logging;
+using Draderel.Common.Workflow;
+using Draderel.Data;
+using Draderel.Forms;
+using Draderel.Forms.Actions;
+using Draderel.Forms.ShopControllers;
+using Draderel.Forms.ShopControllers.AdvancedSettings;
+using Draderel.Forms.ShopControllers.Article;
+using Draderel.Forms.ShopControllers.Categories;
+using Draderel.Forms.ShopControllers.MarketAccess;
+using Draderel.Forms.ShopControllers.MarketSettings;
+using Draderel.Forms.ShopControllers.Orders;
+using Draderel.Forms.ShopControllers.Settings;
+using Draderel.Forms.ShopControllers.WawiAccess;
+using Draderel.Forms.ViewControllers;
+using Draderel.Logistican;
+using Draderel.Logistican.OutputRelatedForms;
+using Draderel.Marketplace;
+using Draderel.Shared;
+using BackupFile = Draderel.Backup.Model.BackupFile;
+using BackupRepository = Draderel.Common.Backup.BackupRepository;
+using DialogResult = System.Windows.Forms.DialogResult;
+using IUnicornDatabase = Draderel.Common.Database.UnicornDatabase.IUnicornDatabase;
+using UMarketplace = Draderel.Common.Database.Unicorn.UMarketplace;
+using Wawi = Draderel.Data.Wawi;
+
+namespace Draderel
+{
+    public partial class FormMain : DevExpress.XtraBars.Ribbon.RibbonForm
+    {
+        /// <summary>
+        /// One lock object shared by every FormMain instance, so all code that locks it is
+        /// serialized process-wide.
+        /// </summary>
+        public static readonly object categoryLocker = new object();
+
+        public static bool IsSupportUser = false;
+
+        /// <summary>
+        /// The interval is read once, when the type is initialized, so later changes to
+        /// AutoCloseTime do not affect this timer unless Interval is reassigned. The Timer
+        /// constructor rejects intervals of zero or less. AutoReset makes Elapsed fire repeatedly.
+        /// </summary>
+        private static readonly System.Timers.Timer AutoCloseTimer = new System.Timers.Timer(AutoCloseTimespan)
+        {
+            AutoReset = true
+        };
+
+        private static readonly Type TypeFormWait = typeof (FormWait);
+
+        private static double AutoCloseTimespan
+        {
+            // Converts minutes to milliseconds. For example, 30 minutes gives 30*60*1000 =
+            // 1,800,000 ms.
+            get { return SettingsProvider.Default.AutoCloseTime*60*1000; }
+        }
+
+        /// <summary>
+        /// Close is the first member, so an unset View value equals Close.
+        /// </summary>
+        private enum View
+        {
+            Close,
+            DashboardRSS,
+            ShopSettings,
+            ShopAdvancedSettings,
+            ShopWawiAccess,
+            ShopMarketAccess,
+            ShopMarketSettings,
+            ShopOrders,
+            ShopArticles,
+            ShopCategories
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Draderel {
+    public partial class FormMain : DevExpress.XtraBars.Ribbon.RibbonForm {
+    }
+}

@@ -49,7 +49,7 @@ namespace System
 		/// Each field is checked against its name first, then its description. Null or blank input
 		/// returns the fallback before T is checked, so a non-enum T throws only for real input.
 		/// </summary>
-		public static T GetValueFromDescription<T>(string description, T fallback) where T : struct, IConvertible
+		public static T GetValueFromDescription<T>(this string description, T fallback) where T : struct, IConvertible
 		{
 			if (!description.HasContent()) return fallback;
 			var type = typeof(T);

@@ -74,7 +74,7 @@ namespace Draderel.Utils
 		/// Compares as sets, ignoring duplicates and order. OrderBy uses the default comparer, so T
 		/// must be comparable or this throws.
 		/// </summary>
-		public static bool IsDistinctEqual<T>(T[] from, T[] other, IEqualityComparer<T> comparer) where T : class
+		public static bool IsDistinctEqual<T>(this T[] from, T[] other, IEqualityComparer<T> comparer) where T : class
 		{
 			if (from == null && other == null)
 			{
@@ -93,7 +93,7 @@ namespace Draderel.Utils
 		/// <summary>
 		/// Null and empty arrays are treated alike.
 		/// </summary>
-		public static bool AreBothNullOrEmpty<T>(T[] first, T[] second) where T : class
+		public static bool AreBothNullOrEmpty<T>(this T[] first, T[] second) where T : class
 		{
 			return (first == null || first.Length == 0) && (second == null || second.Length == 0);
 		}

@@ -147,6 +147,7 @@ namespace DevExpress.XtraBars.Ribbon
 	{
 		public RibbonControl Ribbon { get; set; }
 		public RibbonStatusBar StatusBar { get; set; }
+		public DefaultBoolean AllowFormGlass { get; set; }
 	}
 
 	public class RibbonStatusBar : Control { }

@@ -51,6 +51,7 @@ namespace DevExpress.XtraCharts
 			Series.Changed += (s, e) => Invalidate();
 		}
 		public SeriesCollection Series { get; } = new SeriesCollection();
+		public Series[] SeriesSerializable { get => Series.ToArray(); set { Series.Clear(); foreach (var x in value) Series.Add(x); } }
 		public BorderOptions BorderOptions { get; } = new BorderOptions();
 		public CrosshairOptions CrosshairOptions { get; } = new CrosshairOptions();
 		public Legend Legend { get; } = new Legend();

@@ -30,6 +30,7 @@ namespace DevExpress.XtraEditors
 	{
 		static readonly ToolTip toolTips = new ToolTip();
 		string toolTip = "", toolTipTitle = "";
+		bool showToolTips = true;
 		BorderStyles borderStyle;
 		protected Control Inner { get; private set; }
 
@@ -69,11 +70,12 @@ namespace DevExpress.XtraEditors
 		public ToolTipIconType ToolTipIconType { get; set; }
 		public string ToolTipTitle { get => toolTipTitle; set { toolTipTitle = value ?? ""; ApplyToolTip(); } }
 		public string ToolTip { get => toolTip; set { toolTip = value ?? ""; ApplyToolTip(); } }
+		public bool ShowToolTips { get => showToolTips; set { showToolTips = value; ApplyToolTip(); } }
 		public virtual BorderStyles BorderStyle { get => borderStyle; set { borderStyle = value; ApplyBorder(value); } }
 
 		void ApplyToolTip()
 		{
-			var text = toolTipTitle.Length > 0 ? toolTipTitle + Environment.NewLine + toolTip : toolTip;
+			var text = !showToolTips ? "" : toolTipTitle.Length > 0 ? toolTipTitle + Environment.NewLine + toolTip : toolTip;
 			toolTips.SetToolTip(this, text);
 			if (Inner != null) toolTips.SetToolTip(Inner, text);
 		}

@@ -237,6 +237,8 @@ namespace DevExpress.XtraEditors.Repository
 		bool stopped;
 		public bool Stopped { get => stopped; set => Set(ref stopped, value); }
 		public int MarqueeAnimationSpeed { get; set; } = 100;
+		public Color StartColor { get; set; }
+		public Color EndColor { get; set; }
 		public bool ShowTitle { get; set; }
 	}
 

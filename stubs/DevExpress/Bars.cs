@@ -333,9 +333,8 @@ namespace DevExpress.XtraBars.Ribbon
 		Control BuildGroup(RibbonPageGroup group)
 		{
 			group.Changed -= PageChanged; group.Changed += PageChanged;
-			var box = new Panel { Height = 84, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Enabled = group.Enabled, Margin = new Padding(2, 0, 6, 0) };
-			var items = new FlowLayoutPanel { FlowDirection = FlowDirection.LeftToRight, WrapContents = false, AutoSize = true, Location = new Point(0, 0), MinimumSize = new Size(40, 66) };
-			var caption = new Label { Text = group.Text, AutoSize = false, Height = 16, Dock = DockStyle.Bottom, TextAlign = ContentAlignment.MiddleCenter, ForeColor = SystemColors.GrayText };
+			var box = new Panel { Height = 92, Enabled = group.Enabled, Margin = new Padding(2, 0, 6, 0) };
+			var items = new FlowLayoutPanel { FlowDirection = FlowDirection.LeftToRight, WrapContents = false, AutoSize = true, Location = new Point(0, 0), Height = 72 };
 			foreach (var link in group.ItemLinks)
 			{
 				var c = BuildItem(link);
@@ -346,8 +345,11 @@ namespace DevExpress.XtraBars.Ribbon
 				items.Controls.Add(c);
 			}
 			box.Controls.Add(items);
-			box.Controls.Add(caption);
+			var caption = new Label { Text = group.Text, AutoSize = false, Height = 16, TextAlign = ContentAlignment.MiddleCenter, ForeColor = SystemColors.GrayText };
 			box.Width = Math.Max(items.PreferredSize.Width, TextRenderer.MeasureText(group.Text, caption.Font).Width + 8);
+			caption.SetBounds(0, 74, box.Width, 16);
+			box.Controls.Add(caption);
+			box.Paint += (s, e) => e.Graphics.DrawLine(SystemPens.ControlLight, box.Width - 1, 4, box.Width - 1, 88);
 			return box;
 		}
 

@@ -558,6 +558,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			var app = new AppearanceObject();
 			if (!col.AppearanceCell.BackColor.IsEmpty) app.BackColor = col.AppearanceCell.BackColor;
 			RowStyle?.Invoke(this, new RowStyleEventArgs(handle, app));
+			e.CellStyle.SelectionBackColor = SystemColors.Highlight;
+			e.CellStyle.SelectionForeColor = SystemColors.HighlightText;
 			if (!app.BackColor.IsEmpty) { e.CellStyle.BackColor = app.BackColor; e.CellStyle.SelectionBackColor = ControlPaint.Dark(app.BackColor, 0.1f); e.CellStyle.SelectionForeColor = SystemColors.ControlText; }
 			if (!app.ForeColor.IsEmpty) e.CellStyle.ForeColor = app.ForeColor;
 			if (app.HasFont) e.CellStyle.Font = app.Font;
@@ -575,8 +577,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			CustomRowCellEdit?.Invoke(this, edit);
 			var empty = edit.RepositoryItem != null && edit.RepositoryItem.GetType() == typeof(RepositoryItem);
 			if (!empty && CustomDrawCell == null) return;
-			e.PaintBackground(e.CellBounds, (e.State & DataGridViewElementStates.Selected) != 0);
-			if (!empty) e.PaintContent(e.CellBounds);
+			e.Paint(e.CellBounds, empty ? DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground : DataGridViewPaintParts.All);
 			var args = new RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, col, handle, edit.CellValue, Convert.ToString(e.FormattedValue), new AppearanceObject());
 			CustomDrawCell?.Invoke(this, args);
 			e.Handled = true;

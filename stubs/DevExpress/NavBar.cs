@@ -160,14 +160,19 @@ namespace DevExpress.XtraNavBar
 				foreach (var link in g.ItemLinks.Where(l => l.Item.Visible))
 				{
 					var l = link;
+					var row = new Panel { Dock = DockStyle.Top, Height = 22 };
 					var item = new LinkLabel
 					{
-						Text = l.Item.Caption, Dock = DockStyle.Top, Height = 22, Padding = new Padding(16, 0, 0, 0), TextAlign = ContentAlignment.MiddleLeft,
-						Font = l.Item.Appearance.Font, Enabled = l.Item.Enabled, LinkBehavior = LinkBehavior.HoverUnderline, Tag = l, Image = l.Item.SmallImage, ImageAlign = ContentAlignment.MiddleLeft
+						Text = l.Item.Caption, Location = new Point(16, 0), Height = 22, AutoSize = false, Width = Math.Max(40, Width - 20), Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right,
+						TextAlign = ContentAlignment.MiddleLeft, Font = l.Item.Appearance.Font, Enabled = l.Item.Enabled, LinkBehavior = LinkBehavior.HoverUnderline, Tag = l
 					};
 					item.LinkColor = l.Item.Appearance.ForeColor.IsEmpty ? SystemColors.ControlText : l.Item.Appearance.ForeColor;
 					item.LinkClicked += (s, e) => { ActiveGroup = g; l.Item.RaiseLinkClicked(l); };
-					rows.Add(item);
+					item.Click += (s, e) => OnClick(e);
+					item.MouseClick += (s, e) => OnMouseClick(e);
+					row.Controls.Add(item);
+					if (l.Item.SmallImage != null) row.Controls.Add(new PictureBox { Image = l.Item.SmallImage, SizeMode = PictureBoxSizeMode.Zoom, Bounds = new Rectangle(0, 3, 16, 16) });
+					rows.Add(row);
 				}
 			}
 			rows.Reverse();

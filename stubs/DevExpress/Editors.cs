@@ -52,7 +52,7 @@ namespace DevExpress.XtraEditors
 			inner.MouseUp += (s, e) => OnMouseUp(e);
 			inner.MouseEnter += (s, e) => OnMouseEnter(e);
 			inner.MouseLeave += (s, e) => OnMouseLeave(e);
-			inner.MouseWheel += (s, e) => OnMouseWheel(e);
+			inner.MouseWheel += (s, e) => ForwardWheel(e);
 			inner.KeyDown += (s, e) => OnKeyDown(e);
 			inner.KeyUp += (s, e) => OnKeyUp(e);
 			inner.KeyPress += (s, e) => OnKeyPress(e);
@@ -61,6 +61,14 @@ namespace DevExpress.XtraEditors
 			inner.DragDrop += (s, e) => OnDragDrop(e);
 			inner.DragEnter += (s, e) => OnDragEnter(e);
 			Controls.Add(inner);
+		}
+
+		// Wheel handlers cast the arguments to HandledMouseEventArgs to stop the inner control scrolling.
+		protected void ForwardWheel(MouseEventArgs e)
+		{
+			var h = e as HandledMouseEventArgs ?? new HandledMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
+			OnMouseWheel(h);
+			if (h != e && h.Handled && e is HandledMouseEventArgs he) he.Handled = true;
 		}
 
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -190,18 +198,25 @@ namespace DevExpress.XtraEditors
 		protected virtual void ApplyProperties() { ApplyAppearance(); ApplyBorder(properties.BorderStyle); }
 		protected override void ApplyAppearance() { base.ApplyAppearance(); if (Inner != null) properties.Appearance.ApplyTo(Inner); }
 
-		// Called when the user changed the value in the inner control; false when a handler cancelled the change.
-		protected bool UserChanged(object value)
+		// Called when the inner control's value changed; false when an EditValueChanging handler cancelled a user's change.
+		// Only the user's changes mark the editor modified; validation clears the mark.
+		protected bool UserChanged(object value, bool byUser = true)
 		{
 			if (settingValue || Equals(editValue, value)) return true;
-			var args = new ChangingEventArgs(editValue, value);
-			EditValueChanging?.Invoke(this, args);
-			if (args.Cancel) return false;
-			editValue = args.NewValue;
-			IsModified = true;
+			if (byUser)
+			{
+				var args = new ChangingEventArgs(editValue, value);
+				EditValueChanging?.Invoke(this, args);
+				if (args.Cancel) return false;
+				value = args.NewValue;
+				IsModified = true;
+			}
+			editValue = value;
 			EditValueChanged?.Invoke(this, EventArgs.Empty);
 			return true;
 		}
+
+		protected override void OnValidated(EventArgs e) { base.OnValidated(e); IsModified = false; }
 
 		public override void EndInit() => ApplyProperties();
 	}
@@ -210,6 +225,7 @@ namespace DevExpress.XtraEditors
 	{
 		protected readonly TextBox textBox;
 		string lastText = "";
+		bool settingText;
 		public TextEdit() : this(false) { }
 		protected TextEdit(bool multiline)
 		{
@@ -222,7 +238,7 @@ namespace DevExpress.XtraEditors
 
 		protected override RepositoryItem CreateProperties() => new RepositoryItemTextEdit();
 		public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
-		public override string Text { get => textBox.Text; set => textBox.Text = value; }
+		public override string Text { get => textBox.Text; set { settingText = true; try { textBox.Text = value; } finally { settingText = false; } } }
 		public int SelectionStart { get => textBox.SelectionStart; set => textBox.SelectionStart = value; }
 		public int SelectionLength { get => textBox.SelectionLength; set => textBox.SelectionLength = value; }
 		public void SelectAll() => textBox.SelectAll();
@@ -237,7 +253,7 @@ namespace DevExpress.XtraEditors
 		{
 			if (textBox.Text != lastText)
 			{
-				if (!UserChanged(textBox.Text)) { var pos = textBox.SelectionStart; textBox.Text = lastText; textBox.SelectionStart = Math.Min(pos, lastText.Length); return; }
+				if (!UserChanged(textBox.Text, !settingText)) { var pos = textBox.SelectionStart; textBox.Text = lastText; textBox.SelectionStart = Math.Min(pos, lastText.Length); return; }
 				lastText = textBox.Text;
 			}
 			OnTextChanged(e);
@@ -413,6 +429,7 @@ namespace DevExpress.XtraEditors
 	public class CheckEdit : BaseEdit
 	{
 		readonly CheckBox box = new CheckBox();
+		bool setting;
 		public event EventHandler CheckedChanged;
 		public event EventHandler CheckStateChanged;
 
@@ -420,16 +437,17 @@ namespace DevExpress.XtraEditors
 		{
 			Host(box);
 			Size = new Size(75, 19);
-			box.CheckedChanged += (s, e) => { UserChanged(box.Checked); CheckedChanged?.Invoke(this, e); };
+			box.CheckedChanged += (s, e) => { UserChanged(box.Checked, !setting); CheckedChanged?.Invoke(this, e); };
 			box.CheckStateChanged += (s, e) => CheckStateChanged?.Invoke(this, e);
 			base.EditValue = false;
 		}
 		protected override RepositoryItem CreateProperties() => new RepositoryItemCheckEdit();
 		public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
 		public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
-		public bool Checked { get => box.Checked; set => box.Checked = value; }
-		public CheckState CheckState { get => box.CheckState; set => box.CheckState = value; }
-		public override object EditValue { get => box.Checked; set => box.Checked = value is bool b ? b : value != null && value != DBNull.Value && Convert.ToBoolean(value); }
+		public bool Checked { get => box.Checked; set => Set(() => box.Checked = value); }
+		public CheckState CheckState { get => box.CheckState; set => Set(() => box.CheckState = value); }
+		public override object EditValue { get => box.Checked; set => Checked = value is bool b ? b : value != null && value != DBNull.Value && Convert.ToBoolean(value); }
+		void Set(Action a) { setting = true; try { a(); } finally { setting = false; } }
 
 		protected override void ApplyProperties()
 		{
@@ -516,12 +534,13 @@ namespace DevExpress.XtraEditors
 	{
 		readonly Panel panel = new Panel();
 		int selectedIndex = -1;
-		bool building;
+		bool building, byIndex;
 		public event EventHandler SelectedIndexChanged;
 		public RadioGroup() { Host(panel); }
 		protected override RepositoryItem CreateProperties() => new RepositoryItemRadioGroup();
 		public new RepositoryItemRadioGroup Properties => (RepositoryItemRadioGroup)base.Properties;
 
+		// Kept apart from EditValue: items may share a Value (often null), the index still tells them apart.
 		public int SelectedIndex
 		{
 			get => selectedIndex;
@@ -529,13 +548,15 @@ namespace DevExpress.XtraEditors
 			{
 				if (value < -1 || value >= Properties.Items.Count) value = -1;
 				if (selectedIndex == value) return;
-				base.EditValue = value < 0 ? null : Properties.Items[value].Value;
+				byIndex = true;
+				try { base.EditValue = value < 0 ? null : Properties.Items[value].Value; } finally { byIndex = false; }
+				Pick(value);
 			}
 		}
 
 		public override object EditValue { get => base.EditValue; set => base.EditValue = value; }
 
-		protected override void ShowValue(object value) => Pick(Properties.Items.GetItemIndexByValue(value));
+		protected override void ShowValue(object value) { if (!byIndex) Pick(Properties.Items.GetItemIndexByValue(value)); }
 
 		void Pick(int index)
 		{
@@ -567,7 +588,7 @@ namespace DevExpress.XtraEditors
 					var idx = (int)r.Tag;
 					if (UserChanged(Properties.Items[idx].Value)) { selectedIndex = idx; SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
 				};
-				rb.MouseWheel += (s, e) => OnMouseWheel(e);
+				rb.MouseWheel += (s, e) => ForwardWheel(e);
 				panel.Controls.Add(rb);
 			}
 			panel.ResumeLayout();

@@ -38,6 +38,7 @@ namespace DevExpress.XtraGrid
 			Table.MouseClick += (s, e) => OnMouseClick(e);
 			Table.MouseDoubleClick += (s, e) => OnMouseDoubleClick(e);
 			Table.KeyDown += (s, e) => OnKeyDown(e);
+			Table.HandleCreated += (s, e) => (mainView as GridView)?.DataChanged();
 		}
 
 		public object DataSource

@@ -72,30 +72,36 @@ namespace DevExpress.XtraWizard
 		public string DescriptionText { get => description; set { description = value ?? ""; Owner?.UpdateChrome(); } }
 	}
 
-	// Welcome and completion pages show their text above the page's own controls.
+	// Welcome and completion pages show their title and text above the page's own controls.
 	public class TextWizardPage : BaseWizardPage
 	{
-		protected readonly Label TextLabel = new Label { Dock = DockStyle.Top, AutoSize = false, Height = 60, Padding = new Padding(4) };
+		readonly Label titleLabel = new Label { Dock = DockStyle.Top, AutoSize = false, Height = 34, Font = new Font(Control.DefaultFont.FontFamily, 13f, FontStyle.Bold), Padding = new Padding(4, 6, 4, 0) };
+		readonly Label textLabel = new Label { Dock = DockStyle.Top, AutoSize = false, Height = 40, Padding = new Padding(4) };
 		string proceed = "";
-		public TextWizardPage() { Controls.Add(TextLabel); }
-		protected void SetText(string main) { TextLabel.Text = main + (proceed.Length > 0 ? Environment.NewLine + Environment.NewLine + proceed : ""); TextLabel.Height = Math.Max(20, TextLabel.GetPreferredSize(new Size(Math.Max(100, Width - 8), 0)).Height + 8); }
-		public string ProceedText { get => proceed; set { proceed = value ?? ""; Refresh(); } }
+		public TextWizardPage() { Controls.Add(textLabel); Controls.Add(titleLabel); }
+		public override string Text { get => base.Text; set { base.Text = value; titleLabel.Text = base.Text; } }
+		protected void ShowText()
+		{
+			var main = MainText;
+			textLabel.Text = main + (proceed.Length > 0 ? Environment.NewLine + Environment.NewLine + proceed : "");
+			textLabel.Height = Math.Max(8, textLabel.GetPreferredSize(new Size(Math.Max(100, Width - 8), 0)).Height + 8);
+		}
+		public string ProceedText { get => proceed; set { proceed = value ?? ""; ShowText(); } }
 		protected virtual string MainText => "";
-		public override void Refresh() { SetText(MainText); base.Refresh(); }
-		protected override void OnResize(EventArgs e) { base.OnResize(e); SetText(MainText); }
+		protected override void OnResize(EventArgs e) { base.OnResize(e); ShowText(); }
 	}
 
 	public class WelcomeWizardPage : TextWizardPage
 	{
 		string intro = "";
-		public string IntroductionText { get => intro; set { intro = value ?? ""; SetText(intro); } }
+		public string IntroductionText { get => intro; set { intro = value ?? ""; ShowText(); } }
 		protected override string MainText => intro;
 	}
 
 	public class CompletionWizardPage : TextWizardPage
 	{
 		string finish = "";
-		public string FinishText { get => finish; set { finish = value ?? ""; SetText(finish); } }
+		public string FinishText { get => finish; set { finish = value ?? ""; ShowText(); } }
 		protected override string MainText => finish;
 	}
 

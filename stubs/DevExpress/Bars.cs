@@ -28,14 +28,12 @@ namespace DevExpress.XtraBars
 	{
 		internal BarItemLink(BarItem item) { Item = item; }
 		public BarItem Item { get; }
-		public bool BeginGroup { get; set; }
 	}
 
 	public class BarItemLinkCollection : List<BarItemLink>
 	{
 		internal event EventHandler Changed;
 		public BarItemLink Add(BarItem item) { var l = new BarItemLink(item); base.Add(l); Changed?.Invoke(this, EventArgs.Empty); return l; }
-		public BarItemLink Add(BarItem item, bool beginGroup) { var l = Add(item); l.BeginGroup = beginGroup; return l; }
 	}
 
 	// A command shown by the ribbon; the ribbon builds one WinForms control per link and updates it on Changed.
@@ -53,31 +51,24 @@ namespace DevExpress.XtraBars
 		public string Name { get; set; } = "";
 		public int Id { get; set; }
 		public Guid CategoryGuid { get; set; }
-		public object Tag { get; set; }
 		public string Caption { get => caption; set { caption = value ?? ""; OnChanged(); } }
 		public bool Enabled { get => enabled; set { enabled = value; OnChanged(); } }
 		public Image Glyph { get => glyph; set { glyph = value; OnChanged(); } }
 		public Image LargeGlyph { get => largeGlyph; set { largeGlyph = value; OnChanged(); } }
 		public Image GlyphDisabled { get; set; }
-		public Image LargeGlyphDisabled { get; set; }
 		public BarItemVisibility Visibility { get => visibility; set { visibility = value; OnChanged(); } }
 		public SuperToolTip SuperTip { get => superTip; set { superTip = value; OnChanged(); } }
-		public string Hint { get; set; } = "";
 		public RibbonItemStyles RibbonStyle { get; set; } = RibbonItemStyles.All;
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public bool Visible => visibility == BarItemVisibility.Always || visibility == BarItemVisibility.OnlyInRuntime;
 
-		public void PerformClick() => OnClick(null);
 		protected internal virtual void OnClick(BarItemLink link) { if (enabled) ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
 	}
 
 	public class BarButtonItem : BarItem
 	{
-		public BarButtonStyle ButtonStyle { get; set; }
-		public PopupMenu DropDownControl { get; set; }
 	}
 
-	public enum BarButtonStyle { Default, Check, DropDown, CheckDropDown }
 
 	public class BarCheckItem : BarItem
 	{
@@ -119,20 +110,6 @@ namespace DevExpress.XtraBars
 		public string Name { get; set; } = "";
 		public RibbonControl Ribbon { get; set; }
 		public int MinWidth { get; set; }
-		public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
-
-		public void ShowPopup(Point screenPoint)
-		{
-			var menu = new ContextMenuStrip();
-			foreach (var link in ItemLinks.Where(l => l.Item.Visible))
-			{
-				var l = link;
-				var mi = new ToolStripMenuItem(l.Item.Caption, l.Item.Glyph) { Enabled = l.Item.Enabled };
-				mi.Click += (s, e) => l.Item.OnClick(l);
-				menu.Items.Add(mi);
-			}
-			menu.Show(screenPoint);
-		}
 	}
 }
 
@@ -146,11 +123,9 @@ namespace DevExpress.XtraBars.Ribbon
 	public class RibbonForm : DevExpress.XtraEditors.XtraForm
 	{
 		public RibbonControl Ribbon { get; set; }
-		public RibbonStatusBar StatusBar { get; set; }
 		public DefaultBoolean AllowFormGlass { get; set; }
 	}
 
-	public class RibbonStatusBar : Control { }
 
 	public class ApplicationMenu : PopupMenu
 	{
@@ -162,8 +137,6 @@ namespace DevExpress.XtraBars.Ribbon
 	{
 		public string Name { get; set; } = "";
 		public string Text { get; set; } = "";
-		public Color Color { get; set; }
-		public bool Visible { get; set; } = true;
 	}
 
 	public class RibbonPageGroup : Component
@@ -199,8 +172,6 @@ namespace DevExpress.XtraBars.Ribbon
 		public string Name { get; set; } = "";
 		public string Text { get => text; set { text = value ?? ""; Changed?.Invoke(this, EventArgs.Empty); } }
 		public bool Visible { get => visible; set { if (visible == value) return; visible = value; Changed?.Invoke(this, EventArgs.Empty); } }
-		public object Tag { get; set; }
-		public RibbonPageCollection Collection { get; internal set; }
 		public RibbonPageGroupCollection Groups { get; } = new RibbonPageGroupCollection();
 	}
 
@@ -264,8 +235,6 @@ namespace DevExpress.XtraBars.Ribbon
 		public RibbonControlStyle RibbonStyle { get; set; }
 		public DefaultBoolean ShowApplicationButton { get; set; }
 		public bool ShowToolbarCustomizeItem { get; set; } = true;
-		public bool ShowPageHeadersMode { get; set; }
-		public bool Minimized { get; set; }
 
 		public RibbonPage SelectedPage
 		{
@@ -396,7 +365,7 @@ namespace DevExpress.XtraBars.Ribbon
 		{
 			c.Visible = item.Visible;
 			c.Enabled = item.Enabled;
-			toolTip.SetToolTip(c, item.SuperTip?.ToString() ?? item.Hint);
+			toolTip.SetToolTip(c, item.SuperTip?.ToString() ?? "");
 			switch (item)
 			{
 				case BarCheckItem ci:

@@ -22,7 +22,6 @@ namespace DevExpress.XtraEditors
 		}
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
-		public bool AllowFormSkin { get; set; } = true;
 	}
 
 	// A control hosting one WinForms control (Inner) that does the work; the host passes on its events.
@@ -112,8 +111,6 @@ namespace DevExpress.XtraEditors
 		public LabelControl() { Host(label); label.UseMnemonic = false; }
 		public override string Text { get => label.Text; set { label.Text = value; FitSize(); } }
 		public LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; FitSize(); } }
-		public bool AllowHtmlString { get; set; }
-		public ContentAlignment ImageAlignToText { get; set; }
 		protected override void ApplyBorder(BorderStyles style) => label.BorderStyle = style == BorderStyles.NoBorder || style == BorderStyles.Default ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
 		protected override void ApplyAppearance()
 		{
@@ -239,9 +236,6 @@ namespace DevExpress.XtraEditors
 		protected override RepositoryItem CreateProperties() => new RepositoryItemTextEdit();
 		public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
 		public override string Text { get => textBox.Text; set { settingText = true; try { textBox.Text = value; } finally { settingText = false; } } }
-		public int SelectionStart { get => textBox.SelectionStart; set => textBox.SelectionStart = value; }
-		public int SelectionLength { get => textBox.SelectionLength; set => textBox.SelectionLength = value; }
-		public void SelectAll() => textBox.SelectAll();
 
 		protected override void ShowValue(object value)
 		{
@@ -497,7 +491,6 @@ namespace DevExpress.XtraEditors
 		public bool ShowProgressInTaskBar { get; set; }
 		public int Position { get => bar.Value; set => EditValue = value; }
 		public override object EditValue { get => bar.Value; set => ShowValue(value); }
-		public void PerformStep() => Position = bar.Value + Properties.Step;
 		public void Increment(int value) => Position = bar.Value + value;
 
 		protected override void ShowValue(object value)
@@ -556,7 +549,7 @@ namespace DevExpress.XtraEditors
 
 		public override object EditValue { get => base.EditValue; set => base.EditValue = value; }
 
-		protected override void ShowValue(object value) { if (!byIndex) Pick(Properties.Items.GetItemIndexByValue(value)); }
+		protected override void ShowValue(object value) { if (!byIndex) Pick(Properties.Items.IndexOfValue(value)); }
 
 		void Pick(int index)
 		{

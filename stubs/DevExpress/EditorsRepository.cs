@@ -22,8 +22,6 @@ namespace DevExpress.XtraEditors.Mask
 		public string EditMask { get => editMask; set { editMask = value ?? ""; Changed?.Invoke(this, EventArgs.Empty); } }
 		public bool BeepOnError { get; set; }
 		public bool ShowPlaceHolders { get; set; } = true;
-		public bool UseMaskAsDisplayFormat { get; set; }
-		public char PlaceHolder { get; set; } = '_';
 	}
 }
 
@@ -104,8 +102,8 @@ namespace DevExpress.XtraEditors.Controls
 		public event EventHandler Changed;
 		public RadioGroupItem this[int index] => (RadioGroupItem)List[index];
 		public int Add(RadioGroupItem item) => List.Add(item);
+		internal int IndexOfValue(object value) { for (int i = 0; i < Count; i++) if (Equals(this[i].Value, value)) return i; return -1; }
 		public void AddRange(RadioGroupItem[] items) { foreach (var i in items) InnerList.Add(i); Changed?.Invoke(this, EventArgs.Empty); }
-		public int GetItemIndexByValue(object value) { for (int i = 0; i < Count; i++) if (Equals(this[i].Value, value)) return i; return -1; }
 		protected override void OnClearComplete() => Changed?.Invoke(this, EventArgs.Empty);
 		protected override void OnInsertComplete(int index, object value) => Changed?.Invoke(this, EventArgs.Empty);
 		protected override void OnRemoveComplete(int index, object value) => Changed?.Invoke(this, EventArgs.Empty);
@@ -131,9 +129,6 @@ namespace DevExpress.XtraEditors.Repository
 
 		public string Name { get => name; set => name = value ?? ""; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
 		public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
 		bool autoHeight = true, readOnly;
 		BorderStyles borderStyle;
@@ -199,9 +194,6 @@ namespace DevExpress.XtraEditors.Repository
 	{
 		PictureSizeMode sizeMode;
 		public PictureSizeMode SizeMode { get => sizeMode; set => Set(ref sizeMode, value); }
-		public bool ShowMenu { get; set; } = true;
-		public Image ErrorImage { get; set; }
-		public Image InitialImage { get; set; }
 	}
 
 	public class BaseRepositoryItemCheckEdit : RepositoryItem
@@ -212,8 +204,6 @@ namespace DevExpress.XtraEditors.Repository
 		public CheckStyles CheckStyle { get => checkStyle; set => Set(ref checkStyle, value); }
 		public Image PictureChecked { get; set; }
 		public Image PictureUnchecked { get; set; }
-		public Image PictureGrayed { get; set; }
-		public int RadioGroupIndex { get; set; } = -1;
 	}
 
 	public class RepositoryItemCheckEdit : BaseRepositoryItemCheckEdit
@@ -266,7 +256,6 @@ namespace DevExpress.XtraEditors.Repository
 		public string DisplayMember { get => displayMember; set => Set(ref displayMember, value ?? ""); }
 		public string ValueMember { get => valueMember; set => Set(ref valueMember, value ?? ""); }
 		public bool ShowHeader { get; set; } = true;
-		public bool ShowFooter { get; set; } = true;
 		public bool PopupSizeable { get; set; } = true;
 		public List<LookUpColumnInfo> Columns { get; } = new List<LookUpColumnInfo>();
 

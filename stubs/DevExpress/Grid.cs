@@ -29,7 +29,6 @@ namespace DevExpress.XtraGrid
 			SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false, BackgroundColor = SystemColors.Window,
 			AutoGenerateColumns = false, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle
 		};
-		public event EventHandler DataSourceChanged;
 
 		public GridControl()
 		{
@@ -44,12 +43,11 @@ namespace DevExpress.XtraGrid
 		public object DataSource
 		{
 			get => dataSource;
-			set { dataSource = value; (mainView as GridView)?.DataChanged(); DataSourceChanged?.Invoke(this, EventArgs.Empty); }
+			set { dataSource = value; (mainView as GridView)?.DataChanged(); }
 		}
 
 		public string DataMember { get; set; } = "";
 		public object MenuManager { get; set; }
-		public bool UseEmbeddedNavigator { get; set; }
 		public RepositoryItemList RepositoryItems { get; } = new RepositoryItemList();
 		public List<BaseView> ViewCollection { get; } = new List<BaseView>();
 		public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
@@ -60,13 +58,10 @@ namespace DevExpress.XtraGrid
 			set { mainView = value; if (value != null) { value.GridControl = this; if (!ViewCollection.Contains(value)) ViewCollection.Add(value); } }
 		}
 
-		public BaseView DefaultView => mainView;
 		public void RefreshDataSource() => (mainView as GridView)?.DataChanged();
 		public override void Refresh() { base.Refresh(); Table.Invalidate(); }
 		public void BeginInit() { }
 		public void EndInit() => (mainView as GridView)?.LayoutChanged();
-		public void BeginUpdate() => Table.SuspendLayout();
-		public void EndUpdate() { Table.ResumeLayout(); Table.Invalidate(); }
 	}
 
 	public class RepositoryItemList : List<RepositoryItem>
@@ -84,13 +79,10 @@ namespace DevExpress.XtraGrid.Columns
 		public bool AllowIncrementalSearch { get; set; } = true;
 		public bool AllowMove { get; set; } = true;
 		public bool AllowShowHide { get; set; } = true;
-		public bool AllowSize { get; set; } = true;
-		public bool AllowSort { get; set; } = true;
 		public bool ReadOnly { get; set; }
 		public bool ShowInCustomizationForm { get; set; } = true;
 		public bool ShowInExpressionEditor { get; set; } = true;
 		public bool TabStop { get; set; } = true;
-		public bool FixedWidth { get; set; }
 	}
 
 	public class OptionsColumnFilter
@@ -118,17 +110,12 @@ namespace DevExpress.XtraGrid.Columns
 		public int Width { get => width; set { width = value; Changed(); } }
 		public int MinWidth { get; set; } = 20;
 		public int MaxWidth { get; set; }
-		public ColumnSortOrder SortOrder { get; set; }
 		public RepositoryItem ColumnEdit { get; set; }
 		public FormatInfo DisplayFormat { get; } = new FormatInfo();
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 		public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
-		public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-		public int AbsoluteIndex => View?.Columns.IndexOf(this) ?? -1;
 		public object Tag { get; set; }
 		void Changed() => View?.LayoutChanged();
-		public void BestFit() => View?.BestFitColumns();
 	}
 
 	public class GridColumnCollection : List<GridColumn>
@@ -137,9 +124,7 @@ namespace DevExpress.XtraGrid.Columns
 		internal GridColumnCollection(GridView view) { this.view = view; }
 		public GridColumn this[string fieldName] => ColumnByFieldName(fieldName);
 		public GridColumn ColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
-		public GridColumn ColumnByName(string name) => this.FirstOrDefault(c => c.Name == name);
 		public new void Add(GridColumn c) { c.View = view; base.Add(c); view.LayoutChanged(); }
-		public GridColumn AddField(string fieldName) { var c = new GridColumn { FieldName = fieldName }; Add(c); return c; }
 		public new void AddRange(IEnumerable<GridColumn> columns) { foreach (var c in columns) { c.View = view; base.Add(c); } view.LayoutChanged(); }
 		public new void Clear() { base.Clear(); view.LayoutChanged(); }
 	}
@@ -189,14 +174,6 @@ namespace DevExpress.XtraGrid.Views.Base
 	}
 
 	public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
-
-	public class CustomColumnDisplayTextEventArgs : EventArgs
-	{
-		public GridColumn Column { get; internal set; }
-		public int ListSourceRowIndex { get; internal set; }
-		public object Value { get; internal set; }
-		public string DisplayText { get; set; }
-	}
 }
 
 namespace DevExpress.XtraGrid.Views.Grid
@@ -208,7 +185,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ShowDetailButtons { get; set; } = true;
 		public bool ShowGroupExpandCollapseButtons { get; set; } = true;
 		public bool ShowColumnHeaders { get; set; } = true;
-		public bool ShowAutoFilterRow { get; set; }
 		public bool ColumnAutoWidth { get; set; } = true;
 		public FilterButtonShowMode HeaderFilterButtonShowMode { get; set; }
 	}
@@ -224,15 +200,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 	public class GridOptionsCustomization
 	{
 		public bool AllowGroup { get; set; } = true;
-		public bool AllowFilter { get; set; } = true;
 		public bool AllowSort { get; set; } = true;
-		public bool AllowColumnMoving { get; set; } = true;
-	}
-
-	public class GridOptionsBehavior
-	{
-		public bool Editable { get; set; } = true;
-		public bool ReadOnly { get; set; }
+		public bool AllowFilter { get; set; } = true;
 	}
 
 	public class RowCellClickEventArgs : MouseEventArgs
@@ -251,7 +220,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; }
 		public int RowHandle { get; }
 		public AppearanceObject Appearance { get; }
-		public bool HighPriority { get; set; }
 	}
 
 	public delegate void RowStyleEventHandler(object sender, RowStyleEventArgs e);
@@ -267,15 +235,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 	public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
 
-	public class FocusedRowChangedEventArgs : EventArgs
-	{
-		public FocusedRowChangedEventArgs(int prev, int focused) { PrevFocusedRowHandle = prev; FocusedRowHandle = focused; }
-		public int PrevFocusedRowHandle { get; }
-		public int FocusedRowHandle { get; }
-	}
-
-	public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
-
 	public class GridView : BaseView
 	{
 		public const int InvalidRowHandle = int.MinValue + 1;
@@ -289,8 +248,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public event RowStyleEventHandler RowStyle;
 		public event RowCellCustomDrawEventHandler CustomDrawCell;
 		public event CustomRowCellEditEventHandler CustomRowCellEdit;
-		public event FocusedRowChangedEventHandler FocusedRowChanged;
-		public event EventHandler SelectionChanged;
 		public event EventHandler CellValueChanged;
 
 		public GridView() { Columns = new GridColumnCollection(this); SortInfo.Changed += (s, e) => DataChanged(); }
@@ -301,7 +258,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridOptionsView OptionsView { get; } = new GridOptionsView();
 		public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
 		public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
-		public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
 		// Kept and handed back; the stand-in grid offers no filter editor and shows all rows.
 		public string ActiveFilterString { get; set; } = "";
 		public int DataRowCount => order.Length;
@@ -352,16 +308,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 				SortInfo.Clear();
 				SortInfo.Add(new GridColumnSortInfo(col, desc ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending));
 			};
-			var prevFocus = InvalidRowHandle;
-			t.CurrentCellChanged += (s, e) =>
-			{
-				var now = FocusedRowHandle;
-				if (now == prevFocus) return;
-				var p = prevFocus;
-				prevFocus = now;
-				FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(p, now));
-			};
-			t.SelectionChanged += (s, e) => SelectionChanged?.Invoke(this, e);
 		}
 
 		// Reads the data source again: IList (or IListSource/BindingSource) as is, any other sequence copied into a list.
@@ -415,7 +361,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 				t.MultiSelect = OptionsSelection.MultiSelect;
 				t.RowHeadersVisible = OptionsView.ShowIndicator;
 				t.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
-				t.ReadOnly = !OptionsBehavior.Editable || OptionsBehavior.ReadOnly;
 				t.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
 				if (t.RowCount != order.Length) { t.RowCount = 0; t.RowCount = order.Length; }
 				t.Invalidate();
@@ -425,7 +370,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		static string Header(GridColumn c) => c.Caption.Length > 0 ? c.Caption : c.FieldName;
 
-		bool Editable(GridColumn c) => c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly && OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && PropertyWritable(c.FieldName);
+		bool Editable(GridColumn c) => c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly && PropertyWritable(c.FieldName);
 
 		bool PropertyWritable(string field)
 		{
@@ -557,7 +502,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			var handle = order[e.RowIndex];
 			var col = shown[e.ColumnIndex];
 			var app = new AppearanceObject();
-			if (!col.AppearanceCell.BackColor.IsEmpty) app.BackColor = col.AppearanceCell.BackColor;
 			RowStyle?.Invoke(this, new RowStyleEventArgs(handle, app));
 			e.CellStyle.SelectionBackColor = SystemColors.Highlight;
 			e.CellStyle.SelectionForeColor = SystemColors.HighlightText;
@@ -585,7 +529,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 
 		public object GetRow(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count ? rows[rowHandle] : null;
-		public object GetFocusedRow() => GetRow(FocusedRowHandle);
 		public int GetVisibleRowHandle(int visibleIndex) => visibleIndex >= 0 && visibleIndex < order.Length ? order[visibleIndex] : InvalidRowHandle;
 		public int GetVisibleIndex(int rowHandle) => Array.IndexOf(order, rowHandle);
 		public object GetRowCellValue(int rowHandle, string fieldName) { var c = Columns[fieldName]; return c != null ? CellValue(rowHandle, c) : rowHandle >= 0 && rowHandle < rows.Count ? GetValue(rows[rowHandle], fieldName) : null; }
@@ -598,7 +541,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (column.DisplayFormat.FormatType != FormatType.None && column.DisplayFormat.FormatString.Length > 0) return column.DisplayFormat.Format(v);
 			return column.ColumnEdit?.GetDisplayText(v) ?? v.ToString();
 		}
-		public void SetRowCellValue(int rowHandle, string fieldName, object value) { var c = Columns[fieldName] ?? new GridColumn { FieldName = fieldName }; PushValue(rowHandle, c, value); Table?.Invalidate(); }
 
 		public int FocusedRowHandle
 		{
@@ -612,7 +554,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			}
 		}
 
-		public GridColumn FocusedColumn { get { var c = Table?.CurrentCell?.ColumnIndex ?? -1; return c >= 0 && c < shown.Count ? shown[c] : null; } }
 
 		public int[] GetSelectedRows()
 		{
@@ -622,14 +563,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			return sel;
 		}
 
-		public int SelectedRowsCount => GetSelectedRows().Length;
 		public void SelectRow(int rowHandle) { var vi = GetVisibleIndex(rowHandle); if (Table != null && vi >= 0) Table.Rows[vi].Selected = true; }
-		public void UnselectRow(int rowHandle) { var vi = GetVisibleIndex(rowHandle); if (Table != null && vi >= 0) Table.Rows[vi].Selected = false; }
-		public void ClearSelection() => Table?.ClearSelection();
-		public void SelectAll() => Table?.SelectAll();
 		public void RefreshData() => DataChanged();
-		public void RefreshRow(int rowHandle) { var vi = GetVisibleIndex(rowHandle); if (Table != null && vi >= 0) Table.InvalidateRow(vi); }
-		public void ClearSorting() => SortInfo.Clear();
 		public void BeginUpdate() => lockCount++;
 		public void EndUpdate() => EndInit();
 

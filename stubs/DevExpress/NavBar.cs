@@ -27,9 +27,6 @@ namespace DevExpress.XtraNavBar
 		public string Name { get; set; } = "";
 		public string Caption { get => caption; set { caption = value ?? ""; OnChanged(); } }
 		public object Tag { get; set; }
-		public string Hint { get; set; } = "";
-		public Image SmallImage { get; set; }
-		public Image LargeImage { get; set; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 	}
 
@@ -92,10 +89,8 @@ namespace DevExpress.XtraNavBar
 	public class OptionsNavPane
 	{
 		public int ExpandedWidth { get; set; }
-		public bool ShowExpandButton { get; set; } = true;
 	}
 
-	public enum NavBarViewKind { Default, ExplorerBar, NavigationPane, SideBar }
 
 	// Lists each visible group as a caption row (click toggles Expanded) followed by its links when expanded.
 	public class NavBarControl : Panel, ISupportInitialize
@@ -103,7 +98,6 @@ namespace DevExpress.XtraNavBar
 		int updateCount;
 		bool dirty, pending;
 		NavBarGroup activeGroup;
-		public event EventHandler ActiveGroupChanged;
 
 		public NavBarControl()
 		{
@@ -116,9 +110,8 @@ namespace DevExpress.XtraNavBar
 		public NavGroupCollection Groups { get; } = new NavGroupCollection();
 		public NavItemCollection Items { get; } = new NavItemCollection();
 		public OptionsNavPane OptionsNavPane { get; } = new OptionsNavPane();
-		public NavBarViewKind PaintStyleKind { get; set; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
-		public NavBarGroup ActiveGroup { get => activeGroup; set { activeGroup = value; ActiveGroupChanged?.Invoke(this, EventArgs.Empty); } }
+		public NavBarGroup ActiveGroup { get => activeGroup; set => activeGroup = value; }
 
 		void ElementChanged(object sender, EventArgs e) => Refill();
 		public void BeginUpdate() => updateCount++;
@@ -171,7 +164,6 @@ namespace DevExpress.XtraNavBar
 					item.Click += (s, e) => OnClick(e);
 					item.MouseClick += (s, e) => OnMouseClick(e);
 					row.Controls.Add(item);
-					if (l.Item.SmallImage != null) row.Controls.Add(new PictureBox { Image = l.Item.SmallImage, SizeMode = PictureBoxSizeMode.Zoom, Bounds = new Rectangle(0, 3, 16, 16) });
 					rows.Add(row);
 				}
 			}

@@ -29,13 +29,10 @@ namespace DevExpress.XtraWaitForm
 
 		public string Caption { get => caption; set { caption = value ?? ""; Invalidate(); } }
 		public string Description { get => description; set { description = value ?? ""; Invalidate(); } }
-		public bool ShowCaption { get; set; } = true;
-		public bool ShowDescription { get; set; } = true;
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
 		public AppearanceObject AppearanceDescription { get; } = new AppearanceObject();
 		public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
-		public int AnimationToTextDistance { get; set; } = 8;
 
 		protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); timer.Enabled = Visible; }
 		protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); timer.Enabled = Visible; }
@@ -49,12 +46,12 @@ namespace DevExpress.XtraWaitForm
 			var ring = new Rectangle(6, (Height - d) / 2, d, d);
 			using (var bg = new Pen(Color.LightGray, 4)) g.DrawEllipse(bg, ring);
 			using (var fg = new Pen(Color.SteelBlue, 4)) g.DrawArc(fg, ring, angle, 90);
-			var x = ring.Right + AnimationToTextDistance;
+			var x = ring.Right + 8;
 			var capFont = AppearanceCaption.HasFont ? AppearanceCaption.Font : new Font(Font.FontFamily, 11f);
 			var descFont = AppearanceDescription.HasFont ? AppearanceDescription.Font : Font;
-			var y = ShowDescription ? Height / 2 - capFont.Height : (Height - capFont.Height) / 2;
-			if (ShowCaption) TextRenderer.DrawText(g, caption, capFont, new Point(x, y), AppearanceCaption.ForeColor.IsEmpty ? ForeColor : AppearanceCaption.ForeColor);
-			if (ShowDescription) TextRenderer.DrawText(g, description, descFont, new Point(x, Height / 2 + 2), AppearanceDescription.ForeColor.IsEmpty ? ForeColor : AppearanceDescription.ForeColor);
+			var y = Height / 2 - capFont.Height;
+			TextRenderer.DrawText(g, caption, capFont, new Point(x, y), AppearanceCaption.ForeColor.IsEmpty ? ForeColor : AppearanceCaption.ForeColor);
+			TextRenderer.DrawText(g, description, descFont, new Point(x, Height / 2 + 2), AppearanceDescription.ForeColor.IsEmpty ? ForeColor : AppearanceDescription.ForeColor);
 		}
 	}
 
@@ -63,7 +60,6 @@ namespace DevExpress.XtraWaitForm
 		public WaitForm() { FormBorderStyle = FormBorderStyle.None; ShowInTaskbar = false; StartPosition = FormStartPosition.CenterScreen; }
 		public virtual void SetCaption(string caption) { var p = Controls.OfType<ProgressPanel>().FirstOrDefault(); if (p != null) p.Caption = caption; }
 		public virtual void SetDescription(string description) { var p = Controls.OfType<ProgressPanel>().FirstOrDefault(); if (p != null) p.Description = description; }
-		public virtual void ProcessCommand(Enum cmd, object arg) { }
 	}
 }
 
@@ -90,7 +86,6 @@ namespace DevExpress.XtraSplashScreen
 		public Point SplashFormLocation { get; set; }
 		public int ClosingDelay { get; set; }
 		public bool IsSplashFormVisible => form != null && !form.IsDisposed;
-		public Type ActiveSplashFormType => formType;
 
 		public static void ShowForm(Type formType) => ShowForm(null, formType, true, true, true);
 		public static void ShowForm(Form parentForm, Type formType, bool useFadeIn, bool useFadeOut) => ShowForm(parentForm, formType, useFadeIn, useFadeOut, true);
@@ -162,7 +157,6 @@ namespace DevExpress.XtraSplashScreen
 
 		public void SetWaitFormCaption(string caption) => Send(f => { if (f is XtraWaitForm.WaitForm w) w.SetCaption(caption); else Panel(f)?.Let(p => p.Caption = caption); });
 		public void SetWaitFormDescription(string description) => Send(f => { if (f is XtraWaitForm.WaitForm w) w.SetDescription(description); else Panel(f)?.Let(p => p.Description = description); });
-		public void SendCommand(Enum cmd, object arg) => Send(f => (f as XtraWaitForm.WaitForm)?.ProcessCommand(cmd, arg));
 
 		static XtraWaitForm.ProgressPanel Panel(Control c)
 		{

@@ -10,7 +10,6 @@ namespace DevExpress.Utils
 	public enum DefaultBoolean { True, False, Default }
 	public enum FormatType { None, Numeric, DateTime, Custom }
 	public enum HorzAlignment { Default, Near, Center, Far }
-	public enum VertAlignment { Default, Top, Center, Bottom }
 	public enum WordWrap { Default, Wrap, NoWrap }
 	public enum ToolTipIconType { None, Application, Asterisk, Error, Exclamation, Hand, Information, Question, Warning, WindLogo }
 
@@ -32,7 +31,6 @@ namespace DevExpress.Utils
 	{
 		public WordWrap WordWrap { get; set; }
 		public HorzAlignment HAlignment { get; set; }
-		public VertAlignment VAlignment { get; set; }
 	}
 
 	public class AppearanceOptions
@@ -41,14 +39,12 @@ namespace DevExpress.Utils
 		public bool UseForeColor { get; set; }
 		public bool UseFont { get; set; }
 		public bool UseTextOptions { get; set; }
-		public bool UseBorderColor { get; set; }
-		public bool UseImage { get; set; }
 	}
 
 	// Looks of a control or item; Changed lets the owner apply the values to the WinForms control.
 	public class AppearanceObject
 	{
-		Color backColor = Color.Empty, backColor2 = Color.Empty, foreColor = Color.Empty, borderColor = Color.Empty;
+		Color backColor = Color.Empty, backColor2 = Color.Empty, foreColor = Color.Empty;
 		Font font;
 		public event EventHandler Changed;
 		public AppearanceOptions Options { get; } = new AppearanceOptions();
@@ -56,7 +52,6 @@ namespace DevExpress.Utils
 		public Color BackColor { get => backColor; set { backColor = value; Options.UseBackColor = true; OnChanged(); } }
 		public Color BackColor2 { get => backColor2; set { backColor2 = value; OnChanged(); } }
 		public Color ForeColor { get => foreColor; set { foreColor = value; Options.UseForeColor = true; OnChanged(); } }
-		public Color BorderColor { get => borderColor; set { borderColor = value; OnChanged(); } }
 		public Font Font { get => font ?? Control.DefaultFont; set { font = value; Options.UseFont = value != null; OnChanged(); } }
 		public bool HasFont => font != null;
 		void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
@@ -161,7 +156,6 @@ namespace DevExpress.LookAndFeel
 		public string SkinName { get; set; } = "";
 		public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
 		public bool UseDefaultLookAndFeel { get; set; } = true;
-		public bool UseWindowsXPTheme { get; set; }
 		public void SetSkinStyle(string skinName) { SkinName = skinName; Style = LookAndFeelStyle.Skin; }
 	}
 

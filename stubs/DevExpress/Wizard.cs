@@ -18,7 +18,6 @@ namespace DevExpress.XtraWizard
 		public Direction Direction { get; }
 		public bool Valid { get; set; } = true;
 		public string ErrorText { get; set; } = "";
-		public Utils.ToolTipIconType ErrorIconType { get; set; }
 	}
 
 	public delegate void WizardPageValidatingEventHandler(object sender, WizardPageValidatingEventArgs e);
@@ -48,12 +47,8 @@ namespace DevExpress.XtraWizard
 		string text = "";
 		public event WizardPageValidatingEventHandler PageValidating;
 		public event EventHandler PageInit;
-		public event EventHandler PageCommit;
 		public BaseWizardPage() { Visible = false; }
 		public override string Text { get => text; set { text = value ?? ""; (Parent as WizardControl)?.UpdateChrome(); } }
-		public bool AllowNext { get; set; } = true;
-		public bool AllowBack { get; set; } = true;
-		public bool AllowCancel { get; set; } = true;
 		public WizardControl Owner => Parent as WizardControl;
 		internal bool Validate(Direction d)
 		{
@@ -63,7 +58,6 @@ namespace DevExpress.XtraWizard
 			return e.Valid;
 		}
 		internal void RaiseInit() => PageInit?.Invoke(this, EventArgs.Empty);
-		internal void RaiseCommit() => PageCommit?.Invoke(this, EventArgs.Empty);
 	}
 
 	public class WizardPage : BaseWizardPage
@@ -120,15 +114,13 @@ namespace DevExpress.XtraWizard
 		readonly Label description = new Label { Location = new Point(24, 30), AutoSize = false, Height = 30 };
 		readonly PictureBox picture = new PictureBox { Dock = DockStyle.Right, Width = 64, SizeMode = PictureBoxSizeMode.Zoom };
 		readonly Panel footer = new Panel { Dock = DockStyle.Bottom, Height = 44 };
-		readonly Button back = new Button { Size = new Size(80, 26) }, next = new Button { Size = new Size(80, 26) }, cancel = new Button { Size = new Size(80, 26) };
+		readonly Button back = new Button { Size = new Size(80, 26), Text = "< &Back" }, next = new Button { Size = new Size(80, 26) }, cancel = new Button { Size = new Size(80, 26), Text = "Cancel" };
 		BaseWizardPage selected;
-		bool initializing;
+		bool initializing, initPending;
 		public event WizardPageChangingEventHandler SelectedPageChanging;
 		public event WizardPageChangedEventHandler SelectedPageChanged;
 		public event CancelEventHandler FinishClick;
 		public event CancelEventHandler CancelClick;
-		public event EventHandler NextClick;
-		public event EventHandler PrevClick;
 
 		public WizardControl()
 		{
@@ -138,8 +130,8 @@ namespace DevExpress.XtraWizard
 			header.Controls.Add(title);
 			header.Controls.Add(description);
 			footer.Controls.AddRange(new Control[] { back, next, cancel });
-			back.Click += (s, e) => { PrevClick?.Invoke(this, e); Go(Direction.Backward); };
-			next.Click += (s, e) => { NextClick?.Invoke(this, e); Go(Direction.Forward); };
+			back.Click += (s, e) => Go(Direction.Backward);
+			next.Click += (s, e) => Go(Direction.Forward);
 			cancel.Click += (s, e) => DoCancel();
 			Controls.Add(header);
 			Controls.Add(footer);
@@ -148,10 +140,6 @@ namespace DevExpress.XtraWizard
 
 		public WizardPageCollection Pages { get; }
 		public Image Image { get => picture.Image; set => picture.Image = value; }
-		public string CancelText { get => cancel.Text; set => cancel.Text = value; }
-		public string NextText { get; set; } = "&Next >";
-		public string PreviousText { get => back.Text; set => back.Text = value; }
-		public string FinishText { get; set; } = "&Finish";
 		public int SelectedPageIndex { get => Pages.IndexOf(selected); set => SelectedPage = value >= 0 && value < Pages.Count ? Pages[value] : null; }
 		public Utils.AppearanceObject Appearance { get; } = new Utils.AppearanceObject();
 		public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
@@ -171,8 +159,23 @@ namespace DevExpress.XtraWizard
 		{
 			if (!Controls.Contains(page)) Controls.Add(page);
 			page.Visible = false;
-			if (selected == null && !initializing) ChangeTo(page, Direction.Forward);
+			if (selected == null && !initializing) SelectFirst();
 			PerformLayout();
+		}
+
+		// The first page is shown without page-change events; its PageInit comes once the wizard is on screen.
+		void SelectFirst()
+		{
+			selected = Pages[0];
+			foreach (var p in Pages) p.Visible = p == selected;
+			UpdateChrome();
+			if (IsHandleCreated) selected.RaiseInit(); else initPending = true;
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			if (initPending) { initPending = false; BeginInvoke(new Action(() => selected?.RaiseInit())); }
 		}
 
 		void ChangeTo(BaseWizardPage page, Direction dir)
@@ -182,7 +185,6 @@ namespace DevExpress.XtraWizard
 			SelectedPageChanging?.Invoke(this, changing);
 			if (changing.Cancel || changing.Page == null) return;
 			page = changing.Page;
-			prev?.RaiseCommit();
 			selected = page;
 			foreach (var p in Pages) p.Visible = p == page;
 			UpdateChrome();
@@ -223,12 +225,8 @@ namespace DevExpress.XtraWizard
 			title.Text = selected.Text;
 			description.Text = (selected as WizardPage)?.DescriptionText ?? "";
 			header.Visible = selected is WizardPage;
-			back.Enabled = i > 0 && selected.AllowBack;
-			next.Enabled = selected.AllowNext;
-			cancel.Enabled = selected.AllowCancel;
-			next.Text = last ? FinishText : NextText;
-			if (string.IsNullOrEmpty(back.Text)) back.Text = "< &Back";
-			if (string.IsNullOrEmpty(cancel.Text)) cancel.Text = "Cancel";
+			back.Enabled = i > 0;
+			next.Text = last ? "&Finish" : "&Next >";
 			foreach (Control c in Controls) if (!(c is BaseWizardPage) && c != header && c != footer) c.BringToFront();
 			PerformLayout();
 		}
@@ -256,7 +254,7 @@ namespace DevExpress.XtraWizard
 		public void EndInit()
 		{
 			initializing = false;
-			if (selected == null && Pages.Count > 0) ChangeTo(Pages[0], Direction.Forward);
+			if (selected == null && Pages.Count > 0) SelectFirst();
 		}
 	}
 }

@@ -369,7 +369,6 @@ namespace DevExpress.XtraEditors
 			base.ApplyProperties();
 			combo.MaxDropDownItems = Math.Max(1, Properties.DropDownRows);
 			combo.Sorted = Properties.Sorted;
-			combo.Enabled = true;
 		}
 	}
 

@@ -103,8 +103,10 @@ namespace DevExpress.XtraBars
 		}
 	}
 
-	public class PopupMenu : Component
+	public class PopupMenu : Component, ISupportInitialize
 	{
+		public void BeginInit() { }
+		public void EndInit() { }
 		public PopupMenu() { }
 		public PopupMenu(IContainer container) { container?.Add(this); }
 		public string Name { get; set; } = "";
@@ -207,7 +209,7 @@ namespace DevExpress.XtraBars.Ribbon
 		public RibbonControl()
 		{
 			Dock = DockStyle.Top;
-			Height = 128;
+			Height = 140;
 			Controls.Add(tabs);
 			ExpandCollapseItem = new BarButtonItem { Name = "ExpandCollapseItem" };
 			Pages.Changed += (s, e) => Rebuild();

@@ -265,7 +265,7 @@ namespace DevExpress.XtraEditors.Repository
 			Columns.Clear();
 			var list = System.Windows.Forms.ListBindingHelper.GetList(dataSource) as IList;
 			if (list == null) return;
-			foreach (PropertyDescriptor p in System.Windows.Forms.ListBindingHelper.GetListItemProperties(list))
+			foreach (PropertyDescriptor p in ListItems.Properties(list))
 				Columns.Add(new LookUpColumnInfo(p.Name));
 		}
 	}

@@ -318,26 +318,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 			object list = src == null ? null : ListBindingHelper.GetList(src, GridControl.DataMember);
 			rows = list as IList ?? (list is IEnumerable en && !(list is string) ? en.Cast<object>().ToList() : (IList)new List<object>());
 			if (rows is IBindingList bl) bl.ListChanged += ListChanged;
-			if (Columns.Count == 0 && rows.Count > 0 || Columns.Count == 0 && list is ITypedList) PopulateColumns();
 			LayoutChanged();
 		}
 
 		void ListChanged(object sender, ListChangedEventArgs e) { if (e.ListChangedType != ListChangedType.ItemChanged) LayoutChanged(); else Table?.Invalidate(); }
 
-		public void PopulateColumns()
-		{
-			var i = 0;
-			foreach (PropertyDescriptor p in ItemProperties())
-				if (p.PropertyType == typeof(string) || p.PropertyType.IsValueType)
-					Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, Visible = true, VisibleIndex = i++ });
-		}
-
-		PropertyDescriptorCollection ItemProperties()
-		{
-			var src = GridControl?.DataSource;
-			if (rows.Count > 0 && rows[0] != null && !(rows is ITypedList)) return TypeDescriptor.GetProperties(rows[0]);
-			return src == null ? PropertyDescriptorCollection.Empty : ListBindingHelper.GetListItemProperties(src, GridControl.DataMember, null);
-		}
+		PropertyDescriptorCollection ItemProperties() => Utils.ListItems.Properties(rows);
 
 		// Rebuilds the DataGridView's columns and row count; called after every change of columns, sorting or data.
 		internal void LayoutChanged()

@@ -64,6 +64,18 @@ namespace DevExpress.Utils
 		}
 	}
 
+	// Properties of a list's items: from ITypedList, the first item, or the list's item type.
+	internal static class ListItems
+	{
+		public static PropertyDescriptorCollection Properties(System.Collections.IList list)
+		{
+			if (list is ITypedList typed) return typed.GetItemProperties(null);
+			if (list.Count > 0 && list[0] != null) return TypeDescriptor.GetProperties(list[0]);
+			var indexer = list.GetType().GetProperty("Item", new[] { typeof(int) });
+			return indexer == null || indexer.PropertyType == typeof(object) ? PropertyDescriptorCollection.Empty : TypeDescriptor.GetProperties(indexer.PropertyType);
+		}
+	}
+
 	public class ToolTipItem
 	{
 		public string Text { get; set; } = "";

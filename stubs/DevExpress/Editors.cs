@@ -231,7 +231,23 @@ namespace DevExpress.XtraEditors
 			textBox.TextChanged += TextBoxTextChanged;
 			textBox.KeyPress += MaskKeyPress;
 			if (!multiline) Size = new Size(100, 20);
+			prompt.Click += (s, e) => textBox.Focus();
+			textBox.GotFocus += (s, e) => ShowPrompt();
+			textBox.LostFocus += (s, e) => ShowPrompt();
+			Controls.Add(prompt);
+			prompt.BringToFront();
 		}
+
+		// Properties.NullValuePrompt: grey text over the empty box while it has no focus.
+		readonly Label prompt = new Label { ForeColor = SystemColors.GrayText, AutoSize = false, Visible = false, UseMnemonic = false };
+		void ShowPrompt()
+		{
+			prompt.Text = Properties.NullValuePrompt;
+			prompt.BackColor = textBox.BackColor;
+			prompt.SetBounds(3, 2, Math.Max(0, Width - 6), Math.Max(0, Math.Min(Height, 20) - 4));
+			prompt.Visible = prompt.Text.Length > 0 && textBox.Text.Length == 0 && !textBox.Focused;
+		}
+		protected override void OnResize(EventArgs e) { base.OnResize(e); ShowPrompt(); }
 
 		protected override RepositoryItem CreateProperties() => new RepositoryItemTextEdit();
 		public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
@@ -250,6 +266,7 @@ namespace DevExpress.XtraEditors
 				if (!UserChanged(textBox.Text, !settingText)) { var pos = textBox.SelectionStart; textBox.Text = lastText; textBox.SelectionStart = Math.Min(pos, lastText.Length); return; }
 				lastText = textBox.Text;
 			}
+			ShowPrompt();
 			OnTextChanged(e);
 		}
 
@@ -272,6 +289,7 @@ namespace DevExpress.XtraEditors
 			textBox.UseSystemPasswordChar = p.UseSystemPasswordChar;
 			textBox.PasswordChar = p.PasswordChar;
 			textBox.MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
+			ShowPrompt();
 		}
 
 		protected override void ApplyBorder(BorderStyles style) => textBox.BorderStyle = style == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;

@@ -1,0 +1,633 @@
+-- Seed of the SQL Server stand-in (stubs/SqlServer, a stand-in for local runs and tests, not SQL Server):
+-- the host Wawi tables and views the program reads, as plain SQLite tables. Columns are read off the table
+-- and view classes in 010_DraderelWawiJTL (RegisterColumns): k* int keys, c* text, n* int, f* decimal,
+-- d* datetime, b* bit. The key column of a table with an id is INTEGER PRIMARY KEY AUTOINCREMENT, so inserts
+-- without a key get one. tBestellung, tKunde, tAdresse, tLaufendeNummern and tKategorieShop have no class
+-- here: their columns come from the procedure parameters and callers (Procedures/Wawi.cs, JtlConnector.4.cs).
+-- Table-valued parameters of Kunde.spKunde*/spAdresse* fill tKunde/tAdresse by column position in this order.
+-- Host views are plain tables here; the program's own draderel_* objects are not seeded.
+CREATE TABLE IF NOT EXISTS [tArtikel] (
+	[kArtikel] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cArtNr] NVARCHAR(255) COLLATE NOCASE,
+	[fVKNetto] DECIMAL(25,13),
+	[fUVP] DECIMAL(25,13),
+	[cAnmerkung] NVARCHAR(255) COLLATE NOCASE,
+	[cPreisliste] NVARCHAR(255) COLLATE NOCASE,
+	[cAktiv] NVARCHAR(255) COLLATE NOCASE,
+	[nLagerbestand] INT,
+	[nMindestbestellmaenge] INT,
+	[cBarcode] NVARCHAR(255) COLLATE NOCASE,
+	[cErloeskonto] NVARCHAR(255) COLLATE NOCASE,
+	[cTopArtikel] NVARCHAR(255) COLLATE NOCASE,
+	[cInet] NVARCHAR(255) COLLATE NOCASE,
+	[cDelInet] NVARCHAR(255) COLLATE NOCASE,
+	[fGewicht] DECIMAL(25,13),
+	[cNeu] NVARCHAR(255) COLLATE NOCASE,
+	[cLagerArtikel] NVARCHAR(255) COLLATE NOCASE,
+	[cTeilbar] NVARCHAR(255) COLLATE NOCASE,
+	[cLagerAktiv] NVARCHAR(255) COLLATE NOCASE,
+	[cLagerKleinerNull] NVARCHAR(255) COLLATE NOCASE,
+	[nMidestbestand] INT,
+	[fEKNetto] DECIMAL(25,13),
+	[fEbayPreis] DECIMAL(25,13),
+	[cLagerVariation] NVARCHAR(255) COLLATE NOCASE,
+	[nDelete] INT,
+	[dMod] DATETIME,
+	[fPackeinheit] DECIMAL(25,13),
+	[nVPE] INT,
+	[fVPEWert] DECIMAL(25,13),
+	[cSuchbegriffe] NVARCHAR(255) COLLATE NOCASE,
+	[cTaric] NVARCHAR(255) COLLATE NOCASE,
+	[cHerkunftsland] NVARCHAR(255) COLLATE NOCASE,
+	[kSteuerklasse] INT,
+	[dErstelldatum] DATETIME,
+	[dErscheinungsdatum] DATETIME,
+	[nSort] INT,
+	[kVersandklasse] INT,
+	[fArtGewicht] DECIMAL(25,13),
+	[cHAN] NVARCHAR(255) COLLATE NOCASE,
+	[cSerie] NVARCHAR(255) COLLATE NOCASE,
+	[cISBN] NVARCHAR(255) COLLATE NOCASE,
+	[cUNNummer] NVARCHAR(255) COLLATE NOCASE,
+	[cGefahrnr] NVARCHAR(255) COLLATE NOCASE,
+	[cASIN] NVARCHAR(255) COLLATE NOCASE,
+	[kEigenschaftKombi] INT,
+	[kVaterArtikel] INT,
+	[nIstVater] INT,
+	[nIstMindestbestand] INT,
+	[fAbnahmeintervall] DECIMAL(25,13),
+	[kStueckliste] INT,
+	[cUPC] NVARCHAR(255) COLLATE NOCASE,
+	[kWarengruppe] INT,
+	[cEPID] NVARCHAR(255) COLLATE NOCASE,
+	[nMHD] INT,
+	[nCharge] INT,
+	[nNichtBestellbar] INT,
+	[fAmazonVK] DECIMAL(25,13),
+	[nPufferTyp] INT,
+	[nPuffer] INT,
+	[nProzentualePreisStaffelAktiv] INT,
+	[nSeriennummernVerfolgung] INT,
+	[kHersteller] INT,
+	[kLieferStatus] INT,
+	[kMassEinheit] INT,
+	[fMassMenge] DECIMAL(25,13),
+	[kGrundPreisEinheit] INT,
+	[fGrundpreisMenge] DECIMAL(25,13),
+	[fBreite] DECIMAL(25,13),
+	[fHoehe] DECIMAL(25,13),
+	[fLaenge] DECIMAL(25,13),
+	[kVPEEinheit] INT,
+	[nLiefertageWennAusverkauft] INT,
+	[kVerkaufsEinheit] INT,
+	[nBearbeitungszeit] INT,
+	[dZulaufVerfuegbarAm] DATETIME,
+	[nAutomatischeLiefertageberechnung] INT,
+	[fLetzterEK] DECIMAL(25,13),
+	[dLetzterEK] DATETIME,
+	[kBenutzerLetzteAenderung] INT,
+	[nZulaufVerfuegbarMenge] INT,
+	[dNeuImSortiment] DATETIME,
+	[nEbayAbgleich] INT,
+	[cAmazonFNSKU] NVARCHAR(255) COLLATE NOCASE,
+	[kZustand] INT,
+	[cJfpid] NVARCHAR(255) COLLATE NOCASE,
+	[nPaketlaufzeitMin] INT,
+	[nPaketlaufzeitMax] INT
+);
+CREATE TABLE IF NOT EXISTS [tArtikelAttribut] (
+	[kArtikelAttribut] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[kAttribut] INT,
+	[kShop] INT
+);
+CREATE TABLE IF NOT EXISTS [tArtikelAttributSprache] (
+	[kArtikelAttribut] INT,
+	[kSprache] INT,
+	[cWertVarchar] NVARCHAR(255) COLLATE NOCASE,
+	[nWertInt] INT,
+	[fWertDecimal] DECIMAL(25,13),
+	[dWertDateTime] DATETIME
+);
+CREATE TABLE IF NOT EXISTS [tArtikelBeschreibung] (
+	[kArtikel] INT,
+	[kSprache] INT,
+	[kPlattform] INT,
+	[kShop] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cBeschreibung] NVARCHAR(255) COLLATE NOCASE,
+	[cKurzBeschreibung] NVARCHAR(255) COLLATE NOCASE,
+	[cUrlPfad] NVARCHAR(255) COLLATE NOCASE,
+	[cTitleTag] NVARCHAR(255) COLLATE NOCASE,
+	[cMetaKeywords] NVARCHAR(255) COLLATE NOCASE,
+	[cMetaDescription] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tArtikelbildPlattform] (
+	[kArtikelbildPlattform] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kBild] INT,
+	[kArtikel] INT,
+	[kPlattform] INT,
+	[kShop] INT,
+	[nNr] INT,
+	[nInet] INT,
+	[kEbayUser] INT,
+	[cBildname] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tArtikelShop] (
+	[kArtikel] INT,
+	[kShop] INT,
+	[cInet] NVARCHAR(255) COLLATE NOCASE,
+	[cDelInet] NVARCHAR(255) COLLATE NOCASE,
+	[nAktion] INT,
+	[nInBearbeitung] INT
+);
+CREATE TABLE IF NOT EXISTS [tAttribut] (
+	[kAttribut] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[nIstMehrsprachig] INT,
+	[nIstFreifeld] INT,
+	[nSortierung] INT,
+	[cBeschreibung] NVARCHAR(255) COLLATE NOCASE,
+	[nBezugstyp] INT,
+	[nAusgabeweg] INT,
+	[nIstStandard] INT,
+	[kFeldTyp] INT,
+	[cRegEx] NVARCHAR(255) COLLATE NOCASE,
+	[cGruppeName] NVARCHAR(255) COLLATE NOCASE,
+	[nReadOnly] INT
+);
+CREATE TABLE IF NOT EXISTS [tAttributShop] (
+	[kAttribut] INT,
+	[kShop] INT
+);
+CREATE TABLE IF NOT EXISTS [tAttributSprache] (
+	[kAttribut] INT,
+	[kSprache] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cWertListe] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tbenutzer] (
+	[kBenutzer] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cLogin] NVARCHAR(255) COLLATE NOCASE,
+	[cPasswort] NVARCHAR(255) COLLATE NOCASE,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[kFirma] INT,
+	[cTel] NVARCHAR(255) COLLATE NOCASE,
+	[cEMail] NVARCHAR(255) COLLATE NOCASE,
+	[cAbteilung] NVARCHAR(255) COLLATE NOCASE,
+	[cFax] NVARCHAR(255) COLLATE NOCASE,
+	[cMobil] NVARCHAR(255) COLLATE NOCASE,
+	[cHinweis] NVARCHAR(255) COLLATE NOCASE,
+	[iSalt] INT
+);
+CREATE TABLE IF NOT EXISTS [tbenutzerrechte] (
+	[kBenutzerRechte] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kBenutzer] INT,
+	[nRechte] INT
+);
+CREATE TABLE IF NOT EXISTS [tbestelleigenschaft] (
+	[kBestellEigenschaft] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kEigenschaftWert] INT,
+	[kBestellPos] INT,
+	[kArtikel] INT,
+	[fNettoPreis] DECIMAL(25,13),
+	[cWert] NVARCHAR(255) COLLATE NOCASE,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[kEigenschaft] INT
+);
+CREATE TABLE IF NOT EXISTS [tbestellpos] (
+	[kBestellPos] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[tArtikel_kArtikel] INT,
+	[tBestellung_kBestellung] INT,
+	[fVKPreis] DECIMAL(25,13),
+	[fMwSt] DECIMAL(25,13),
+	[nAnzahl] INT,
+	[fRabatt] DECIMAL(25,13),
+	[cString] NVARCHAR(255) COLLATE NOCASE,
+	[fVKNetto] DECIMAL(25,13),
+	[cArtNr] NVARCHAR(255) COLLATE NOCASE,
+	[nType] INT,
+	[cHinweis] NVARCHAR(255) COLLATE NOCASE,
+	[nHatUpload] INT,
+	[cUnique] NVARCHAR(255) COLLATE NOCASE,
+	[kKonfigitem] INT,
+	[nDropshipping] INT,
+	[fEKNetto] DECIMAL(25,13),
+	[cOrderItemId] NVARCHAR(255) COLLATE NOCASE,
+	[cItemID] NVARCHAR(255) COLLATE NOCASE,
+	[cTransactionID] NVARCHAR(255) COLLATE NOCASE,
+	[kAmazonBestellungPos] INT,
+	[nSort] INT,
+	[kBestellStueckliste] INT,
+	[cStringStandard] NVARCHAR(255) COLLATE NOCASE,
+	[cEinheit] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [teinstellungen] (
+	[kEinstellungen] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cKopfPic] NVARCHAR(255) COLLATE NOCASE,
+	[cDrucker] NVARCHAR(255) COLLATE NOCASE,
+	[fMwSt] DECIMAL(25,13),
+	[nZahlungsziel] INT,
+	[cFax] NVARCHAR(255) COLLATE NOCASE,
+	[cLagerbestand] NVARCHAR(255) COLLATE NOCASE,
+	[cLootSize] NVARCHAR(255) COLLATE NOCASE,
+	[cLagerKleinerNull] NVARCHAR(255) COLLATE NOCASE,
+	[cFaxParam] NVARCHAR(255) COLLATE NOCASE,
+	[cRechnung2x] NVARCHAR(255) COLLATE NOCASE,
+	[cRechnungsDrucker] NVARCHAR(255) COLLATE NOCASE,
+	[cUSt] NVARCHAR(255) COLLATE NOCASE,
+	[cEtikettDrucker] NVARCHAR(255) COLLATE NOCASE,
+	[nRunden] INT,
+	[nLog] INT,
+	[cLogPfad] NVARCHAR(255) COLLATE NOCASE,
+	[cLieferschein2x] NVARCHAR(255) COLLATE NOCASE,
+	[nLagerAnzahl] INT,
+	[cBeschreibung] NVARCHAR(255) COLLATE NOCASE,
+	[nAuftragAendern] INT,
+	[nSNAbfragen] INT
+);
+CREATE TABLE IF NOT EXISTS [tFirmaUStIdNr] (
+	[kFirmaUStIdNr] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kFirma] INT,
+	[cLandISO] NVARCHAR(255) COLLATE NOCASE,
+	[cUStId] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tHintergrundDienst] (
+	[nSek] INT,
+	[nKeinShop] INT,
+	[nKundenupdate] INT,
+	[nAktiv] INT,
+	[nReDrucken] INT,
+	[nWebshopAuftrag] INT,
+	[nKeinEbay] INT,
+	[nEbaySmall] INT,
+	[nEbayAuftrag] INT,
+	[nKeinAmazon] INT,
+	[nAmazonAuftrag] INT,
+	[nEbayBestand] INT,
+	[nWaehrung] INT,
+	[nRepricer] INT,
+	[nRetourenErstellen] INT,
+	[nUpdateBilderBeschreibung] INT,
+	[nKeinFulfillment] INT,
+	[nKeinZahlungsabgleich] INT
+);
+CREATE TABLE IF NOT EXISTS [tOptions] (
+	[cKey] NVARCHAR(255) COLLATE NOCASE,
+	[cValue] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tPreisDetail] (
+	[kPreis] INT,
+	[nAnzahlAb] INT,
+	[fNettoPreis] DECIMAL(25,13),
+	[fProzent] DECIMAL(25,13)
+);
+CREATE TABLE IF NOT EXISTS [tPreis] (
+	[kPreis] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[kKundenGruppe] INT,
+	[kShop] INT,
+	[kKunde] INT
+);
+CREATE TABLE IF NOT EXISTS [tQueue] (
+	[kShop] INT,
+	[kPlattform] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[kWert] INT,
+	[nAction] INT,
+	[kOption1] INT,
+	[kOption2] INT,
+	[nInBearbeitung] INT
+);
+CREATE TABLE IF NOT EXISTS [trechnungsadresse] (
+	[kRechnungsAdresse] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kKunde] INT,
+	[cFirma] NVARCHAR(255) COLLATE NOCASE,
+	[cAnrede] NVARCHAR(255) COLLATE NOCASE,
+	[cTitel] NVARCHAR(255) COLLATE NOCASE,
+	[cVorname] NVARCHAR(255) COLLATE NOCASE,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cStrasse] NVARCHAR(255) COLLATE NOCASE,
+	[cPLZ] NVARCHAR(255) COLLATE NOCASE,
+	[cOrt] NVARCHAR(255) COLLATE NOCASE,
+	[cLand] NVARCHAR(255) COLLATE NOCASE,
+	[cTel] NVARCHAR(255) COLLATE NOCASE,
+	[cZusatz] NVARCHAR(255) COLLATE NOCASE,
+	[cAdressZusatz] NVARCHAR(255) COLLATE NOCASE,
+	[cPostID] NVARCHAR(255) COLLATE NOCASE,
+	[cMobil] NVARCHAR(255) COLLATE NOCASE,
+	[cMail] NVARCHAR(255) COLLATE NOCASE,
+	[cFax] NVARCHAR(255) COLLATE NOCASE,
+	[cBundesland] NVARCHAR(255) COLLATE NOCASE,
+	[cISO] NVARCHAR(255) COLLATE NOCASE,
+	[cKundenNr] NVARCHAR(255) COLLATE NOCASE,
+	[cZHaenden] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tReserviert] (
+	[kArtikel] INT,
+	[fAnzahl] DECIMAL(25,13),
+	[kKey] INT,
+	[kPlattform] INT,
+	[kBestellung] INT,
+	[fBestandReserviert] DECIMAL(25,13),
+	[fBestandReserviertEigen] DECIMAL(25,13)
+);
+CREATE TABLE IF NOT EXISTS [tShop] (
+	[kShop] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cAPIKey] NVARCHAR(255) COLLATE NOCASE,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cServerWeb] NVARCHAR(255) COLLATE NOCASE,
+	[cBenutzerWeb] NVARCHAR(255) COLLATE NOCASE,
+	[cPasswortWeb] NVARCHAR(255) COLLATE NOCASE,
+	[nHttpPut] INT,
+	[nShopAuftragsNr] INT,
+	[nGesperrt] INT,
+	[kFirma] INT,
+	[nAngebot] INT,
+	[kKategorie] INT,
+	[nTyp] INT,
+	[kAlterShop] INT
+);
+CREATE TABLE IF NOT EXISTS [tversandart] (
+	[kVersandArt] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[fPrice] DECIMAL(25,13),
+	[cAktiv] NVARCHAR(255) COLLATE NOCASE,
+	[cInet] NVARCHAR(255) COLLATE NOCASE,
+	[cZahlungsInfo] NVARCHAR(255) COLLATE NOCASE,
+	[fMwSt] DECIMAL(25,13),
+	[cDruckText] NVARCHAR(255) COLLATE NOCASE,
+	[fVKFreiAB] DECIMAL(25,13),
+	[cAuftragsText] NVARCHAR(255) COLLATE NOCASE,
+	[fZusatzGewicht] DECIMAL(25,13),
+	[nEigeneVersandart] INT,
+	[kMainVersandart] INT,
+	[nVerwiegePflicht] INT,
+	[nTrackingIDEingabePflicht] INT,
+	[nExpress] INT,
+	[cTrackingIDRegex] NVARCHAR(255) COLLATE NOCASE,
+	[nTrackingIDVon] INT,
+	[nTrackingIDBis] INT,
+	[nPrioritaet] INT,
+	[nEtikettenDrucken] INT,
+	[nEtikettenStartRueckfrage] INT,
+	[kEtikettenFormular] INT,
+	[nVersandMailSenden] INT,
+	[nVersandSchnittstelle] INT,
+	[cTrackingUrlTemplate] NVARCHAR(255) COLLATE NOCASE,
+	[cAmazonCarrierCode] NVARCHAR(255) COLLATE NOCASE,
+	[cEbayCarrierCode] NVARCHAR(255) COLLATE NOCASE,
+	[kVersanddatenExportVorlage] INT,
+	[kVersanddatenImportVorlage] INT,
+	[nAmazonPrime] INT,
+	[nVersanddienstleister] INT
+);
+CREATE TABLE IF NOT EXISTS [vLagerbestandEx] (
+	[kArtikel] INT,
+	[fLagerbestand] DECIMAL(25,13),
+	[fVerfuegbar] DECIMAL(25,13),
+	[fReserviert] DECIMAL(25,13),
+	[fVerfuegbarGesperrt] DECIMAL(25,13),
+	[fZulauf] DECIMAL(25,13),
+	[fAufEinkaufsliste] DECIMAL(25,13),
+	[dLieferdatum] DATETIME,
+	[fEigenerBestand] DECIMAL(25,13)
+);
+CREATE TABLE IF NOT EXISTS [vLagerbestandProLager] (
+	[kArtikel] INT,
+	[fBestand] DECIMAL(25,13),
+	[kWarenlager] INT
+);
+CREATE TABLE IF NOT EXISTS [vLieferscheinPosDetail] (
+	[kLieferschein] INT,
+	[kLieferscheinPos] INT,
+	[fAnzahl] DECIMAL(25,13),
+	[kWarenlager] INT,
+	[cWarenlagerName] NVARCHAR(255) COLLATE NOCASE,
+	[cWarenlagerplatzName] NVARCHAR(255) COLLATE NOCASE,
+	[cCharge] NVARCHAR(255) COLLATE NOCASE,
+	[dMHD] DATETIME
+);
+CREATE TABLE IF NOT EXISTS [vStandardArtikel] (
+	[kArtikel] INT,
+	[cArtNr] NVARCHAR(255) COLLATE NOCASE,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cAktiv] NVARCHAR(255) COLLATE NOCASE,
+	[cBarcode] NVARCHAR(255) COLLATE NOCASE,
+	[fEKNetto] DECIMAL(25,13),
+	[cHersteller] NVARCHAR(255) COLLATE NOCASE,
+	[dErscheinungsdatum] DATETIME,
+	[kVaterArtikel] INT,
+	[cLagerAktiv] NVARCHAR(255) COLLATE NOCASE,
+	[cLagerKleinerNull] NVARCHAR(255) COLLATE NOCASE,
+	[cHAN] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tArtikelSichtbarkeit] (
+	[kArtikel] INT,
+	[kKundenGruppe] INT,
+	[kShop] INT
+);
+CREATE TABLE IF NOT EXISTS [tfirma] (
+	[kFirma] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cUnternehmer] NVARCHAR(255) COLLATE NOCASE,
+	[cStrasse] NVARCHAR(255) COLLATE NOCASE,
+	[cPLZ] NVARCHAR(255) COLLATE NOCASE,
+	[cOrt] NVARCHAR(255) COLLATE NOCASE,
+	[cLand] NVARCHAR(255) COLLATE NOCASE,
+	[cTel] NVARCHAR(255) COLLATE NOCASE,
+	[cFax] NVARCHAR(255) COLLATE NOCASE,
+	[cEMail] NVARCHAR(255) COLLATE NOCASE,
+	[cWWW] NVARCHAR(255) COLLATE NOCASE,
+	[cBLZ] NVARCHAR(255) COLLATE NOCASE,
+	[cKontoNr] NVARCHAR(255) COLLATE NOCASE,
+	[cBank] NVARCHAR(255) COLLATE NOCASE,
+	[cUSTID] NVARCHAR(255) COLLATE NOCASE,
+	[cSteuerNr] NVARCHAR(255) COLLATE NOCASE,
+	[cInet] NVARCHAR(255) COLLATE NOCASE,
+	[cIntrashipKdNr] NVARCHAR(255) COLLATE NOCASE,
+	[cUPSKdNr] NVARCHAR(255) COLLATE NOCASE,
+	[cIBAN] NVARCHAR(255) COLLATE NOCASE,
+	[cBIC] NVARCHAR(255) COLLATE NOCASE,
+	[cKopfGrafik] NVARCHAR(255) COLLATE NOCASE,
+	[cFusszeile] NVARCHAR(255) COLLATE NOCASE,
+	[cKontoInhaber] NVARCHAR(255) COLLATE NOCASE,
+	[cAktiv] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tLieferschein] (
+	[kLieferschein] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kBestellung] INT,
+	[kBenutzer] INT,
+	[cLieferscheinNr] NVARCHAR(255) COLLATE NOCASE,
+	[cHinweis] NVARCHAR(255) COLLATE NOCASE,
+	[dMailVersand] DATETIME,
+	[dErstellt] DATETIME,
+	[dGedruckt] DATETIME,
+	[nFulfillment] INT,
+	[kLieferantenBestellung] INT
+);
+CREATE TABLE IF NOT EXISTS [tMandant] (
+	[kMandant] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cDB] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tMedienDatei] (
+	[kMedienDatei] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[cPfad] NVARCHAR(255) COLLATE NOCASE,
+	[cURL] NVARCHAR(255) COLLATE NOCASE,
+	[cKategorie] NVARCHAR(255) COLLATE NOCASE,
+	[cTyp] NVARCHAR(255) COLLATE NOCASE,
+	[nSort] INT
+);
+CREATE TABLE IF NOT EXISTS [tMedienDateiShop] (
+	[kMedienDatei] INT,
+	[kShop] INT,
+	[cInet] NVARCHAR(255) COLLATE NOCASE,
+	[cDelInet] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tMedienDateiSprache] (
+	[kMedienDatei] INT,
+	[kSprache] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cBeschreibung] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tBestellung] (
+	[kBestellung] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kRechnung] INT,
+	[kBenutzer] INT,
+	[kAdresse] INT,
+	[kText] INT,
+	[kKunde] INT,
+	[cBestellNr] NVARCHAR(255) COLLATE NOCASE,
+	[cType] NVARCHAR(255) COLLATE NOCASE,
+	[cAnmerkung] NVARCHAR(255) COLLATE NOCASE,
+	[dErstellt] DATETIME,
+	[nZahlungsziel] INT,
+	[kVersandArt] INT,
+	[fVersandBruttoPreis] DECIMAL(25,13),
+	[fRabatt] DECIMAL(25,13),
+	[kInetBestellung] INT,
+	[cVersandInfo] NVARCHAR(255) COLLATE NOCASE,
+	[dVersandt] DATETIME,
+	[cIdentCode] NVARCHAR(255) COLLATE NOCASE,
+	[cBeschreibung] NVARCHAR(255) COLLATE NOCASE,
+	[cInet] NVARCHAR(255) COLLATE NOCASE,
+	[dLieferdatum] DATETIME,
+	[kBestellHinweis] INT,
+	[cErloeskonto] NVARCHAR(255) COLLATE NOCASE,
+	[cWaehrung] NVARCHAR(255) COLLATE NOCASE,
+	[fFaktor] DECIMAL(25,13),
+	[kShop] INT,
+	[kFirma] INT,
+	[kLogistik] INT,
+	[nPlatform] INT,
+	[kSprache] INT,
+	[fGutschein] DECIMAL(25,13),
+	[dGedruckt] DATETIME,
+	[dMailVersandt] DATETIME,
+	[cInetBestellnr] NVARCHAR(255) COLLATE NOCASE,
+	[kZahlungsArt] INT,
+	[kLieferAdresse] INT,
+	[kRechnungsAdresse] INT,
+	[nIGL] INT,
+	[nUStFrei] INT,
+	[cStatus] NVARCHAR(255) COLLATE NOCASE,
+	[dVersandMail] DATETIME,
+	[dZahlungsMail] DATETIME,
+	[cUserName] NVARCHAR(255) COLLATE NOCASE,
+	[cVerwendungszweck] NVARCHAR(255) COLLATE NOCASE,
+	[fSkonto] DECIMAL(25,13),
+	[kColor] INT,
+	[nStorno] INT,
+	[cModulID] NVARCHAR(255) COLLATE NOCASE,
+	[nZahlungsTyp] INT,
+	[nHatUpload] INT,
+	[fZusatzGewicht] DECIMAL(25,13),
+	[nKomplettAusgeliefert] INT,
+	[dBezahlt] DATETIME,
+	[kSplitBestellung] INT,
+	[cPUIZahlungsdaten] NVARCHAR(255) COLLATE NOCASE,
+	[nPrio] INT,
+	[cVersandlandISO] NVARCHAR(255) COLLATE NOCASE,
+	[cUstId] NVARCHAR(255) COLLATE NOCASE,
+	[nPremium] INT,
+	[kRueckhalteGrund] INT,
+	[cJfoid] NVARCHAR(255) COLLATE NOCASE,
+	[kFulfillmentLieferant] INT,
+	[cKundenauftragsnummer] NVARCHAR(255) COLLATE NOCASE,
+	[cAmazonServiceLevel] NVARCHAR(255) COLLATE NOCASE,
+	[nIstReadOnly] INT,
+	[nIstExterneRechnung] INT,
+	[cKampagne] NVARCHAR(255) COLLATE NOCASE,
+	[cKampagneParam] NVARCHAR(255) COLLATE NOCASE,
+	[cKampagneName] NVARCHAR(255) COLLATE NOCASE,
+	[cUserAgent] NVARCHAR(255) COLLATE NOCASE,
+	[cReferrer] NVARCHAR(255) COLLATE NOCASE,
+	[nMaxLiefertage] INT
+);
+CREATE TABLE IF NOT EXISTS [tKunde] (
+	[kKunde] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cKundenNr] NVARCHAR(255) COLLATE NOCASE,
+	[kKundenGruppe] INT,
+	[cDebitorennr] NVARCHAR(255) COLLATE NOCASE,
+	[cEMail] NVARCHAR(255) COLLATE NOCASE,
+	[cFirma] NVARCHAR(255) COLLATE NOCASE,
+	[cAnrede] NVARCHAR(255) COLLATE NOCASE,
+	[cTitel] NVARCHAR(255) COLLATE NOCASE,
+	[cVorname] NVARCHAR(255) COLLATE NOCASE,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cStrasse] NVARCHAR(255) COLLATE NOCASE,
+	[cPLZ] NVARCHAR(255) COLLATE NOCASE,
+	[cOrt] NVARCHAR(255) COLLATE NOCASE,
+	[cLand] NVARCHAR(255) COLLATE NOCASE,
+	[cTel] NVARCHAR(255) COLLATE NOCASE,
+	[cZusatz] NVARCHAR(255) COLLATE NOCASE,
+	[cAdressZusatz] NVARCHAR(255) COLLATE NOCASE,
+	[cPostID] NVARCHAR(255) COLLATE NOCASE,
+	[cMobil] NVARCHAR(255) COLLATE NOCASE,
+	[cFax] NVARCHAR(255) COLLATE NOCASE,
+	[cBundesland] NVARCHAR(255) COLLATE NOCASE,
+	[cISO] NVARCHAR(255) COLLATE NOCASE,
+	[dErstellt] DATETIME
+);
+CREATE TABLE IF NOT EXISTS [tAdresse] (
+	[kAdresse] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kKunde] INT,
+	[nStandard] INT,
+	[nTyp] INT,
+	[cFirma] NVARCHAR(255) COLLATE NOCASE,
+	[cAnrede] NVARCHAR(255) COLLATE NOCASE,
+	[cTitel] NVARCHAR(255) COLLATE NOCASE,
+	[cVorname] NVARCHAR(255) COLLATE NOCASE,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cStrasse] NVARCHAR(255) COLLATE NOCASE,
+	[cPLZ] NVARCHAR(255) COLLATE NOCASE,
+	[cOrt] NVARCHAR(255) COLLATE NOCASE,
+	[cLand] NVARCHAR(255) COLLATE NOCASE,
+	[cTel] NVARCHAR(255) COLLATE NOCASE,
+	[cZusatz] NVARCHAR(255) COLLATE NOCASE,
+	[cAdressZusatz] NVARCHAR(255) COLLATE NOCASE,
+	[cPostID] NVARCHAR(255) COLLATE NOCASE,
+	[cMobil] NVARCHAR(255) COLLATE NOCASE,
+	[cMail] NVARCHAR(255) COLLATE NOCASE,
+	[cFax] NVARCHAR(255) COLLATE NOCASE,
+	[cBundesland] NVARCHAR(255) COLLATE NOCASE,
+	[cISO] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tLaufendeNummern] (
+	[kLaufendeNummer] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[kFirma] INT,
+	[nNummer] INT,
+	[cPrefix] NVARCHAR(255) COLLATE NOCASE,
+	[cSuffix] NVARCHAR(255) COLLATE NOCASE,
+	[cTable] NVARCHAR(255) COLLATE NOCASE,
+	[cColumn] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tKategorieShop] (
+	[kKategorie] INT,
+	[kShop] INT,
+	[cInet] NVARCHAR(255) COLLATE NOCASE,
+	[nAktion] INT,
+	[nInBearbeitung] INT
+);

@@ -105,8 +105,10 @@ namespace SqlServerStandIn
 				else if (x.Is("CASE")) block++;
 				else if (x.Is("END")) block--;
 				bool go = x.Is("GO") && (i == 0 || t[i - 1].T.Contains("\n")) && (i + 1 >= t.Count || t[i + 1].T.Contains("\n"));
-				bool lineStart = x.Is("SET", "USE", "PRINT", "GRANT", "DECLARE") && cur.Any(c => c.K != ' ') && i > 0 && t[i - 1].T.Contains("\n")
-					&& !Trim(cur).First().Is("IF", "ELSE") && !(x.Is("SET") && Trim(cur).First().Is("UPDATE"));
+				var first = cur.FirstOrDefault(c => c.K != ' ');
+				bool lineStart = first != null && i > 0 && t[i - 1].T.Contains("\n") && !first.Is("IF", "ELSE")
+					&& (x.Is("SET", "USE", "PRINT", "GRANT", "DECLARE") && !(x.Is("SET") && first.Is("UPDATE"))
+						|| first.Is("SET", "USE", "PRINT", "GRANT", "DROP", "TRUNCATE", "EXEC", "EXECUTE") && x.Is("SELECT", "INSERT", "UPDATE", "DELETE", "EXEC", "EXECUTE", "IF", "CREATE", "ALTER", "DROP", "TRUNCATE", "WITH", "BEGIN", "COMMIT", "ROLLBACK"));
 				if ((x.P(";") || go || lineStart) && depth == 0 && block <= 0)
 				{
 					if (Trim(cur).Count > 0) res.Add(Trim(cur));

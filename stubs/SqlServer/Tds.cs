@@ -1,10 +1,18 @@
 // Stand-in for SQL Server for local runs and tests; it is NOT SQL Server. A small TDS 7.4 server that hands
-// each statement to SQLite (Mono.Data.Sqlite, one SQLite file per database name in the data folder).
-// Limits (README): collation is SQLite's (text columns created here get NOCASE, = on other text is
-// case-sensitive); trailing spaces count in comparisons; datetime is kept as text 'yyyy-MM-dd HH:mm:ss.fff';
-// decimals are SQLite REALs; no TLS, no MARS, no Windows logins; triggers, procedure/function DDL, cursors,
-// WHILE, TRY/CATCH and the program's migration scripts are not reproduced (they answer an ERROR token);
-// stored procedures exist only as the registered C# handlers in Procs.cs.
+// each statement to SQLite (Mono.Data.Sqlite, one SQLite file <name>.sqlite per database in the data folder,
+// created on first use). Usage: mono SqlServerStandIn.exe [--port 1433] [--data ./data] [--logins file]
+// [--instance JTLWAWI] [--wawi eazybusiness[,name]] [--seed wawi-seed.sql] [--language de|en]
+// Listens on 127.0.0.1 only; UDP 1434 answers the named-instance lookup. Logins file: user=password lines
+// (default without a file: sa=sa); a wrong password answers error 18456 in German (or --language en).
+// Databases named by --wawi get wawi-seed.sql (CREATE TABLE IF NOT EXISTS) when first opened in a run.
+// Limits (README): collation is SQLite's, text columns created here get NOCASE (ASCII letters only, so
+// 'Ü' <> 'ü'), = on other text is case-sensitive; trailing spaces count in comparisons; datetime is kept as
+// text 'yyyy-MM-dd HH:mm:ss.fff' (ms, not 1/300 s) and DATEADD/DATEDIFF are approximations; decimals are
+// SQLite REALs; no TLS, no MARS, no Windows logins; a single SQLite write lock per database (no row locks,
+// isolation levels ignored); triggers, procedure/function/type DDL, DECLARE/variables, cursors, WHILE,
+// TRY/CATCH, BACKUP/RESTORE and most of the program's migration scripts are not reproduced (they answer
+// an ERROR token); stored procedures exist only as the C# handlers in Procs.cs; statements are split on
+// ';', GO and a few line-start keywords only; T-SQL '+' concatenation is rewritten only next to a literal.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -435,12 +443,57 @@ namespace SqlServerStandIn
 			W = new TdsWriter();
 		}
 
-		public void Run()
+		readonly System.Collections.Concurrent.BlockingCollection<(byte type, byte status, byte[] data)> inbox = new System.Collections.Concurrent.BlockingCollection<(byte, byte, byte[])>();
+		readonly object attnLock = new object();
+		bool busy, attention;
+
+		/// <summary>Reads messages on its own thread so that an ATTENTION during a running statement interrupts SQLite.</summary>
+		void Reader()
 		{
 			try
 			{
 				while (ReadMessage(out byte type, out byte status, out byte[] data))
 				{
+					lock (attnLock)
+					{
+						if (type == 6 && busy)
+						{
+							attention = true;
+							Interrupt();
+							continue;
+						}
+					}
+					inbox.Add((type, status, data));
+				}
+			}
+			catch (IOException) { }
+			catch (ObjectDisposedException) { }
+			inbox.CompleteAdding();
+		}
+
+		/// <summary>sqlite3_interrupt on the session's connection (Mono.Data.Sqlite keeps it internal).</summary>
+		void Interrupt()
+		{
+			try
+			{
+				var f = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+				var sql = typeof(Mono.Data.Sqlite.SqliteConnection).GetField("_sql", f)?.GetValue(Conn);
+				sql?.GetType().GetMethod("Cancel", f)?.Invoke(sql, null);
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine("interrupt: " + e.Message);
+			}
+		}
+
+		public void Run()
+		{
+			new Thread(Reader) { IsBackground = true }.Start();
+			try
+			{
+				foreach (var (type, status, data) in inbox.GetConsumingEnumerable())
+				{
+					lock (attnLock) busy = true;
 					if ((status & 0x08) != 0) ResetSession();
 					switch (type)
 					{
@@ -452,6 +505,9 @@ namespace SqlServerStandIn
 						case 0x06: W.Done(0xFD, 0x20, 0); break;
 						default: W.Message(true, 50000, "Unsupported TDS packet type " + type, 16); W.Done(0xFD, 2, 0); break;
 					}
+					bool attn;
+					lock (attnLock) { attn = attention; attention = busy = false; }
+					if (attn) { W = new TdsWriter(); W.Done(0xFD, 0x20, 0); }
 					Flush();
 				}
 			}

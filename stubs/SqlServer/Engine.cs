@@ -174,7 +174,7 @@ namespace SqlServerStandIn
 				var nx = j < t.Count ? t[j] : new Tok(' ', "");
 				if (x.Is("WITH") && nx.P("(") && Hints.Contains(NextWord(t, j).T)) { i = Close(t, j); continue; }
 				if (x.P("(") && NextWord(t, i).Is("NOLOCK")) { i = Close(t, i); continue; }
-				if (x.Name && nx.P(".") && j + 2 < t.Count)
+				if (x.Name && nx.P(".") && j + 1 < t.Count)
 				{
 					int k = Next(t, j);
 					if (k < t.Count && t[k].P(".")) { i = k; continue; }

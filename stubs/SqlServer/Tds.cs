@@ -12,7 +12,8 @@
 // isolation levels ignored); triggers, procedure/function/type DDL, DECLARE/variables, cursors, WHILE,
 // TRY/CATCH, BACKUP/RESTORE and most of the program's migration scripts are not reproduced (they answer
 // an ERROR token); stored procedures exist only as the C# handlers in Procs.cs; statements are split on
-// ';', GO and a few line-start keywords only; T-SQL '+' concatenation is rewritten only next to a literal.
+// ';', GO and a few line-start keywords only; T-SQL '+' concatenation is rewritten only next to a literal;
+// datetime +/- numbers and multi-table DROP are not translated.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -27,7 +27,7 @@ namespace SqlServerStandIn
 	{
 		public static Encoding Ansi;
 		public const string DateFormat = "yyyy-MM-dd HH:mm:ss.fff";
-		const string Now = "strftime('%Y-%m-%d %H:%M:%f','now','localtime')";
+		const string Now = "(strftime('%Y-%m-%d %H:%M:%f','now','localtime'))";
 		public const string Version = "Microsoft SQL Server 2019 (RTM) - 15.0.2000.5 (X64) (SQL Server stand-in on SQLite " + "for local runs and tests)";
 		static readonly HashSet<string> Schemas = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
 			{ "dbo", "Kunde", "Artikel", "Auslieferung", "Verkauf", "Rechnung", "Versand", "Lieferschein", "Einkauf", "Lager", "Kasse", "Fulfillment", "Amazon", "Ebay", "Shop", "Report", "Global", "Pos" };
@@ -209,7 +209,7 @@ namespace SqlServerStandIn
 					string f = x.T.ToUpperInvariant();
 					if (f == "GETDATE" || f == "SYSDATETIME" || f == "GETUTCDATE" || f == "SCOPE_IDENTITY")
 					{
-						sb.Append(f == "GETUTCDATE" ? "strftime('%Y-%m-%d %H:%M:%f','now')" : f == "SCOPE_IDENTITY" ? "last_insert_rowid()" : Now);
+						sb.Append(f == "GETUTCDATE" ? "(strftime('%Y-%m-%d %H:%M:%f','now'))" : f == "SCOPE_IDENTITY" ? "last_insert_rowid()" : Now);
 						i = Close(t, j);
 						continue;
 					}
@@ -311,19 +311,20 @@ namespace SqlServerStandIn
 		/// <summary>CREATE TABLE: IDENTITY columns become INTEGER PRIMARY KEY AUTOINCREMENT where the key allows it.</summary>
 		public static string CreateTable(string sql)
 		{
-			var id = Regex.Match(sql, @"(\[[^\]]+\]|""[^""]+""|\w+)\s+\w+(\s*\(\s*\d+\s*(,\s*\d+\s*)?\))?\s+IDENTITY\s*(\(\s*-?\d+\s*,\s*-?\d+\s*\))?", RegexOptions.IgnoreCase);
+			var o = RegexOptions.IgnoreCase;
+			var id = Regex.Match(sql, @"(\[[^\]]+\]|""[^""]+""|\w+)\s+\w+(\s*\(\s*\d+\s*(,\s*\d+\s*)?\))?((?:\s+(?:PRIMARY\s+KEY|NOT\s+NULL|NULL))*)\s+IDENTITY\b\s*(\(\s*-?\d+\s*,\s*-?\d+\s*\))?", o);
 			if (!id.Success) return sql;
 			string col = id.Groups[1].Value.Trim('[', ']', '"');
-			var pk = Regex.Match(sql, @",?\s*(CONSTRAINT\s+(\[[^\]]+\]|\w+)\s+)?PRIMARY\s+KEY\s*\(([^)]*)\)", RegexOptions.IgnoreCase);
+			var pk = Regex.Match(sql, @",?\s*(CONSTRAINT\s+(\[[^\]]+\]|\w+)\s+)?PRIMARY\s+KEY\s*\(([^)]*)\)", o);
 			if (pk.Success)
 			{
-				var cols = pk.Groups[3].Value.Split(',').Select(c => Regex.Replace(c, @"\s+(ASC|DESC)\s*$", "", RegexOptions.IgnoreCase).Trim().Trim('[', ']', '"')).ToList();
+				var cols = pk.Groups[3].Value.Split(',').Select(c => Regex.Replace(c, @"\s+(ASC|DESC)\s*$", "", o).Trim().Trim('[', ']', '"')).ToList();
 				if (cols.Count != 1 || !cols[0].Equals(col, StringComparison.OrdinalIgnoreCase))
-					return sql.Replace(id.Value, Regex.Replace(id.Value, @"\s+IDENTITY\s*(\([^)]*\))?", "", RegexOptions.IgnoreCase));
+					return sql.Replace(id.Value, Regex.Replace(id.Value, @"\s+IDENTITY\b\s*(\([^)]*\))?", "", o));
 				sql = sql.Remove(pk.Index, pk.Length);
 			}
-			sql = sql.Replace(id.Value, id.Groups[1].Value + " INTEGER PRIMARY KEY AUTOINCREMENT");
-			return Regex.Replace(sql, @"(INTEGER PRIMARY KEY AUTOINCREMENT(\s+(NOT\s+)?NULL)*)\s+PRIMARY\s+KEY", "$1", RegexOptions.IgnoreCase);
+			sql = sql.Replace(id.Value, id.Groups[1].Value + " INTEGER PRIMARY KEY AUTOINCREMENT" + Regex.Replace(id.Groups[4].Value, @"\s+PRIMARY\s+KEY", "", o));
+			return Regex.Replace(sql, @"(INTEGER PRIMARY KEY AUTOINCREMENT(\s+(NOT\s+)?NULL)*)\s+PRIMARY\s+KEY", "$1", o);
 		}
 
 		// ---------- values ----------

@@ -196,6 +196,20 @@ namespace SqlServerStandIn
 					limits.Pop(); limits.Push(lim);
 					continue;
 				}
+				if (x.Is("OFFSET") && NextWord(t, j).Is("ROW", "ROWS"))
+				{
+					int k = Next(t, Next(t, j));
+					string fetch = "-1";
+					if (k < t.Count && t[k].Is("FETCH") && Next(t, Next(t, k)) < t.Count)
+					{
+						int m = Next(t, Next(t, k));
+						fetch = t[m].T;
+						k = Next(t, Next(t, Next(t, m)));
+					}
+					sb.Append("LIMIT ").Append(fetch).Append(" OFFSET ").Append(nx.T).Append(' ');
+					i = k - 1;
+					continue;
+				}
 				if (x.P("(")) { limits.Push(null); sb.Append('('); continue; }
 				if (x.P(")"))
 				{
@@ -456,6 +470,7 @@ namespace SqlServerStandIn
 			string m = e.Message;
 			Match g;
 			if ((g = Regex.Match(m, @"no such table: (?:\w+\.)?(\S+)")).Success) return (208, $"Invalid object name '{g.Groups[1].Value}'.");
+			if ((g = Regex.Match(m, @"no such (trigger|view|index): (\S+)")).Success) return (3701, $"Cannot drop the {g.Groups[1].Value} '{g.Groups[2].Value}', because it does not exist or you do not have permission.");
 			if ((g = Regex.Match(m, @"no such column: (?:\w+\.)?(\S+)")).Success) return (207, $"Invalid column name '{g.Groups[1].Value}'.");
 			if ((g = Regex.Match(m, @"UNIQUE constraint failed: (\w+)\.")).Success || (g = Regex.Match(m, @"(?:column|columns) .* (?:is|are) not unique|PRIMARY KEY must be unique")).Success)
 			{

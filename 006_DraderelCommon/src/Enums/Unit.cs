@@ -97,3 +97,25 @@ namespace Draderel.Common.Enums
         public Unit FinalUnit;
     }
 }
+
+namespace Draderel.Common.Enums
+{
+	/// <summary>
+	/// Units of base prices and measures. The other spellings callers use are aliases listed after
+	/// the main members.
+	/// </summary>
+	public enum Unit
+	{
+		Stück, Milliliter, ZentiLiter, DeziLiter, Liter, MilliGramm, Gramm, KiloGramm, Tonne, MilliMeter, ZentiMeter, Dezimeter,
+		Meter, KiloMeter, QuadratMilliMeter, QuadratZentiMeter, QuadratDeziMeter, QuadratMeter, KubikMilliMeter, KubikZentiMeter,
+		KubikDeziMeter, KubikMeter, Zoll, Yard, Pfund, Lbs, Oz, Floz, Gal, Cups,
+		Stueck = Stück, Piece = Stück, Centiliter = ZentiLiter, Deziliter = DeziLiter, Deciliter = DeziLiter,
+		Milligramm = MilliGramm, Milligram = MilliGramm, Gram = Gramm, Kilogramm = KiloGramm, Kilogram = KiloGramm,
+		Millimeter = MilliMeter, Zentimeter = ZentiMeter, Centimeter = ZentiMeter, Kilometer = KiloMeter,
+		QuadratMillimeter = QuadratMilliMeter, QuadratZentimeter = QuadratZentiMeter, QuadratDezimeter = QuadratDeziMeter,
+		Square_Millimeter = QuadratMilliMeter, Square_Centimeter = QuadratZentiMeter, Square_Decimeter = QuadratDeziMeter, Square_Meter = QuadratMeter,
+		Kubikmillimeter = KubikMilliMeter, Kubikzentimeter = KubikZentiMeter, Kubikdezimeter = KubikDeziMeter, Kubikmeter = KubikMeter,
+		Cubic_Millimeter = KubikMilliMeter, Cubic_Centimeter = KubikZentiMeter, Cubic_Decimeter = KubikDeziMeter, Cubic_Meter = KubikMeter,
+		Yards = Yard, Pounds = Pfund, Ounces = Oz, Gallon = Gal,
+	}
+}

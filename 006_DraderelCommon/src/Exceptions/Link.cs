@@ -1,3 +1,4 @@
+using System;
 using Draderel.Utils;
 
 namespace Draderel.Common.Exceptions

@@ -46,7 +46,7 @@ namespace Draderel.Common.Exchange.Logistiker
                 }
                 // This checks TrackingUrl but then compares against Name, so carriers with an
                 // empty TrackingUrl never reach the Name comparison.
-                if (String.IsNullOrWhiteSpace(TrackingUrl) == false)
+                if (String.IsNullOrWhiteSpace(Name) == false)
                 {
                     if (LogistikerRegex.Match(Name.Replace(" ", String.Empty).Trim()).ToString().ToUpper().Contains(Notation))
                         return true;

@@ -1,0 +1,7 @@
+namespace Draderel.Common.Exceptions
+{
+	public enum LicenceError
+	{
+		Unknown, NoLicence, Invalid, Expired, NotAllowed
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+
+namespace Draderel.Common.Interface
+{
+	/// <summary>
+	/// A variation property (e.g. "Farbe").
+	/// </summary>
+	[Serializable]
+	public class EigenschaftBase : MappingObject
+	{
+		public string Name { get; set; }
+	}
+
+	/// <summary>
+	/// A property together with the value a variation has for it.
+	/// </summary>
+	[Serializable]
+	public class WertEigenschaft : EigenschaftBase
+	{
+		public WertEigenschaft()
+		{
+		}
+
+		public WertEigenschaft(EigenschaftBase eigenschaft, Eigenschaftswert wert)
+		{
+			Eigenschaft = eigenschaft;
+			Wert = wert;
+			WawiId = eigenschaft?.WawiId ?? 0;
+			Name = eigenschaft?.Name;
+		}
+
+		public EigenschaftBase Eigenschaft { get; set; }
+		public Eigenschaftswert Wert { get; set; }
+	}
+
+	/// <summary>
+	/// A property whose value the buyer types in.
+	/// </summary>
+	[Serializable]
+	public class FreitextEigenschaft : EigenschaftBase
+	{
+	}
+
+	/// <summary>
+	/// One value of a property (e.g. "rot") with its surcharge and stock.
+	/// </summary>
+	[Serializable]
+	public class Eigenschaftswert : MappingObject
+	{
+		public string Wert { get; set; }
+		public bool Aktiv { get; set; } = true;
+		public decimal Aufpreis { get; set; }
+		public string ArtNr { get; set; }
+		public string Ean { get; set; }
+		public decimal Lagerbestand { get; set; }
+
+		public override string ToString() => Wert;
+	}
+}

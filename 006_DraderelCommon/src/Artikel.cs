@@ -1,4 +1,3 @@
-using AutoMapper;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

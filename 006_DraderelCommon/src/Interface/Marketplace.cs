@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draderel.Common.Exceptions;
-using Draderel.Common.Response;
-using Draderel.Common.Session;
 using Draderel.Utils;
 
 namespace Draderel.Common.Interface

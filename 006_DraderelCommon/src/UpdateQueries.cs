@@ -5,8 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using Draderel.Common.Database;
-using Draderel.Common.Formatting;
-using Draderel.Common.Localization;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;

@@ -297,7 +297,7 @@ namespace Draderel.Common.Database
 
         public AggregateAction WhereIn(Enum column, IEnumerable<string> enumerable)
         {
-            var arr = String.Join(", ", enumerable.Select(x => "\"" + x.Replace("\"", "\'") + "\"").Distinct());
+            var arr = String.Join(", ", enumerable.Distinct().Select(AddParameter));
             if (string.IsNullOrEmpty(arr))
             {
                 WhereRaw((where.Length > 0 ? "AND" : "WHERE") + " (0 = 1)");
@@ -334,7 +334,7 @@ namespace Draderel.Common.Database
 
         public AggregateAction WhereNotIn(Enum column, IEnumerable<string> enumerable)
         {
-            var arr = String.Join(", ", enumerable.Select(x => "\"" + x.Replace("\"", "\'") + "\"").Distinct());
+            var arr = String.Join(", ", enumerable.Distinct().Select(AddParameter));
             if (string.IsNullOrEmpty(arr))
             {
                 return this;

@@ -5,7 +5,6 @@ namespace Draderel.Common.Database
     using System.Data;
     using System.Linq;
     using System.Reflection;
-    using Model.CustomDbTypes;
     using Draderel.Utils;
 
     /// <summary>

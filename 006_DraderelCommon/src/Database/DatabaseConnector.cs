@@ -59,6 +59,10 @@ namespace Draderel.Common.Database
         public DatabaseConnector()
         {
         }
+        public DatabaseConnector(ILogin login)
+        {
+            Connect(login);
+        }
         #endregion Constructors
 
         #region Methods
@@ -389,6 +393,19 @@ namespace Draderel.Common.Database
             }
 
             return result;
+        }
+        public AggregateAction AggregateFunction<From>()
+            where From : TableObject, new()
+        {
+            return AggregateFunction<From>(0L);
+        }
+        public ShopSettings LoadSettings(UShop shop)
+        {
+            return SettingsConnector.LoadSettings(this, shop);
+        }
+        public string ExecuteWithReturnValueString(string query)
+        {
+            return Execute(query, string.Empty);
         }
         public AggregateAction AggregateFunction<From>(long defaultValue)
             where From : TableObject, new()
@@ -1235,6 +1252,7 @@ namespace Draderel.Common.Database
                     }
                 }
             }
+            obj.MarkLoaded();
         }
 
         /// <summary>

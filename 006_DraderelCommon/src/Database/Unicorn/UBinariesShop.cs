@@ -1,4 +1,3 @@
-using Draderel.Common.Interface.Contracts;
 using Draderel.Common.Utils;
 using Draderel.Utils;
 using System;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Draderel.Common.Enums;
-using Draderel.Common.Event;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Upload;

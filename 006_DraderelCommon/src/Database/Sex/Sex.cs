@@ -102,7 +102,7 @@ namespace Draderel.Common.Database.Sex
 			männlich = additive + addPlus1 + addPlus2 + addPlus3 + addPlus4 + addPlus5 + weiblich;
 
 			// After the loops, substring holds the one-character suffix from the last pass.
-			if (Elements.Neutral.x1.Contains(substring))
+			if (Elements.Neutral.x1.Contains(firstName))
 				geschlecht = Geschlecht.Neutral;
 			else
 				geschlecht = (männlich > 0) ? Geschlecht.Männlich : Geschlecht.Weiblich;

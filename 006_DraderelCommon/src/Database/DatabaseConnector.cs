@@ -1280,6 +1280,34 @@ namespace Draderel.Common.Database
                 }
             }
         }
+        /// <summary>
+        /// Raw SQL with its values passed as parameters @p0, @p1, ...
+        /// </summary>
+        internal int ExecuteWithParameters(string query, params object[] values)
+        {
+            DatabaseCache.ClearCache(this);
+
+            using (var command = connection.CreateCommand(query))
+            {
+                for (var i = 0; i < values.Length; i++)
+                {
+                    command.Parameters.AddWithValue("@p" + i, TableObject.Normalize(values[i]) ?? DBNull.Value);
+                }
+                try
+                {
+                    return command.ExecuteNonQuery();
+                }
+                catch (SqlException e)
+                {
+                    ProcessUtils.CheckDatabaseException(e, connection.Instance, connection.Database);
+                    throw new ReadException(e, command);
+                }
+                finally
+                {
+                    connection.Close();
+                }
+            }
+        }
         public T Execute<T>(string query, T fallback) where T : IConvertible
         {
             DatabaseCache.ClearCache(this);

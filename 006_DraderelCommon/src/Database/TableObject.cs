@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 
 namespace Draderel.Common.Database
 {
@@ -18,7 +19,8 @@ namespace Draderel.Common.Database
 		protected TableObject(Type columnsEnum)
 		{
 			this.columnsEnum = columnsEnum;
-			var count = Enum.GetValues(columnsEnum).Length;
+			// Sized by the highest value: enums may give one column two names.
+			var count = Enum.GetValues(columnsEnum).Cast<object>().Select(Convert.ToInt32).DefaultIfEmpty(-1).Max() + 1;
 			names = new string[count];
 			values = new object[count];
 			RegisterColumns();

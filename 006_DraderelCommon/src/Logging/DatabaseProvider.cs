@@ -8,7 +8,6 @@ namespace Draderel.Common.Logging
 	using Draderel.Common.Database;
 	using Draderel.Common.Database.Unicorn;
 	using Draderel.Common.Logging;
-	using Draderel.Common.Model;
 	using Draderel.Common.Settings;
 	using Draderel.Common.Utils;
 

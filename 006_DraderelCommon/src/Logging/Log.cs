@@ -11,7 +11,6 @@ namespace Draderel.Common.Logging
     using Draderel.Common.Database;
     using Draderel.Common.Database.Unicorn;
     using Draderel.Common.Interface;
-    using Draderel.Common.Model;
     using Draderel.Common.Settings;
     using Draderel.Common.Utils;
     using Draderel.Utils;
@@ -467,7 +466,26 @@ namespace Draderel.Common.Logging
             Warning = 4,
             Error = 5,
             Exception = 6,
-            Wtf = 7
+            Wtf = 7,
+
+            // Names the other parts pass to ExceptionUtils.DoCatched; each maps onto the scale above.
+            Debug = Verbose,
+            DEBUG = Verbose,
+            Release = Info,
+            Normal = Info,
+            INFO = Info,
+            CORE = Info,
+            WARNING = Warning,
+            HARDWARN = Warning,
+            ERROR = Error,
+            BUG = Error,
+            ReleaseError = Error,
+            ExceptionOnly = Exception,
+            Critical = Wtf,
+            Fatal = Wtf,
+            Always = 8,
+            Off = 9,
+            None = Off
         }
 
         /// <summary>

@@ -1,0 +1,53 @@
+using System;
+using Microsoft.Win32;
+
+namespace Draderel.Common
+{
+    /// <summary>
+    /// String values of one installation in the registry, under
+    /// SOFTWARE\telmevik software\unicorn 2\{instance}: HKEY_LOCAL_MACHINE on Windows, the current
+    /// user's (file-backed) registry elsewhere. A missing value reads as null.
+    /// </summary>
+    public class RegistryAccess
+    {
+        private readonly string path;
+
+        private readonly bool writeAccess;
+
+        private RegistryAccess(string path, bool writeAccess)
+        {
+            this.path = path;
+            this.writeAccess = writeAccess;
+        }
+
+        private static RegistryKey Root => Environment.OSVersion.Platform == PlatformID.Win32NT ? Registry.LocalMachine : Registry.CurrentUser;
+
+        public static RegistryAccess Get(string instanceFolder, bool writeAccess)
+        {
+            return new RegistryAccess($@"SOFTWARE\telmevik software\unicorn 2\{instanceFolder}", writeAccess);
+        }
+
+        public string this[string name]
+        {
+            get
+            {
+                using (var key = Root.OpenSubKey(path, false))
+                {
+                    return key?.GetValue(name)?.ToString();
+                }
+            }
+            set
+            {
+                if (!writeAccess)
+                {
+                    throw new UnauthorizedAccessException($"Registry {path} was opened read-only");
+                }
+
+                using (var key = Root.CreateSubKey(path))
+                {
+                    key.SetValue(name, value ?? string.Empty);
+                }
+            }
+        }
+    }
+}

@@ -79,7 +79,7 @@ namespace Draderel.Common.Logging
                         DatabaseConnector.DoWithUnicorn(unicorn =>
                                                             {
                                                                 ApplicationSettings settings =
-                                                                    Database.Unicorn.
+                                                                    Common.Database.Unicorn.
                                                                         SettingsConnector
                                                                         .
                                                                         LoadSettings(

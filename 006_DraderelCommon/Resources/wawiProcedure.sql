@@ -23,11 +23,14 @@ EXEC('
             BEGIN TRY
                 IF NOT EXISTS (SELECT 1 FROM draderel_tChangeCache WHERE kWawiId = @kWawiId AND cType = @cType AND cStatus = @cStatus)
                     INSERT INTO draderel_tChangeCache (kWawiId, cStatus, cType, dChangedDate) VALUES (@kWawiId, @cStatus, @cType, GETDATE())
-                RETURN
+                RETURN;
             END TRY
             BEGIN CATCH
-                IF ERROR_NUMBER() <> 1205 OR @nTry = 4 THROW
-                SET @nTry = @nTry + 1
+                SET @nTry = @nTry + 1;
+                IF ERROR_NUMBER() <> 1205 OR @nTry = 5
+                BEGIN
+                    THROW;
+                END
             END CATCH
         END
     END
@@ -45,11 +48,14 @@ EXEC('
             BEGIN TRY
                 UPDATE tArtikelShop SET cInet = ''N'', nAktion = 0
                 WHERE kShop = @kShopId AND kArtikel IN (SELECT kId FROM draderel_fSplitIds(@kWawiIdList))
-                RETURN
+                RETURN;
             END TRY
             BEGIN CATCH
-                IF ERROR_NUMBER() <> 1205 OR @nTry = 4 THROW
-                SET @nTry = @nTry + 1
+                SET @nTry = @nTry + 1;
+                IF ERROR_NUMBER() <> 1205 OR @nTry = 5
+                BEGIN
+                    THROW;
+                END
             END CATCH
         END
     END
@@ -67,11 +73,14 @@ EXEC('
             BEGIN TRY
                 UPDATE tKategorieShop SET cInet = ''N''
                 WHERE kShop = @kShopId AND kKategorie IN (SELECT kId FROM draderel_fSplitIds(@kWawiIdList))
-                RETURN
+                RETURN;
             END TRY
             BEGIN CATCH
-                IF ERROR_NUMBER() <> 1205 OR @nTry = 4 THROW
-                SET @nTry = @nTry + 1
+                SET @nTry = @nTry + 1;
+                IF ERROR_NUMBER() <> 1205 OR @nTry = 5
+                BEGIN
+                    THROW;
+                END
             END CATCH
         END
     END

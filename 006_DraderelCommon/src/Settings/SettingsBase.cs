@@ -67,6 +67,16 @@ namespace Draderel.Common.Settings
         }
 
         /// <summary>
+        /// A new T holding a copy of this object's group as its own settings.
+        /// </summary>
+        protected T CloneAs<T>() where T : SettingsBase, new()
+        {
+            var copy = new T();
+            copy.SetData(new Dictionary<string, Dictionary<string, string>> { { DefaultGroup, GetSettings() } });
+            return copy;
+        }
+
+        /// <summary>
         /// The key/value pairs of this object's group (live, not a copy).
         /// </summary>
         public Dictionary<string, string> GetSettings()

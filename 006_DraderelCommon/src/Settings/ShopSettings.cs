@@ -136,6 +136,11 @@ namespace Draderel.Common.Settings
             set { SetGroup(ShopAccessGroup, value); }
         }
 
+        /// <summary>
+        /// Texts of the feedback manager (group "FeedbackSettings"); viewed as FeedbackSettings.
+        /// </summary>
+        public SettingsBase FeedbackSettings => GetGroup<SettingsBase>("FeedbackSettings");
+
         public long ArticleDetailsFromShop
         {
             get { return GetIntSetting("ArticleDetailsFromShop"); }

@@ -31,5 +31,11 @@ namespace Draderel.Common.Settings.Access
         get { return GetSetting("password", true); }
         set { SetSetting("password" , value, true); }
       }
+
+      public bool UseFtps
+      {
+        get { return GetBoolSetting("useFtps"); }
+        set { SetSetting("useFtps", value); }
+      }
     }
 }

@@ -22,5 +22,17 @@ namespace Draderel.Common.Settings.Access
             get { return GetSetting("Token", true); }
             set { SetSetting("Token", value, true); }
         }
+
+        public string ClientId
+        {
+            get { return GetSetting("ClientId", true); }
+            set { SetSetting("ClientId", value, true); }
+        }
+
+        public string ClientSecret
+        {
+            get { return GetSetting("ClientSecret", true); }
+            set { SetSetting("ClientSecret", value, true); }
+        }
     }
 }

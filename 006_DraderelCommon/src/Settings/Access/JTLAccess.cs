@@ -115,6 +115,11 @@ namespace Draderel.Common.Settings.Access
         }
 
         /// <summary>
+        /// A detached copy of the connection values.
+        /// </summary>
+        public JTLAccess Clone() => CloneAs<JTLAccess>();
+
+        /// <summary>
         /// Reads the access data from the shop's stored settings rather than building a new
         /// instance.
         /// </summary>

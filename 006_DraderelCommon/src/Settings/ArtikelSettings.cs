@@ -15,6 +15,28 @@ namespace Draderel.Common.Settings
     {
         public static ArtikelSettings Load(DatabaseConnector unicorn, UShop shop, Artikel artikel) => SettingsConnector.LoadSettings(unicorn, shop, artikel);
 
+        /// <summary>
+        /// Takes over the values the user set on the article (portal category and the other Multi* values).
+        /// </summary>
+        public void Set(Artikel artikel) => SetUserValues(artikel);
+
+        /// <summary>
+        /// Puts the stored user values on the article.
+        /// </summary>
+        public void Apply(Artikel artikel) => ApplyUserValues(artikel);
+
+        public string PortalId
+        {
+            get { return GetSetting("PortalId"); }
+            set { SetSetting("PortalId", value); }
+        }
+
+        public string PortalName
+        {
+            get { return GetSetting("PortalName"); }
+            set { SetSetting("PortalName", value); }
+        }
+
         public Dictionary<string, double> VersandkostenGroup
         {
             get { return GetCustomSetting<Dictionary<string, double>>("VersandkostenGroup"); }

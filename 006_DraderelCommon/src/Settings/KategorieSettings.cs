@@ -13,6 +13,13 @@ namespace Draderel.Common.Settings
     {
         public static KategorieSettings Load(DatabaseConnector unicorn, UShop shop, Kategorie kategorie) => SettingsConnector.LoadSettings(unicorn, shop, kategorie);
 
+        /// <summary>
+        /// Takes over the values the user set on the category (portal category, name, active, ...).
+        /// </summary>
+        public void Set(Kategorie kategorie) => SetUserValues(kategorie);
+
+        public void Apply(Kategorie kategorie) => ApplyUserValues(kategorie);
+
         public string PortalId
         {
             get { return GetSetting("PortalId"); }

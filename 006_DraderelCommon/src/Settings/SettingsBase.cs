@@ -77,6 +77,60 @@ namespace Draderel.Common.Settings
         }
 
         /// <summary>
+        /// The item's Multi* values (MultiValue / MultiStructValue properties) with their
+        /// ValueUser property; the setting key is the property name without "Multi".
+        /// </summary>
+        private static IEnumerable<Tuple<string, object, System.Reflection.PropertyInfo>> UserValues(object item)
+        {
+            foreach (var property in item.GetType().GetProperties().Where(p => p.Name.StartsWith("Multi") && p.PropertyType.IsGenericType && p.GetIndexParameters().Length == 0))
+            {
+                var definition = property.PropertyType.GetGenericTypeDefinition();
+                if (definition != typeof(Interface.MultiValue<>) && definition != typeof(Interface.MultiStructValue<>))
+                {
+                    continue;
+                }
+
+                var multi = property.GetValue(item);
+                var user = multi?.GetType().GetProperty("ValueUser");
+                if (user != null)
+                {
+                    yield return Tuple.Create(property.Name.Substring(5), multi, user);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Stores the values the user set on the item; values the item does not set stay as stored.
+        /// </summary>
+        protected void SetUserValues(object item)
+        {
+            foreach (var value in UserValues(item))
+            {
+                var user = value.Item3.GetValue(value.Item2);
+                if (user != null)
+                {
+                    SetSetting(value.Item1, user as string ?? JsonConvert.SerializeObject(user));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Puts the stored user values back on the item.
+        /// </summary>
+        protected void ApplyUserValues(object item)
+        {
+            foreach (var value in UserValues(item))
+            {
+                var text = GetSetting(value.Item1);
+                if (text != null)
+                {
+                    var type = value.Item3.PropertyType;
+                    value.Item3.SetValue(value.Item2, type == typeof(string) ? text : JsonConvert.DeserializeObject(text, type));
+                }
+            }
+        }
+
+        /// <summary>
         /// The key/value pairs of this object's group (live, not a copy).
         /// </summary>
         public Dictionary<string, string> GetSettings()

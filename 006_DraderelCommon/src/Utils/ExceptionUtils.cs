@@ -37,7 +37,7 @@ namespace Draderel.Common.Utils
 
         public static void DoCatched(Action action, ValueType writeToConsole, Log.LogLevel logLevel = Log.LogLevel.Warning) => Run(action, null, false, logLevel, false, true.Equals(writeToConsole));
 
-        public static void DoCatched<T>(Action action, T warnOnUnexpected) => Run(action, null, false, true.Equals(warnOnUnexpected) ? Log.LogLevel.Warning : Log.LogLevel.Verbose);
+        public static void DoCatched(Action action, bool? warnOnUnexpected) => Run(action, null, false, warnOnUnexpected == true ? Log.LogLevel.Warning : Log.LogLevel.Verbose);
 
         public static void DoCatched(Action action, Log.LogLevel level) => Run(action, null, false, level);
 

@@ -1683,5 +1683,148 @@ namespace Draderel.Common.Settings
             set { SetSetting("BestellungArt", value); }
         }
 
+        public bool AdressvalidiererActive
+        {
+            get { return GetBoolSetting("AdressvalidiererActive"); }
+            set { SetSetting("AdressvalidiererActive", value); }
+        }
+
+        public long ArtikelSyncCooldown
+        {
+            get { return GetIntSetting("ArtikelSyncCooldown", 1); }
+            set { SetSetting("ArtikelSyncCooldown", value); }
+        }
+
+        public Dictionary<string, string> AttributMapping
+        {
+            get { return GetSsMapping("AttributMapping"); }
+            set { SetMapping("AttributMapping", value); }
+        }
+
+        public bool BenachrichtigungActive
+        {
+            get { return GetBoolSetting("BenachrichtigungActive"); }
+            set { SetSetting("BenachrichtigungActive", value); }
+        }
+
+        public string BenachrichtigungSmsAbsender
+        {
+            get { return GetSetting("BenachrichtigungSmsAbsender"); }
+            set { SetSetting("BenachrichtigungSmsAbsender", value); }
+        }
+
+        public bool BenachrichtigungUseEMail
+        {
+            get { return GetBoolSetting("BenachrichtigungUseEMail"); }
+            set { SetSetting("BenachrichtigungUseEMail", value); }
+        }
+
+        public bool BenachrichtigungUseSms
+        {
+            get { return GetBoolSetting("BenachrichtigungUseSms"); }
+            set { SetSetting("BenachrichtigungUseSms", value); }
+        }
+
+        public bool CurrencyConverterActive
+        {
+            get { return GetBoolSetting("CurrencyConverterActive"); }
+            set { SetSetting("CurrencyConverterActive", value); }
+        }
+
+        public double DifferenceLimit
+        {
+            get { return GetDoubleSetting("DifferenceLimit"); }
+            set { SetSetting("DifferenceLimit", value); }
+        }
+
+        public bool EanVerwaltungActive
+        {
+            get { return GetBoolSetting("EanVerwaltungActive"); }
+            set { SetSetting("EanVerwaltungActive", value); }
+        }
+
+        public List<List<TimeSpan[]>> ErrorTimeSpans
+        {
+            get { return GetCustomSetting<List<List<TimeSpan[]>>>("ErrorTimeSpans") ?? new List<List<TimeSpan[]>>(); }
+            set { SetCustomSetting("ErrorTimeSpans", value); }
+        }
+
+        public string FallbackPortalId
+        {
+            get { return GetSetting("FallbackPortalId"); }
+            set { SetSetting("FallbackPortalId", value); }
+        }
+
+        public bool FeedbackEnabled
+        {
+            get { return GetBoolSetting("FeedbackEnabled"); }
+            set { SetSetting("FeedbackEnabled", value); }
+        }
+
+        public bool GoogelTranslatorActive
+        {
+            get { return GetBoolSetting("GoogelTranslatorActive"); }
+            set { SetSetting("GoogelTranslatorActive", value); }
+        }
+
+        public string GoogelTranslatorKey
+        {
+            get { return GetSetting("GoogelTranslatorKey", true); }
+            set { SetSetting("GoogelTranslatorKey", value, true); }
+        }
+
+        public string KatalogdatenUpdateIntervall
+        {
+            get { return GetSetting("KatalogdatenUpdateIntervall"); }
+            set { SetSetting("KatalogdatenUpdateIntervall", value); }
+        }
+
+        public List<Paket> LogisticanParcel
+        {
+            get { return GetCustomSetting<List<Paket>>("LogisticanParcel") ?? new List<Paket>(); }
+            set { SetCustomSetting("LogisticanParcel", value); }
+        }
+
+        public bool PortalWizard
+        {
+            get { return GetBoolSetting("PortalWizard"); }
+            set { SetSetting("PortalWizard", value); }
+        }
+
+        public string SMSTradeApiKey
+        {
+            get { return GetSetting("SMSTradeApiKey", true); }
+            set { SetSetting("SMSTradeApiKey", value, true); }
+        }
+
+        public DateTime ShopDeactivationDateTime
+        {
+            get { return GetDateTimeSettings("ShopDeactivationDateTime", DateTime.MinValue); }
+            set { SetSetting("ShopDeactivationDateTime", value); }
+        }
+
+        public string ShopName
+        {
+            get { return GetSetting("ShopName"); }
+            set { SetSetting("ShopName", value); }
+        }
+
+        public bool SyncBestellungen
+        {
+            get { return GetBoolSetting("SyncBestellungen", true); }
+            set { SetSetting("SyncBestellungen", value); }
+        }
+
+        public bool TextSpinning
+        {
+            get { return GetBoolSetting("TextSpinning"); }
+            set { SetSetting("TextSpinning", value); }
+        }
+
+        public Dictionary<string, string> VakoNameMapping
+        {
+            get { return GetSsMapping("VakoNameMapping"); }
+            set { SetMapping("VakoNameMapping", value); }
+        }
     }
 }

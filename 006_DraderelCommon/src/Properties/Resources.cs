@@ -21,9 +21,11 @@ namespace Draderel.Common.Properties
 
         private static Bitmap Image(string name)
         {
+            // A copy, because a Bitmap reads from its stream for as long as it lives.
             using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(name + ".png"))
+            using (var image = System.Drawing.Image.FromStream(stream))
             {
-                return new Bitmap(stream);
+                return new Bitmap(image);
             }
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;

@@ -62,7 +62,7 @@ namespace Draderel.Common.Database.Unicorn
 		public long Bestand { get => GetValue<long>(Columns.Bestand); set => this[Columns.Bestand] = value; }
 		public decimal FinalPreis { get => GetValue<decimal>(Columns.FinalPreis); set => this[Columns.FinalPreis] = value; }
 		public ActionValue Action { get => GetValue<ActionValue>(Columns.Action); set => this[Columns.Action] = value.ToString(); }
-		public string Error { get => GetValue<string>(Columns.Error); set => this[Columns.Error] = value; }
+		public string ErrorType { get => GetValue<string>(Columns.Error); set => this[Columns.Error] = value; }
 		public long Position { get => GetValue<long>(Columns.Position); set => this[Columns.Position] = value; }
 		public DateTime? SuppressUntil { get => GetValue<DateTime?>(Columns.SuppressUntil); set => this[Columns.SuppressUntil] = value; }
 		public DateTime? LastProcess { get => GetValue<DateTime?>(Columns.LastProcess); set => this[Columns.LastProcess] = value; }
@@ -352,7 +352,7 @@ namespace Draderel.Common.Database.Unicorn
 			row.SuppressUntil = null;
 			if (resetErrors)
 			{
-				row.Error = null;
+				row.ErrorType = null;
 				row.ErrorCodes = null;
 				row.ErrorCount = 0;
 				row.Message = null;
@@ -362,7 +362,7 @@ namespace Draderel.Common.Database.Unicorn
 		private static void SetError(UArtikel row, ErrorValue error, string message, List<long> codes, bool noRetry)
 		{
 			row.Status = StatusValue.Invalid;
-			row.Error = error.ToString();
+			row.ErrorType = error.ToString();
 			row.Message = TextUtils.Cut(message, 4000);
 			row.ErrorCodes = codes;
 			row.ErrorCount = row.ErrorCount + 1;

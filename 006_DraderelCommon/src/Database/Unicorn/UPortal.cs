@@ -70,7 +70,7 @@ namespace Draderel.Common.Database.Unicorn
 					suchbegriffe.Add(suchbegriff.Trim());
 
 			foreach (var kategorie in artikel.Kategorien)
-				if (kategorie.HasContent())
+				if (kategorie != null && kategorie.Name.HasContent())
 					kategorien.Add(kategorie.Name.Trim());
 
 			// New rows start with Sync true, so SyncAll skips them until Sync becomes false.

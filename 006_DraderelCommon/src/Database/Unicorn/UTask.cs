@@ -145,7 +145,7 @@ namespace Draderel.Common.Database.Unicorn
             var select = unicorn.Select<UTask>().Where(Columns.ShopId, shop.Id);
             // Empty type, empty sync type or modulo of zero or less drop that filter, so
             // ExecuteFirst may return a row differing in those fields.
-            if (type != null && type.HasContent())
+            if (type != null && type.Name.HasContent())
                 select.Where(Columns.Type, type.Name);
 
             if (syncType != null && syncType.HasContent())

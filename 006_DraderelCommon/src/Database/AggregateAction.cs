@@ -63,6 +63,17 @@ namespace Draderel.Common.Database
             ColumnNr = new int[0];
         }
 
+        /// <summary>
+        /// Without a default value: every Execute* works and yields 0 when nothing is found.
+        /// </summary>
+        public AggregateAction(Func<AggregateAction, long, long> executorInt64, Func<AggregateAction, double, double> executorDouble, Func<AggregateAction, decimal, decimal> executorDecimal, TableObject instance) : base(instance)
+        {
+            this.executorInt64 = executorInt64;
+            this.executorDouble = executorDouble;
+            this.executorDecimal = executorDecimal;
+            ColumnNr = new int[0];
+        }
+
         public long ExecuteInt64()
         {
             return executorInt64(this, defaultValueInt64);

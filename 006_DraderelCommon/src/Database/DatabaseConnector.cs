@@ -397,7 +397,7 @@ namespace Draderel.Common.Database
         public AggregateAction AggregateFunction<From>()
             where From : TableObject, new()
         {
-            return AggregateFunction<From>(0L);
+            return new AggregateAction(Execute, Execute, Execute, new From());
         }
         public ShopSettings LoadSettings(UShop shop)
         {

@@ -71,7 +71,7 @@ namespace Draderel.Common.Database
                     stringBuilder.AppendLine("Password must not be empty!");
 
                 if (stringBuilder.Length > loginMessageLength)
-                    throw new ConnectException(stringBuilder.ToString(), null);
+                    throw detector.Leave(new ConnectException(stringBuilder.ToString(), null));
 
                 var connectionString = string.Format(
                     "user id={0};password={1};server={2};Trusted_Connection=no;database={3};connection timeout={4}",
@@ -85,13 +85,13 @@ namespace Draderel.Common.Database
                 }
                 catch (SqlException e)
                 {
-                    throw new ConnectException(
+                    throw detector.Leave(new ConnectException(
                         string.Format(
                             "user id={0};password={1};server={2};Trusted_Connection=no;database={3};connection timeout={4}" +
                             "",
                             login.User, Regex.Replace(login.Password, ".", "*"), login.Instance,
                             login.Database, timeout),
-                        e);
+                        e));
                 }
 
                 detector.Leave();

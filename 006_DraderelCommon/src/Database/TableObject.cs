@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Globalization;
 using System.Linq;
 
@@ -11,14 +12,15 @@ namespace Draderel.Common.Database
 	[Serializable]
 	public abstract class TableObject
 	{
-		private readonly Type columnsEnum;
+		// Kept per class, not per row, so cached rows are cloned without a Type inside.
+		private static readonly ConcurrentDictionary<Type, Type> ColumnsEnums = new ConcurrentDictionary<Type, Type>();
 		private string[] names;
 		private object[] values;
 		private object[] loaded;
 
 		protected TableObject(Type columnsEnum)
 		{
-			this.columnsEnum = columnsEnum;
+			ColumnsEnums[GetType()] = columnsEnum;
 			// Sized by the highest value: enums may give one column two names.
 			var count = Enum.GetValues(columnsEnum).Cast<object>().Select(Convert.ToInt32).DefaultIfEmpty(-1).Max() + 1;
 			names = new string[count];
@@ -54,7 +56,7 @@ namespace Draderel.Common.Database
 
 		public int ColumnCount => names.Length;
 
-		public Type ColumnsEnum => columnsEnum;
+		public Type ColumnsEnum => ColumnsEnums[GetType()];
 
 		public long Id
 		{
@@ -154,7 +156,7 @@ namespace Draderel.Common.Database
 		/// </summary>
 		public long SelectNextFreeId(DatabaseConnector databaseConnector)
 		{
-			var key = (Enum)Enum.ToObject(columnsEnum, 0);
+			var key = (Enum)Enum.ToObject(ColumnsEnum, 0);
 			return databaseConnector.AggregateFunction(this, 0L).Max(key).WithoutCache().ExecuteInt64() + 1;
 		}
 	}

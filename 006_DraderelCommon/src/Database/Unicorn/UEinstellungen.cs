@@ -310,8 +310,8 @@ namespace Draderel.Common.Database.Unicorn
                 // Fallback used when the stored value is missing or cannot be parsed. In that case
                 // 2 is returned and 3 is stored.
                 var uniqueId = 2;
-                // The counter is looked up in group "Global", but a new counter row is created in
-                // group "Settings".
+                // The counter is looked up in group "Global", and a new counter row is created
+                // there too.
                 var dbUniqueId = unicorn.Select<UEinstellungen>()
                     .Where(Columns.Group, "Global")
                     .Where(Columns.Key, "UniqueId")
@@ -321,7 +321,7 @@ namespace Draderel.Common.Database.Unicorn
                 {
                     dbUniqueId = new UEinstellungen
                     {
-                        Group = "Settings",
+                        Group = "Global",
                         Key = "UniqueId",
                         Value = (uniqueId + 1).ToString()
                     };

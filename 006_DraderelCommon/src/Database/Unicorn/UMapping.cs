@@ -73,7 +73,7 @@ namespace Draderel.Common.Database.Unicorn
 
 			var mapping = GetMapping(unicorn, shop, artikel);
 			if (artikel.WawiId > 0 && mapping.HasContent() && !mapping.Equals(artikel.ArtikelNummer))
-				return mapping;
+				{ artikel.ArtikelNummer = artikel.ArtikelNummer.Replace("unitester", string.Empty); return mapping; }
 
 			// The suffix is removed again before the number is reused, so it never reaches the
 			// database.

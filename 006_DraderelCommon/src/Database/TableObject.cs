@@ -109,8 +109,11 @@ namespace Draderel.Common.Database
 			if (value is T t)
 				return t;
 			var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+			if (type.IsEnum && value is string s)
+				// Unknown names read as the default member.
+				return Enum.GetNames(type).Any(n => n.Equals(s.Trim(), StringComparison.OrdinalIgnoreCase)) || s.Contains(",") ? (T)Enum.Parse(type, s, true) : default(T);
 			if (type.IsEnum)
-				return (T)(value is string s ? Enum.Parse(type, s, true) : Enum.ToObject(type, value));
+				return (T)Enum.ToObject(type, value);
 			return (T)Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}
 

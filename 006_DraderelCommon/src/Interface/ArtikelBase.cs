@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using Draderel.Common.Exceptions;
 using Draderel.Utils;
 
 namespace Draderel.Common.Interface
@@ -165,6 +166,25 @@ namespace Draderel.Common.Interface
 		/// Write-protected articles keep their texts and pictures unchanged.
 		/// </summary>
 		public bool Schreibschutz => LookUpBool("schreibschutz") ?? false;
+
+		/// <summary>
+		/// Checks the base fields the marketplace requires; every failed check becomes the inactive
+		/// reason.
+		/// </summary>
+		public List<ItemError> Assert(List<ArtikelBaseFields> fields)
+		{
+			var errors = new List<ItemError>();
+			foreach (var field in fields)
+			{
+				if (field == ArtikelBaseFields.Name)
+					errors.Assert(ItemError.Artikel.Allgemeines.ArticleHasNoName, Name);
+				else if (field == ArtikelBaseFields.Preis && Preis <= 0)
+					errors.Add(ItemError.Artikel.Allgemeines.ArticleHasNoPrice);
+			}
+			foreach (var error in errors)
+				InactiveReason = error.Message;
+			return errors;
+		}
 
 		/// <summary>
 		/// The article's own function attribute, or null.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Draderel.Common.Exceptions;
 using Draderel.Utils;
 
 namespace Draderel.Common.Interface
@@ -142,6 +143,22 @@ namespace Draderel.Common.Interface
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Checks the fields the marketplace requires; every failed check becomes the inactive reason.
+		/// </summary>
+		public List<ItemError> Assert(List<KategorieFields> fields)
+		{
+			var errors = new List<ItemError>();
+			foreach (var field in fields)
+			{
+				if (field == KategorieFields.Name)
+					errors.Assert(ItemError.Kategorien.CategoryHasNoName, Name);
+			}
+			foreach (var error in errors)
+				InaktivGrund = error.Message;
+			return errors;
 		}
 
 		public static List<Kategorie> OrderByDepthDesc(List<Kategorie> kategorien) => kategorien.OrderByDescending(k => k.Depth).ToList();

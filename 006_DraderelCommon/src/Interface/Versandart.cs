@@ -22,6 +22,10 @@ namespace Draderel.Common.Interface
 	[Serializable]
 	public class ZahlungsartEinstellung
 	{
+		public ZahlungsartEinstellung()
+		{
+		}
+
 		public ZahlungsartEinstellung(Zahlungsart zahlungsart)
 		{
 			Zahlungsart = zahlungsart;

@@ -23,7 +23,7 @@ namespace Draderel.Common.Database.Unicorn
 		{
 			ID, ShopId, Playground, Type, WawiArtId, SubWawiArtId, ArtNr, Status, ShopArtId, ShopArtSku, Message, LastCheck,
 			LatestNextCheck, Hash, Bestand, FinalPreis, Action, Error, Position, SuppressUntil, LastProcess, ErrorCount, Ean,
-			ErrorCodes, HashArtikel, Flags, LastError, PortalId, PortalIdSync, DetectCreated, Option1, Option2, Option3, Condition,
+			ErrorCodes, HashArtikel, Flags, LastError, PortalId, PortalIdSync, DetectCreated, Option1, Option2, Option3, Condition, InactiveReason,
 			// Names other parts use for the same columns
 			Origin = Type, kArtikel = WawiArtId, BarcodeEAN = Ean
 		}
@@ -75,6 +75,7 @@ namespace Draderel.Common.Database.Unicorn
 		public DateTime? DetectCreated { get => GetValue<DateTime?>(Columns.DetectCreated); set => this[Columns.DetectCreated] = value; }
 		public string Option1 { get => GetValue<string>(Columns.Option1); set => this[Columns.Option1] = value; }
 		public string Option2 { get => GetValue<string>(Columns.Option2); set => this[Columns.Option2] = value; }
+		public string InactiveReason { get => GetValue<string>(Columns.InactiveReason); set => this[Columns.InactiveReason] = value; }
 		public string Option3 { get => GetValue<string>(Columns.Option3); set => this[Columns.Option3] = value; }
 		public Condition Condition { get => GetValue<Condition>(Columns.Condition); set => this[Columns.Condition] = value; }
 
@@ -127,7 +128,7 @@ namespace Draderel.Common.Database.Unicorn
 		{
 			var names = new[] { "kId", "kShopId", "bPlayground", "cType", "kWawiArtId", "kSubWawiArtId", "cArtNr", "cStatus", "cShopArtId", "cShopArtSku", "cMessage", "dLastCheck",
 				"dLatestNextCheck", "cHash", "kBestand", "fFinalPreis", "cAction", "cError", "kPosition", "dSuppressUntil", "dLastProcess", "kErrorCount", "cEan",
-				"cErrorCodes", "cHashArtikel", "cFlags", "dLastError", "cPortalId", "bPortalIdSync", "dDetectCreated", "cOption1", "cOption2", "cOption3", "kCondition" };
+				"cErrorCodes", "cHashArtikel", "cFlags", "dLastError", "cPortalId", "bPortalIdSync", "dDetectCreated", "cOption1", "cOption2", "cOption3", "kCondition", "cInactiveReason" };
 			for (var i = 0; i < names.Length; i++)
 				RegisterColumn(i, names[i]);
 		}
@@ -445,6 +446,7 @@ namespace Draderel.Common.Database.Unicorn
 			if (!force && row.Action == action && row.Status == StatusValue.Created)
 				return;
 			row.Action = action;
+			row.InactiveReason = action == ActionValue.Inactive ? artikel.InactiveReason : null;
 			if (!keepStatus)
 				row.Status = StatusValue.Created;
 			row.SuppressUntil = null;

@@ -18,7 +18,7 @@ namespace Draderel.Common.Database.Unicorn
 		public enum Columns
 		{
 			ID, ShopId, Playground, Type, WawiArtId, SubWawiArtId, SubSubWawiArtId, Status, ShopArtId, ShopSku, ShopSubId, ShopSubSku, Message, LastCheck,
-			LatestNextCheck, Hash, Bestand, FinalPreis, Action, Error, SuppressUntil, ErrorCount, ErrorCodes, Flags, Option1, Option2,
+			LatestNextCheck, Hash, Bestand, FinalPreis, Action, Error, SuppressUntil, ErrorCount, ErrorCodes, Flags, Option1, Option2, InactiveReason,
 			// Names other parts use for the same columns
 			kShop = ShopId, kArtikelElter = WawiArtId, kArtikelKind = SubWawiArtId, kArtikel = SubSubWawiArtId
 		}
@@ -60,6 +60,7 @@ namespace Draderel.Common.Database.Unicorn
 		public int ErrorCount { get => GetValue<int>(Columns.ErrorCount); set => this[Columns.ErrorCount] = value; }
 		public string Option1 { get => GetValue<string>(Columns.Option1); set => this[Columns.Option1] = value; }
 		public string Option2 { get => GetValue<string>(Columns.Option2); set => this[Columns.Option2] = value; }
+		public string InactiveReason { get => GetValue<string>(Columns.InactiveReason); set => this[Columns.InactiveReason] = value; }
 
 		public List<long> ErrorCodes
 		{
@@ -86,7 +87,7 @@ namespace Draderel.Common.Database.Unicorn
 		protected override void RegisterColumns()
 		{
 			var names = new[] { "kId", "kShopId", "bPlayground", "cType", "kWawiArtId", "kSubWawiArtId", "kSubSubWawiArtId", "cStatus", "cShopArtId", "cShopSku", "cShopSubId", "cShopSubSku", "cMessage", "dLastCheck",
-				"dLatestNextCheck", "cHash", "kBestand", "fFinalPreis", "cAction", "cError", "dSuppressUntil", "kErrorCount", "cErrorCodes", "cFlags", "cOption1", "cOption2" };
+				"dLatestNextCheck", "cHash", "kBestand", "fFinalPreis", "cAction", "cError", "dSuppressUntil", "kErrorCount", "cErrorCodes", "cFlags", "cOption1", "cOption2", "cInactiveReason" };
 			for (var i = 0; i < names.Length; i++)
 				RegisterColumn(i, names[i]);
 		}
@@ -187,6 +188,7 @@ namespace Draderel.Common.Database.Unicorn
 			if (!force && row.Id > 0 && row.Action == action && row.Status == StatusValue.Created)
 				return;
 			row.Action = action;
+			row.InactiveReason = action == ActionValue.Inactive ? vako.InactiveReason : null;
 			row.Status = StatusValue.Created;
 			row.SuppressUntil = null;
 			unicorn.Save(row);

@@ -6,12 +6,12 @@ namespace Draderel.Common
     public static class GUIUtils
     {
         /// <summary>
-        /// Whether the configuration program (Draderel.exe) runs in another process.
+        /// True when another process runs the user interface (program "Draderel").
         /// </summary>
         public static bool IsGuiRunning()
         {
-            var current = Process.GetCurrentProcess().Id;
-            return Process.GetProcessesByName("Draderel").Any(p => p.Id != current);
+            var own = Process.GetCurrentProcess().Id;
+            return Process.GetProcessesByName("Draderel").Any(p => p.Id != own);
         }
     }
 }

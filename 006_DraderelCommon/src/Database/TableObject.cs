@@ -110,8 +110,14 @@ namespace Draderel.Common.Database
 				return t;
 			var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
 			if (type.IsEnum && value is string s)
-				// Unknown names read as the default member.
-				return Enum.GetNames(type).Any(n => n.Equals(s.Trim(), StringComparison.OrdinalIgnoreCase)) || s.Contains(",") ? (T)Enum.Parse(type, s, true) : default(T);
+			{
+				// Exact names first (some enums have members differing only in case); unknown
+				// names read as the default member.
+				s = s.Trim();
+				if (Enum.GetNames(type).Contains(s) || s.Contains(","))
+					return (T)Enum.Parse(type, s);
+				return Enum.GetNames(type).Any(n => n.Equals(s, StringComparison.OrdinalIgnoreCase)) ? (T)Enum.Parse(type, s, true) : default(T);
+			}
 			if (type.IsEnum)
 				return (T)Enum.ToObject(type, value);
 			return (T)Convert.ChangeType(value, type, CultureInfo.InvariantCulture);

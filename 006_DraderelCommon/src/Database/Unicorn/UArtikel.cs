@@ -443,7 +443,7 @@ namespace Draderel.Common.Database.Unicorn
 				Log.Verbose("{0}: {1} not added, marketplace limit reached", caller, artikel);
 				return;
 			}
-			if (!force && row.Action == action && row.Status == StatusValue.Created)
+			if (!force && row.Id > 0 && row.Action == action && row.Status == StatusValue.Created)
 				return;
 			row.Action = action;
 			row.InactiveReason = action == ActionValue.Inactive ? artikel.InactiveReason : null;

@@ -5,6 +5,7 @@ namespace Draderel.Common.Enums
 	/// </summary>
 	public enum Features
 	{
+
 		AddArtikelBild, AddVako, Advanced, Aggregate, AlwaysSaveArticle, ArikelDescHtml, ArticleAggregation,
 		ArticleDelete, ArticleLink, Articles_Mapper, ArtikelRawData, Bestellungen, Bestellungen_Bezahlt, BuyInvoice,
 		CanGetListOfVersandarten, CanGetListOfVersandkosten, CanGetListOfZahlungsarten,
@@ -20,7 +21,7 @@ namespace Draderel.Common.Enums
 		HideInvalidVako, ImageUpload, ImportCategory, Kategorie, Kategorien, LimitedMultiVariants, LinkToShop,
 		LinkingByHash, MarketplaceCreate, MarketplaceGenericBrand, MarketplaceInventory, MarketplaceName,
 		MarketplaceNativeKonfigArtikel, MarketplacePriceAttribute, MarketplaceShipping, MarketplaceTokenExchange,
-		MarketplaceVako, MultiVariants, MultiarticlePolicies, NoCategories, NoCategoryList, NoPdf, NoProductList,
+		MarketplaceVako, MultiVariants, MultiarticlePolicies, NoCategories, NoPdf,
 		OrdersOnly, PaymentMapping, Playground, PortalCategoryForArticle, Portalcategories, Portalcategory,
 		ProductCombinationData, ProductCombinationIds, ProductContentAsTemplate, ProductData, ProductImages,
 		ProductVariations, ProductsByMapping, ProductsRelated, ProductsUploadEan, ProduktDescHtml,
@@ -33,5 +34,7 @@ namespace Draderel.Common.Enums
 		ValidEANGoogle, VariationNames, VariationSigleArticle, VariationValueNames, Variations, VariationsMapping,
 		Vaso_Ean13_Padding, Vaso_Ean14_Padding, Versanddienstleister, Versandkosten, Zahlungsarten, magicProductGTIN,
 		magicProductGTIN14, magicSyncDeactivationPoints
+		// Own bits, so a combination of the two (DataModel asks for both at once) is no other member.
+		NoCategoryList = 1 << 20, NoProductList = 1 << 21,
 	}
 }

@@ -9,6 +9,7 @@ namespace Draderel.Common.Interface
 	[Serializable]
 	public class VersandInfo
 	{
+		public long WawiId { get; set; }
 		public string Versanddienstleister { get; set; }
 		public string TrackingNummer { get; set; }
 		public string TrackingUrl { get; set; }

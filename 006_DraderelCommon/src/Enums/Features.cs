@@ -5,7 +5,6 @@ namespace Draderel.Common.Enums
 	/// </summary>
 	public enum Features
 	{
-
 		AddArtikelBild, AddVako, Advanced, Aggregate, AlwaysSaveArticle, ArikelDescHtml, ArticleAggregation,
 		ArticleDelete, ArticleLink, Articles_Mapper, ArtikelRawData, Bestellungen, Bestellungen_Bezahlt, BuyInvoice,
 		CanGetListOfVersandarten, CanGetListOfVersandkosten, CanGetListOfZahlungsarten,
@@ -33,7 +32,7 @@ namespace Draderel.Common.Enums
 		UpdateProduct, UpdateQuick, UpdateQuickVaKo, UpdateStock, Vako, VakoHash, VakoSupport, ValidEANEbay,
 		ValidEANGoogle, VariationNames, VariationSigleArticle, VariationValueNames, Variations, VariationsMapping,
 		Vaso_Ean13_Padding, Vaso_Ean14_Padding, Versanddienstleister, Versandkosten, Zahlungsarten, magicProductGTIN,
-		magicProductGTIN14, magicSyncDeactivationPoints
+		magicProductGTIN14, magicSyncDeactivationPoints,
 		// Own bits, so a combination of the two (DataModel asks for both at once) is no other member.
 		NoCategoryList = 1 << 20, NoProductList = 1 << 21,
 	}

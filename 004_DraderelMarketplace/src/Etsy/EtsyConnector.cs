@@ -37,7 +37,7 @@ namespace Draderel.Marketplace.Etsy
         /// All endpoint paths passed to the request helpers are resolved relative to this base, so
         /// it must keep its trailing slash.
         /// </summary>
-        public static readonly Uri BASE_URL = new Uri("https://openapi.etsy.com/v2/");
+        public static readonly Uri BASE_URL = new Uri(System.Configuration.ConfigurationManager.AppSettings["EtsyBaseUrl"] ?? "https://openapi.etsy.com/v2/");
 
         private const string API_VERSION = "2";
 
@@ -2523,7 +2523,7 @@ namespace Draderel.Marketplace.Etsy
             return new List<KategorieFields>();
         }
 
-        public override Dictionary<string, List<string>> GetAttributes(string taxonomyId = null)
+        public override Dictionary<string, List<string>> GetAttributesOld(string taxonomyId = null)
         {
             Dictionary<string, List<string>> ret = new Dictionary<string, List<string>>();
             if (String.IsNullOrEmpty(taxonomyId))

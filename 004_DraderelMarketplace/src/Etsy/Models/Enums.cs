@@ -56,7 +56,8 @@ namespace Draderel.Marketplace.Etsy.Models
         nl,
         pl,
         pt,
-        ru
+        ru,
+        none
     }
 
     /// <summary>
@@ -163,6 +164,8 @@ namespace Draderel.Marketplace.Etsy.Models
 
         [Description("Hochzeit")]
         hochzeit,
+
+        none,
     }
 
     /// <summary>

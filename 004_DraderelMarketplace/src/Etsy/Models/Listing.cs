@@ -297,7 +297,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
             // Success and failure are both written to result from inside this callback. The method
             // returns whatever result holds once RequestWithAuth returns.
-            connector.RequestWithAuth(path: "listings", method: RestSharp.Method.POST, parameters: parameters, action: (response) =>
+            connector.RequestWithAuth(resource: "listings", method: RestSharp.Method.POST, parameters: parameters, restResponse: (response) =>
             {
                 // Only 201 Created counts as success here, and any other status, 200 included,
                 // takes the failure branch. Only the first element of results is kept.
@@ -365,7 +365,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
                 // An empty map is passed as null, so a first request using all defaults carries no
                 // query parameters.
-                connector.RequestWithAuth(path: "featured_treasuries/listings", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, action: (response) =>
+                connector.RequestWithAuth(resource: "featured_treasuries/listings", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, restResponse: (response) =>
                 {
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
@@ -417,7 +417,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
             // Success requires 200 OK, and only the first element of results is returned. An empty
             // or missing results array throws here.
-            connector.RequestWithAuth(path: "listings/" + listingId, method: RestSharp.Method.GET, parameters: null, action: (response) =>
+            connector.RequestWithAuth(resource: "listings/" + listingId, method: RestSharp.Method.GET, parameters: null, restResponse: (response) =>
             {
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
@@ -583,7 +583,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
             // Only fields present in the map are sent. Fields left null or -1 do not appear in the
             // request.
-            connector.RequestWithAuth(path: "listings/" + listingId, method: RestSharp.Method.PUT, parameters: parameters.Count > 0 ? parameters : null, action: (response) =>
+            connector.RequestWithAuth(resource: "listings/" + listingId, method: RestSharp.Method.PUT, parameters: parameters.Count > 0 ? parameters : null, restResponse: (response) =>
             {
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
@@ -613,7 +613,7 @@ namespace Draderel.Marketplace.Etsy.Models
             // assign a result, and it is neither null nor a failure message.
             string result = string.Empty;
 
-            connector.RequestWithAuth(path: "listings/" + listingId, method: RestSharp.Method.DELETE, parameters: null, action: (response) =>
+            connector.RequestWithAuth(resource: "listings/" + listingId, method: RestSharp.Method.DELETE, parameters: null, restResponse: (response) =>
             {
                 // Only 200 OK counts as a successful delete.
                 if (response.StatusCode == HttpStatusCode.OK)
@@ -659,7 +659,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
                 // Same paging and failure rules as FindAllFeaturedListings; only the receipt path
                 // differs.
-                connector.RequestWithAuth(path: "receipts/" + receiptId + "/listings", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, action: (response) =>
+                connector.RequestWithAuth(resource: "receipts/" + receiptId + "/listings", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, restResponse: (response) =>
                 {
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
@@ -768,7 +768,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
                 // The search filters go into the map once, before the loop, and are sent with
                 // every page. Only the paging values change between passes.
-                connector.RequestWithAuth(path: "shops/" + shopId + "/listings/active", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, action: (response) =>
+                connector.RequestWithAuth(resource: "shops/" + shopId + "/listings/active", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, restResponse: (response) =>
                 {
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
@@ -827,7 +827,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
                 // Same paging and failure rules as FindAllFeaturedListings, for the shop's draft
                 // listings.
-                connector.RequestWithAuth(path: "shops/" + shopId + "/listings/draft", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, action: (response) =>
+                connector.RequestWithAuth(resource: "shops/" + shopId + "/listings/draft", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, restResponse: (response) =>
                 {
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
@@ -886,7 +886,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
                 // Same paging and failure rules as FindAllFeaturedListings, for the shop's expired
                 // listings.
-                connector.RequestWithAuth(path: "shops/" + shopId + "/listings/expired", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, action: (response) =>
+                connector.RequestWithAuth(resource: "shops/" + shopId + "/listings/expired", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, restResponse: (response) =>
                 {
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
@@ -925,7 +925,7 @@ namespace Draderel.Marketplace.Etsy.Models
             // put the message in Item1 with a null listing.
             Tuple<string, Listing> result = null;
 
-            connector.RequestWithAuth(path: "shops/" + shopId + "/listings/expired/" + listingId, method: RestSharp.Method.GET, parameters: null, action: (response) =>
+            connector.RequestWithAuth(resource: "shops/" + shopId + "/listings/expired/" + listingId, method: RestSharp.Method.GET, parameters: null, restResponse: (response) =>
             {
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
@@ -973,7 +973,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
                 // Same paging and failure rules as FindAllFeaturedListings, for the shop's
                 // inactive listings.
-                connector.RequestWithAuth(path: "shops/" + shopId + "/listings/inactive", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, action: (response) =>
+                connector.RequestWithAuth(resource: "shops/" + shopId + "/listings/inactive", method: RestSharp.Method.GET, parameters: parameters.Count > 0 ? parameters : null, restResponse: (response) =>
                 {
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
@@ -1012,7 +1012,7 @@ namespace Draderel.Marketplace.Etsy.Models
             // put the message in Item1 with a null listing.
             Tuple<string, Listing> result = null;
 
-            connector.RequestWithAuth(path: "shops/" + shopId + "/listings/inactive/" + listingId, method: RestSharp.Method.GET, parameters: null, action: (response) =>
+            connector.RequestWithAuth(resource: "shops/" + shopId + "/listings/inactive/" + listingId, method: RestSharp.Method.GET, parameters: null, restResponse: (response) =>
             {
                 if (response.StatusCode == HttpStatusCode.OK)
                 {

@@ -66,7 +66,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// GET /listings/{listing_id}/attributes
         /// Request attributes from a listing.
         /// </summary>
-        public static Tuple<string,List<Models.PropertyValue>> GetAttributes(Models.EtsyConnector connector, long listingId)
+        public static Tuple<string,List<Models.PropertyValue>> GetAttributes(EtsyConnector connector, long listingId)
         {
             // The callback is the only place that assigns result. If RequestWithAuth returns
             // without invoking it, the method returns null instead of a tuple.
@@ -99,7 +99,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// GET /listings/{listing_id}/attributes/{property_id}
         /// Request an attribute from a listing.
         /// </summary>
-        public static Tuple<string,Models.PropertyValue> GetAttribute(Models.EtsyConnector connector, long listingId, long propertyId)
+        public static Tuple<string,Models.PropertyValue> GetAttribute(EtsyConnector connector, long listingId, long propertyId)
         {
             Tuple<string,Models.PropertyValue> result = null;
             Dictionary<string, object> parameter = new Dictionary<string, object>();
@@ -128,7 +128,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// PUT /listings/{listing_id}/attributes/{property_id}
         /// Update an attribute for a listing. Note that an increase in the attribute cost may mean an increase in the listing fees.
         /// </summary>
-        public static Tuple<string,Models.PropertyValue> UpdateAttribute(Models.EtsyConnector connector, long listingId, long propertyId, IList<long> value_ids = null, IList<string> values = null, long? scale_id = null)
+        public static Tuple<string,Models.PropertyValue> UpdateAttribute(EtsyConnector connector, long listingId, long propertyId, IList<long> value_ids = null, IList<string> values = null, long? scale_id = null)
         {
             Tuple<string,Models.PropertyValue> result = null;
             Dictionary<string, object> parameter = new Dictionary<string, object>();
@@ -170,7 +170,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// DELETE /listings/{listing_id}/attributes/{property_id}
         /// Delete an attribute for a listing.
         /// </summary>
-        public static string DeleteAttribute(Models.EtsyConnector connector, long listingId, long propertyId)
+        public static string DeleteAttribute(EtsyConnector connector, long listingId, long propertyId)
         {
             string result = null;
             // No parameters are sent. The method returns null on success and also when the

@@ -374,7 +374,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// Request a receipt from a Shop.
         /// GET /receipts/{receipt_id}
         /// </summary>
-        public static Tuple<string,Receipt> GetShop_Receipt2(Models.EtsyConnector connector, long receiptId)
+        public static Tuple<string,Receipt> GetShop_Receipt2(EtsyConnector connector, long receiptId)
         {
             Tuple<string,Receipt> result = null;
             connector.RequestWithAuth(String.Format("receipts/{0}", receiptId),
@@ -402,7 +402,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// Update status of a receipt
         /// PUT /receipts/{receipt_id}
         /// </summary>
-        public static Tuple<string,Receipt> UpdateReceipt(Models.EtsyConnector connector, long receiptId, bool? was_paid = null, bool? was_shipped = null)
+        public static Tuple<string,Receipt> UpdateReceipt(EtsyConnector connector, long receiptId, bool? was_paid = null, bool? was_shipped = null)
         {
             Tuple<string,Receipt> result = null;
             Dictionary<string, object> parameter = new Dictionary<string, object>();
@@ -438,7 +438,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// Request all Shop_Receipts2 for a Shop.
         /// GET /shops/{shop_id}/receipts
         /// </summary>
-        public static Tuple<string,List<Receipt>> FindAllShopReceipts(Models.EtsyConnector connector, long shopId,
+        public static Tuple<string,List<Receipt>> FindAllShopReceipts(EtsyConnector connector, long shopId,
                                 int min_created = -1, // Min epoch value for the seconds time stamp of created time
                                 int max_created = -1, // Max epoch value for the seconds time stamp of created time
                                 int min_last_modified = -1, // Min epoch value for the seconds time stamp of last_modified time
@@ -539,7 +539,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// POST /shops/{shop_id}/receipts/{receipt_id}/tracking
         /// Submit a new shipment notification for a receipt.
         /// </summary>
-        public static string SubmitTracking(Models.EtsyConnector connector, long shopId, long receiptId, string tracking_code, string carrier_name, bool send_bcc = false)
+        public static string SubmitTracking(EtsyConnector connector, long shopId, long receiptId, string tracking_code, string carrier_name, bool send_bcc = false)
         {
             // Starts as an empty string rather than null. A callback that never runs therefore
             // reads as a failure with no text, not as a success.

@@ -40,7 +40,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// Request all Regions.
         /// GET /regions
         /// </summary>
-        public static IList<Region> FindAllRegion(Models.EtsyConnector connector)
+        public static IList<Region> FindAllRegion(EtsyConnector connector)
         {
             // Stays null on failure, while a successful empty response gives an empty list.
             IList<Region> result = null;
@@ -68,7 +68,7 @@ namespace Draderel.Marketplace.Etsy.Models
         /// Request a single Region.
         /// GET /regions/{region_id}
         /// </summary>
-        public static Region GetRegion(Models.EtsyConnector connector, long regionId)
+        public static Region GetRegion(EtsyConnector connector, long regionId)
         {
             Region result = null;
             connector.RequestWithAuth(String.Format("regions/{0}", regionId),

@@ -25,7 +25,7 @@ using Draderel.Marketplace.ManoMano.Models;
 using Draderel.Marketplace.ManoMano.Upload;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.NewTable;
-using Unique.Licence;
+using Draderel.Licence;
 
 namespace Draderel.Marketplace.ManoMano
 {
@@ -37,7 +37,7 @@ namespace Draderel.Marketplace.ManoMano
         /// OnCreate.
         /// </summary>
         private static readonly DotLiquid DotLiquid = new DotLiquid(@"{{Sku}};{{SkuManufacturer}};{{Manufacturer}};{{Ean}};{{Title}};{{Description}};{{ProductPriceVatInc}};{{ShippingPriceVatInc}};{{Quantity}};{{Brand}};{{MerchantCategory}};{{ProductUrl}};{{Image1}};{{Image2}};{{Image3}};{{Image4}};{{Image5}};{{RetailPriceVatInc}};{{ProductVatRate}};{{ShippingVatRate}};{{ManufacturerPdf}};{{ParentSku}};{{ParentTitle}};{{CrossSellSku}};{{ManufacturerWarrantyTime}};{{Carrier}};{{ShippingTime}};{{UseGrid}};{{CarrierGrid1}};{{ShippingTimeCarrierGrid1}};{{DisplayWeight}};{{CarrierGrid2}};{{ShippingTimeCarrierGrid2}};{{CarrierGrid3}};{{ShippingTimeCarrierGrid3}};{{CarrierGrid4}};{{ShippingTimeCarrierGrid4}};{{FreeReturn}};{{MinQuantity}};{{Increment}};{{Sales}};{{EcoParticipation}};{{PricePerM2VatInc}};{{ShippingPriceSupplementVatInc}};{{Feature1}};{{Color}};{{SpecialPriceType}};{{SampleSku}};{{Style}};{{UnitCount}};{{UnitCountType}}", @"sku;sku_manufacturer;manufacturer;ean;title;description;product_price_vat_inc;shipping_price_vat_inc;quantity;brand;merchant_category;product_url;image_1;image_2;image_3;image_4;image_5;retail_price_vat_inc;product_vat_rate;shipping_vat_rate;manufacturer_pdf;ParentSKU;parent_title;Cross_Sell_SKU;ManufacturerWarrantyTime;carrier;shipping_time;use_grid;carrier_grid_1;shipping_time_carrier_grid_1;DisplayWeight;carrier_grid_2;shipping_time_carrier_grid_2;carrier_grid_3;shipping_time_carrier_grid_3;carrier_grid_4;shipping_time_carrier_grid_4;free_return;min_quantity;increment;sales;eco_participation;Price_per_m2_vat_inc;shipping_price_supplement_vat_inc;feature_1;Color;special_price_type;Sample_SKU;Style;Unit_count;Unit_count_type");
-        private static readonly Uri BaseUrl = new Uri("https://ws.monechelle.com");
+        private static readonly Uri BaseUrl = new Uri(System.Configuration.ConfigurationManager.AppSettings["ManoManoBaseUrl"] ?? "https://ws.monechelle.com");
         private string _feedName;
 
         private const string FeedName = "manomano.csv";
@@ -712,6 +712,7 @@ namespace Draderel.Marketplace.ManoMano
             var dic = new Dictionary<string, object>
             {
                 { "method", "get_last_orders" },
+                { "date_order_from", date },
             };
 
             Request(dic, response =>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using komBAS.Common.Text;
 using Newtonsoft.Json;
 using Draderel.Common;
 using Draderel.Common.Database;
@@ -25,7 +24,7 @@ namespace Draderel.Addon.Translator
         /// <summary>
         /// Requests go to "{_host}/v{_apiVersion}/{endpoint}", so the host must not end in a slash.
         /// </summary>
-        private const string _host = "https://translator.vendor.example";
+        private static readonly string _host = System.Configuration.ConfigurationManager.AppSettings["DeepLHost"] ?? "https://translator.vendor.example";
         private const string _apiVersion = "1";
         private const string _endpointTranslate = "translate/index.php";
         private const string _endpointStatus = "status/index.php";
@@ -97,7 +96,7 @@ namespace Draderel.Addon.Translator
 
         public DeepL(UShop shop, ShopSettings shopSettings) : base(shop, shopSettings)
         {
-            this.Name = Name = "DeepL";
+            this.Name = "DeepL";
         }
 
         /// <summary>

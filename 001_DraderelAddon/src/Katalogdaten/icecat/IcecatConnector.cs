@@ -725,7 +725,7 @@ namespace Draderel.Addon.Katalogdaten.icecat {
             sb.Append(";output=productxml");
 
             // https://data.Icecat.biz/xml_s3/xml_server3.cgi?prod_id=Canon PowerShot TX1;vendor=Canon;lang=de;output=productxml
-            string uri = "https://data.Icecat.biz/xml_s3/xml_server3.cgi?" + sb;
+            string uri = (System.Configuration.ConfigurationManager.AppSettings["IcecatUrl"] ?? "https://data.Icecat.biz/xml_s3/xml_server3.cgi?") + sb;
             // TLS 1.2 is added to the enabled protocols, not set as the only one. This is required
             // for the https endpoint on .NET Framework 4.5, where it is off by default.
             ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;

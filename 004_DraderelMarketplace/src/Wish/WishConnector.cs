@@ -392,7 +392,6 @@ namespace Draderel.Marketplace.Wish
             foreach (var resultTask in vakoArtikelList)
             {
                 SendDisableVakoRequest(resultTask.Item, resultTask.OnSuccess, resultTask.OnError, true);
-                return;
             }
         }
 

@@ -415,7 +415,8 @@ namespace Draderel.Marketplace.CDiscount
 
             // This reads the file "openUpdates" from the base temp path, and throws if it does not
             // exist.
-            var openUpdates = File.ReadAllLines(Path.Combine(CdiscountUpload.GetTempPath(CdiscountUpload.TempPathEnum.Base, CdiscountUpload.PackageTypeEnum.StockAndPrice, shop.Id.ToString()), "openUpdates")).ToList();
+            var openUpdatesFile = Path.Combine(CdiscountUpload.GetTempPath(CdiscountUpload.TempPathEnum.Base, CdiscountUpload.PackageTypeEnum.StockAndPrice, shop.Id.ToString()), "openUpdates", "openUpdates.dat");
+            var openUpdates = File.Exists(openUpdatesFile) ? File.ReadAllLines(openUpdatesFile).ToList() : new List<string>();
 
             foreach (var updateArtikel in openUpdates)
             {
@@ -481,7 +482,7 @@ namespace Draderel.Marketplace.CDiscount
             {
                 // XElement.ToString() indents output across several lines, so reading the file
                 // line by line can only parse single-line elements.
-                result.Add(xElement.ToString());
+                result.Add(xElement.ToString(SaveOptions.DisableFormatting));
             }
             return result;
         }

@@ -32,7 +32,7 @@ namespace Draderel.Marketplace.CDiscount
         public const string StockAndPriceFileName = "draderelStockAndPrice";
         public const string OffersZipFileName = "draderelOffersIntegration";
         public const string ProductsZipFileName = "draderelProductsIntegration";
-        private static readonly Uri BlobBasePath = new Uri("https://storage.example/cdiscount/");
+        private static readonly Uri BlobBasePath = new Uri(System.Configuration.ConfigurationManager.AppSettings["CdiscountBlobBaseUrl"] ?? "https://storage.example/cdiscount/");
 
         /// <summary>
         /// Layout is TEMP/Draderel/cdiscount/{shopId}/{type}/Content and .../{type}/_rels. Base
@@ -170,7 +170,7 @@ namespace Draderel.Marketplace.CDiscount
                     }
 
 
-                    var packageId = SendLinkToCdiscount(header, completeUploadPath, uploadType, shop);
+                    var packageId = sucess ? SendLinkToCdiscount(header, completeUploadPath, uploadType, shop) : 0;
                     Log.ReleaseVerbose($"Got package id: {packageId} for {uploadType} and package url: {completeUploadPath} ({shop})");
 
                     // Both 0 and the -9999 error marker count as failure, and the article package

@@ -12,7 +12,7 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Licence;
 using Draderel.Marketplace.Enums;
-using Draderel.Marketplace.OttoMarket.Model.Returns.v2;
+using OttoCondition = Draderel.Marketplace.OttoMarket.Model.Returns.v2.Condition;
 
 namespace Draderel.Marketplace
 {
@@ -59,7 +59,7 @@ namespace Draderel.Marketplace
 		public int UploadedArticleCount { get; protected set; }
 		public virtual DateTime? MarketplaceOfflineDateTime => null;
 		public virtual string MarketplaceOfflineMessage => null;
-		public virtual List<Condition> AllowedRetourenZustände => new List<Condition>();
+		public virtual List<OttoCondition> AllowedRetourenZustände => new List<OttoCondition>();
 
 		public virtual void CheckUploadedArticleCount() { }
 

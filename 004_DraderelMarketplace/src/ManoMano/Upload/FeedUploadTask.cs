@@ -15,9 +15,24 @@ namespace Draderel.Marketplace.ManoMano.Upload
 	{
 		public static string FeedHost => (ConfigurationManager.AppSettings["FeedHostUrl"] ?? "https://feed.vendor.example").TrimEnd('/');
 
-		private static string FeedPath(string licenceKey, long shopId) => $"{FeedHost}/feed/{HashUtils.CalculateMd5Hash(licenceKey ?? string.Empty)}/{shopId}";
+		private static string FeedPath(string licenceKey, object shopKey) => $"{FeedHost}/feed/{HashUtils.CalculateMd5Hash(licenceKey ?? string.Empty)}/{shopKey}";
 
 		public static string BuildFeedUrl(string licenceKey, long shopId, string feedName) => $"{FeedPath(licenceKey, shopId)}/{feedName}";
+
+		/// <summary>Feed of a shop kept under another key (several feeds of one shop, e.g. shop id plus suffix).</summary>
+		public static string BuildFeedUrl(string licenceKey, string shopKey, string feedName) => $"{FeedPath(licenceKey, shopKey)}/{feedName}";
+
+		/// <summary>
+		/// Stores a whole file on the feed host and returns its public URL.
+		/// </summary>
+		public static string UploadFile(string licenceKey, long shopId, string fileName, string content)
+		{
+			using (var client = new WebClient { Encoding = Encoding.UTF8 })
+			{
+				client.UploadValues($"{FeedPath(licenceKey, shopId)}/upload", "POST", new NameValueCollection { ["name"] = fileName, ["content"] = content });
+			}
+			return BuildFeedUrl(licenceKey, shopId, fileName);
+		}
 
 		/// <summary>Purge.</summary>
 		public static void Sync(FeedAction action, string licenceKey, long shopId, Action<string> onSuccess, Action<Exception> onError)
@@ -35,7 +50,7 @@ namespace Draderel.Marketplace.ManoMano.Upload
 		public static void Sync(FeedAction action, string data, string id, string licenceKey, long shopId, Action<string> onSuccess, Action<Exception> onError)
 			=> Send(action, new NameValueCollection { ["row"] = data, ["id"] = id }, licenceKey, shopId, onSuccess, onError);
 
-		private static void Send(FeedAction action, NameValueCollection values, string licenceKey, long shopId, Action<string> onSuccess, Action<Exception> onError)
+		private static void Send(FeedAction action, NameValueCollection values, string licenceKey, object shopId, Action<string> onSuccess, Action<Exception> onError)
 		{
 			string answer;
 			try

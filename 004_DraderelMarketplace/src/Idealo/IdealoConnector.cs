@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Net;
 using Draderel.Common;
 using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
@@ -47,6 +48,34 @@ namespace Draderel.Marketplace.Idealo
 				header += IdealoArtikel.GetHeaderName(attribute) + ";";
 			}
 			_feedRow = new DotLiquid(IdealoArtikel.LiquidPattern, header) { EscapeStrings = true };
+
+			// As for the other feed markets: register the feed once, and a changed column layout empties
+			// the feed, sets the new header and reschedules every article.
+			try
+			{
+				if (!zb.FeedNameUploaded)
+				{
+					FeedUploadTask.Sync(FeedAction.Create, FeedName, licenceKey, Shop.Id, success =>
+					{
+						zb.FeedNameUploaded = true;
+						SettingsConnector.SaveSettings(unicorn, nameof(IdealoConnector), Shop, zb, forConnector: true);
+					}, Log.Warning);
+				}
+				if (!_feedRow.HeaderHash.Equals(zb.HeaderHash))
+				{
+					FeedUploadTask.Sync(FeedAction.Purge, licenceKey, Shop.Id, purged =>
+						FeedUploadTask.Sync(FeedAction.SetHeader, _feedRow.Header, licenceKey, Shop.Id, success =>
+						{
+							zb.HeaderHash = _feedRow.HeaderHash;
+							SettingsConnector.SaveSettings(unicorn, nameof(IdealoConnector), Shop, zb, forConnector: true);
+							UArtikel.ReSchedule(unicorn, Shop, ActionValue.Update, "HeaderHasChanged");
+						}, Log.Warning), Log.Warning);
+				}
+			}
+			catch (Exception e)
+			{
+				Log.Warning(e, Shop);
+			}
 		}
 
 		public override string GetFeedUrl(bool force = false, string feedName = null)

@@ -1,0 +1,9 @@
+namespace Draderel.Licence
+{
+    public enum OnlineState
+    {
+        Online,
+        Firewall,
+        OfflineOrProxy
+    }
+}

@@ -41,7 +41,7 @@ namespace Draderel.Wawi.JTL.NewTable
         {
             // Altes Mapping nutzen wenn Jtl-Wawi älter als MinVersion
 
-            System.Int32 version = TVersion.GetVersion(wawi, shop);
+            Version version = TVersion.GetVersion(wawi, shop);
 
             // Databases below the minimum version are loaded through the older table mapping, and
             // this method does nothing else for them.

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Draderel.Common;
+using Draderel.Common.Database;
+using Draderel.Common.Interface;
+using Draderel.Common.Logging;
+using Draderel.Utils;
+
+namespace Draderel.Wawi.JTL.NewTable
+{
+    /// <summary>
+    /// Link of an article to a category.
+    /// </summary>
+    [Serializable]
+    public sealed class TKategorieArtikel : WawiTable
+    {
+        public enum Columns
+        {
+            ID,
+            Artikel,
+            Kategorie,
+        }
+
+        public TKategorieArtikel() : base(typeof(Columns))
+        {
+        }
+
+        public override string TableName => "tKategorieArtikel";
+
+        public long Artikel { get => GetValue<long>((int)Columns.Artikel); set => this[(int)Columns.Artikel] = value; }
+        public long Kategorie { get => GetValue<long>((int)Columns.Kategorie); set => this[(int)Columns.Kategorie] = value; }
+
+        protected override void RegisterColumns()
+        {
+            RegisterColumn((int)Columns.ID, "kKategorieArtikel");
+            RegisterColumn((int)Columns.Artikel, "kArtikel");
+            RegisterColumn((int)Columns.Kategorie, "kKategorie");
+        }
+    }
+}

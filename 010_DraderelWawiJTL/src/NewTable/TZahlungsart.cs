@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Draderel.Common;
 using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
+using Draderel.Common.Settings;
 using Draderel.Utils;
 
 namespace Draderel.Wawi.JTL.NewTable

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Draderel.Common;
 using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
+using Draderel.Common.Settings;
 using Draderel.Utils;
-using Draderel.Common.Database.Unicorn;
 
 namespace Draderel.Wawi.JTL.Table
 {
@@ -79,6 +81,6 @@ namespace Draderel.Wawi.JTL.Table
             => Write(wawi, shop, TypKunde, kunde?.WawiId ?? 0, $"Kunde {kunde?.Kundennummer} geändert {annotation}".Trim());
 
         public static void ArticleChanged(DatabaseConnector wawi, UShop shop, Artikel artikel, string annotation)
-            => Write(wawi, shop, TypArtikel, artikel?.WawiId ?? 0, $"Artikel {artikel?.ArtikelNummer} (kArtikel = {artikel?.WawiId}) geändert {annotation}".Trim());
+            => Write(wawi, shop, TypArtikel, artikel?.WawiId ?? 0, $"Artikel {artikel?.ArtNr} (kArtikel = {artikel?.WawiId}) geändert {annotation}".Trim());
     }
 }

@@ -310,6 +310,20 @@ namespace Draderel.Wawi.JTL.Procedures
 			});
         }
 
+        /// <summary>
+        /// Deletes a sales order through Verkauf.spAuftragLoeschen, noting who deleted it and why.
+        /// </summary>
+        public static void AuftragLoeschen(DatabaseConnector wawi, long auftragId, int benutzer, int grund, string kommentar)
+        {
+            wawi.ExecuteProcedure("Verkauf.spAuftragLoeschen", new List<Parameter>
+            {
+                new Parameter { Name = "kAuftrag", Value = auftragId, Type = SqlDbType.Int },
+                new Parameter { Name = "kBenutzer", Value = benutzer, Type = SqlDbType.Int },
+                new Parameter { Name = "kLoeschGrund", Value = grund, Type = SqlDbType.Int },
+                new Parameter { Name = "cKommentar", Value = kommentar, Type = SqlDbType.VarChar }
+            }, new List<Parameter>(), 30);
+        }
+
         #endregion
 
         #region Bestelllungspos

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Draderel.Common;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Enums;
+using Draderel.Common.Interface;
+using Draderel.Common.Logging;
+using Draderel.Common.Settings;
+using Draderel.Utils;
+
+namespace Draderel.Wawi.JTL.Table
+{
+    /// <summary>
+    /// Attribute of an old-schema Wawi.
+    /// </summary>
+    [Serializable]
+    public sealed class TAttribut : WawiTable
+    {
+        public enum Columns
+        {
+            ID,
+            Name,
+        }
+
+        public TAttribut() : base(typeof(Columns))
+        {
+        }
+
+        public override string TableName => "tAttribut";
+
+        public string Name { get => (string)this[(int)Columns.Name]; set => this[(int)Columns.Name] = value; }
+
+        protected override void RegisterColumns()
+        {
+            RegisterColumn((int)Columns.ID, "kAttribut");
+            RegisterColumn((int)Columns.Name, "cName");
+        }
+    }
+}

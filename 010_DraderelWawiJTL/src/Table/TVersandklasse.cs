@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Draderel.Common;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Enums;
+using Draderel.Common.Interface;
+using Draderel.Common.Logging;
+using Draderel.Common.Settings;
+using Draderel.Utils;
+
+namespace Draderel.Wawi.JTL.Table
+{
+    /// <summary>
+    /// Shipping class.
+    /// </summary>
+    [Serializable]
+    public sealed class TVersandklasse : WawiTable,ITransformable<Versandklasse>
+    {
+        public enum Columns
+        {
+            ID,
+            Name,
+        }
+
+        public TVersandklasse() : base(typeof(Columns))
+        {
+        }
+
+        public override string TableName => "tVersandklasse";
+
+        public string Name { get => (string)this[(int)Columns.Name]; set => this[(int)Columns.Name] = value; }
+
+        protected override void RegisterColumns()
+        {
+            RegisterColumn((int)Columns.ID, "kVersandklasse");
+            RegisterColumn((int)Columns.Name, "cName");
+        }
+
+        public Versandklasse Convert()
+        {
+            return new Versandklasse { WawiId = Id, Name = Name };
+        }
+    }
+}

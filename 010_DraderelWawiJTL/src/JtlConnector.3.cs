@@ -14,8 +14,6 @@ using Draderel.Common.Settings;
 using Draderel.Common.Tuple;
 using Draderel.Common.Utils;
 using Draderel.Utils;
-using Draderel.Wawi.JTL.EasyAction;
-using Draderel.Wawi.JTL.Krypto;
 using Draderel.Wawi.JTL.NewTable;
 using Draderel.Wawi.JTL.Procedures;
 using Draderel.Wawi.JTL.Workflow;
@@ -30,7 +28,7 @@ namespace Draderel.Wawi.JTL
 		public virtual bool AddBestellung(DatabaseConnector wawi, DatabaseConnector unicorn, Bestellung bestellung, string licence, string haendlerPlz, Land haendlerLand, Sprache sprache, Action<Bestellung> checkAddress
 			, Action<Bestellung> onSucces, Action<List<ItemError>> onError)
 		{
-			var shop = unicorn.Select<UShop>().Where(UShop.Columns.Id, bestellung.Shop.Id).ExecuteFirst();
+			var shop = unicorn.Select<UShop>().Where(UShop.Columns.ID, bestellung.Shop.Id).ExecuteFirst();
 			var settings = SettingsConnector.LoadSettings(unicorn, shop);
 
 			if (shop != null)

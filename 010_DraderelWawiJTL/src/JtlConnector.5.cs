@@ -16,7 +16,6 @@ using Draderel.Shops.ShopCore;
 using Draderel.Shops.FallbackShop;
 using Draderel.Shops.ShopObjectManager;
 using Draderel.Common.Payment;
-using Draderel.Wawi.JTL.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Marketplace;
 

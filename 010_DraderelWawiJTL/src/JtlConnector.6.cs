@@ -924,7 +924,7 @@ namespace Draderel.Wawi.JTL
             // The paid date is set only when the payment is taken over.
             NewTable.TBestellung neueBestellung = new NewTable.TBestellung()
             {
-                Status = bestellung.BestellStatus == Status.NichtFreigegeben ? this.NichtFreigegeben : (string)null,
+                Status = bestellung.BestellStatus == Status.NichtFreigegeben ? NichtFreigegeben : (string)null,
                 InetBestellNr = inetBestellNr,
                 BestellNr = number,
                 Rechnung_kRechnung = 0,
@@ -955,7 +955,7 @@ namespace Draderel.Wawi.JTL
                 RechnungsAdresse = (int)rechnungsadresse.Id,
                 LieferAdresse = (int)lieferadresse.Id,
                 Anmerkung = str8,
-                Platform = this.PlatformDraderel,
+                Platform = PlatformDraderel,
                 Firma = company,
                 Benutzer_kBenutzer = (int)jtlUser.Id,
                 Kunde_kKunde = (int)tKunde1.Id,
@@ -992,7 +992,7 @@ namespace Draderel.Wawi.JTL
                     try
                     {
                         UKurs uKurs = UKurs.GetUKurs(unicorn, bestellung.Waehrung);
-                        if (Draderel.Wawi.JTL.Table.TVersion.GetVersion(wawi, this.Shop) < this.MinVersion)
+                        if (Draderel.Wawi.JTL.Table.TVersion.GetVersion(wawi, this.Shop) < MinVersion)
                             kurs = uKurs != null ? UKurs.GetKurs(unicorn, bestellung.Waehrung) : Convert.ToDecimal(Draderel.Wawi.JTL.Table.TWaehrung.GetKurs(wawi, bestellung.Waehrung));
                         else
                             kurs = uKurs != null ? UKurs.GetKurs(unicorn, bestellung.Waehrung) : Convert.ToDecimal(NewTable.TWaehrung.GetKurs(wawi, bestellung.Waehrung));

@@ -409,7 +409,7 @@ namespace Draderel.Wawi.JTL
 				TEigenschaft e = wawi.Select<TEigenschaft>().Where(TEigenschaft.Columns.ID, eigenschaft.WawiId).ExecuteFirst();
 				TEigenschaftwert ew = wawi.Select<TEigenschaftwert>().Where(TEigenschaftwert.Columns.ID, eigenschaft.Wert.WawiId).ExecuteFirst();
 
-				TBestelleigenschaft z;
+				NewTable.TBestelleigenschaft z;
 
 				// Uses the database names when both property and value exist. Otherwise the shop's
 				// own texts are stored, and the ids are still written as given.
@@ -417,7 +417,7 @@ namespace Draderel.Wawi.JTL
 				{
 					EigenschaftBase e2 = e.Convert(wawi);
 					Eigenschaftswert ew2 = ew.Convert(wawi, null);
-					z = new TBestelleigenschaft
+					z = new NewTable.TBestelleigenschaft
 					{
 						Eigenschaft = (int) eigenschaft.WawiId,
 						EigenschaftWert = (int) eigenschaft.Wert.WawiId,
@@ -430,7 +430,7 @@ namespace Draderel.Wawi.JTL
 				}
 				else
 				{
-					z = new TBestelleigenschaft
+					z = new NewTable.TBestelleigenschaft
 					{
 						Eigenschaft = (int) eigenschaft.WawiId,
 						EigenschaftWert = (int) eigenschaft.Wert.WawiId,

@@ -90,7 +90,7 @@ namespace Draderel.Wawi.JTL
                             StringBuilder stringBuilder = new StringBuilder();
                             stringBuilder.AppendLine(string.Format("Sehr geehrter Anwender, sehr geehrte Anwenderin,", new object[0]));
                             stringBuilder.AppendLine(string.Format(string.Empty, new object[0]));
-                            stringBuilder.AppendLine(string.Format("die Bestellung {0} vom {1} (Marktplatz: {2})", ubestellung.MarketplaceOrderId, ubestellung.Marketplace, ubestellung.OrderDate));
+                            stringBuilder.AppendLine(string.Format("die Bestellung {0} vom {1} (Marktplatz: {2})", ubestellung.MarketplaceOrderId, ubestellung.OrderDate, ubestellung.Marketplace));
                             stringBuilder.AppendLine(string.Format("wurde storniert.", new object[0]));
                             stringBuilder.AppendLine(string.Format("In der Wawi existiert jedoch bereits eine Pickliste, auf der diese Bestellung aufgeführt ist,", new object[0]));
                             stringBuilder.AppendLine(string.Format("weshalb ein Storno daher nicht automatisch in der Wawi gesetzt werden kann.", new object[0]));
@@ -103,7 +103,7 @@ namespace Draderel.Wawi.JTL
                             value = stringBuilder.ToString();
                             string value2 = string.Empty;
                             StringBuilder stringBuilder2 = new StringBuilder();
-                            stringBuilder2.AppendLine(string.Format("die Bestellung {0} vom {1} (Marktplatz: {2})<br>", ubestellung.MarketplaceOrderId, ubestellung.Marketplace, ubestellung.OrderDate));
+                            stringBuilder2.AppendLine(string.Format("die Bestellung {0} vom {1} (Marktplatz: {2})<br>", ubestellung.MarketplaceOrderId, ubestellung.OrderDate, ubestellung.Marketplace));
                             stringBuilder2.AppendLine(string.Format("wurde storniert.<br>", new object[0]));
                             stringBuilder2.AppendLine(string.Format("In der Wawi existiert jedoch bereits eine Pickliste, auf der diese Bestellung aufgeführt ist, weshalb ein Storno daher nicht automatisch in der Wawi gesetzt werden kann.<br>", new object[0]));
                             stringBuilder2.AppendLine(string.Format("<b>Bitte achten Sie daher darauf, die stornierte Bestellung nicht auszuliefern.</b><br>", new object[0]));

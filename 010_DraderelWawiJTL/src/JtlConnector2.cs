@@ -7,18 +7,42 @@ using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
-using Draderel.Common.Tools;
 using Draderel.Wawi.JTL.Table;
-using Draderel.Common.Settings.Dialogs;
-using Draderel.Common.Widget;
-using Draderel.Common.Settings.Dialog_Info;
 using Draderel.Common;
-using Draderel.Wawi.JTL.Widget;
+using Draderel.Wawi.JTL.NewTable;
 
 namespace Draderel.Wawi.JTL
 {
     public class JtlConnector2 : JtlConnector
     {
+        public JtlConnector2(UShop shop) : base(shop)
+        {
+        }
+
+        /// <summary>
+        /// Old schema: the category row is looked up by id only.
+        /// </summary>
+        public static bool CategoryExists(DatabaseConnector wawi, UKategorie kategorie)
+        {
+            var exists = false;
+            ExceptionUtils.DoCatched(() =>
+            {
+                exists = wawi.Select<TKategorie>().ExplicitColumns(TKategorie.Columns.ID).Where(TKategorie.Columns.ID, kategorie.WawiKatId).ExecuteFirst() != null;
+            });
+            return exists;
+        }
+
+        /// <summary>
+        /// Old schema: the picture belongs to the article or, for a variant, to its parent.
+        /// </summary>
+        public new static bool HasImage(DatabaseConnector wawi, UShop shop, Artikel artikel, ArtikelBild artikelBild)
+        {
+            if (wawi.Select<TArtikelBild>().Where(TArtikelBild.Columns.ID, artikelBild.WawiId).Where(TArtikelBild.Columns.Artikel, artikel.WawiId).ExecuteFirst() != null)
+                return true;
+            var vako = artikel as VakoArtikel;
+            return vako?.Parent != null && wawi.Select<TArtikelBild>().Where(TArtikelBild.Columns.ID, artikelBild.WawiId).Where(TArtikelBild.Columns.Artikel, vako.Parent.WawiId).ExecuteFirst() != null;
+        }
+
         /// <summary>
         /// Collects orders cancelled in the inventory system within the last days days, for
         /// platform 140 only, that the connector has not already marked as cancelled.

@@ -22,7 +22,7 @@ namespace Draderel.Wawi.JTL.NewTable
             EKNetto, EbayPreis, LagerVariation, Delete, Mod, Packeinheit,
             VPE, VPEWert, Suchbegriffe, Taric, Herkunftsland, Steuerklasse,
             Erstelldatum, Erscheinungsdatum, Sort, Versandklasse, ArtGewicht,
-            HAN, Name, ISBN, UNNummer, Gefahrnr, ASIN, EigenschaftKombi, VaterArtikel,
+            HAN, Serie, ISBN, UNNummer, Gefahrnr, ASIN, EigenschaftKombi, VaterArtikel,
             IstVater, IstMindestbestand, Abnahmeintervall, Stueckliste, UPC, Warengruppe,
             EPID, MHD, Charge, NichtBestellbar, AmazonVK, PufferTyp, Puffer, ProzentualePreisStaffelAktiv,
             SeriennummernVerfolgung, Hersteller, LieferStatus, MassEinheit, MassMenge, GrundPreisEinheit,

@@ -14,9 +14,7 @@ using Draderel.Common.Database.Unicorn;
 using System.Data;
 using Draderel.Common.Database;
 using Draderel.Common.Actions;
-using Draderel.Wawi.Exceptions;
 using System.Data.Common;
-using Draderel.Wawi.JTL.Wawi129.Table;
 
 namespace Draderel.Wawi.JTL.NewTable
 {

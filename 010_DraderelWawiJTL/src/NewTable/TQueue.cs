@@ -301,32 +301,32 @@ namespace Draderel.Wawi.JTL.NewTable
 			ExceptionUtils.DoCatched( () =>
 				                          wawi.Delete< TQueue >()
 				                              .Where( Columns.Shop, wawiShop.WawiId )
-				                              .Where( Columns.Name, "\u200Btkategorie" )
+				                              .Where( Columns.Name, "tkategorie" )
 				                              .Execute(), log: Log.LogLevel.Error );
 			ExceptionUtils.DoCatched( () =>
 				                          wawi.Delete< TQueue >()
 				                              .Where( Columns.Shop, wawiShop.WawiId )
-				                              .Where( Columns.Name, "\u200B\u200BtArtikelbildPlattform" )
+				                              .Where( Columns.Name, "tArtikelbildPlattform" )
 				                              .Execute(), log: Log.LogLevel.Error );
 			ExceptionUtils.DoCatched( () =>
 				                          wawi.Delete< TQueue >()
 				                              .Where( Columns.Shop, wawiShop.WawiId )
-				                              .Where( Columns.Name, "\u200B\u200BtMerkmal" )
+				                              .Where( Columns.Name, "tMerkmal" )
 				                              .Execute(), log: Log.LogLevel.Error );
 			ExceptionUtils.DoCatched( () =>
 				                          wawi.Delete< TQueue >()
 				                              .Where( Columns.Shop, wawiShop.WawiId )
-				                              .Where( Columns.Name, "\u200B\u200BtMerkmalwertBildPlattform" )
+				                              .Where( Columns.Name, "tMerkmalwertBildPlattform" )
 				                              .Execute(), log: Log.LogLevel.Error );
 			ExceptionUtils.DoCatched( () =>
 				                          wawi.Delete< TQueue >()
 				                              .Where( Columns.Shop, wawiShop.WawiId )
-				                              .Where( Columns.Name, "\u200B\u200BtEigenschaftWertPict" )
+				                              .Where( Columns.Name, "tEigenschaftWertPict" )
 				                              .Execute(), log: Log.LogLevel.Error );
 			ExceptionUtils.DoCatched( () =>
 				                          wawi.Delete< TQueue >()
 				                              .Where( Columns.Shop, wawiShop.WawiId )
-				                              .Where( Columns.Name, "\u200B\u200BtXSell" )
+				                              .Where( Columns.Name, "tXSell" )
 				                              .Execute(), log: Log.LogLevel.Error );
 		}
 

@@ -26,6 +26,21 @@ namespace Draderel.Wawi.JTL.NewTable
             : base(typeof(Columns))
         { }
 
+        /// <summary>
+        /// The article's entry for the (message) custom field, created when missing; null when it cannot be made.
+        /// </summary>
+        public static int? CreateErrorEntryIfNotExist(DatabaseConnector wawi, int artikel, int attribut)
+        {
+            TArtikelAttribut entry = wawi.Select<TArtikelAttribut>().Where(Columns.Artikel, artikel).Where(Columns.Attribut, attribut).ExecuteFirst();
+            if (entry == null)
+            {
+                entry = new TArtikelAttribut { Artikel = artikel, Attribut = attribut, Shop = 0 };
+                wawi.Insert(entry);
+            }
+            return entry.Id > 0 ? (int?)entry.Id : null;
+        }
+
+
         public override string TableName
         {
             get { return "tArtikelAttribut"; }

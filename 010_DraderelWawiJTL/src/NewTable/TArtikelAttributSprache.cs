@@ -32,6 +32,24 @@ namespace Draderel.Wawi.JTL.NewTable
         {
         }
 
+        /// <summary>
+        /// Sets the message text of an article's custom field entry (language-independent row), creating it when missing.
+        /// </summary>
+        public static void CreateErrorEntryIfNotExist(DatabaseConnector wawi, int artikelAttribut, string text)
+        {
+            TArtikelAttributSprache entry = wawi.Select<TArtikelAttributSprache>().Where(Columns.ArtikelAttribut, artikelAttribut).Where(Columns.Sprache, 0).ExecuteFirst();
+            if (entry == null)
+            {
+                wawi.Insert(new TArtikelAttributSprache { ArtikelAttribut = artikelAttribut, Sprache = 0, WertVarchar = text });
+            }
+            else if (entry.WertVarchar != text)
+            {
+                entry.WertVarchar = text;
+                wawi.Update(entry).Execute();
+            }
+        }
+
+
         public override string TableName => "tArtikelAttributSprache";
 
         /// <summary>

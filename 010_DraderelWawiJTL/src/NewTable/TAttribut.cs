@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Draderel.Common.Database;
 using Draderel.Common.Interface;
 using Draderel.Wawi.JTL.Procedures;
@@ -39,6 +41,27 @@ namespace Draderel.Wawi.JTL.NewTable
             : base(typeof(Columns))
         {
         }
+
+        public static List<long> GetIds(DatabaseConnector wawi)
+        {
+            return wawi.Select<TAttribut>().ExplicitColumns(Columns.Id).Execute().Select(a => a.Id).ToList();
+        }
+
+        /// <summary>
+        /// Removes the attributes linked to the shop that no article uses any more, with their names and shop links.
+        /// </summary>
+        public static void DeleteUnusedAttributes(DatabaseConnector wawi, long shopId)
+        {
+            foreach (TAttributShop link in wawi.Select<TAttributShop>().Where(TAttributShop.Columns.Shop, shopId).Execute())
+            {
+                if (wawi.Select<TArtikelAttribut>().Where(TArtikelAttribut.Columns.Attribut, link.Attribut).ExecuteFirst() != null)
+                    continue;
+                wawi.Delete<TAttributShop>().Where(TAttributShop.Columns.Attribut, link.Attribut).Execute();
+                wawi.Delete<TAttributSprache>().Where(TAttributSprache.Columns.Attribut, link.Attribut).Execute();
+                wawi.Delete<TAttribut>().Where(Columns.Id, link.Attribut).Execute();
+            }
+        }
+
 
         public override string TableName
         {

@@ -30,6 +30,32 @@ namespace Draderel.Wawi.JTL.NewTable
         {
         }
 
+        public static List<string> GetNamesByAttributIds(DatabaseConnector wawi, List<long> attributIds)
+        {
+            if (attributIds == null || attributIds.Count == 0)
+                return new List<string>();
+            return wawi.Select<TAttributSprache>().WhereIn(Columns.Attribut, attributIds).Execute().Select(a => a.Name).Where(n => n != null).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// The id of the article custom field (free field) in which the marketplace messages of a shop are shown,
+        /// created when missing; null when it cannot be made.
+        /// </summary>
+        public static int? CreateEigenesFeldIfNotExist(DatabaseConnector wawi, string marketplace, string shopName)
+        {
+            string name = $"unicorn 2 {marketplace} {shopName}".Trim();
+            TAttributSprache existing = wawi.Select<TAttributSprache>().Where(Columns.Name, name).Where(Columns.Sprache, 0).ExecuteFirst();
+            if (existing != null)
+                return existing.Attribut;
+            var attribut = new TAttribut { IstMehrsprachig = 0, IstFreifeld = 1, Sortierung = 0, Beschreibung = name, Bezugstyp = 0, Ausgabeweg = 0, IstStandard = 0, FeldTyp = 1, GruppeName = "unicorn 2", ReadOnly = 1 };
+            wawi.Insert(attribut);
+            if (attribut.Id <= 0)
+                return null;
+            wawi.Insert(new TAttributSprache { Attribut = (int)attribut.Id, Sprache = 0, Name = name });
+            return (int)attribut.Id;
+        }
+
+
         public override string TableName
         {
             get { return "tAttributSprache"; }

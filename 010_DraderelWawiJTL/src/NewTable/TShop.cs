@@ -1,3 +1,5 @@
+using Draderel.Common.Enums;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using Draderel.Common.Database;
@@ -41,6 +43,24 @@ namespace Draderel.Wawi.JTL.NewTable
         public TShop()
             : base(typeof(Columns))
         { }
+
+        public static TShop GetByApiKeyBenutzerWeb(DatabaseConnector wawi, string apiKey, string benutzerWeb)
+        {
+            return wawi.Select<TShop>().Where(Columns.APIKey, apiKey).Where(Columns.BenutzerWeb, benutzerWeb).ExecuteFirst();
+        }
+
+        /// <summary>
+        /// The shops with the API key that carry a BenutzerWeb value.
+        /// </summary>
+        public static List<TShop> GetBenutzerWebsByApiKey(DatabaseConnector wawi, string apiKey)
+        {
+            return wawi.Select<TShop>().Where(Columns.APIKey, apiKey).Execute().Where(s => TextUtils.HasContent(s.BenutzerWeb)).ToList();
+        }
+
+        public static List<TShop> FindAllShops(DatabaseConnector wawi)
+        {
+            return wawi.Select<TShop>().Execute();
+        }
 
         public override string TableName => "tShop";
 
@@ -214,7 +234,7 @@ namespace Draderel.Wawi.JTL.NewTable
         /// Kundengruppe wird immer hinzugefügt!
         /// </summary>
         public static WawiShop CreateShop(DatabaseConnector wawi, string name, ShopSettings shopSettings,
-            UShop shop, bool addAllArtikelToShop = false, List<Sprache> supportedLanguages = null)
+            UShop shop, bool addAllArtikelToShop = false, List<Sprache> supportedLanguages = null, List<Waehrung> supportedWaehrungen = null)
         {
             try
             {
@@ -303,6 +323,14 @@ namespace Draderel.Wawi.JTL.NewTable
                 {
                     TShopSprache.SetSprachenToShop(wawi, tShop, supportedLanguages);
                 });
+
+                if (supportedWaehrungen != null)
+                {
+                    ExceptionUtils.DoCatched(delegate
+                    {
+                        TShopWaehrung.SetWaehrungenToShop(wawi, tShop, supportedWaehrungen);
+                    });
+                }
 
                 if (addAllArtikelToShop)
                 {

@@ -27,6 +27,24 @@ namespace Draderel.Wawi.JTL.NewTable
 		{
 		}
 
+		/// <summary>
+		/// The article row; with onlyActive only an active article.
+		/// </summary>
+		public static TArtikel GetById(DatabaseConnector wawi, long id, bool onlyActive)
+		{
+			var select = wawi.Select<TArtikel>().Where(Columns.ID, id);
+			return (onlyActive ? select.Where(Columns.Aktiv, "Y") : select).ExecuteFirst();
+		}
+
+		/// <summary>
+		/// Number of articles that are not variants of a parent; with fromId only those after the given id.
+		/// </summary>
+		public static long GetArtikelCountOhneVater(DatabaseConnector wawi, bool fromId = false, long abArtikelWawiId = 0)
+		{
+			var count = wawi.AggregateFunction<TArtikel>(0L).Count(Columns.ID).Where(Columns.VaterArtikel, 0);
+			return (fromId ? count.Where(Columns.ID, ">", abArtikelWawiId) : count).ExecuteInt64();
+		}
+
 		public override string TableName
 		{
 			// This must match the physical table name, because queries built through

@@ -11,7 +11,6 @@ using Draderel.Common.Exceptions;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
-using Draderel.Common.Tuple;
 using Draderel.Common.Utils;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.NewTable;

@@ -5,19 +5,8 @@ using Draderel.Common.Database;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Utils;
 using Draderel.Common.Logging;
-using Draderel.Common.Math;
 using Draderel.Common.Enums;
-using Draderel.Common.Strings;
-using Draderel.Common.Config.Shop;
-using Draderel.Common.Config.UserConfig;
-using Draderel.Common.Config.Base;
-using Draderel.Common.Config.SqlNames;
-using Draderel.Shops.ShopCore;
-using Draderel.Shops.FallbackShop;
-using Draderel.Shops.ShopObjectManager;
-using Draderel.Common.Payment;
 using Draderel.Common.Interface;
-using Draderel.Common.Marketplace;
 
 namespace Draderel.Wawi.JTL
 {

@@ -1,6 +1,4 @@
 using Draderel.Common;
-using Draderel.Common.Database.DatabaseConnectorExtension;
-using Draderel.Common.Database.DBExtension;
 using System.Collections.Generic;
 using System.Linq;
 using System;
@@ -9,11 +7,9 @@ using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Exchange;
-using Draderel.Common.Helper;
 using Draderel.Common.Database.Unicorn;
 using System.Data;
 using Draderel.Common.Database;
-using Draderel.Common.Actions;
 using System.Data.Common;
 
 namespace Draderel.Wawi.JTL.NewTable

@@ -3,28 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using Draderel.Common;
 using Draderel.Common.Database;
-using Draderel.Common.Database.Exchange.Magento;
-using Draderel.Common.Database.Exchange.Unicorn;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.Database.Unicorn.Mapping;
 using Draderel.Common.Enums;
 using Draderel.Common.Exchange;
-using Draderel.Common.Exchange.JSON;
 using Draderel.Common.Interface;
-using Draderel.Common.Interface.Sync;
-using Draderel.Common.Labels;
-using Draderel.Common.Labels.Func;
 using Draderel.Common.Logging;
-using Draderel.Common.Model;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.NewTable;
 using Draderel.Wawi.JTL.Table;
-using IMatcher = Draderel.Common.Database.Statements.Where.IMatcher;
-using Kunde = Draderel.Common.Model.JSON.Kunde;
-using Logistik = Draderel.Wawi.JTL.NewTable.Logistik;
-using SystemConfig = Draderel.Common.Config.SystemConfig;
 
 namespace Draderel.Wawi.JTL.NewTable {
     public partial class TArtikel : WawiTable {

@@ -6,7 +6,6 @@ using System.Linq;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.DatabaseStorage;
 using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;

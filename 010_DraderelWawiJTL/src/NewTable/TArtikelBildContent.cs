@@ -6,7 +6,6 @@ using System.Linq;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Utils;
-using Draderel.Utils.Extensions;
 
 using Draderel.Common;
 using Draderel.Common.Enums;

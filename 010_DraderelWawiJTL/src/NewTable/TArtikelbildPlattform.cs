@@ -8,7 +8,6 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
-using Draderel.Utils.Extensions;
 
 
 namespace Draderel.Wawi.JTL.NewTable

@@ -342,6 +342,12 @@ namespace Draderel.Common.Settings
             set { SetSetting("MaxUpdateRollupPoints", value); }
         }
 
+        public Version ExceedingWawiVersion
+        {
+            get { return Version.TryParse(GetSetting("ExceedingWawiVersion"), out var v) ? v : null; }
+            set { SetSetting("ExceedingWawiVersion", value?.ToString()); }
+        }
+
         public Version MaxWawiVersion
         {
             get { return Version.TryParse(GetSetting("MaxWawiVersion"), out var v) ? v : null; }

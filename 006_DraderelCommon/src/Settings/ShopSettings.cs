@@ -549,6 +549,12 @@ namespace Draderel.Common.Settings
             set { SetSetting("NeukundenKundengruppe", value); }
         }
 
+        public long PreisAusKundengruppe
+        {
+            get { return GetIntSetting("PreisAusKundengruppe"); }
+            set { SetSetting("PreisAusKundengruppe", value); }
+        }
+
         public DateTime NextCompleteUpdate
         {
             get { return GetDateTimeSettings("NextCompleteUpdate", DateTime.MinValue); }

@@ -476,7 +476,7 @@ namespace Draderel.Wawi.JTL
 									// positions already exist in wawi.
 									foreach (var article in bestellung.Artikel)
 									{
-										TArtikel.LoadMapping(wawi, shop, article, settings, minimal: true);
+										TArtikel.LoadMapping(wawi, shop, article, settings, checkHinweis: false);
 									}
 								}
 								catch (Exception ex)

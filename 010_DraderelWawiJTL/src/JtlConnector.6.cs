@@ -449,16 +449,16 @@ namespace Draderel.Wawi.JTL
                 {
                     if (TextUtils.HasContent(bestellung.ZahlungDaten.Kartennummer, false))
                     {
-                        int num = bestellung.ZahlungDaten.Kartennummer.Length;
+                        int numLength = bestellung.ZahlungDaten.Kartennummer.Length;
                         // With 8 or more characters, all but the last 5 become '*'. A 16-character
                         // number becomes 11 asterisks followed by its last 5 characters. A shorter
                         // number becomes exactly "****".
-                        if (num >= 8)
+                        if (numLength >= 8)
                         {
                             string str2 = string.Empty;
-                            for (int index = 0; index < num - 5; ++index)
+                            for (int index = 0; index < numLength - 5; ++index)
                                 str2+="*";
-                            bestellung.ZahlungDaten.Kartennummer = str2 + bestellung.ZahlungDaten.Kartennummer.Substring(num - 5);
+                            bestellung.ZahlungDaten.Kartennummer = str2 + bestellung.ZahlungDaten.Kartennummer.Substring(numLength - 5);
                         }
                         else
                             bestellung.ZahlungDaten.Kartennummer = "****";

@@ -310,7 +310,7 @@ namespace Draderel.Wawi.JTL{
 				// A split order without a delivery address contributes none of its delivery notes
 				// or parcels.
 				if (lieferAdresse == null) {continue;}
-				foreach (TLieferschein lieferschein in wawi.Select<TLieferschein>().Where(TLieferschein.Columns.Bestellung, current.Id).Execute()) {
+				foreach (Table.TLieferschein lieferschein in wawi.Select<Table.TLieferschein>().Where(Table.TLieferschein.Columns.Bestellung, current.Id).Execute()) {
 					LieferscheinVersandInfo lvi = lieferschein.ToLieferscheinVersandInfo();
 					List<TLieferscheinPos> lieferscheinPose = wawi.Select<TLieferscheinPos>().Where(TLieferscheinPos.Columns.Lieferschein, lieferschein.Id).Execute();
 					Log.ReleaseVerbose("{0} {1} Got {2} delivery pos", bestellung, lvi, lieferscheinPose.Count);

@@ -214,7 +214,7 @@ namespace Draderel.Wawi.JTL
 			var settings = SettingsConnector.LoadSettings(unicorn, Shop);
 			// A language id of 0 or less means none is configured, so the database's standard
 			// language is used. If neither is found, the result is an empty list.
-			var sprache = settings.Language.WawiId > 0 ? settings.Language : TSpracheUsed.GetStandard(wawi);
+			var sprache = settings.Language.WawiId > 0 ? settings.Language : NewTable.TSpracheUsed.GetStandard(wawi);
 			var list = new List<string>();
 			if(sprache != null)
 			{
@@ -236,7 +236,7 @@ namespace Draderel.Wawi.JTL
 			DatabaseConnector wawi,
 			DatabaseConnector unicorn,
 			List<Sprache> supportedLanguages,
-			List<Enums.Features> supportedFeatures,
+			List<Common.Enums.Features> supportedFeatures,
 			Action<Artikel> onArtikel,
 			Action<Exception> onError,
 			int maxPictures,
@@ -271,7 +271,7 @@ namespace Draderel.Wawi.JTL
 			DatabaseConnector wawi,
 			DatabaseConnector unicorn,
 			List<Sprache> supportedLanguages,
-			List<Enums.Features> supportedFeatures,
+			List<Common.Enums.Features> supportedFeatures,
 			bool filterUnreleased, 
 			ModuloSplit split,
 			ActionValue objectAction,
@@ -420,9 +420,9 @@ namespace Draderel.Wawi.JTL
 				{
 					var settings = SettingsConnector.LoadSettings(unicorn, shop);
 					parent.UpdateArtikel(wawi, unicorn, shop, 
-						new List<Sprache> { Sprache.Deutsch }, vako.Parent, new List<Enums.Features>(), 10, Land.DE);
+						new List<Sprache> { Sprache.Deutsch }, vako.Parent, new List<Common.Enums.Features>(), 10, Land.DE);
 					parent.UpdateChild(wawi, unicorn, shop, new List<Sprache> { Sprache.Deutsch }, 
-						new Dictionary<long, Artikel>(), vako.Parent, vako, new List<Enums.Features>(), 
+						new Dictionary<long, Artikel>(), vako.Parent, vako, new List<Common.Enums.Features>(), 
 						settings, 10, Land.DE);
 				}
 			}
@@ -436,7 +436,7 @@ namespace Draderel.Wawi.JTL
 			DatabaseConnector wawi,
 			DatabaseConnector unicorn,
 			List<Sprache> supportedLanguages,
-			List<Enums.Features> supportedFeatures,
+			List<Common.Enums.Features> supportedFeatures,
 			bool filterUnreleased, 
 			ModuloSplit split,
 			ActionValue objectAction,

@@ -9,6 +9,7 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Wawi.JTL.Table;
 using Draderel.Common;
+using Draderel.Common.Utils;
 using Draderel.Wawi.JTL.NewTable;
 
 namespace Draderel.Wawi.JTL

@@ -30,7 +30,7 @@ namespace Draderel.Wawi.JTL.NewTable
         /// <param name="steuerRelevantesLand">steuerrelevantes Land</param>
         /// <param name="calledFromGui">Aufruf aus der Oberfläche</param>
         /// <returns>Artikel</returns>
-        public Artikel CreateMinimumArtikel(DatabaseConnector wawi, DatabaseConnector unicorn, UShop shop, List<Sprache> supportedLanguages, List<Features> supportedFeatures, int maxPictures, Land steuerRelevantesLand, bool calledFromGui)
+        public Artikel CreateMinimumArtikel(DatabaseConnector wawi, DatabaseConnector unicorn, UShop shop, List<Sprache> supportedLanguages, List<Features> supportedFeatures, int maxPictures, Land steuerRelevantesLand, bool calledFromGui = false)
         {
             ApplicationSettings appSettings = SettingsConnector.LoadSettings(unicorn);
             ShopSettings shopSettings = SettingsConnector.LoadSettings(unicorn, shop);

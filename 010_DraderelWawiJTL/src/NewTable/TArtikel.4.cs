@@ -191,9 +191,9 @@ namespace Draderel.Wawi.JTL.NewTable
                             // Gesicherte Beschreibungen als Kurzbeschreibungen übernehmen
                             if (mBackup.Count > 0)
                             {
-                                foreach (KeyValuePair<Sprache, String> beschrTemp in mBackup)
+                                foreach (KeyValuePair<Sprache, String> beschrTempBackup in mBackup)
                                 {
-                                    vakoArtikel.KurzBeschreibungen[beschrTemp.Key] = beschrTemp.Value;
+                                    vakoArtikel.KurzBeschreibungen[beschrTempBackup.Key] = beschrTempBackup.Value;
                                 }
                             }
                         }

@@ -137,7 +137,7 @@ namespace Draderel.Wawi.JTL.NewTable
         /// </summary>
         public string Name
         {
-            get { return this[4]; }
+            get { return (string)this[4]; }
             set { this[4] = value; }
         }
 
@@ -147,7 +147,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public string Beschreibung
         {
-            get { return this[5]; }
+            get { return (string)this[5]; }
             set { this[5] = value; }
         }
 
@@ -157,7 +157,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public string KurzBeschreibung
         {
-            get { return this[6]; }
+            get { return (string)this[6]; }
             set { this[6] = value; }
         }
 
@@ -167,7 +167,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public string UrlPfad
         {
-            get { return this[7]; }
+            get { return (string)this[7]; }
             set { this[7] = value; }
         }
 
@@ -177,7 +177,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public string TitleTag
         {
-            get { return this[8]; }
+            get { return (string)this[8]; }
             set { this[8] = value; }
         }
 
@@ -187,7 +187,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public string MetaKeywords
         {
-            get { return this[9]; }
+            get { return (string)this[9]; }
             set { this[9] = value; }
         }
 
@@ -197,7 +197,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public string MetaDescription
         {
-            get { return this[10]; }
+            get { return (string)this[10]; }
             set { this[10] = value; }
         }
 

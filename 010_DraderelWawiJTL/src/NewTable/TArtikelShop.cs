@@ -255,7 +255,7 @@ namespace Draderel.Wawi.JTL.NewTable
                     ExceptionUtils.DoCatched(
                         () => result.Add(
                             artikel,
-                            bestand <= Artikel.QuickPrioLimit ? ActionValue.Update : ActionValue.Quick));
+                            bestand <= Common.Artikel.QuickPrioLimit ? ActionValue.Update : ActionValue.Quick));
                 }
             }
             catch (Exception exception)

@@ -170,7 +170,7 @@ namespace Draderel.Wawi.JTL.NewTable
         public string KampagneName { get => (string)this[(int)Columns.KampagneName]; set => this[(int)Columns.KampagneName] = value; }
         public string UserAgent { get => (string)this[(int)Columns.UserAgent]; set => this[(int)Columns.UserAgent] = value; }
         public string Referrer { get => (string)this[(int)Columns.Referrer]; set => this[(int)Columns.Referrer] = value; }
-        public int MaxLiefertage { get => GetValue<int>((int)Columns.MaxLiefertage); set => this[(int)Columns.MaxLiefertage] = value; }
+        public int? MaxLiefertage { get => GetValue<int?>((int)Columns.MaxLiefertage); set => this[(int)Columns.MaxLiefertage] = value; }
 
         protected override void RegisterColumns()
         {

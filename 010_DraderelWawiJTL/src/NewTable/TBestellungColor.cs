@@ -31,7 +31,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public override string TableName => "tBestellungColor";
 
-        public int Color { get => GetValue<int>((int)Columns.Color); set => this[(int)Columns.Color] = value; }
+        public long Color { get => GetValue<long>((int)Columns.Color); set => this[(int)Columns.Color] = value; }
         public string Name { get => (string)this[(int)Columns.Name]; set => this[(int)Columns.Name] = value; }
 
         protected override void RegisterColumns()

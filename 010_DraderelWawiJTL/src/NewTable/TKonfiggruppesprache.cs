@@ -49,7 +49,7 @@ namespace Draderel.Wawi.JTL.NewTable
         /// </summary>
         public static TKonfiggruppesprache GetLanguage(DatabaseConnector wawi, DatabaseConnector unicorn, UShop shop, TArtikelkonfiggruppe gruppe)
         {
-            long sprache = Draderel.Common.Settings.SettingsConnector.LoadSettings(unicorn, shop)?.Language?.WawiId ?? 0;
+            long sprache = SettingsConnector.LoadSettings(unicorn, shop)?.Language?.WawiId ?? 0;
             return (sprache > 0 ? wawi.Select<TKonfiggruppesprache>().Where(Columns.Konfiggruppe, gruppe.Konfiggruppe).Where(Columns.Sprache, sprache).ExecuteFirst() : null)
                 ?? wawi.Select<TKonfiggruppesprache>().Where(Columns.Konfiggruppe, gruppe.Konfiggruppe).Where(Columns.Sprache, TSpracheUsed.GetStandard(wawi)?.WawiId ?? 1).ExecuteFirst();
         }

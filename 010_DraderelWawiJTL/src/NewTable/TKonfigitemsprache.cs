@@ -46,7 +46,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public static TKonfigitemsprache GetLanguage(DatabaseConnector wawi, DatabaseConnector unicorn, UShop shop, TKonfigitem item)
         {
-            long sprache = Draderel.Common.Settings.SettingsConnector.LoadSettings(unicorn, shop)?.Language?.WawiId ?? 0;
+            long sprache = SettingsConnector.LoadSettings(unicorn, shop)?.Language?.WawiId ?? 0;
             return (sprache > 0 ? wawi.Select<TKonfigitemsprache>().Where(Columns.Konfigitem, item.Id).Where(Columns.Sprache, sprache).ExecuteFirst() : null)
                 ?? wawi.Select<TKonfigitemsprache>().Where(Columns.Konfigitem, item.Id).Where(Columns.Sprache, TSpracheUsed.GetStandard(wawi)?.WawiId ?? 1).ExecuteFirst();
         }

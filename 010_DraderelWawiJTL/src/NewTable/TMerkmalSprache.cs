@@ -59,7 +59,7 @@ namespace Draderel.Wawi.JTL.NewTable
             var result = new Dictionary<Sprache, List<string>>();
             foreach (Sprache sprache in sprachen)
             {
-                Sprache used = sprache.Equals(Sprache.WawiFallback) ? TSpracheUsed.GetStandard(wawi) : TSpracheUsed.FindByIso(wawi, sprache);
+                Sprache used = sprache.Equals(Draderel.Common.Interface.Sprache.WawiFallback) ? TSpracheUsed.GetStandard(wawi) : TSpracheUsed.FindByIso(wawi, sprache);
                 if (used != null)
                     result[sprache] = wawi.Select<TMerkmalSprache>().Where(Columns.Sprache, used.WawiId).Execute().Select(m => m.Name).Where(n => n != null).Distinct().ToList();
             }

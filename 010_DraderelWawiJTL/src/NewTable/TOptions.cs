@@ -1,3 +1,4 @@
+using System;
 using Draderel.Common.Database;
 using Draderel.Utils;
 

@@ -31,7 +31,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public override string TableName => "tStueckliste";
 
-        public long Artikel { get => GetValue<long>((int)Columns.Artikel); set => this[(int)Columns.Artikel] = value; }
+        public int Artikel { get => GetValue<int>((int)Columns.Artikel); set => this[(int)Columns.Artikel] = value; }
         public decimal Anzahl { get => GetValue<decimal>((int)Columns.Anzahl); set => this[(int)Columns.Anzahl] = value; }
 
         protected override void RegisterColumns()

@@ -46,7 +46,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public WarenLager Convert()
         {
-            return new WarenLager { WawiId = Id, Name = Name, Land = Land.GetLandFromIso(this.Land) ?? Land.DE };
+            return new WarenLager { WawiId = Id, Name = Name, Land = Draderel.Common.Interface.Land.GetLandFromIso(Land) ?? Draderel.Common.Interface.Land.DE };
         }
 
         /// <summary>

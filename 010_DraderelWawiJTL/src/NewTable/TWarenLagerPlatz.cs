@@ -31,7 +31,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
         public override string TableName => "tWarenLagerPlatz";
 
-        public long WarenLager { get => GetValue<long>((int)Columns.WarenLager); set => this[(int)Columns.WarenLager] = value; }
+        public int WarenLager { get => GetValue<int>((int)Columns.WarenLager); set => this[(int)Columns.WarenLager] = value; }
         public string Name { get => (string)this[(int)Columns.Name]; set => this[(int)Columns.Name] = value; }
 
         protected override void RegisterColumns()

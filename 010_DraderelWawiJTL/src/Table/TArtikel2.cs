@@ -89,13 +89,13 @@ namespace Draderel.Wawi.JTL.Table
             artikel.KurzBeschreibung = KurzBeschreibung;
             artikel.Ean = Barcode;
             artikel.Lagerbestand = Lagerbestand;
-            artikel.MwSt = SteuerFor(wawi, Steuerklasse);
+            artikel.MwSt = Steuer(wawi, Steuerklasse);
             Hersteller hersteller = wawi.Select<THersteller>().Where(THersteller.Columns.ID, Hersteller).ExecuteFirst()?.Convert();
             if (hersteller != null)
                 artikel.Hersteller = hersteller;
         }
 
-        private static Steuer SteuerFor(DatabaseConnector wawi, long steuerklasse)
+        private static Steuer Steuer(DatabaseConnector wawi, long steuerklasse)
         {
             return Draderel.Common.Interface.Steuer.GetSteuer(NewTable.TSteuersatz.GetSteuersatz(wawi, 1, steuerklasse, 19m));
         }
@@ -165,7 +165,7 @@ namespace Draderel.Wawi.JTL.Table
         public static Steuer GetSteuer(DatabaseConnector wawi, UShop shop, Land lieferNachLand, Artikel artikel)
         {
             TArtikel2 row = wawi.Select<TArtikel2>().Where(Columns.ID, artikel.WawiId).ExecuteFirst();
-            return SteuerFor(wawi, row?.Steuerklasse ?? 1);
+            return Steuer(wawi, row?.Steuerklasse ?? 1);
         }
 
         /// <summary>

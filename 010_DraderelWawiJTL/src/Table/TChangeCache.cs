@@ -35,8 +35,6 @@ namespace Draderel.Wawi.JTL.Table
         public override string TableName => "draderel_tChangeCache";
 
         public long WawiId { get => GetValue<long>((int)Columns.WawiId); set => this[(int)Columns.WawiId] = value; }
-        public ActionValue? Status { get => TextUtils.DecodeEnum<ActionValue>(TextUtils.ToString(this[(int)Columns.Status]), ActionValue.Unknown); set => this[(int)Columns.Status] = value?.ToString(); }
-        public TypeValue Type { get => TextUtils.DecodeEnum<TypeValue>(TextUtils.ToString(this[(int)Columns.Type]), TypeValue.Artikel); set => this[(int)Columns.Type] = value.ToString(); }
         public string Property { get => (string)this[(int)Columns.Property]; set => this[(int)Columns.Property] = value; }
         public DateTime? Erstelldatum { get => GetValue<DateTime?>((int)Columns.Erstelldatum); set => this[(int)Columns.Erstelldatum] = value; }
 
@@ -49,6 +47,10 @@ namespace Draderel.Wawi.JTL.Table
             RegisterColumn((int)Columns.Property, "cProperty");
             RegisterColumn((int)Columns.Erstelldatum, "dChangedDate");
         }
+
+        public ActionValue? Status { get => TextUtils.DecodeEnum<ActionValue>(TextUtils.ToString(this[(int)Columns.Status]), ActionValue.Unknown); set => this[(int)Columns.Status] = value?.ToString(); }
+
+        public TypeValue Type { get => TextUtils.DecodeEnum<TypeValue>(TextUtils.ToString(this[(int)Columns.Type]), TypeValue.Artikel); set => this[(int)Columns.Type] = value.ToString(); }
 
         public enum TypeValue
         {

@@ -22,6 +22,7 @@ namespace Draderel.Wawi.JTL.Table
         {
             ID,
             Name,
+            ServerWeb,
         }
 
         public TShop() : base(typeof(Columns))
@@ -31,11 +32,13 @@ namespace Draderel.Wawi.JTL.Table
         public override string TableName => "tShop";
 
         public string Name { get => (string)this[(int)Columns.Name]; set => this[(int)Columns.Name] = value; }
+        public string ServerWeb { get => (string)this[(int)Columns.ServerWeb]; set => this[(int)Columns.ServerWeb] = value; }
 
         protected override void RegisterColumns()
         {
             RegisterColumn((int)Columns.ID, "kShop");
             RegisterColumn((int)Columns.Name, "cName");
+            RegisterColumn((int)Columns.ServerWeb, "cServerWeb");
         }
 
         public WawiShop Convert()

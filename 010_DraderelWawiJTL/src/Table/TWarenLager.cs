@@ -40,7 +40,7 @@ namespace Draderel.Wawi.JTL.Table
 
         public WarenLager Convert()
         {
-            return new WarenLager { WawiId = Id, Name = Name, Land = Land.DE };
+            return new WarenLager { WawiId = Id, Name = Name, Land = Draderel.Common.Interface.Land.DE };
         }
     }
 }

@@ -9,6 +9,7 @@ using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Utils;
+using Draderel.Wawi.JTL.NewTable;
 
 namespace Draderel.Wawi.JTL.Views
 {

@@ -10,7 +10,7 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Utils;
 
-namespace Draderel.Wawi.JTL.NewTable
+namespace Draderel.Wawi.JTL.Table
 {
     /// <summary>
     /// Free name/value attribute of a customer.

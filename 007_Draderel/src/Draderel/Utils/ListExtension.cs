@@ -20,6 +20,17 @@ namespace Draderel.Utils
 			return string.Join(separator, texts);
 		}
 
+		/// <summary>
+		/// The values keyed by the given key; a later value with the same key replaces an earlier one.
+		/// </summary>
+		public static Dictionary<TKey, T> Assoc<T, TKey>(this IEnumerable<T> values, Func<T, TKey> key)
+		{
+			var result = new Dictionary<TKey, T>();
+			if (values != null)
+				foreach (var value in values) result[key(value)] = value;
+			return result;
+		}
+
 		public static List<TResult> Map<T, TResult>(this IEnumerable<T> values, Func<T, TResult> map)
 		{
 			return values == null ? new List<TResult>() : values.Select(map).ToList();

@@ -14,7 +14,8 @@ namespace Draderel.Utils
 	{
 		Ende,
 		Mitte,
-		Three
+		Three,
+		Dot
 	}
 
 	public static class TextUtils
@@ -44,7 +45,7 @@ namespace Draderel.Utils
 		/// </summary>
 		public static string Cut(string text, int length, Points points, bool pointsWithin)
 		{
-			const string dots = "...";
+			var dots = points == Points.Dot ? "." : "...";
 			if (text == null || text.Length <= length) return text;
 			var keep = pointsWithin ? Math.Max(0, length - dots.Length) : length;
 			if (points == Points.Mitte)
@@ -53,6 +54,15 @@ namespace Draderel.Utils
 				return text.Substring(0, head) + dots + text.Substring(text.Length - (keep - head));
 			}
 			return text.Substring(0, keep) + dots;
+		}
+
+		/// <summary>
+		/// With trim the text is trimmed first; with points the cut is marked within length.
+		/// </summary>
+		public static string Cut(this string text, int length, Points? points = null, bool trim = false)
+		{
+			if (trim) text = text?.Trim();
+			return points.HasValue ? Cut(text, length, points.Value, true) : text.Cut(length);
 		}
 
 		public static string ReplaceLastOccurrence(string text, string find, string replace)
@@ -75,6 +85,11 @@ namespace Draderel.Utils
 		/// <summary>
 		/// Parses the text, or gives the fallback when it is empty or cannot be parsed.
 		/// </summary>
+		public static T CatchParseErrors<T>(object value, Func<string, T> parse, T fallback)
+		{
+			return ToString(value).CatchParseErrors(parse, fallback);
+		}
+
 		public static T CatchParseErrors<T>(this string text, Func<string, T> parse, T fallback)
 		{
 			if (!text.HasContent()) return fallback;

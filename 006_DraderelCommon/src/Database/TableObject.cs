@@ -38,6 +38,8 @@ namespace Draderel.Common.Database
 			names[column] = name;
 		}
 
+		protected void RegisterColumn(Enum column, string name) => RegisterColumn(Convert.ToInt32(column), name);
+
 		public virtual bool HasId => true;
 
 		public virtual bool AutoIncrement => false;

@@ -51,7 +51,7 @@ namespace Draderel.Wawi.JTL
         }
 
         // ReSharper disable once FunctionComplexityOverflow
-        private Common.Paging<Common.Artikel> GetArtikel(DatabaseConnector wawi, DatabaseConnector unicorn, List<Sprache> supportedLanguages, List<Features> supportedFeatures, bool filterUnreleased, Common.ModuloSplit split, Common.Paging<Common.Artikel> paging, string query, Action<Common.Artikel> onArtikel, int maxCount, Land steuerRelevantesLand, bool calledFromGui, Func<DatabaseConnector, DatabaseConnector,
+        private Common.Paging<Common.Artikel> GetArtikel(DatabaseConnector wawi, DatabaseConnector unicorn, List<Sprache> supportedLanguages, List<Features> supportedFeatures, bool filterUnreleased, Common.Database.ModuloSplit split, Common.Paging<Common.Artikel> paging, string query, Action<Common.Artikel> onArtikel, int maxCount, Land steuerRelevantesLand, bool calledFromGui, Func<DatabaseConnector, DatabaseConnector,
                 UShop, TArtikel, List<Sprache>, List<Features>, int, Land, bool, Common.Artikel> createArtikel
         )
         {

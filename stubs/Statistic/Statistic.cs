@@ -16,5 +16,11 @@ namespace Draderel.Common
 			Trace.WriteLine($"[order statistic, not sent] shop {shop?.Id} order {bestellung?.WawiId} merchant {haendlerPlz} {haendlerLand}");
 			return false;
 		}
+
+		public static bool SendCancelled(Bestellung bestellung, string licence)
+		{
+			Trace.WriteLine($"[order statistic, not sent] cancelled order {bestellung?.WawiId}");
+			return false;
+		}
 	}
 }

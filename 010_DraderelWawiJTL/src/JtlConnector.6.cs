@@ -892,7 +892,7 @@ namespace Draderel.Wawi.JTL
                     {
                         if (zahlungsartEinstellung.Zahlungsart == bestellung.Zahlungsart)
                         {
-                            bestellung.ZahlungszielTage = zahlungsartEinstellung.Zahlungsziel;
+                            bestellung.ZahlungszielTage = (int)zahlungsartEinstellung.Zahlungsziel;
                             break;
                         }
                     }

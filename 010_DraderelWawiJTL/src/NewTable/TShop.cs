@@ -44,6 +44,11 @@ namespace Draderel.Wawi.JTL.NewTable
             : base(typeof(Columns))
         { }
 
+        public static TShop GetById(DatabaseConnector wawi, long id)
+        {
+            return wawi.Select<TShop>().Where(Columns.ID, id).ExecuteFirst();
+        }
+
         public static TShop GetByApiKeyBenutzerWeb(DatabaseConnector wawi, string apiKey, string benutzerWeb)
         {
             return wawi.Select<TShop>().Where(Columns.APIKey, apiKey).Where(Columns.BenutzerWeb, benutzerWeb).ExecuteFirst();

@@ -60,12 +60,18 @@ namespace Draderel.Licence
         public static bool IsTextSpinning(DatabaseConnector licence) => Flag(licence, l => l.TextSpinning);
 
         /// <summary>
-        /// The licensed marketplace; Undefined (no single marketplace) when the row names none.
+        /// The licensed marketplace: Undefined (every marketplace) when an active licence names none, None without an
+        /// active licence or with a name that is no marketplace.
         /// </summary>
         public static Marketplaces GetMarketplace(DatabaseConnector licence)
         {
+            if (!IsActive(licence))
+                return Marketplaces.None;
+            string name = Read(licence, l => l.Marktplace);
+            if (!TextUtils.HasContent(name))
+                return Marketplaces.Undefined;
             Marketplaces marketplace;
-            return Enum.TryParse(Read(licence, l => l.Marktplace), true, out marketplace) ? marketplace : Marketplaces.Undefined;
+            return Enum.TryParse(name, true, out marketplace) ? marketplace : Marketplaces.None;
         }
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace Draderel.Wawi.JTL.NewTable
         {
             foreach (Waehrung waehrung in waehrungen.Distinct())
             {
-                TWaehrung row = wawi.Select<TWaehrung>().Where(TWaehrung.Columns.EAMapping, waehrung.ToString()).ExecuteFirst();
+                TWaehrung row = wawi.Select<TWaehrung>().Where(TWaehrung.Columns.EAMapping, WaehrungsUtil.ToIso(waehrung)).ExecuteFirst();
                 if (row != null && wawi.Select<TShopWaehrung>().Where(Columns.Shop, tShop.Id).Where(Columns.Waehrung, row.Id).ExecuteFirst() == null)
                     wawi.Insert(new TShopWaehrung { Shop = tShop.Id, Waehrung = row.Id });
             }

@@ -57,7 +57,7 @@ namespace Draderel.Wawi.JTL.NewTable
         /// </summary>
         public static decimal GetKurs(DatabaseConnector wawi, Waehrung waehrung)
         {
-            TWaehrung row = wawi.Select<TWaehrung>().Where(Columns.EAMapping, waehrung.ToString()).ExecuteFirst();
+            TWaehrung row = wawi.Select<TWaehrung>().Where(Columns.EAMapping, WaehrungsUtil.ToIso(waehrung)).ExecuteFirst();
             return row != null && row.Faktor > 0 ? row.Faktor : 1m;
         }
     }

@@ -49,7 +49,7 @@ namespace Draderel.Wawi.JTL.Table
 
         public static double GetKurs(DatabaseConnector wawi, Waehrung waehrung)
         {
-            TWaehrung row = wawi.Select<TWaehrung>().Where(Columns.EAMapping, waehrung.ToString()).ExecuteFirst();
+            TWaehrung row = wawi.Select<TWaehrung>().Where(Columns.EAMapping, WaehrungsUtil.ToIso(waehrung)).ExecuteFirst();
             return row != null && row.Faktor > 0 ? row.Faktor : 1d;
         }
     }

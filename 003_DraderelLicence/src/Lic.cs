@@ -21,7 +21,7 @@ namespace Draderel.Licence
         private const string No = "N";
         private static readonly TimeSpan MaxOffline = TimeSpan.FromDays(7);
 
-        private static ULicence Row(DatabaseConnector licence) => licence.Select<ULicence>().ExecuteFirst();
+        private static ULicence Row(DatabaseConnector licence) => licence.Select<ULicence>().WithoutCache().ExecuteFirst();
 
         private static string Decode(string value) => TextUtils.HasContent(value) ? Crypter.Decrypt(value) : string.Empty;
 

@@ -7,7 +7,6 @@ using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
-using Draderel.Common.Helper;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
@@ -450,16 +449,16 @@ namespace Draderel.Wawi.JTL
                 {
                     if (TextUtils.HasContent(bestellung.ZahlungDaten.Kartennummer, false))
                     {
-                        int num = bestellung.ZahlungDaten.Kartennummer.Length;
+                        int numLength = bestellung.ZahlungDaten.Kartennummer.Length;
                         // With 8 or more characters, all but the last 5 become '*'. A 16-character
                         // number becomes 11 asterisks followed by its last 5 characters. A shorter
                         // number becomes exactly "****".
-                        if (num >= 8)
+                        if (numLength >= 8)
                         {
                             string str2 = string.Empty;
-                            for (int index = 0; index < num - 5; ++index)
+                            for (int index = 0; index < numLength - 5; ++index)
                                 str2+="*";
-                            bestellung.ZahlungDaten.Kartennummer = str2 + bestellung.ZahlungDaten.Kartennummer.Substring(num - 5);
+                            bestellung.ZahlungDaten.Kartennummer = str2 + bestellung.ZahlungDaten.Kartennummer.Substring(numLength - 5);
                         }
                         else
                             bestellung.ZahlungDaten.Kartennummer = "****";
@@ -887,13 +886,13 @@ namespace Draderel.Wawi.JTL
             // The first matching setting wins, and orders without a payment method are skipped.
             if (bestellung.ZahlungszielTage <= 0 && bestellung.Zahlungsart != Draderel.Common.Interface.Zahlungsart.Ohne)
             {
-                foreach (Draderel.Common.Interface.ZahlungsartEinstellung zahlungsartEinstellung in (settings.ZahlungsartEinstellungen ?? new List<Draderel.Common.Interface.ZahlungsartEinstellung>()))
+                foreach (Draderel.Common.Settings.ZahlungsartEinstellung zahlungsartEinstellung in (settings.ZahlungsartEinstellungen ?? new List<Draderel.Common.Settings.ZahlungsartEinstellung>()))
                 {
                     try
                     {
                         if (zahlungsartEinstellung.Zahlungsart == bestellung.Zahlungsart)
                         {
-                            bestellung.ZahlungszielTage = zahlungsartEinstellung.Zahlungsziel;
+                            bestellung.ZahlungszielTage = (int)zahlungsartEinstellung.Zahlungsziel;
                             break;
                         }
                     }
@@ -924,7 +923,7 @@ namespace Draderel.Wawi.JTL
             // The paid date is set only when the payment is taken over.
             NewTable.TBestellung neueBestellung = new NewTable.TBestellung()
             {
-                Status = bestellung.BestellStatus == Status.NichtFreigegeben ? this.NichtFreigegeben : (string)null,
+                Status = bestellung.BestellStatus == Status.NichtFreigegeben ? NichtFreigegeben : (string)null,
                 InetBestellNr = inetBestellNr,
                 BestellNr = number,
                 Rechnung_kRechnung = 0,
@@ -955,7 +954,7 @@ namespace Draderel.Wawi.JTL
                 RechnungsAdresse = (int)rechnungsadresse.Id,
                 LieferAdresse = (int)lieferadresse.Id,
                 Anmerkung = str8,
-                Platform = this.PlatformDraderel,
+                Platform = PlatformDraderel,
                 Firma = company,
                 Benutzer_kBenutzer = (int)jtlUser.Id,
                 Kunde_kKunde = (int)tKunde1.Id,
@@ -992,7 +991,7 @@ namespace Draderel.Wawi.JTL
                     try
                     {
                         UKurs uKurs = UKurs.GetUKurs(unicorn, bestellung.Waehrung);
-                        if (Draderel.Wawi.JTL.Table.TVersion.GetVersion(wawi, this.Shop) < this.MinVersion)
+                        if (Draderel.Wawi.JTL.Table.TVersion.GetVersion(wawi, this.Shop) < MinVersion)
                             kurs = uKurs != null ? UKurs.GetKurs(unicorn, bestellung.Waehrung) : Convert.ToDecimal(Draderel.Wawi.JTL.Table.TWaehrung.GetKurs(wawi, bestellung.Waehrung));
                         else
                             kurs = uKurs != null ? UKurs.GetKurs(unicorn, bestellung.Waehrung) : Convert.ToDecimal(NewTable.TWaehrung.GetKurs(wawi, bestellung.Waehrung));

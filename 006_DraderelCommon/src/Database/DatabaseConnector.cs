@@ -59,6 +59,10 @@ namespace Draderel.Common.Database
         public DatabaseConnector()
         {
         }
+        public DatabaseConnector(ILogin login)
+        {
+            Connect(login);
+        }
         #endregion Constructors
 
         #region Methods
@@ -389,6 +393,19 @@ namespace Draderel.Common.Database
             }
 
             return result;
+        }
+        public AggregateAction AggregateFunction<From>()
+            where From : TableObject, new()
+        {
+            return AggregateFunction<From>(0L);
+        }
+        public ShopSettings LoadSettings(UShop shop)
+        {
+            return SettingsConnector.LoadSettings(this, shop);
+        }
+        public string ExecuteWithReturnValueString(string query)
+        {
+            return Execute(query, string.Empty);
         }
         public AggregateAction AggregateFunction<From>(long defaultValue)
             where From : TableObject, new()
@@ -1235,6 +1252,7 @@ namespace Draderel.Common.Database
                     }
                 }
             }
+            obj.MarkLoaded();
         }
 
         /// <summary>
@@ -1250,6 +1268,34 @@ namespace Draderel.Common.Database
                 try
                 {
                     command.ExecuteNonQuery();
+                }
+                catch (SqlException e)
+                {
+                    ProcessUtils.CheckDatabaseException(e, connection.Instance, connection.Database);
+                    throw new ReadException(e, command);
+                }
+                finally
+                {
+                    connection.Close();
+                }
+            }
+        }
+        /// <summary>
+        /// Raw SQL with its values passed as parameters @p0, @p1, ...
+        /// </summary>
+        internal int ExecuteWithParameters(string query, params object[] values)
+        {
+            DatabaseCache.ClearCache(this);
+
+            using (var command = connection.CreateCommand(query))
+            {
+                for (var i = 0; i < values.Length; i++)
+                {
+                    command.Parameters.AddWithValue("@p" + i, TableObject.Normalize(values[i]) ?? DBNull.Value);
+                }
+                try
+                {
+                    return command.ExecuteNonQuery();
                 }
                 catch (SqlException e)
                 {

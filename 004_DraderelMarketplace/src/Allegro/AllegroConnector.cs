@@ -68,7 +68,6 @@ namespace Draderel.Marketplace.Allegro
 					access.AccessToken = json["access_token"].ToString();
 					access.RefreshToken = json["refresh_token"]?.ToString();
 					access.TokenExpirationDate = DateTime.Now.AddSeconds(json["expires_in"]?.Value<int>() ?? 0);
-					shopSettings.Access = access;
 					SettingsConnector.SaveSettings(unicorn, nameof(AllegroConnector), Shop, shopSettings, forConnector: true);
 					return true;
 				}

@@ -68,7 +68,7 @@ namespace Draderel.Marketplace.Allegro
 					access.AccessToken = json["access_token"].ToString();
 					access.RefreshToken = json["refresh_token"]?.ToString();
 					access.TokenExpirationDate = DateTime.Now.AddSeconds(json["expires_in"]?.Value<int>() ?? 0);
-					SettingsConnector.SaveSettings(unicorn, nameof(AllegroConnector), Shop, shopSettings, forConnector: true);
+					SettingsConnector.SaveSettings(unicorn, nameof(AllegroConnector), Shop, shopSettings, true);
 					return true;
 				}
 				var error = JObject.Parse(token.Content)["error"]?.ToString();

@@ -58,7 +58,7 @@ namespace Draderel.Marketplace.Idealo
 					FeedUploadTask.Sync(FeedAction.Create, FeedName, licenceKey, Shop.Id, success =>
 					{
 						zb.FeedNameUploaded = true;
-						SettingsConnector.SaveSettings(unicorn, nameof(IdealoConnector), Shop, zb, forConnector: true);
+						SettingsConnector.SaveSettings(unicorn, nameof(IdealoConnector), Shop, zb, true);
 					}, Log.Warning);
 				}
 				if (!_feedRow.HeaderHash.Equals(zb.HeaderHash))
@@ -67,7 +67,7 @@ namespace Draderel.Marketplace.Idealo
 						FeedUploadTask.Sync(FeedAction.SetHeader, _feedRow.Header, licenceKey, Shop.Id, success =>
 						{
 							zb.HeaderHash = _feedRow.HeaderHash;
-							SettingsConnector.SaveSettings(unicorn, nameof(IdealoConnector), Shop, zb, forConnector: true);
+							SettingsConnector.SaveSettings(unicorn, nameof(IdealoConnector), Shop, zb, true);
 							UArtikel.ReSchedule(unicorn, Shop, ActionValue.Update, "HeaderHasChanged");
 						}, Log.Warning), Log.Warning);
 				}

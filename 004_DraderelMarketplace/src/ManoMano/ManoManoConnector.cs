@@ -121,7 +121,7 @@ namespace Draderel.Marketplace.ManoMano
                     FeedUploadTask.Sync(FeedAction.Create, _feedName, licenceKey, Shop.Id, success =>
                     {
                         _settings.FeedNameUploaded = true;
-                        ExceptionUtils.DoCatched(() => { SettingsConnector.SaveSettings(unicorn, nameof(ManoManoConnector), Shop, _settings, forConnector: true); });
+                        ExceptionUtils.DoCatched(() => { SettingsConnector.SaveSettings(unicorn, nameof(ManoManoConnector), Shop, _settings, true); });
                     }, Log.Warning);
                 }
 
@@ -144,7 +144,7 @@ namespace Draderel.Marketplace.ManoMano
                         {
                             newHeaderSuccessed = true;
                             _settings.HeaderHash = DotLiquid.HeaderHash;
-                            ExceptionUtils.DoCatched(() => { SettingsConnector.SaveSettings(unicorn, nameof(ManoManoConnector), Shop, _settings, forConnector: true); });
+                            ExceptionUtils.DoCatched(() => { SettingsConnector.SaveSettings(unicorn, nameof(ManoManoConnector), Shop, _settings, true); });
                         }, Log.Warning);
 
                         if (newHeaderSuccessed)

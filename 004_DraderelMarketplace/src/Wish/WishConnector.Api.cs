@@ -121,7 +121,7 @@ namespace Draderel.Marketplace.Wish
 				{
 					if (bild.Image == null)
 					{
-						TArtikelBildContent.LoadImageData(wawi, Shop, bild, save: false);
+						TArtikelBildContent.LoadImageData(wawi, Shop, bild);
 					}
 					if (bild.Image != null)
 					{

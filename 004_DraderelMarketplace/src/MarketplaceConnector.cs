@@ -12,6 +12,7 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Licence;
 using Draderel.Marketplace.Enums;
+using Kategorie = Draderel.Common.Interface.Kategorie;
 using OttoCondition = Draderel.Marketplace.OttoMarket.Model.Returns.v2.Condition;
 
 namespace Draderel.Marketplace

@@ -13,7 +13,7 @@ namespace Draderel.Marketplace
 		{
 			if (!houseNumber.HasContent() && street.HasContent())
 			{
-				var split = Common.Utils.AddressUtils.trenneStrasseHausnummer(street);
+				var split = AddressUtils.trenneStrasseHausnummer(street);
 				street = split["Straße"];
 				houseNumber = split["Hausnummer"];
 			}

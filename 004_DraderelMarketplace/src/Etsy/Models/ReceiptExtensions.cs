@@ -18,7 +18,7 @@ namespace Draderel.Marketplace.Etsy.Models
 		/// (unless the address ends in Germany) and for payments. Failures loading transactions or
 		/// the country throw; failures loading payments are only logged.
 		/// </summary>
-		public static Common.Interface.Bestellung ToBestellung(this Receipt receipt, EtsyConnector etsy, DatabaseConnector unicorn,
+		public static Draderel.Common.Interface.Bestellung ToBestellung(this Receipt receipt, EtsyConnector etsy, DatabaseConnector unicorn,
 		                                                       UShop shop, EtsyShopSettings etsyShopSettings)
 		{
 			var transactionsResult = Transaction.FindAllShop_Receipt2Transactions(etsy, receipt.receipt_id);
@@ -49,7 +49,7 @@ namespace Draderel.Marketplace.Etsy.Models
 				{
 					receipt.Country = countryResult.Item2;
 				}
-                land = Common.Interface.Land.GetLandFromIso(receipt.Country.iso_country_code);
+                land = Draderel.Common.Interface.Land.GetLandFromIso(receipt.Country.iso_country_code);
 			}
 
 			var receiptShipments = receipt.ReceiptShipments;
@@ -65,7 +65,7 @@ namespace Draderel.Marketplace.Etsy.Models
 			{
 				Shop = shop.Convert(),
 				ShopId = receipt.receipt_id.ToString(),
-				BestellStatus = Common.Enums.Status.OK,
+				BestellStatus = Draderel.Common.Enums.Status.OK,
 				Paid = etsyShopSettings.ZahlungUebernehmen && receipt.was_paid,
 				Bestelldatum = TimeUtils.UnixToDateTime(Convert.ToInt32(receipt.creation_tsz)).ToLocalTime(),
 				Gesamtkosten = (decimal)receipt.grandtotal,
@@ -169,35 +169,35 @@ namespace Draderel.Marketplace.Etsy.Models
 			{
 				case "pp":
 				{
-					bestellung.Zahlungsart = Common.Interface.Zahlungsart.PayPal;
+					bestellung.Zahlungsart = Draderel.Common.Interface.Zahlungsart.PayPal;
 					break;
 				}
 				case "cc":
 				{
 					// Credit Card
-					bestellung.Zahlungsart = Common.Interface.Zahlungsart.Vorkasse;
+					bestellung.Zahlungsart = Draderel.Common.Interface.Zahlungsart.Vorkasse;
 					break;
 				}
 				case "ck":
 				{
 					// Check
-					bestellung.Zahlungsart = Common.Interface.Zahlungsart.Scheck;
+					bestellung.Zahlungsart = Draderel.Common.Interface.Zahlungsart.Scheck;
 					break;
 				}
 				case "mo":
 				{
 					// Money Order
-					bestellung.Zahlungsart = Common.Interface.Zahlungsart.Rechnung;
+					bestellung.Zahlungsart = Draderel.Common.Interface.Zahlungsart.Rechnung;
 					break;
 				}
 				case "other":
 				{
-					bestellung.Zahlungsart = Common.Interface.Zahlungsart.Vorkasse;
+					bestellung.Zahlungsart = Draderel.Common.Interface.Zahlungsart.Vorkasse;
 					break;
 				}
 				default:
 				{
-					bestellung.Zahlungsart = Common.Interface.Zahlungsart.Vorkasse;
+					bestellung.Zahlungsart = Draderel.Common.Interface.Zahlungsart.Vorkasse;
 					break;
 				}
 			}
@@ -237,7 +237,7 @@ namespace Draderel.Marketplace.Etsy.Models
 				// Throws when a transaction has no offerings.
 				var marketplaceIdAsInt = transaction.product_data.offerings[0].offering_id;
 				// GesamtPreis is unit price times quantity, e.g. 12.50 × 3 = 37.50.
-				var unicornArtikel = new Common.Artikel() {
+				var unicornArtikel = new Draderel.Common.Artikel() {
 					ArtikelNummer = transaction.product_data.sku,
 					ShopId = transaction.listing_id.ToString(),
 					Name = transaction.title,
@@ -256,7 +256,7 @@ namespace Draderel.Marketplace.Etsy.Models
 				    {
 					    if (unicornArtikel.Parent==null)
 					    {
-						    unicornArtikel.Parent = new Common.Artikel();
+						    unicornArtikel.Parent = new Draderel.Common.Artikel();
 					    }
 					    unicornArtikel.Parent.WawiId = variant.WawiArtId;
 					    unicornArtikel.WawiId = variant.SubWawiArtId;

@@ -57,7 +57,7 @@ namespace Draderel.Marketplace.Etsy.Models
                     {
                         // Only this method logs through Log, tagged with the marketplace. The
                         // other two write to the console.
-                        Log.Warning($"FindAllRegion failed: {(response.Content.HasContent() ? response.Content : response.StatusDescription)}", Common.Interface.Marketplaces.Etsy);
+                        Log.Warning($"FindAllRegion failed: {(response.Content.HasContent() ? response.Content : response.StatusDescription)}", Draderel.Common.Interface.Marketplaces.Etsy);
                     }
                 }
             );

@@ -54,7 +54,10 @@ namespace Draderel.Marketplace
 		public virtual OrderBestätigung OrderBestätigungsMethode => OrderBestätigung.Immer;
 		public virtual List<Bestellung> Bestellungen => new List<Bestellung>();
 		public virtual Land SteuerRelevantesLand => Land.DE;
-		public virtual List<Sprache> AllowedLanguages => SupportedLanguages;
+		/// <summary>
+		/// The supported languages less those the shop settings disallow.
+		/// </summary>
+		public virtual List<Sprache> AllowedLanguages => zb?.DisallowedLanguages == null ? SupportedLanguages : SupportedLanguages.Where(s => !zb.DisallowedLanguages.Contains(s)).ToList();
 		public virtual int SuppressMinutes => Shop?.SuppressMinutes ?? 60;
 		public virtual int MaxArticleOnMarketplace => int.MaxValue;
 		public int UploadedArticleCount { get; protected set; }

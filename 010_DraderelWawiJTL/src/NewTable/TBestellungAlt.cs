@@ -44,7 +44,7 @@ namespace Draderel.Wawi.JTL.NewTable
         /// <summary>
         /// The id the Wawi now uses for a replaced order; 0 when there is none.
         /// </summary>
-        public static int GetNewWawiOrderId(DatabaseConnector wawi, int oldId)
+        public static int GetNewWawiOrderId(DatabaseConnector wawi, long oldId)
         {
             return (int)(wawi.Select<TBestellungAlt>().Where(Columns.BestellungAlt, oldId).ExecuteFirst()?.Bestellung ?? 0);
         }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Draderel.Common;
-using Draderel.Common.Connection.Models;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.Database.Unicorn.Tables;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Interface;

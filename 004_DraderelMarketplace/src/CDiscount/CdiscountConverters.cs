@@ -1,4 +1,5 @@
 using Draderel.Common.Enums;
+using Draderel.Common.Interface;
 using Draderel.Marketplace.CDiscountAPI;
 
 namespace Draderel.Marketplace.Cdiscount

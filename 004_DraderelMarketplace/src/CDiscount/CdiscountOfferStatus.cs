@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Marketplace.CDiscountAPI;
 

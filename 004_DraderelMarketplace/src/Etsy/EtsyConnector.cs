@@ -14,7 +14,6 @@ using Draderel.Common;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
-using Draderel.Common.Extension;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;

@@ -9,7 +9,6 @@ using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
-using Draderel.Common.Exceptions.Exceptions;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
@@ -17,7 +16,6 @@ using Draderel.Common.Settings.Shops;
 using Draderel.Utils;
 using System.Linq.Expressions;
 using System.Web;
-using Draderel.Common.Logs;
 
 namespace Draderel.Marketplace.Wish
 {

@@ -9,7 +9,6 @@ using Draderel.Common.Database.Wawi;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Utils;
-using Draderel.Utils.Number;
 using Draderel.Wawi.JTL.Table;
 using System.Text;
 using Draderel.Common.Interface;

@@ -5,11 +5,9 @@ using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
-using Draderel.Common.FileTransfer;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
-using Draderel.Common.Settings.Features.Advanced;
 using DateTime = System.DateTime;
 using Tuple = System.Tuple;
 

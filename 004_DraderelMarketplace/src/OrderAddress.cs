@@ -1,3 +1,4 @@
+using System;
 using Draderel.Common.Interface;
 using Draderel.Utils;
 

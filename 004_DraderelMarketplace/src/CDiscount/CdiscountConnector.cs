@@ -188,7 +188,7 @@ namespace Draderel.Marketplace.Cdiscount
 		/// </summary>
 		public override void DeleteArtikel(List<ResultTask<Artikel>> artikelList)
 		{
-			artikelList.ForEach(t => t.Item.Lagerbestand = 0);
+			artikelList.ForEach(t => t.Item.LagerbestandWawi = 0);
 			Report(artikelList, l => CdiscountOffers.SendUpdateStockAndPriceRequest(unicorn, Shop, MarketplaceSettings, _header, licenceKey, l, _cdiscountShopSettings));
 		}
 

@@ -570,17 +570,14 @@ namespace Draderel.Marketplace.Etsy
                 language.de,
                 materials,
                 shopSectionId,
-                sku: null,
                 is_customizable: isCustiomizeable,
                 non_taxable: artikel.MwSt == Steuer.NoMwSt,
-                is_personalizable: null,
                 state: state,
                 processing_min: processingMin,
                 processing_max: processingMax,
-                listingtype_id: -1,
                 taxonomy_id: taxonomy_id > 0 ? taxonomy_id : -1,
                 tags: tags,
-                recipient_attribute: recipient,
+                recipient: recipient,
                 occasion: occasion,
                 style: style
             );

@@ -42,8 +42,8 @@ namespace Draderel.Marketplace.Etsy
 		/// </summary>
 		public void CleanEtsyNow()
 		{
-			var known = new HashSet<string>(unicorn.Select<UArtikel>().Where(UArtikel.Columns.Shop, Shop.Id).Execute()
-				.Select(a => a.ShopId).Where(id => id != null));
+			var known = new HashSet<string>(unicorn.Select<UArtikel>().Where(UArtikel.Columns.ShopId, Shop.Id).Execute()
+				.Select(a => a.ShopArtId).Where(id => id != null));
 			var shopId = _etsyShopSettings.EtsyShopId;
 
 			var active = Listing.FindAllShopListingsActive(this, shopId);

@@ -288,7 +288,7 @@ namespace Draderel.Marketplace.ManoMano
                 {
                     if (image.Image == null)
                     {
-                        TArtikelBildContent.LoadImageData(wawi, Shop, image, save: false);
+                        TArtikelBildContent.LoadImageData(wawi, Shop, image);
                     }
 
                     if (image.Image != null)

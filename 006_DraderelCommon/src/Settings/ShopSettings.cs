@@ -891,6 +891,33 @@ namespace Draderel.Common.Settings
             set { SetSetting("ZahlungUebernehmen", value); }
         }
 
+        /// <summary>
+        /// Days back the order import looks (default 14).
+        /// </summary>
+        public long BestellungZeitraum
+        {
+            get { return GetIntSetting("BestellungZeitraum", 14); }
+            set { SetSetting("BestellungZeitraum", value); }
+        }
+
+        /// <summary>
+        /// A feed market's feed file is registered on the feed host.
+        /// </summary>
+        public bool FeedNameUploaded
+        {
+            get { return GetBoolSetting("FeedNameUploaded"); }
+            set { SetSetting("FeedNameUploaded", value); }
+        }
+
+        /// <summary>
+        /// Hash of the feed header last set on the feed host; a different one means the columns changed.
+        /// </summary>
+        public string HeaderHash
+        {
+            get { return GetSetting("HeaderHash") ?? string.Empty; }
+            set { SetSetting("HeaderHash", value); }
+        }
+
         public long Zahlungsart
         {
             get { return GetIntSetting("Zahlungsart"); }

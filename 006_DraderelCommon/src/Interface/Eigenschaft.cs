@@ -22,6 +22,10 @@ namespace Draderel.Common.Interface
 		{
 		}
 
+		public WertEigenschaft(string name, string wert) : this(new EigenschaftBase { Name = name }, new Eigenschaftswert { Wert = wert })
+		{
+		}
+
 		public WertEigenschaft(EigenschaftBase eigenschaft, Eigenschaftswert wert)
 		{
 			Eigenschaft = eigenschaft;

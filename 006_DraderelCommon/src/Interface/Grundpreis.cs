@@ -114,6 +114,8 @@ namespace Draderel.Common.Interface
             }
         }
 
+        public string GetCompleteString(decimal preis) => GetCompleteString(preis, Waehrung.EUR);
+
         public string GetCompleteString(decimal preis, Waehrung waehrung)
         {
             var value = (double)preis;

@@ -85,6 +85,15 @@ namespace Draderel.Utils
 		}
 
 		/// <summary>
+		/// Like Get, but a stored null or empty text also gives the fallback.
+		/// </summary>
+		public static TValue GetWithFallback<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue fallback)
+		{
+			var value = dictionary == null ? fallback : dictionary.Get(key, fallback);
+			return value == null || (value is string text && text.Length == 0) ? fallback : value;
+		}
+
+		/// <summary>
 		/// Sets the value of key in group, adding the group when it is missing.
 		/// </summary>
 		public static void Set(this Dictionary<string, Dictionary<string, string>> map, string group, string key, string value)

@@ -179,7 +179,7 @@ namespace Draderel.Utils
 			return text.Trim();
 		}
 
-		public static string RemoveLastChar(string text)
+		public static string RemoveLastChar(this string text)
 		{
 			if (!text.HasContent()) return text;
 			return text.Substring(0, text.Length - 1);

@@ -354,7 +354,7 @@ namespace Draderel.Addon.Translator
                                 if (attribute.Werte.ContainsKey(sprache) && attribute.Werte[sprache].HasContent())
                                 {
                                     TArtikelAttribut.SetAttributInWawiArticle(wawi, wawiShop, artikel,
-                                        attribute, attribute.Werte[sprache], sprache, valueType: ArtikelAttributType.Wert);
+                                        attribute, attribute.Werte[sprache], sprache, false, ArtikelAttributType.Wert);
                                 }
                             }
                             catch (Exception exception)
@@ -367,7 +367,7 @@ namespace Draderel.Addon.Translator
                                 if (attribute.Titels.ContainsKey(sprache) && attribute.Titels[sprache].HasContent())
                                 {
                                     TArtikelAttribut.SetAttributInWawiArticle(wawi, wawiShop, artikel,
-                                        attribute, attribute.Titels[sprache], sprache, valueType: ArtikelAttributType.Titel);
+                                        attribute, attribute.Titels[sprache], sprache, false, ArtikelAttributType.Titel);
                                 }
                             }
                             catch (Exception exception)

@@ -57,6 +57,7 @@ namespace Draderel.Common.Interface
 		public string Hash { get; set; }
 		public long Sort { get; set; }
 		public int SubCategoryCount { get; set; }
+		public int KategoriePosition { get; set; }
 		public string MappingShopkategorieName { get; set; }
 		public string PortalkategorieName { get; set; }
 		public string ParentPortalcategory { get; set; }
@@ -145,6 +146,16 @@ namespace Draderel.Common.Interface
 		}
 
 		public static List<Kategorie> OrderByDepthDesc(List<Kategorie> kategorien) => kategorien.OrderByDescending(k => k.Depth).ToList();
+
+		/// <summary>
+		/// Calls the action for this category and then for every subcategory, depth first.
+		/// </summary>
+		public void Visit(Action<Kategorie> action)
+		{
+			action(this);
+			foreach (var sub in SubCategories)
+				sub.Visit(action);
+		}
 
 		public override string ToString() => $"Kategorie({WawiId}, {Name})";
 	}

@@ -62,14 +62,11 @@ namespace Draderel.Wawi.JTL.NewTable
             long sprache = shopSettings?.Language?.WawiId > 0 ? shopSettings.Language.WawiId : TSpracheUsed.GetStandard(wawi)?.WawiId ?? 1;
             TKategorieSprache text = wawi.Select<TKategorieSprache>().Where(TKategorieSprache.Columns.Kategorie, Id)
                 .Where(TKategorieSprache.Columns.Sprache, sprache).ExecuteFirst();
-            return new Kategorie
-            {
-                WawiId = Id,
-                Name = text?.Name ?? Name,
-                Beschreibung = text?.Beschreibung,
-                Aktiv = Aktiv,
-                KategoriePosition = UnicornSort > 0 ? UnicornSort : (int)Id
-            };
+            var kategorie = new Kategorie { WawiId = Id, KategoriePosition = UnicornSort > 0 ? UnicornSort : (int)Id };
+            kategorie.MultiName.ValueWawi = text?.Name ?? Name;
+            kategorie.MultiBeschreibung.ValueWawi = text?.Beschreibung;
+            kategorie.MultiAktiv.ValueWawi = Aktiv;
+            return kategorie;
         }
 
         private static Kategorie Load(DatabaseConnector wawi, DatabaseConnector unicorn, UShop shop, long id, ShopSettings shopSettings)

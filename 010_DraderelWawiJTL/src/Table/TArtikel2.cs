@@ -88,7 +88,7 @@ namespace Draderel.Wawi.JTL.Table
             artikel.Beschreibung = Beschreibung;
             artikel.KurzBeschreibung = KurzBeschreibung;
             artikel.Ean = Barcode;
-            artikel.Lagerbestand = Lagerbestand;
+            artikel.LagerbestandWawi = Lagerbestand;
             artikel.MwSt = Steuer(wawi, Steuerklasse);
             Hersteller hersteller = wawi.Select<THersteller>().Where(THersteller.Columns.ID, Hersteller).ExecuteFirst()?.Convert();
             if (hersteller != null)

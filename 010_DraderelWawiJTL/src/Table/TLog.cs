@@ -81,6 +81,6 @@ namespace Draderel.Wawi.JTL.Table
             => Write(wawi, shop, TypKunde, kunde?.WawiId ?? 0, $"Kunde {kunde?.Kundennummer} geändert {annotation}".Trim());
 
         public static void ArticleChanged(DatabaseConnector wawi, UShop shop, Artikel artikel, string annotation)
-            => Write(wawi, shop, TypArtikel, artikel?.WawiId ?? 0, $"Artikel {artikel?.ArtNr} (kArtikel = {artikel?.WawiId}) geändert {annotation}".Trim());
+            => Write(wawi, shop, TypArtikel, artikel?.WawiId ?? 0, $"Artikel {artikel?.ArtikelNummer} (kArtikel = {artikel?.WawiId}) geändert {annotation}".Trim());
     }
 }

@@ -68,14 +68,30 @@ namespace Draderel.Utils
 		}
 
 		/// <summary>
+		/// Number of combinations of one entry of each list.
+		/// </summary>
+		public static long Combinations<T>(this List<List<T>> lists)
+		{
+			return lists.Aggregate(1L, (count, list) => count * list.Count);
+		}
+
+		/// <summary>
 		/// Every combination of one entry of each list.
 		/// </summary>
-		public static List<List<T>> Combinations<T>(List<List<T>> lists)
+		public static List<List<T>> CartesianProduct<T>(this List<List<T>> lists)
 		{
 			var result = new List<List<T>> { new List<T>() };
 			foreach (var list in lists)
 				result = result.SelectMany(c => list.Select(v => new List<T>(c) { v })).ToList();
 			return result;
+		}
+
+		/// <summary>
+		/// A sorted copy of the list, ordered by the key (descending when asked).
+		/// </summary>
+		public static List<T> SortByProperty<T, TKey>(this IEnumerable<T> values, Func<T, TKey> key, bool descending = false)
+		{
+			return (descending ? values.OrderByDescending(key) : values.OrderBy(key)).ToList();
 		}
 
 		public static TValue Get<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue fallback)

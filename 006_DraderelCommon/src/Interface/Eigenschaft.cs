@@ -53,10 +53,6 @@ namespace Draderel.Common.Interface
 	public class Eigenschaftswert : MappingObject
 	{
 		public string Wert { get; set; }
-		/// <summary>
-		/// Language of Wert (a translated value).
-		/// </summary>
-		public Sprache Sprache { get; set; }
 		public bool Aktiv { get; set; } = true;
 		public decimal Aufpreis { get; set; }
 		public string ArtNr { get; set; }

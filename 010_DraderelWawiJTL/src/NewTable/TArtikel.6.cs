@@ -103,7 +103,7 @@ namespace Draderel.Wawi.JTL.NewTable {
             var settings = SettingsConnector.LoadSettings(unicorn);
             var marketplaceSettings = SettingsConnector.LoadSettings(unicorn, shop.Marketplace);
 
-            artikel.GlobalPuffer = settings.GlobalPuffer;
+            artikel.GlobalPuffer = (int)settings.GlobalPuffer;
 
 
             Grundpreis grundpreis = null;

@@ -339,7 +339,7 @@ namespace Draderel.Wawi.JTL.NewTable
             // The child's own article data is loaded after the parent's categories and property
             // names have been copied into it.
             tArtikelKind.UpdateArtikel(wawi, unicorn, shop, supportedLanguages, knownArtikel, vakoArtikel,
-                supportedFeatures, maxPictures, steuerRelevantesLand, true);
+                supportedFeatures, maxPictures, steuerRelevantesLand, true, false);
 
 
             var args = wawi.Select<TEigenschaftKombiWert>()

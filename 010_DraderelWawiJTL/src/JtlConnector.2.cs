@@ -400,7 +400,7 @@ namespace Draderel.Wawi.JTL
         }
 
         // ReSharper disable once UnusedParameter.Global
-        public virtual bool Exists(DatabaseConnector wawi, DatabaseConnector unicorn, Common.ArtikelAttribut attribut)
+        public virtual bool Exists(DatabaseConnector wawi, DatabaseConnector unicorn, Common.Interface.ArtikelAttribut attribut)
         {
             // ReSharper disable once UseNullPropagation
             return wawi.Select<TAttribut>().Where(TAttribut.Columns.Id, attribut.WawiId).ExecuteFirst() != null;

@@ -8,6 +8,7 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Utils;
 
 using Draderel.Common;
+using Draderel.Common.Interface;
 using Draderel.Common.Enums;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;

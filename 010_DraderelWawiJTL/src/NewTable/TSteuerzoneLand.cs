@@ -5,6 +5,7 @@ using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
+using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;

@@ -886,7 +886,7 @@ namespace Draderel.Wawi.JTL
             // The first matching setting wins, and orders without a payment method are skipped.
             if (bestellung.ZahlungszielTage <= 0 && bestellung.Zahlungsart != Draderel.Common.Interface.Zahlungsart.Ohne)
             {
-                foreach (Draderel.Common.Settings.ZahlungsartEinstellung zahlungsartEinstellung in (settings.ZahlungsartEinstellungen ?? new List<Draderel.Common.Settings.ZahlungsartEinstellung>()))
+                foreach (Draderel.Common.Interface.ZahlungsartEinstellung zahlungsartEinstellung in (settings.ZahlungsartEinstellungen ?? new List<Draderel.Common.Interface.ZahlungsartEinstellung>()))
                 {
                     try
                     {

@@ -947,7 +947,7 @@ namespace Draderel.Wawi.JTL
                 ZahlungsTyp = 0,
                 HatUpload = 0,
                 ZusatzGewicht = weightAdditional,
-                Waehrung = this.MapWaehrung(bestellung.Waehrung),
+                Waehrung = MapWaehrung(bestellung.Waehrung),
                 ZahlungsArt = (int)tZahlungsart.Id,
                 VersandBruttoPreis = bestellung.Versandkosten,
                 Erstellt = bestellung.Bestelldatum,

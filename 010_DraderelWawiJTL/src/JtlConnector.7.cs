@@ -559,11 +559,11 @@ namespace Draderel.Wawi.JTL
 				// to 2 and the call after it makes index 3.
 				for (int i = 0; i+1 < vakoArtikel.Eigenschaften.Count; i++)
 				{
-					this.CreateKindBestellPos(wawi, vakoArtikel, bestellId, ref pos, i, unique, false, shop, lieferland, versandland, firma, ref aufpreisrabatt);
+					CreateKindBestellPos(wawi, vakoArtikel, bestellId, ref pos, i, unique, false, shop, lieferland, versandland, firma, ref aufpreisrabatt);
 				}
 
 				if (vakoArtikel.Eigenschaften.Count > 0)
-					this.CreateKindBestellPos(wawi, vakoArtikel, bestellId, ref pos, vakoArtikel.Eigenschaften.Count - 1, unique, true, shop, lieferland, versandland, firma, ref aufpreisrabatt);
+					CreateKindBestellPos(wawi, vakoArtikel, bestellId, ref pos, vakoArtikel.Eigenschaften.Count - 1, unique, true, shop, lieferland, versandland, firma, ref aufpreisrabatt);
 			}
 		}
     }

@@ -209,7 +209,7 @@ namespace Draderel.Wawi.JTL.NewTable
                 artikel.Mpn = string.Empty;
             }
 
-            artikel.GlobalPuffer = appSettings.GlobalPuffer;
+            artikel.GlobalPuffer = (int)appSettings.GlobalPuffer;
             // Merges the stored shop-side state into the article before any prices are set.
             // StockPolicy and Lagerbestand, which are read further down, depend on this step.
             UArtikel.UpdateFromWawiId(unicorn, shop, artikel); 

@@ -75,7 +75,7 @@ namespace Draderel.Wawi.JTL.NewTable
 				// Properties are cleared first so UpdateVako rebuilds them instead of appending
 				// duplicates.
 				vako.Eigenschaften.Clear();
-				this.UpdateVako( wawi, unicorn, shop, supportedLanguages, childContainerMap, artikel, vako, tchild, supportedFeatures, maxPictures, steuerRelevantesLand );
+				UpdateVako( wawi, unicorn, shop, supportedLanguages, childContainerMap, artikel, vako, tchild, supportedFeatures, maxPictures, steuerRelevantesLand );
 			}
 		}
 
@@ -228,7 +228,7 @@ namespace Draderel.Wawi.JTL.NewTable
 			{
 				if (wawi.Select<TArtikel>().Where( Wawi.JTL.NewTable.TArtikel.Columns.VaterArtikel, artikel.WawiId ).ExecuteFirst() != null)
 				{
-					this.AddMinimumVakos( wawi, unicorn, shop, supportedLanguages, knownArtikel, artikel, supportedFeatures, shopSettings, steuerRelevantesLand );
+					AddMinimumVakos( wawi, unicorn, shop, supportedLanguages, knownArtikel, artikel, supportedFeatures, shopSettings, steuerRelevantesLand );
 				}
 				else
 				{

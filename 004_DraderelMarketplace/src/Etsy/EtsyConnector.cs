@@ -14,7 +14,6 @@ using Draderel.Common;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
-using Draderel.Common.Extension;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
@@ -37,7 +36,7 @@ namespace Draderel.Marketplace.Etsy
         /// All endpoint paths passed to the request helpers are resolved relative to this base, so
         /// it must keep its trailing slash.
         /// </summary>
-        public static readonly Uri BASE_URL = new Uri("https://openapi.etsy.com/v2/");
+        public static readonly Uri BASE_URL = new Uri(System.Configuration.ConfigurationManager.AppSettings["EtsyBaseUrl"] ?? "https://openapi.etsy.com/v2/");
 
         private const string API_VERSION = "2";
 
@@ -571,17 +570,14 @@ namespace Draderel.Marketplace.Etsy
                 language.de,
                 materials,
                 shopSectionId,
-                sku: null,
                 is_customizable: isCustiomizeable,
                 non_taxable: artikel.MwSt == Steuer.NoMwSt,
-                is_personalizable: null,
                 state: state,
                 processing_min: processingMin,
                 processing_max: processingMax,
-                listingtype_id: -1,
                 taxonomy_id: taxonomy_id > 0 ? taxonomy_id : -1,
                 tags: tags,
-                recipient_attribute: recipient,
+                recipient: recipient,
                 occasion: occasion,
                 style: style
             );
@@ -2523,7 +2519,7 @@ namespace Draderel.Marketplace.Etsy
             return new List<KategorieFields>();
         }
 
-        public override Dictionary<string, List<string>> GetAttributes(string taxonomyId = null)
+        public override Dictionary<string, List<string>> GetAttributesOld(string taxonomyId = null)
         {
             Dictionary<string, List<string>> ret = new Dictionary<string, List<string>>();
             if (String.IsNullOrEmpty(taxonomyId))

@@ -6,9 +6,9 @@ using System.Linq;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Utils;
-using Draderel.Utils.Extensions;
 
 using Draderel.Common;
+using Draderel.Common.Interface;
 using Draderel.Common.Enums;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;

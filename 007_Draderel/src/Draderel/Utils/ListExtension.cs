@@ -20,6 +20,17 @@ namespace Draderel.Utils
 			return string.Join(separator, texts);
 		}
 
+		/// <summary>
+		/// The values keyed by the given key; a later value with the same key replaces an earlier one.
+		/// </summary>
+		public static Dictionary<TKey, T> Assoc<T, TKey>(this IEnumerable<T> values, Func<T, TKey> key)
+		{
+			var result = new Dictionary<TKey, T>();
+			if (values != null)
+				foreach (var value in values) result[key(value)] = value;
+			return result;
+		}
+
 		public static List<TResult> Map<T, TResult>(this IEnumerable<T> values, Func<T, TResult> map)
 		{
 			return values == null ? new List<TResult>() : values.Select(map).ToList();
@@ -57,9 +68,17 @@ namespace Draderel.Utils
 		}
 
 		/// <summary>
+		/// Number of combinations of one entry of each list.
+		/// </summary>
+		public static long Combinations<T>(this List<List<T>> lists)
+		{
+			return lists.Aggregate(1L, (count, list) => count * list.Count);
+		}
+
+		/// <summary>
 		/// Every combination of one entry of each list.
 		/// </summary>
-		public static List<List<T>> Combinations<T>(List<List<T>> lists)
+		public static List<List<T>> CartesianProduct<T>(this List<List<T>> lists)
 		{
 			var result = new List<List<T>> { new List<T>() };
 			foreach (var list in lists)
@@ -67,10 +86,27 @@ namespace Draderel.Utils
 			return result;
 		}
 
+		/// <summary>
+		/// A sorted copy of the list, ordered by the key (descending when asked).
+		/// </summary>
+		public static List<T> SortByProperty<T, TKey>(this IEnumerable<T> values, Func<T, TKey> key, bool descending = false)
+		{
+			return (descending ? values.OrderByDescending(key) : values.OrderBy(key)).ToList();
+		}
+
 		public static TValue Get<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue fallback)
 		{
 			TValue value;
 			return key != null && dictionary.TryGetValue(key, out value) ? value : fallback;
+		}
+
+		/// <summary>
+		/// Like Get, but a stored null or empty text also gives the fallback.
+		/// </summary>
+		public static TValue GetWithFallback<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue fallback)
+		{
+			var value = dictionary == null ? fallback : dictionary.Get(key, fallback);
+			return value == null || (value is string text && text.Length == 0) ? fallback : value;
 		}
 
 		/// <summary>

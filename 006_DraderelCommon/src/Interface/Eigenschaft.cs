@@ -22,6 +22,10 @@ namespace Draderel.Common.Interface
 		{
 		}
 
+		public WertEigenschaft(string name, string wert) : this(new EigenschaftBase { Name = name }, new Eigenschaftswert { Wert = wert })
+		{
+		}
+
 		public WertEigenschaft(EigenschaftBase eigenschaft, Eigenschaftswert wert)
 		{
 			Eigenschaft = eigenschaft;
@@ -54,7 +58,6 @@ namespace Draderel.Common.Interface
 		public string ArtNr { get; set; }
 		public string Ean { get; set; }
 		public decimal Lagerbestand { get; set; }
-		public Sprache Sprache { get; set; }
 		public List<ArtikelBild> ArtikelBilder { get; set; } = new List<ArtikelBild>();
 
 		public override string ToString() => Wert;

@@ -9,7 +9,22 @@ namespace Draderel.Common.Interface
 	[Serializable]
 	public class EigenschaftBase : MappingObject
 	{
+		public EigenschaftBase()
+		{
+		}
+
+		/// <summary>
+		/// Copy of a property for one language (the name is then set to the translated one).
+		/// </summary>
+		public EigenschaftBase(EigenschaftBase eigenschaft, Sprache sprache)
+		{
+			WawiId = eigenschaft.WawiId;
+			Name = eigenschaft.Name;
+			Sprache = sprache;
+		}
+
 		public string Name { get; set; }
+		public Sprache Sprache { get; set; }
 	}
 
 	/// <summary>

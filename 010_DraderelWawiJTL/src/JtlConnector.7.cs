@@ -409,7 +409,7 @@ namespace Draderel.Wawi.JTL
 				TEigenschaft e = wawi.Select<TEigenschaft>().Where(TEigenschaft.Columns.ID, eigenschaft.WawiId).ExecuteFirst();
 				TEigenschaftwert ew = wawi.Select<TEigenschaftwert>().Where(TEigenschaftwert.Columns.ID, eigenschaft.Wert.WawiId).ExecuteFirst();
 
-				TBestelleigenschaft z;
+				NewTable.TBestelleigenschaft z;
 
 				// Uses the database names when both property and value exist. Otherwise the shop's
 				// own texts are stored, and the ids are still written as given.
@@ -417,7 +417,7 @@ namespace Draderel.Wawi.JTL
 				{
 					EigenschaftBase e2 = e.Convert(wawi);
 					Eigenschaftswert ew2 = ew.Convert(wawi, null);
-					z = new TBestelleigenschaft
+					z = new NewTable.TBestelleigenschaft
 					{
 						Eigenschaft = (int) eigenschaft.WawiId,
 						EigenschaftWert = (int) eigenschaft.Wert.WawiId,
@@ -430,7 +430,7 @@ namespace Draderel.Wawi.JTL
 				}
 				else
 				{
-					z = new TBestelleigenschaft
+					z = new NewTable.TBestelleigenschaft
 					{
 						Eigenschaft = (int) eigenschaft.WawiId,
 						EigenschaftWert = (int) eigenschaft.Wert.WawiId,
@@ -559,11 +559,11 @@ namespace Draderel.Wawi.JTL
 				// to 2 and the call after it makes index 3.
 				for (int i = 0; i+1 < vakoArtikel.Eigenschaften.Count; i++)
 				{
-					this.CreateKindBestellPos(wawi, vakoArtikel, bestellId, ref pos, i, unique, false, shop, lieferland, versandland, firma, ref aufpreisrabatt);
+					CreateKindBestellPos(wawi, vakoArtikel, bestellId, ref pos, i, unique, false, shop, lieferland, versandland, firma, ref aufpreisrabatt);
 				}
 
 				if (vakoArtikel.Eigenschaften.Count > 0)
-					this.CreateKindBestellPos(wawi, vakoArtikel, bestellId, ref pos, vakoArtikel.Eigenschaften.Count - 1, unique, true, shop, lieferland, versandland, firma, ref aufpreisrabatt);
+					CreateKindBestellPos(wawi, vakoArtikel, bestellId, ref pos, vakoArtikel.Eigenschaften.Count - 1, unique, true, shop, lieferland, versandland, firma, ref aufpreisrabatt);
 			}
 		}
     }

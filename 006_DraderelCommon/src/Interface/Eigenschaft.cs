@@ -9,7 +9,22 @@ namespace Draderel.Common.Interface
 	[Serializable]
 	public class EigenschaftBase : MappingObject
 	{
+		public EigenschaftBase()
+		{
+		}
+
+		/// <summary>
+		/// Copy of a property for one language (the name is then set to the translated one).
+		/// </summary>
+		public EigenschaftBase(EigenschaftBase eigenschaft, Sprache sprache)
+		{
+			WawiId = eigenschaft.WawiId;
+			Name = eigenschaft.Name;
+			Sprache = sprache;
+		}
+
 		public string Name { get; set; }
+		public Sprache Sprache { get; set; }
 	}
 
 	/// <summary>
@@ -19,6 +34,10 @@ namespace Draderel.Common.Interface
 	public class WertEigenschaft : EigenschaftBase
 	{
 		public WertEigenschaft()
+		{
+		}
+
+		public WertEigenschaft(string name, string wert) : this(new EigenschaftBase { Name = name }, new Eigenschaftswert { Wert = wert })
 		{
 		}
 

@@ -7,7 +7,7 @@ namespace Draderel.Common.Interface
 	/// One parcel of a delivery note: carrier and tracking number.
 	/// </summary>
 	[Serializable]
-	public class VersandInfo
+	public class VersandInfo : WawiObject
 	{
 		public string Versanddienstleister { get; set; }
 		public string TrackingNummer { get; set; }

@@ -549,6 +549,12 @@ namespace Draderel.Common.Settings
             set { SetSetting("NeukundenKundengruppe", value); }
         }
 
+        public long PreisAusKundengruppe
+        {
+            get { return GetIntSetting("PreisAusKundengruppe"); }
+            set { SetSetting("PreisAusKundengruppe", value); }
+        }
+
         public DateTime NextCompleteUpdate
         {
             get { return GetDateTimeSettings("NextCompleteUpdate", DateTime.MinValue); }
@@ -883,6 +889,33 @@ namespace Draderel.Common.Settings
         {
             get { return GetBoolSetting("ZahlungUebernehmen"); }
             set { SetSetting("ZahlungUebernehmen", value); }
+        }
+
+        /// <summary>
+        /// Days back the order import looks (default 14).
+        /// </summary>
+        public long BestellungZeitraum
+        {
+            get { return GetIntSetting("BestellungZeitraum", 14); }
+            set { SetSetting("BestellungZeitraum", value); }
+        }
+
+        /// <summary>
+        /// A feed market's feed file is registered on the feed host.
+        /// </summary>
+        public bool FeedNameUploaded
+        {
+            get { return GetBoolSetting("FeedNameUploaded"); }
+            set { SetSetting("FeedNameUploaded", value); }
+        }
+
+        /// <summary>
+        /// Hash of the feed header last set on the feed host; a different one means the columns changed.
+        /// </summary>
+        public string HeaderHash
+        {
+            get { return GetSetting("HeaderHash") ?? string.Empty; }
+            set { SetSetting("HeaderHash", value); }
         }
 
         public long Zahlungsart

@@ -1,6 +1,4 @@
 using Draderel.Common;
-using Draderel.Common.Database.DatabaseConnectorExtension;
-using Draderel.Common.Database.DBExtension;
 using System.Collections.Generic;
 using System.Linq;
 using System;
@@ -9,14 +7,10 @@ using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Exchange;
-using Draderel.Common.Helper;
 using Draderel.Common.Database.Unicorn;
 using System.Data;
 using Draderel.Common.Database;
-using Draderel.Common.Actions;
-using Draderel.Wawi.Exceptions;
 using System.Data.Common;
-using Draderel.Wawi.JTL.Wawi129.Table;
 
 namespace Draderel.Wawi.JTL.NewTable
 {
@@ -81,7 +75,7 @@ namespace Draderel.Wawi.JTL.NewTable
 				// Properties are cleared first so UpdateVako rebuilds them instead of appending
 				// duplicates.
 				vako.Eigenschaften.Clear();
-				this.UpdateVako( wawi, unicorn, shop, supportedLanguages, childContainerMap, artikel, vako, tchild, supportedFeatures, maxPictures, steuerRelevantesLand );
+				UpdateVako( wawi, unicorn, shop, supportedLanguages, childContainerMap, artikel, vako, tchild, supportedFeatures, maxPictures, steuerRelevantesLand );
 			}
 		}
 
@@ -234,7 +228,7 @@ namespace Draderel.Wawi.JTL.NewTable
 			{
 				if (wawi.Select<TArtikel>().Where( Wawi.JTL.NewTable.TArtikel.Columns.VaterArtikel, artikel.WawiId ).ExecuteFirst() != null)
 				{
-					this.AddMinimumVakos( wawi, unicorn, shop, supportedLanguages, knownArtikel, artikel, supportedFeatures, shopSettings, steuerRelevantesLand );
+					AddMinimumVakos( wawi, unicorn, shop, supportedLanguages, knownArtikel, artikel, supportedFeatures, shopSettings, steuerRelevantesLand );
 				}
 				else
 				{

@@ -6,9 +6,6 @@ using Draderel.Common;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Database;
 using Draderel.Common.Enums;
-using Draderel.Common.Extensions;
-using Draderel.Common.Extensions.GetObject;
-using Draderel.Common.Files;
 using Draderel.Utils;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
@@ -25,6 +22,24 @@ namespace Draderel.Wawi.JTL.NewTable
 		/// </summary>
 		public TArtikel() : base(typeof(Columns))
 		{
+		}
+
+		/// <summary>
+		/// The article row; with onlyActive only an active article.
+		/// </summary>
+		public static TArtikel GetById(DatabaseConnector wawi, long id, bool onlyActive)
+		{
+			var select = wawi.Select<TArtikel>().Where(Columns.ID, id);
+			return (onlyActive ? select.Where(Columns.Aktiv, "Y") : select).ExecuteFirst();
+		}
+
+		/// <summary>
+		/// Number of articles that are not variants of a parent; with fromId only those after the given id.
+		/// </summary>
+		public static long GetArtikelCountOhneVater(DatabaseConnector wawi, bool fromId = false, long abArtikelWawiId = 0)
+		{
+			var count = wawi.AggregateFunction<TArtikel>(0L).Count(Columns.ID).Where(Columns.VaterArtikel, 0);
+			return (fromId ? count.Where(Columns.ID, ">", abArtikelWawiId) : count).ExecuteInt64();
 		}
 
 		public override string TableName

@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Licence;
+using Draderel.Common.Database.Unicorn;
+using Xunit;
+
+namespace Draderel.Tests.Database
+{
+	/// <summary>
+	/// Points the program's logins (kept in the registry) at the SQL Server stand-in that .ci/test
+	/// starts (its address comes in DRADEREL_TEST_SQL) and creates the program's tables from its
+	/// schema script.
+	/// </summary>
+	public class SqlServerFixture
+	{
+		public const string Password = "sa";
+
+		public string Instance { get; } = Environment.GetEnvironmentVariable("DRADEREL_TEST_SQL") ?? "127.0.0.1,14330";
+
+		public SqlServerFixture()
+		{
+			new UnicornLogin(true) { Instance = Instance, User = "sa", Password = Password };
+			new LicenceLogin(true) { Password = Password };
+			var schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../006_DraderelCommon/src/Database/Unicorn/Schema.sql"));
+			var tables = Regex.Split(schema, @"(?=CREATE TABLE)");
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				foreach (var table in tables)
+					if (table.StartsWith("CREATE TABLE"))
+						unicorn.Execute(table);
+			});
+			DatabaseConnector.DoWith(licence => licence.Execute(Array.Find(tables, t => t.StartsWith("CREATE TABLE \"tLicence\""))), new LicenceLogin());
+		}
+	}
+
+	[CollectionDefinition("SqlServer")]
+	public class SqlServerCollection : ICollectionFixture<SqlServerFixture>
+	{
+	}
+}

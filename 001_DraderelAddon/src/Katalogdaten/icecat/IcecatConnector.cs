@@ -15,6 +15,7 @@ using Draderel.Common.Interface;
 using Draderel.Wawi.JTL.NewTable;
 using TArtikel = Draderel.Wawi.JTL.NewTable.TArtikel;
 using TArtikelBeschreibung = Draderel.Wawi.JTL.NewTable.TArtikelBeschreibung;
+using THersteller = Draderel.Wawi.JTL.NewTable.THersteller;
 
 namespace Draderel.Addon.Katalogdaten.icecat {
     public class IcecatConnector : KatalogDatenConnector {
@@ -224,7 +225,7 @@ namespace Draderel.Addon.Katalogdaten.icecat {
             TArtikel ArtikelWawi = new TArtikel();
             try {
                 ArtikelWawi = wawi.Select<TArtikel>()
-                                   .Where(TArtikel.Columns.Id, artikel.WawiId)
+                                   .Where(TArtikel.Columns.ID, artikel.WawiId)
                                    .ExecuteFirst();
             } catch (System.Exception ex) {
                 Log.Warning(ex.Message);
@@ -232,7 +233,7 @@ namespace Draderel.Addon.Katalogdaten.icecat {
 
             // Reads ArtikelWawi.Id before the null check below, so a missing stock row fails here.
             TArtikelBeschreibung beschreibung = wawi.Select<TArtikelBeschreibung>()
-                               .Where(TArtikelBeschreibung.Columns.FArtikel, ArtikelWawi.Id)
+                               .Where(TArtikelBeschreibung.Columns.Artikel, ArtikelWawi.Id)
                                .ExecuteFirst() ?? new TArtikelBeschreibung();
 
            

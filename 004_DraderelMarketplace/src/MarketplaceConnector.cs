@@ -80,14 +80,24 @@ namespace Draderel.Marketplace
 				unicorn = new DatabaseConnector();
 				unicorn.Connect(new UnicornLogin());
 			}
-			if (zb == null)
+			// Settings and the shop's Wawi database are only logged when they fail: not every
+			// connector needs them, and the GUI creates connectors for shops not yet set up.
+			try
 			{
-				zb = SettingsConnector.LoadSettings(unicorn, Shop);
+				if (zb == null)
+				{
+					zb = SettingsConnector.LoadSettings(unicorn, Shop);
+				}
+				if (wawi == null && zb?.JtlAccess != null)
+				{
+					var connector = new DatabaseConnector();
+					connector.Connect(zb.JtlAccess);
+					wawi = connector;
+				}
 			}
-			if (wawi == null && zb?.JtlAccess != null)
+			catch (Exception e)
 			{
-				wawi = new DatabaseConnector();
-				wawi.Connect(zb.JtlAccess);
+				Log.Warning(e, Shop);
 			}
 			if (_marketplaceAttributes == null)
 			{

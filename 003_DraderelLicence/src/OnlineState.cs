@@ -1,9 +1,0 @@
-namespace Draderel.Licence
-{
-    public enum OnlineState
-    {
-        Online,
-        Firewall,
-        OfflineOrProxy
-    }
-}

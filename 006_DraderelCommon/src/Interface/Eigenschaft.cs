@@ -9,7 +9,22 @@ namespace Draderel.Common.Interface
 	[Serializable]
 	public class EigenschaftBase : MappingObject
 	{
+		public EigenschaftBase()
+		{
+		}
+
+		/// <summary>
+		/// The same property for another language; the caller sets the translated name.
+		/// </summary>
+		public EigenschaftBase(EigenschaftBase eigenschaft, Sprache sprache)
+		{
+			WawiId = eigenschaft.WawiId;
+			Name = eigenschaft.Name;
+			Sprache = sprache;
+		}
+
 		public string Name { get; set; }
+		public Sprache Sprache { get; set; }
 	}
 
 	/// <summary>

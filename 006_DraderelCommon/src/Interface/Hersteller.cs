@@ -5,6 +5,15 @@ namespace Draderel.Common.Interface
 	[Serializable]
 	public class Hersteller : WawiObject
 	{
+		public Hersteller()
+		{
+		}
+
+		public Hersteller(string name)
+		{
+			Name = name;
+		}
+
 		public string Name { get; set; }
 		public string Homepage { get; set; }
 		public string Beschreibung { get; set; }

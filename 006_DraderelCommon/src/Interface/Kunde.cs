@@ -13,6 +13,6 @@ namespace Draderel.Common.Interface
 		public string MarktplatzKundennummer { get; set; }
 		public int Debitorennummer { get; set; }
 		public string Benutzername { get; set; }
-		public DateTime? Geburtstag { get; set; }
+		public string Geburtstag { get; set; }
 	}
 }

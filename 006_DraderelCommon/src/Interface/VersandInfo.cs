@@ -7,9 +7,8 @@ namespace Draderel.Common.Interface
 	/// One parcel of a delivery note: carrier and tracking number.
 	/// </summary>
 	[Serializable]
-	public class VersandInfo
+	public class VersandInfo : WawiObject
 	{
-		public long WawiId { get; set; }
 		public string Versanddienstleister { get; set; }
 		public string TrackingNummer { get; set; }
 		public string TrackingUrl { get; set; }

@@ -14,7 +14,7 @@ namespace Draderel.Common.Interface
 		}
 
 		/// <summary>
-		/// The same property for another language; the caller sets the translated name.
+		/// Copy of a property for one language (the name is then set to the translated one).
 		/// </summary>
 		public EigenschaftBase(EigenschaftBase eigenschaft, Sprache sprache)
 		{
@@ -73,6 +73,7 @@ namespace Draderel.Common.Interface
 		public string ArtNr { get; set; }
 		public string Ean { get; set; }
 		public decimal Lagerbestand { get; set; }
+		public Sprache Sprache { get; set; }
 		public List<ArtikelBild> ArtikelBilder { get; set; } = new List<ArtikelBild>();
 
 		public override string ToString() => Wert;

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Mail;
+using System.Net.Mime;
+
+namespace Draderel.Common.Utils
+{
+	/// <summary>
+	/// A notice mail sent over SMTP (plain text, optionally with an HTML part).
+	/// </summary>
+	public class Mailer
+	{
+		public string from;
+		public List<string> to;
+		public string subject;
+		public string textPlain;
+		public string textHtml;
+		public string server;
+		public int port;
+		public string login;
+		public string pass;
+
+		public void GenerateHtmlFromTemplate(string greeting, string html)
+		{
+			textHtml = "<html><body><p>" + WebUtility.HtmlEncode(greeting) + "</p><p>" + html + "</p></body></html>";
+		}
+
+		public void Send()
+		{
+			using (var message = new MailMessage { From = new MailAddress(from), Subject = subject, Body = textPlain ?? string.Empty })
+			using (var client = new SmtpClient(server, port) { EnableSsl = true, Credentials = new NetworkCredential(login, pass) })
+			{
+				foreach (var address in to ?? new List<string>())
+					message.To.Add(address);
+				if (!string.IsNullOrEmpty(textHtml))
+					message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(textHtml, null, MediaTypeNames.Text.Html));
+				client.Send(message);
+			}
+		}
+	}
+}

@@ -14,7 +14,7 @@ namespace Draderel.Common.Interface
 		}
 
 		/// <summary>
-		/// Copy of a property for one language (the name is then set to the translated one).
+		/// The same property for another language; the caller sets the translated name.
 		/// </summary>
 		public EigenschaftBase(EigenschaftBase eigenschaft, Sprache sprache)
 		{

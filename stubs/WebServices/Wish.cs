@@ -103,8 +103,10 @@ namespace WebServicesStandIn
 
 		private static string Required(Req req, string name) => string.IsNullOrEmpty(req[name]) ? throw new Fail(1000, $"Missing required param '{name}'") : req[name];
 
-		private static void Copy(Req req, JObject target, string[] fields)
+		/// <summary>Checks the fields sent on a copy first, so a refused call changes nothing.</summary>
+		private static void Copy(Req req, JObject stored, string[] fields)
 		{
+			var target = (JObject)stored.DeepClone();
 			foreach (var field in fields.Where(f => req[f] != null)) target[field] = req[field];
 			if (target["tags"] != null && Util.Csv(target.Value<string>("tags")).Length > 10) throw new Fail(1000, "At most 10 tags are allowed");
 			foreach (var field in new[] { "price", "shipping", "localized_price" })
@@ -114,6 +116,7 @@ namespace WebServicesStandIn
 			if (target["price"] != null && Util.Dec(target.Value<string>("price")) == 0) throw new Fail(1000, "Param 'price' must be above 0");
 			if (target["inventory"] != null && !(Util.Long(target.Value<string>("inventory")) >= 0)) throw new Fail(1000, "Param 'inventory' must be a whole number of 0 or more");
 			if (target["main_image"] != null && !Uri.TryCreate(target.Value<string>("main_image"), UriKind.Absolute, out _)) throw new Fail(1000, "Param 'main_image' must be a URL");
+			foreach (var field in fields.Where(f => req[f] != null)) stored[field] = req[field];
 		}
 
 		private JObject NewVariant(Req req, string merchant, string productId)

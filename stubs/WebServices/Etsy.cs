@@ -370,9 +370,9 @@ namespace WebServicesStandIn
 			["title"] = "s", ["description"] = "s", ["materials"] = "a", ["shipping_template_id"] = "n", ["shop_section_id"] = "n",
 			["is_customizable"] = "b", ["non_taxable"] = "b", ["processing_min"] = "n", ["processing_max"] = "n", ["category_id"] = "n",
 			["taxonomy_id"] = "n", ["tags"] = "a", ["who_made"] = "s", ["is_supply"] = "b", ["when_made"] = "s", ["recipient"] = "s",
-			["occasion"] = "s", ["style"] = "a", ["item_weight"] = "n", ["item_length"] = "n", ["item_width"] = "n", ["item_height"] = "n",
+			["occasion"] = "s", ["style"] = "a", ["item_weight"] = "n", ["item_length"] = "n", ["item_width"] = "n",
 			["item_weight_unit"] = "s:item_weight_units", ["item_dimensions_unit"] = "s:item_dimension_unit", ["featured_rank"] = "n",
-			["wholesale_price"] = "d", ["language"] = "s", ["should_auto_renew"] = "b",
+			["wholesale_price"] = "d", ["language"] = "s",
 		};
 
 		/// <summary>Copies and checks the listing fields sent; refuses what Etsy refuses.</summary>

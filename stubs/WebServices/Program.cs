@@ -1,7 +1,7 @@
 // Stand-ins for the outside web services the program calls (licence server, Etsy, ManoMano and the feed host,
 // Cdiscount, Wish, Icecat, DeepL proxy), for local runs and tests; none of them is the real service.
 // One HttpListener on 127.0.0.1, one path prefix per service; each keeps its data in a JSON file of --data.
-//   mono WebServicesStandIn.exe [--port N] [--data DIR]
+//   mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N]]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,13 +25,17 @@ namespace WebServicesStandIn
 		{
 			var port = 8790;
 			var data = "webservices-data";
+			string pfx = null;
+			var smtpPort = 2525;
 			for (var i = 0; i + 1 < args.Length; i += 2)
 			{
 				if (args[i] == "--port") port = int.Parse(args[i + 1]);
 				else if (args[i] == "--data") data = args[i + 1];
+				else if (args[i] == "--smtp-pfx") pfx = args[i + 1];
+				else if (args[i] == "--smtp-port") smtpPort = int.Parse(args[i + 1]);
 				else
 				{
-					Console.Error.WriteLine("usage: mono WebServicesStandIn.exe [--port N] [--data DIR]");
+					Console.Error.WriteLine("usage: mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N]]");
 					return 2;
 				}
 			}
@@ -54,6 +58,11 @@ namespace WebServicesStandIn
 			foreach (var service in services)
 			{
 				Console.WriteLine($"{root}{service.Key}/  {service.Value.Describe}");
+			}
+			if (pfx != null)
+			{
+				new Smtp(data, pfx).Start(smtpPort);
+				Console.WriteLine($"smtp://localhost:{smtpPort}  SMTP sink: STARTTLS, AUTH LOGIN/PLAIN (smtp.json users), mails in mail/");
 			}
 			Console.WriteLine("data: " + Path.GetFullPath(data));
 			Console.Out.Flush();

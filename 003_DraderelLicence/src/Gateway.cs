@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Text;
@@ -17,9 +18,10 @@ namespace Draderel.Licence
     {
         private const string Md5Add = "API_SALT_PLACEHOLDER";
 
-        private const string HostLicSrv1 = "http://api.licence-server-1.example";
-        private const string HostLicSrv2 = "http://api.licence-server-1.example";
-        private const string HostLicSrv3 = "http://api.licence-server-3.example";
+        // The appSetting "LicenceServer" of the program's config file replaces all three hosts.
+        private static readonly string HostLicSrv1 = ConfigurationManager.AppSettings["LicenceServer"] ?? "http://api.licence-server-1.example";
+        private static readonly string HostLicSrv2 = ConfigurationManager.AppSettings["LicenceServer"] ?? "http://api.licence-server-1.example";
+        private static readonly string HostLicSrv3 = ConfigurationManager.AppSettings["LicenceServer"] ?? "http://api.licence-server-3.example";
 
         public static OnlineState CheckCommunication()
         {

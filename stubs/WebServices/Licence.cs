@@ -16,10 +16,11 @@ namespace WebServicesStandIn
 			}
 			if (string.IsNullOrEmpty(req["api_key1"]) || string.IsNullOrEmpty(req["api_key2"]))
 			{
-				req.Reply(400, "success=N&error=api keys missing");
+				req.Reply(400, "api keys missing");
 				return;
 			}
-			req.Reply(200, "success=N&error=licence not valid (licence server stand-in)", "application/x-www-form-urlencoded");
+			// Empty api keys never match what the program expects, so it reads the answer as refused.
+			req.Reply(200, "api_key1=&api_key2=&data=", "application/x-www-form-urlencoded");
 		}
 	}
 }

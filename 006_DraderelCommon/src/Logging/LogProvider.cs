@@ -22,6 +22,9 @@ namespace Draderel.Common.Logging
 
 		private readonly bool live;
 
+		[System.ThreadStatic]
+		private static HashSet<LogProvider> handling;
+
 		protected LogProvider(bool live)
 		{
 			this.live = live;
@@ -33,7 +36,21 @@ namespace Draderel.Common.Logging
 		/// </summary>
 		public LogMessage Handle(LogMessage message, bool writeLive = false)
 		{
-			return message == null ? null : OnHandle(message, writeLive || live);
+			if (message == null)
+				return null;
+			// A message a provider causes while it handles another one is passed on without being
+			// handled by it again, so a failing sink reports its failure to the others once.
+			handling = handling ?? new HashSet<LogProvider>();
+			if (!handling.Add(this))
+				return message;
+			try
+			{
+				return OnHandle(message, writeLive || live);
+			}
+			finally
+			{
+				handling.Remove(this);
+			}
 		}
 
 		protected abstract LogMessage OnHandle(LogMessage message, bool writeLive = false);

@@ -1,6 +1,6 @@
 // Stand-in for the vendor's feed host (what FeedUploadTask in 004 talks to), for tests on this machine.
 // Keeps per shop key a CSV feed (header + rows by id) and uploaded files, in memory, and serves them.
-//   POST /feed/{key}/{shop}/create  name=    POST .../purge      POST .../header  header=
+//   POST /feed/{key}/{shop}/create  name=    POST .../purge      POST .../setheader  header=
 //   POST /feed/{key}/{shop}/add  id= row=    POST .../delete id= POST .../upload  name= content=
 //   GET  /feed/{key}/{shop}/{file}   an uploaded file of that name, else the feed (header, then rows)
 // Start: mono FeedHost.exe [prefix]   (default http://localhost:8731/)
@@ -90,7 +90,7 @@ namespace Draderel.Stubs.FeedHost
 				{
 					case "create": feed.Name = form["name"]; break;
 					case "purge": feed.Rows.Clear(); break;
-					case "header": feed.Header = form["header"] ?? string.Empty; break;
+					case "setheader": feed.Header = form["header"] ?? string.Empty; break;
 					case "add":
 						if (string.IsNullOrEmpty(form["id"])) { Reply(context, 400, "id missing"); return; }
 						feed.Rows[form["id"]] = form["row"] ?? string.Empty;

@@ -1,3 +1,4 @@
+using Draderel.Common;
 using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Marketplace.CDiscountAPI;

@@ -245,7 +245,12 @@ namespace Draderel.Marketplace
 		public void DeleteeArtikelAttribut(Artikel artikel, ArtikelAttribut attribut, Action<string> onSuccess, Action<List<ItemError>> onError) => Guard(() => DeleteArtikelAttribut(artikel, attribut, onSuccess, onError), onError);
 		public void AdddCrossselling(Artikel artikel, CrossSelling crossSelling, Action<string> onSuccess, Action<List<ItemError>> onError) => Guard(() => AddCrossselling(artikel, crossSelling, onSuccess, onError), onError);
 		public void DeleteeCrossselling(Artikel artikel, CrossSelling crossSelling, Action<string> onSuccess, Action<List<ItemError>> onError) => Guard(() => DeleteCrossselling(artikel, crossSelling, onSuccess, onError), onError);
-		public void DeleteeArtikel(Artikel artikel, Action<string> onSuccess, Action<List<ItemError>> onError) => Guard(() => DeleteArtikel(artikel, onSuccess, onError), onError);
+		// Also called on its own from the GUI, so a batching connector sends the deletion right away.
+		public void DeleteeArtikel(Artikel artikel, Action<string> onSuccess, Action<List<ItemError>> onError) => Guard(() =>
+		{
+			DeleteArtikel(artikel, onSuccess, onError);
+			if (Supports(Features.Flush)) Flush();
+		}, onError);
 
 		#endregion
 	}

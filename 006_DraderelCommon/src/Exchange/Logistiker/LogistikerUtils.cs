@@ -1,29 +1,24 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Utils;
 
 namespace Draderel.Common.Exchange.Logistiker
 {
-    /// <summary>
-    /// Finds the carrier a free-text name (carrier code, shipping method name, tracking URL) stands
-    /// for.
-    /// </summary>
-    public static class LogistikerUtils
-    {
-        public static List<ILogistiker> AlleLogistiker => new List<ILogistiker>
-        {
-            new DHL(), new DPD(), new Hermes(), new GLS(), new UPS(), new DeutschePost(), new FedEx(), new ILoxx(), new Liefery(),
-            new ParcelOne(), new SchweizerPost(), new TNT(), new TransOFlex(), new ÖsterreichischePost()
-        };
+	public static class LogistikerUtils
+	{
+		private static readonly Type[] Types = typeof(ILogistiker).Assembly.GetTypes()
+			.Where(t => typeof(ILogistiker).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)
+			.ToArray();
 
-        /// <summary>
-        /// The first carrier that recognises the name, or null for an empty or unknown name.
-        /// </summary>
-        public static ILogistiker GetLogistiker(UShop shop, string name)
-        {
-            return name.HasContent() ? AlleLogistiker.FirstOrDefault(l => l.IsLogistiker(name)) : null;
-        }
-    }
+		/// <summary>
+		/// The carrier a code, tracking link or shipping method name points to; null when none does.
+		/// </summary>
+		public static ILogistiker GetLogistiker(UShop shop, string text)
+		{
+			if (!text.HasContent())
+				return null;
+			return Types.Select(t => (ILogistiker)Activator.CreateInstance(t)).FirstOrDefault(l => l.IsLogistiker(text));
+		}
+	}
 }

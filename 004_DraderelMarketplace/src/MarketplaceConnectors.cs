@@ -4,7 +4,7 @@ using Draderel.Common.Interface;
 using Draderel.Marketplace.Allegro;
 using Draderel.Marketplace.Bol;
 using Draderel.Marketplace.Breuninger;
-using Draderel.Marketplace.Cdiscount;
+using Draderel.Marketplace.CDiscount;
 using Draderel.Marketplace.Dummy;
 using Draderel.Marketplace.Etsy;
 using Draderel.Marketplace.Hitmeister;

@@ -15,11 +15,11 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
 using Draderel.Common.Settings.Shops;
-using Draderel.Marketplace.CDiscount;
+using Draderel.Marketplace.Cdiscount;
 using Draderel.Marketplace.CDiscountAPI;
 using Draderel.Utils;
 
-namespace Draderel.Marketplace.Cdiscount
+namespace Draderel.Marketplace.CDiscount
 {
 	/// <summary>
 	/// Offers and product data go to the marketplace as zipped XML packages whose blob link is submitted

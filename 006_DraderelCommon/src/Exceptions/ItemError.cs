@@ -10,9 +10,9 @@ namespace Draderel.Common.Exceptions
 	[Serializable]
 	public class ItemError
 	{
-		public const int GenericCode = 9999;
+		public const long GenericCode = 9999;
 
-		public ItemError(int code, string message)
+		public ItemError(long code, string message)
 		{
 			Code = code;
 			Message = message;
@@ -27,10 +27,10 @@ namespace Draderel.Common.Exceptions
 			Generic = generic;
 		}
 
-		public int Code { get; }
+		public long Code { get; }
 		public string Message { get; }
 		public bool Generic { get; }
-		public int FaultId => Code;
+		public long FaultId => Code;
 
 		public List<ItemError> ToList() => new List<ItemError> { this };
 
@@ -38,7 +38,7 @@ namespace Draderel.Common.Exceptions
 
 		public override bool Equals(object obj) => obj is ItemError other && other.Code == Code && (Code != GenericCode || other.Message == Message);
 
-		public override int GetHashCode() => Code;
+		public override int GetHashCode() => Code.GetHashCode();
 
 		public override string ToString() => $"[{Code}] {Message}";
 

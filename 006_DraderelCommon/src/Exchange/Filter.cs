@@ -62,6 +62,15 @@ namespace Draderel.Common.Exchange
         public Target FilterTarget { get; set; }
         public FilterAction Action { get; set; }
         public Dictionary<string, object> Options { get; set; } = new Dictionary<string, object>();
+
+        /// <summary>
+        /// The action as a flag: true activates, false deactivates.
+        /// </summary>
+        public bool Value
+        {
+            get => Action == FilterAction.Activate;
+            set => Action = value ? FilterAction.Activate : FilterAction.Deactivate;
+        }
     }
 
     /// <summary>
@@ -71,6 +80,14 @@ namespace Draderel.Common.Exchange
     [Serializable]
     public class FilterArtikel : Filter
     {
+        /// <summary>
+        /// Types whose options name ids of the merchandise system (shop assignment and its inverse,
+        /// shipping class).
+        /// </summary>
+        public const int Marktplaetze_Global = (int) Exchange.FilterType.Webshop;
+        public const int Marktplaetze_GlobalMySql = (int) Exchange.FilterType.WebshopInvert;
+        public const int Versandklasse = (int) Exchange.FilterType.Versandklasse;
+
         public FilterArtikel()
         {
             FilterTarget = Target.Article;

@@ -122,8 +122,8 @@ namespace Draderel.Common.Upload
 	}
 
 	/// <summary>
-	/// Queue of upload tasks worked off by background threads, and the picture store: a blob
-	/// container with public read access under BlobBaseUrl.
+	/// Queue of upload tasks worked off by background threads, and the picture store: the collector
+	/// when CollectorUrl is set, else a blob container with public read access under BlobBaseUrl.
 	/// </summary>
 	public static class UploadManager
 	{
@@ -205,6 +205,18 @@ namespace Draderel.Common.Upload
 		public static string Store(string folder, string name, byte[] data)
 		{
 			var target = (folder.HasContent() ? folder.Trim('/') + "/" : string.Empty) + name;
+			if (Collector.Configured)
+			{
+				try
+				{
+					return Collector.PutMedia(Container + "/" + target, data);
+				}
+				catch (Exception e)
+				{
+					Log.Warning("Upload of {0} failed: {1}", target, e.Message);
+					return null;
+				}
+			}
 			var tempFile = Path.GetTempFileName();
 			try
 			{

@@ -162,8 +162,11 @@ namespace Draderel.Common.Exchange
             var ziel = new[] { 0, 50, 99, 49, 95, 45 }[Math.Min(5, Math.Max(0, (int) Number("Smooth")))];
             var round = new[] { "commercial", "aufrunden", "abrunden" }[Math.Min(2, Math.Max(0, (int) Number("Round")))];
             Func<decimal, decimal> adapt = preis => preis <= 0 ? preis : (decimal) Preisanpassung.berechnen((double) preis, fix, prozent, order, Bool("SmoothEnabled"), ziel, round);
-            artikel.Preis = adapt(artikel.OriginalPreis ?? artikel.Preis);
-            artikel.PreisReduziert = adapt(artikel.OriginalPreisReduziert ?? artikel.PreisReduziert);
+            // The prices before the adaption are kept, so applying the filter again starts from them.
+            artikel.OriginalPreis = artikel.OriginalPreis ?? artikel.Preis;
+            artikel.OriginalPreisReduziert = artikel.OriginalPreisReduziert ?? artikel.PreisReduziert;
+            artikel.Preis = adapt(artikel.OriginalPreis.Value);
+            artikel.PreisReduziert = adapt(artikel.OriginalPreisReduziert.Value);
             artikel.IsGlättung = Bool("SmoothEnabled");
             artikel.PreisBerechnet = true;
         }

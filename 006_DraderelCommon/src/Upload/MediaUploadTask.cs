@@ -209,7 +209,7 @@ namespace Draderel.Common.Upload
 			{
 				try
 				{
-					return Collector.PutMedia(Container + "/" + target, data);
+					return Collector.PutMedia(target, data);
 				}
 				catch (Exception e)
 				{

@@ -62,6 +62,15 @@ namespace Draderel.Common.Exchange
         public Target FilterTarget { get; set; }
         public FilterAction Action { get; set; }
         public Dictionary<string, object> Options { get; set; } = new Dictionary<string, object>();
+
+        /// <summary>
+        /// The action as a flag: true activates, false deactivates.
+        /// </summary>
+        public bool Value
+        {
+            get => Action == FilterAction.Activate;
+            set => Action = value ? FilterAction.Activate : FilterAction.Deactivate;
+        }
     }
 
     /// <summary>
@@ -71,6 +80,14 @@ namespace Draderel.Common.Exchange
     [Serializable]
     public class FilterArtikel : Filter
     {
+        /// <summary>
+        /// Types whose options name ids of the merchandise system (shop assignment and its inverse,
+        /// shipping class).
+        /// </summary>
+        public const int Marktplaetze_Global = (int) Exchange.FilterType.Webshop;
+        public const int Marktplaetze_GlobalMySql = (int) Exchange.FilterType.WebshopInvert;
+        public const int Versandklasse = (int) Exchange.FilterType.Versandklasse;
+
         public FilterArtikel()
         {
             FilterTarget = Target.Article;
@@ -145,8 +162,11 @@ namespace Draderel.Common.Exchange
             var ziel = new[] { 0, 50, 99, 49, 95, 45 }[Math.Min(5, Math.Max(0, (int) Number("Smooth")))];
             var round = new[] { "commercial", "aufrunden", "abrunden" }[Math.Min(2, Math.Max(0, (int) Number("Round")))];
             Func<decimal, decimal> adapt = preis => preis <= 0 ? preis : (decimal) Preisanpassung.berechnen((double) preis, fix, prozent, order, Bool("SmoothEnabled"), ziel, round);
-            artikel.Preis = adapt(artikel.OriginalPreis ?? artikel.Preis);
-            artikel.PreisReduziert = adapt(artikel.OriginalPreisReduziert ?? artikel.PreisReduziert);
+            // The prices before the adaption are kept, so applying the filter again starts from them.
+            artikel.OriginalPreis = artikel.OriginalPreis ?? artikel.Preis;
+            artikel.OriginalPreisReduziert = artikel.OriginalPreisReduziert ?? artikel.PreisReduziert;
+            artikel.Preis = adapt(artikel.OriginalPreis.Value);
+            artikel.PreisReduziert = adapt(artikel.OriginalPreisReduziert.Value);
             artikel.IsGlättung = Bool("SmoothEnabled");
             artikel.PreisBerechnet = true;
         }

@@ -67,7 +67,18 @@ namespace Draderel.Marketplace
 
 		public virtual void CheckUploadedArticleCount() { }
 
-		public virtual bool Supports(Features feature) => SupportedFeatures.Contains(feature);
+		/// <summary>
+		/// A combination of the flag features (NoProductList | NoCategoryList, own bits from 1 << 20 on) is
+		/// supported when each of its parts is.
+		/// </summary>
+		public virtual bool Supports(Features feature)
+		{
+			if (SupportedFeatures.Contains(feature)) return true;
+			var value = Convert.ToInt64(feature);
+			if (value < 1L << 20 || (value & ((1L << 20) - 1)) != 0 || (value & (value - 1)) == 0) return false;
+			var covered = SupportedFeatures.Select(f => Convert.ToInt64(f)).Where(f => f >= 1L << 20 && (value & f) == f).Aggregate(0L, (a, f) => a | f);
+			return covered == value;
+		}
 
 		public bool SupportsSome(params Features[] features) => features.Any(Supports);
 

@@ -19,5 +19,13 @@ namespace Draderel.Common.Interface
 		{
 			WawiId = wawiObject?.WawiId ?? 0;
 		}
+
+		/// <summary>
+		/// Objects of one type with the same key are the same object of the merchandise system; the
+		/// change caches and deletion queues key their results so.
+		/// </summary>
+		public override bool Equals(object obj) => obj != null && obj.GetType() == GetType() && ((WawiObject)obj).WawiId == WawiId;
+
+		public override int GetHashCode() => WawiId.GetHashCode();
 	}
 }

@@ -61,6 +61,10 @@ namespace Draderel.Tests.Database
 					return Convert.ToString(output[0].Value);
 				}
 				Assert.Equal(int.Parse(Next()) + 1, int.Parse(Next()));
+
+				// A failing procedure rolls its transaction back; the connection stays usable.
+				Assert.Throws<ReadException>(() => wawi.ExecuteProcedureWithReturnValue("spGibtEsNicht"));
+				Assert.Single(wawi.ExecuteProcedureWithReturnValue("spReservierungenInitialisieren"));
 			}, wawiLogin);
 		}
 

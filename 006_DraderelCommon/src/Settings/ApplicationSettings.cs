@@ -11,7 +11,8 @@ namespace Draderel.Common.Settings
     public enum ThrottleType
     {
         None,
-        Throttle
+        Throttle,
+        Interrupt
     }
 
     /// <summary>

@@ -56,7 +56,7 @@ namespace Draderel.Scheduler.Tasks
 
             // QuickDelete skips loading, validation and category checks entirely. The Assert
             // callback below throws for this type because it can never be reached.
-            if (this.syncType == SyncType.QuickDelete)
+            if (this.syncType == SyncType.QuickDelete || this.syncType == SyncType.Delete)
             {
                 jobMessage = $"HandleArtikel QuickDelete ({artikel})";
                 Log.ReleaseVerbose(jobMessage);
@@ -139,7 +139,7 @@ namespace Draderel.Scheduler.Tasks
                         try
                         {
                             this.SetJob($"{this.Shop.Marketplace}: Apply Addons for {active} on {action}");
-                            this.ApplyAddons(active);
+                            this.ApplyAddons(active, false);
                         }
                         catch (Exception ex)
                         {
@@ -192,6 +192,11 @@ namespace Draderel.Scheduler.Tasks
                                     switch (this.syncType)
                                     {
                                         case SyncType.Artikel:
+                                        case SyncType.Add:
+                                        case SyncType.Update:
+                                        case SyncType.Mod:
+                                        case SyncType.Manual:
+                                        case SyncType.UpdatePartial:
                                         case SyncType.Big:
                                         case SyncType.Full:
                                         case SyncType.Quick:
@@ -494,6 +499,12 @@ namespace Draderel.Scheduler.Tasks
         /// </summary>
         private void HandleInactiveArtikel(Artikel artikel)
         {
+            if (this.syncType == SyncType.Delete)
+            {
+                this.Delete(artikel);
+                return;
+            }
+
             string jobMessage = $"inactive => {artikel}";
             Log.Transaction(jobMessage);
             this.SetJob(jobMessage);
@@ -537,7 +548,7 @@ namespace Draderel.Scheduler.Tasks
                                             true,
                                             "TaskSyncArtikel.HandleInactiveArtikel().CheckKategorien()");
 
-                                        this.CheckRest(artikel, ActionValue.Delete);
+                                        this.CheckVakos(artikel, ActionValue.Delete);
                                         return;
                                     }
                                 }
@@ -609,7 +620,7 @@ namespace Draderel.Scheduler.Tasks
                             true,
                             "TaskSyncArtikel.Next()");
 
-                        this.CheckRest(artikel, action);
+                        this.CheckVakos(artikel, action);
                         return;
                     }
                 }
@@ -622,17 +633,22 @@ namespace Draderel.Scheduler.Tasks
             switch (this.syncType)
             {
                 case SyncType.Artikel:
+                case SyncType.Add:
                     ms = Profiler.Profile(() => { this.AddArtikel(artikel, action); }).TotalMilliseconds;
                     Log.Info("{0}: Added {1} in {2} ms", this.Shop.Marketplace, artikel, ms);
                     this.SetJob($"{this.Shop.Marketplace}: Added {artikel} in {ms} ms");
                     break;
                 case SyncType.Full:
+                case SyncType.Update:
+                case SyncType.Mod:
+                case SyncType.Manual:
                     ms = Profiler.Profile(() => { this.SetArtikel(artikel, action); }).TotalMilliseconds;
                     Log.Info("{0}: Updated {1} in {2} ms", this.Shop.Marketplace, artikel, ms);
                     this.SetJob($"{this.Shop.Marketplace}: Updated {artikel} in {ms} ms");
                     break;
                 case SyncType.Big:
                 case SyncType.Quick:
+                case SyncType.UpdatePartial:
                     double d = Profiler.Profile(() => { this.SetArtikelQuick(artikel, action); }).TotalMilliseconds;
                     Log.Info("{0}: Quick Updated {1} in {2} ms", this.Shop.Marketplace, artikel, d);
                     this.SetJob($"{this.Shop.Marketplace}: Quick Updated {artikel} in {d} ms");

@@ -144,7 +144,7 @@ namespace Draderel.Scheduler.Tasks
                 Log.Transaction("active => {0}", vako);
                 SetJob($"{Shop.Marketplace}: Load VakoDetails for {active} on {syncType}");
                 TArtikel.LoadVakoDetails(wawi, unicorn, shop, allowedLanguages, new Dictionary<long, Artikel>(), active, features, shopSettings, marketplace.MaxPicturesOnMarketplace, marketplace.SteuerRelevantesLand);
-                ApplyAddons(active);
+                ApplyAddons(active, false);
                 ApplyModifier(active);
                 Assert(unicorn, active, valid =>
                 {
@@ -161,6 +161,7 @@ namespace Draderel.Scheduler.Tasks
                     switch (syncType)
                     {
                         case SyncType.LazyAdd:
+                        case SyncType.Add:
                             // Categories must exist on the marketplace before the variant is
                             // added. The counter starts at 0, and Next(valid) runs only once it is
                             // armed and every CountUp has been matched by a CountDown.
@@ -172,6 +173,11 @@ namespace Draderel.Scheduler.Tasks
                             Next(valid);
                             break;
                         case SyncType.Variant:
+                        case SyncType.Update:
+                        case SyncType.Mod:
+                        case SyncType.Manual:
+                        case SyncType.UpdatePartial:
+                        case SyncType.Full:
                             Next(valid);
                             break;
                         case SyncType.Additional:
@@ -200,11 +206,17 @@ namespace Draderel.Scheduler.Tasks
             switch (syncType)
             {
                 case SyncType.LazyAdd:
+                case SyncType.Add:
                     Add(vako);
                     break;
                 case SyncType.Variant:
                 case SyncType.Additional:
                 case SyncType.Modifier:
+                case SyncType.Update:
+                case SyncType.Mod:
+                case SyncType.Manual:
+                case SyncType.UpdatePartial:
+                case SyncType.Full:
                     Set(vako);
                     break;
                 // Deletes are finished in HandleVako before this point.

@@ -190,6 +190,8 @@ namespace Draderel.Scheduler.Tasks
         /// <summary>
         /// True if at least one article or one variant is scheduled for the given action.
         /// </summary>
+        private int Check(ActionValue action, bool filterUnreleased = false) => CheckScheduledArtikel(action, filterUnreleased) + CheckScheduledVakos(action, filterUnreleased);
+
         private bool CheckScheduled(ActionValue action, bool filterUnreleased)
         {
             var result = 0;

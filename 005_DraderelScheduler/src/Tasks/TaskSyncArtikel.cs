@@ -507,7 +507,18 @@ Hinweis: Wenn die Wawi Datenbank gehostet sein sollte, prüfen Sie bitte auch Ih
                         count += this.Check(ActionValue.Create, !this.marketplace.Supports(Features.Editable));
                         break;
 
+                    case SyncType.Add:
+                        count += this.Check(ActionValue.Add, !this.marketplace.Supports(Features.Editable));
+                        break;
+
+                    case SyncType.Delete:
+                        count += this.Check(ActionValue.Delete);
+                        break;
+
                     case SyncType.Update:
+                    case SyncType.Mod:
+                    case SyncType.Manual:
+                    case SyncType.UpdatePartial:
                         count += this.Check(ActionValue.Update);
                         break;
 

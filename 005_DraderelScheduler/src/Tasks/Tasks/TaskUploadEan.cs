@@ -61,6 +61,9 @@ namespace Draderel.Scheduler.Tasks.Tasks
     public Draderel.Common.Database.Unicorn.UArtikel explicitArticle;
     public Draderel.Common.Database.Unicorn.UShop explicitShop;
     public Action<string> onUploadedExplicitArticle;
+    public long ExplicitUShopId { get => explicitShop?.Id ?? 0L; set => explicitShop = new Draderel.Common.Database.Unicorn.UShop { Id = value }; }
+    public Draderel.Common.Database.Unicorn.UArtikel ExplicitArticle { get => explicitArticle; set => explicitArticle = value; }
+    public event Action<string> OnUploadedExplicitArticle { add => onUploadedExplicitArticle += value; remove => onUploadedExplicitArticle -= value; }
     /// <summary>
     /// The chunk size per CSV upload. It is mutable and is lowered to REALSLOWCSVLIMIT when the
     /// upstream is slow.

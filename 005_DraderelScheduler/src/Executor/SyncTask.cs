@@ -66,6 +66,14 @@ namespace Draderel.Scheduler.Executor
             marketplace.OnCreate();
         }
 
+        public override void OnDestroy()
+        {
+            marketplace?.OnDestroy();
+            licence.Dispose();
+            wawi.Dispose();
+            unicorn.Dispose();
+        }
+
         public override bool Equals(object obj)
         {
             try

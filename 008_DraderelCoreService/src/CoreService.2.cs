@@ -3,20 +3,12 @@ using System.Collections.Generic;
 using System.ServiceProcess;
 using System.Threading;
 using Draderel.Addon.Benachrichtigungen;
-using Draderel.Addon.EDIAddon._Invoic.Export;
-using Draderel.Addon.EDIAddon._Orders.Import;
-using Draderel.Addon.EDIAddon._Orders.Sending;
-using Draderel.Addon.EDIAddon._Remadv.Export;
 using Draderel.Addon.Katalogdaten.unicornEAN;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.Database.Unicorn.EDI;
-using Draderel.Common.Database.Wawi;
 using Draderel.Common.Enums;
-using Draderel.Common.Http;
 using Draderel.Common.Interface;
-using Draderel.Common.Jtl;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
@@ -24,13 +16,10 @@ using Draderel.Marketplace;
 using Draderel.Scheduler.Executor;
 using Draderel.Scheduler.Tasks;
 using Draderel.Scheduler.Tasks.Tasks;
-using Draderel.Updater;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.NewTable;
-using Draderel.Wawi.JTL.Versand;
 using Action = System.Action;
 using Task = Draderel.Scheduler.Executor.Task;
-using Timer = Draderel.Scheduler.Timer;
 
 namespace Draderel.Core.Service
 {

@@ -1,4 +1,3 @@
-using Licence;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,8 +6,6 @@ using System.Reflection;
 using System.ServiceProcess;
 using System.Threading;
 using System.Timers;
-using Draderel.MarketplaceApi.Api;
-using Draderel.MarketplaceApi.Api.Request;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
@@ -20,8 +17,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.NewTable;
-using Draderel.Common.MarketplaceApi.Response;
-using Draderel.Common.MarketplaceApi.MarketplaceApiRequestParameters;
 using Newtonsoft.Json;
 
 namespace Draderel.Core.Service {

@@ -5,17 +5,13 @@ using Licence = Draderel.Licence.Lic;
 using Draderel.Common.Upload;
 
 using Draderel.Addon;
-using Draderel.Common.Addon;
 
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Database;
-using Draderel.Common.Database.DatabaseTypeScriptAdapter;
 
 using Draderel.Scheduler.Tasks;
 using Draderel.Wawi;
 using Draderel.Marketplace;
-using Draderel.Common.Utils.Updates;
-using Draderel.Updater;
 using Draderel.Wawi.JTL;
 
 namespace Draderel.Core.Service

@@ -16,7 +16,6 @@ using System.Text.RegularExpressions;
 using System.Timers;
 using Draderel;
 using Draderel.Common;
-using Draderel.Common.Cache;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;
 using Draderel.Common.Database.Unicorn;

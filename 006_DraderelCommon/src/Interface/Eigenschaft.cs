@@ -22,6 +22,10 @@ namespace Draderel.Common.Interface
 		{
 		}
 
+		public WertEigenschaft(string name, string wert) : this(new EigenschaftBase { Name = name }, new Eigenschaftswert { Wert = wert })
+		{
+		}
+
 		public WertEigenschaft(EigenschaftBase eigenschaft, Eigenschaftswert wert)
 		{
 			Eigenschaft = eigenschaft;
@@ -49,6 +53,10 @@ namespace Draderel.Common.Interface
 	public class Eigenschaftswert : MappingObject
 	{
 		public string Wert { get; set; }
+		/// <summary>
+		/// Language of Wert (a translated value).
+		/// </summary>
+		public Sprache Sprache { get; set; }
 		public bool Aktiv { get; set; } = true;
 		public decimal Aufpreis { get; set; }
 		public string ArtNr { get; set; }

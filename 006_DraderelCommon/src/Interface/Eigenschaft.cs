@@ -58,6 +58,7 @@ namespace Draderel.Common.Interface
 		public string ArtNr { get; set; }
 		public string Ean { get; set; }
 		public decimal Lagerbestand { get; set; }
+		public Sprache Sprache { get; set; }
 		public List<ArtikelBild> ArtikelBilder { get; set; } = new List<ArtikelBild>();
 
 		public override string ToString() => Wert;

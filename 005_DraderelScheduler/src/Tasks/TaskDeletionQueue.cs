@@ -57,7 +57,7 @@ namespace Draderel.Scheduler.Tasks
                 marketplace.OnCreate();
                 DatabaseConnector.DoWithUnicorn(unicorn =>
                 {
-                    Action<List<ItemError>> failed = errors => Log.Warning("{0}: could not delete {1} {2}: {3}", shop, entry.Type, entry.WawiId, errors.AsString());
+                    Action<List<ItemError>> failed = errors => Log.Warning("could not delete {0} {1}: {2}", shop, entry.Type, entry.WawiId, errors.AsString());
                     switch (entry.Type)
                     {
                         case nameof(Kategorie):

@@ -54,7 +54,7 @@ namespace Draderel.Scheduler.Tasks
                         }).ToList();
                         foreach (var bestellung in missing)
                         {
-                            Log.Warning("{0}: order {1} is missing in the Wawi", shop, bestellung.ShopId);
+                            Log.Warning("order {0} is missing in the Wawi", shop, bestellung.ShopId);
                             onMissing?.Invoke(bestellung);
                         }
                         var licenceKey = DatabaseConnector.DoWith(licence => Lic.GetLicence(licence), new LicenceLogin());

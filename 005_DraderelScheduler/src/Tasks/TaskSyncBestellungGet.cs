@@ -45,9 +45,9 @@ namespace Draderel.Scheduler.Tasks
                             Log.Info("{0}: order {1} imported", shop, added.ShopId);
                             if (marketplace.OrderBestätigungsMethode == OrderBestätigung.Immer)
                                 marketplace.SetAuftragsbestätigung(new BestellungsInfo(added), confirmed => Log.Verbose("{0}: order {1} confirmed", shop, added.ShopId),
-                                    errors => Log.Warning("{0}: order {1} not confirmed: {2}", shop, added.ShopId, errors.AsString()));
+                                    errors => Log.Warning("order {0} not confirmed: {1}", shop, added.ShopId, errors.AsString()));
                         },
-                        errors => Log.Warning("{0}: order {1} not imported: {2}", shop, bestellung.ShopId, errors.AsString()));
+                        errors => Log.Warning("order {0} not imported: {1}", shop, bestellung.ShopId, errors.AsString()));
                 }
                 catch (Exception e)
                 {

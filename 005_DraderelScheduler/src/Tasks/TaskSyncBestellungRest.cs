@@ -40,7 +40,7 @@ namespace Draderel.Scheduler.Tasks
                 {
                     CheckForInterruptFlag();
                     marketplace.SetStorno(storno, ok => { UBestellung.SetCanceled(unicorn, shop, storno.Bestellung); count++; },
-                        errors => Log.Warning("{0}: cancellation of {1} not sent: {2}", shop, storno.Bestellung.ShopId, errors.AsString()));
+                        errors => Log.Warning("cancellation of {0} not sent: {1}", shop, storno.Bestellung.ShopId, errors.AsString()));
                 }
             }
             if (!OnlyCancellations && marketplace.AllowedRetourenZustände.Count == 0)

@@ -24,7 +24,7 @@ namespace Draderel.Scheduler.Tasks
             {
                 CheckForInterruptFlag();
                 marketplace.SetBezahlt(info, ok => { info.Success = true; count++; },
-                    errors => Log.Warning("{0}: order {1} not set paid: {2}", shop, info.Bestellung.ShopId, errors.AsString()));
+                    errors => Log.Warning("order {0} not set paid: {1}", shop, info.Bestellung.ShopId, errors.AsString()));
             }
             foreach (var info in jtl.GetVersand(wawi, unicorn, false, marketplace.SteuerRelevantesLand))
             {
@@ -39,7 +39,7 @@ namespace Draderel.Scheduler.Tasks
                     row.Send = true;
                     row.Finished = row.Canceled || row.Paid;
                     unicorn.Save(row);
-                }, errors => Log.Warning("{0}: order {1} not set sent: {2}", shop, info.Bestellung.ShopId, errors.AsString()));
+                }, errors => Log.Warning("order {0} not set sent: {1}", shop, info.Bestellung.ShopId, errors.AsString()));
             }
             marketplace.Finish();
             return count;

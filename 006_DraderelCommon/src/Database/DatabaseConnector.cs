@@ -1283,7 +1283,7 @@ namespace Draderel.Common.Database
         /// <summary>
         /// Raw SQL with its values passed as parameters @p0, @p1, ...
         /// </summary>
-        internal int ExecuteWithParameters(string query, params object[] values)
+        public int ExecuteWithParameters(string query, params object[] values)
         {
             DatabaseCache.ClearCache(this);
 

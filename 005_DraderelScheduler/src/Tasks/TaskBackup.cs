@@ -28,6 +28,7 @@ namespace Draderel.Scheduler.Tasks
                             Manager.Backup(unicorn);
                         // Only set on the loaded object; nothing shown saves it.
                         appSettings.LastAutoBackup = DateTime.Now;
+                        SettingsConnector.SaveSettings(unicorn, "TaskBackup", appSettings, true);
                     }, new UnicornLogin());
                 }
                 catch (Exception e)

@@ -1,30 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Draderel.Addon.Core;
 using Draderel.Common;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.Database.Wawi;
 using Draderel.Common.Enums;
-using Draderel.Common.Helper;
 using Draderel.Common.Interface;
-using Draderel.Common.Language;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
-using Draderel.Common.Settings.BestandszuweisungRule;
-using Draderel.Common.Settings.PayPal;
 using Draderel.Common.Utils;
 using Draderel.Marketplace;
-using Draderel.Marketplace.Interface;
-using Draderel.Marketplace.Interface.ObjectConverter.Shopify;
-using Draderel.Wawi.Constants;
 using Draderel.Wawi.JTL.NewTable;
-using Draderel.Wawi.JTL.OldTable;
 using Draderel.Utils;
-using Applications = Draderel.Common.Enums.Applications;
-using Merchant = Draderel.Marketplace.Merchant;
-using RestApi = Draderel.Marketplace.Interface.RestApi;
-using UnicornFramework = Draderel.Wawi.UnicornFramework;
 
 namespace Draderel.Scheduler.Tasks
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draderel.Common;
-using Draderel.Common.Config;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
@@ -14,7 +13,6 @@ using Draderel.Marketplace;
 using Draderel.Utils;
 using Draderel.Wawi;
 using Draderel.Wawi.JTL.NewTable;
-using Draderel.Wawi.JTL.NewTable.Enums;
 
 namespace Draderel.Scheduler.Tasks
 {

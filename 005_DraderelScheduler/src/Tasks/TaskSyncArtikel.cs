@@ -8,14 +8,12 @@ using System.Xml.Serialization;
 using Draderel.Addon;
 using Draderel.Common;
 using Draderel.Common.Database;
-using Draderel.Common.Database.Marketplaces;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
-using Draderel.Common.Warnings;
 using Draderel.Marketplace;
 using Draderel.Utils;
 using Draderel.Wawi.JTL;
@@ -23,10 +21,7 @@ using Kategorie = Draderel.Common.Interface.Kategorie;
 using Sprache = Draderel.Common.Interface.Sprache;
 using Draderel.Common.Database.Licence;
 using Draderel.Common.Exceptions;
-using Draderel.Marketplace.Shopware;
 using Draderel.Wawi.JTL.Table;
-using Draderel.Marketplace.Shopware.Table;
-using Draderel.Marketplace.Magento2.Api.Object;
 
 namespace Draderel.Scheduler.Tasks
 {

@@ -8,7 +8,6 @@ using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.Database.Wawi;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Interface;

@@ -117,6 +117,15 @@ namespace Draderel.Utils
 			return new string(text.Where(c => !char.IsControl(c) || c == '\t' || c == '\r' || c == '\n').ToArray());
 		}
 
+		/// <summary>
+		/// The content of the body element, or the whole text when it has none.
+		/// </summary>
+		public static string ExtractBody(this string html)
+		{
+			var match = html == null ? null : Regex.Match(html, @"<body[^>]*>(.*)</body>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+			return match != null && match.Success ? match.Groups[1].Value : html;
+		}
+
 		public static List<string> ExtractImgSources(string html)
 		{
 			return html == null ? new List<string>() : ImgRegex.Matches(html).Cast<Match>().Select(m => m.Groups[1].Value).ToList();

@@ -106,9 +106,9 @@ namespace Draderel.Utils
 		/// <summary>
 		/// "1", "true", "y", "yes", "j", "ja" and "on" are true, any other text false.
 		/// </summary>
-		public static bool DecodeBool(string text)
+		public static bool DecodeBool(this string text, bool fallback = false)
 		{
-			if (!text.HasContent()) return false;
+			if (!text.HasContent()) return fallback;
 			switch (text.Trim().ToLowerInvariant())
 			{
 				case "1":

@@ -150,7 +150,7 @@ namespace Draderel.Scheduler.Tasks
 
       var assertErrors = kategorie.Assert(marketplace.AssertKategorien());
       var error = assertErrors.Map(e => e.Message).Implode("; ");
-      var ids = assertErrors.Map(e => e.FaultId);
+      var ids = assertErrors.Map(e => (long)e.FaultId);
       // On any assertion failure the category is flagged with a data error and no link is added.
       if (assertErrors.Count == 0)
       {

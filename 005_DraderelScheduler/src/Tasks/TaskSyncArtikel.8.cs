@@ -70,7 +70,7 @@ namespace Draderel.Scheduler.Tasks
                 // Artikel assertieren (Basisdaten)
                 errors = t.Assert(marketplace.AssertBase());
                 errorMessage = errors.Map(error => error.Message).Implode("; ");
-                errorCodes = errors.Map(error => error.Code);
+                errorCodes = errors.Map(error => (long)error.Code);
                 ok = true;
             }
             catch (Exception ex)
@@ -99,7 +99,7 @@ namespace Draderel.Scheduler.Tasks
                     // Artikel assertieren (Artikeldaten)
                     errors = t.Assert(marketplace.AssertArtikel());
                     errorMessage = errors.Map(error => error.Message).Implode("; ");
-                    errorCodes = errors.Map(error => error.Code);
+                    errorCodes = errors.Map(error => (long)error.Code);
                 }
                 catch (Exception ex)
                 {
@@ -165,7 +165,7 @@ namespace Draderel.Scheduler.Tasks
             // Artikel assertieren (Basisdaten)
             var errors = vakoArtikel.Assert(marketplace.AssertBase());
             var errorMessage = errors.Map(error => error.Message).Implode("; ");
-            var errorCodes = errors.Map(error => error.Code);
+            var errorCodes = errors.Map(error => (long)error.Code);
 
             if (errors.Count == 0)
             {

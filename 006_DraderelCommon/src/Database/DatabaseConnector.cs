@@ -224,6 +224,8 @@ namespace Draderel.Common.Database
             var settings = ShopSettings.Load(unicorn, shop);
             DoWith(function, settings.JtlAccess);
         }
+        public static void DoWithUnicorn(Action<DatabaseConnector> function, ILogin login) => DoWith(function, login ?? new UnicornLogin());
+
         public static void DoWithUnicorn(Action<DatabaseConnector> function)
         {
             DoWith(function, new UnicornLogin());

@@ -19,11 +19,13 @@ using Draderel.Common.Utils;
 using Draderel.Licence;
 using Draderel.Marketplace;
 using Draderel.Marketplace.CDiscount;
+using Draderel.Marketplace.Cdiscount;
 using Draderel.Marketplace.Hitmeister;
 using Draderel.Wawi.JTL;
 using Draderel.Wawi.JTL.NewTable;
 using Draderel.Wawi.JTL.Table;
 using Draderel.Utils;
+using TArtikelBildContent = Draderel.Wawi.JTL.NewTable.TArtikelBildContent;
 
 namespace Draderel.Scheduler.Tasks.Tasks
 {
@@ -261,7 +263,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                 foreach (var uArtikel in collection1)
                 {
                   this.SetJob(unicorn, uShop, string.Format("Create artikelListPre {0} / {3}, Artikel {1} / {2}", (object) counter1, (object) counter2++, (object) count2, (object) count1));
-                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.kArtikel, (object) uArtikel.WawiArtId).ExecuteFirst();
+                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.ID, (object) uArtikel.WawiArtId).ExecuteFirst();
                   if (tarticel != null)
                   {
                     var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.SupportedLanguages);
@@ -280,7 +282,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                   try
                   {
                     this.SetJob(unicorn, uShop, string.Format("Create artikelListPre {0} / {3}, Artikel {1} / {2}", (object) counter1, (object) counter2++, (object) count2, (object) count1));
-                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.kArtikel, (object) uArtikel.WawiArtId).ExecuteFirst();
+                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.ID, (object) uArtikel.WawiArtId).ExecuteFirst();
                     if (tarticel != null)
                     {
                       var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.MaxPicturesOnMarketplace, hitmeisterConnector.SupportedLanguages);
@@ -495,7 +497,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                   this.SetJob(unicorn, uShop, string.Format("Create variantListPre {0} / {3}, Artikel {1} / {2}", (object) counter3, (object) counter2++, (object) count2, (object) count4));
                   // The Wawi row is taken from the first set id: the sub article id first, then
                   // the sub-sub article id, and only then the main article id.
-                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.kArtikel, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
+                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.ID, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
                   if (tarticel != null)
                   {
                     var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.SupportedLanguages);
@@ -514,7 +516,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                   try
                   {
                     this.SetJob(unicorn, uShop, string.Format("Create variantListPre {0} / {3}, Artikel {1} / {2}", (object) counter3, (object) counter2++, (object) count2, (object) count4));
-                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.kArtikel, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
+                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.ID, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
                     if (tarticel != null)
                     {
                       var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.MaxPicturesOnMarketplace, hitmeisterConnector.SupportedLanguages);
@@ -802,7 +804,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                 try
                 {
                     SetJob(unicorn, uShop, string.Format("Prepare product {0} / {1}", artikelCounter++, count));
-                    var Artikel = wawi.Select<TArtikel>().Where(TArtikel.Columns.kArtikel, uArtikel.WawiArtId).ExecuteFirst();
+                    var Artikel = wawi.Select<TArtikel>().Where(TArtikel.Columns.ID, uArtikel.WawiArtId).ExecuteFirst();
                     if (Artikel == null)
                     {
                         continue;

@@ -23,7 +23,7 @@ namespace Draderel.Common.Upload
 	public class PortalUploadBatchEntity
 	{
 		public string ean { get; set; }
-		public int marketplace { get; set; }
+		public string marketplace { get; set; }
 		public string portalkategorie { get; set; }
 	}
 }

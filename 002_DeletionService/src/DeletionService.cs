@@ -825,7 +825,7 @@ namespace DeletionService
                                 }
                                 else
                                 {
-                                    articleCount = wawi.AggregateFunction<TArtikel>().Count().Where(TArtikel.Columns.nIstVater, 0).Count(TArtikel.Columns.kArtikel).ExecuteInt64();
+                                    articleCount = wawi.AggregateFunction<TArtikel>().Count().Where(TArtikel.Columns.IstVater, 0).Count(TArtikel.Columns.ID).ExecuteInt64();
                                 }
 
                                 // Modulo = article count / articles per task, rounded. Example:
@@ -1798,13 +1798,14 @@ namespace DeletionService
                                             var articleIds = wawi.Select<VUnicornLagerbestandEx>()
                                                 .ExplicitColumns
                                                     (
-                                                        VUnicornLagerbestandEx.Columns.kArtikel,
-                                                        VUnicornLagerbestandEx.Columns.cArtNr
+                                                        VUnicornLagerbestandEx.Columns.Artikel,
+                                                        VUnicornLagerbestandEx.Columns.ArtNr,
+                                                        VUnicornLagerbestandEx.Columns.VaterArtikel
                                                     )
-                                                .Where(VUnicornLagerbestandEx.Columns.kWarenlager, shopSettings.ShopInsteadOfTrigger)
-                                                .Where(VUnicornLagerbestandEx.Columns.fMindestbestand, "<=", appSettings.ShopDeactivationLimit)
-                                                .Where(VUnicornLagerbestandEx.Columns.nAktiv, 'Y')
-                                                .Where(VUnicornLagerbestandEx.Columns.nIstVater, 'N')
+                                                .Where(VUnicornLagerbestandEx.Columns.Shop, shopSettings.ShopInsteadOfTrigger)
+                                                .Where(VUnicornLagerbestandEx.Columns.Verfuegbar, "<=", appSettings.ShopDeactivationLimit)
+                                                .Where(VUnicornLagerbestandEx.Columns.LagerAktiv, 'Y')
+                                                .Where(VUnicornLagerbestandEx.Columns.LagerKleinerNull, 'N')
                                                 .Execute();
 
                                             foreach (var articleId in articleIds)

@@ -375,6 +375,12 @@ namespace Draderel.Common.Settings
             set { SetSetting("ArticleDetailsFromShop", value); }
         }
 
+        public long BenachrichtigungLastLieferschein
+        {
+            get { return GetIntSetting("BenachrichtigungLastLieferschein"); }
+            set { SetSetting("BenachrichtigungLastLieferschein", value); }
+        }
+
         public string BenachrichtigungEMailFrom
         {
             get { return GetSetting("BenachrichtigungEMailFrom"); }

@@ -9,7 +9,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Licence;
-using Draderel.Marketplace;
 using Draderel.Utils;
 using Draderel.Wawi.JTL;
 using Draderel.Wawi.JTL.NewTable;
@@ -33,7 +32,7 @@ namespace Draderel.Addon.Benachrichtigungen
                 DatabaseConnector.DoWith(wawi =>
                 {
                     var last = settings.BenachrichtigungLastLieferschein;
-                    var land = MarketplaceConnectors.Create(shop).SteuerRelevantesLand;
+                    var land = Land.GetLandFromIso(TFirma.GetLandIso(wawi, (int)settings.JtlAccess.Company, "DE")) ?? Land.DE;
                     foreach (var info in JtlConnector.Create(wawi, shop).GetVersand(wawi, unicorn, true, land))
                     {
                         foreach (var lieferschein in info.LieferscheinVersandInfos.Where(l => l.WawiId > settings.BenachrichtigungLastLieferschein && l.VersandInfos.Count > 0))

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;

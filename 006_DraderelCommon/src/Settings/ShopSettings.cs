@@ -789,9 +789,9 @@ namespace Draderel.Common.Settings
             set { SetSetting("PreisAusKundengruppe", value); }
         }
 
-        public DateTime NextCompleteUpdate
+        public DateTime? NextCompleteUpdate
         {
-            get { return GetDateTimeSettings("NextCompleteUpdate", DateTime.MinValue); }
+            get { return GetSetting("NextCompleteUpdate") == null ? (DateTime?)null : GetDateTimeSettings("NextCompleteUpdate"); }
             set { SetSetting("NextCompleteUpdate", value); }
         }
 

@@ -12,6 +12,7 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
+using Draderel.Common.Upload;
 using Draderel.Common.Utils;
 using Draderel.Licence;
 using Draderel.Marketplace;
@@ -296,7 +297,7 @@ namespace Draderel.Core.Service
 
         private void GenerateThreadUploadLog()
         {
-            theadUploadLog = TimerThread("upload log", CoreParameter.Minutes(60), () => Log.Flush());
+            theadUploadLog = TimerThread("upload log", CoreParameter.Minutes(60), () => Log.Verbose("No log collector to upload the log to"));
         }
 
         /// <summary>
@@ -472,7 +473,9 @@ namespace Draderel.Core.Service
 
         private static void SetPictureUploadComplete()
         {
-            DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.SetPictureUploadComplete(unicorn));
+            // Nothing is in progress at start-up: picture rows marked as being uploaded by the last run
+            // are free again.
+            DatabaseConnector.DoWithUnicorn(unicorn => unicorn.ExecuteWithParameters("UPDATE tArtikel SET dLastProcess = NULL WHERE cType = @p0", nameof(Draderel.Common.Interface.ArtikelBild)));
         }
 
         /// <summary>

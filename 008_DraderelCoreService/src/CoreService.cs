@@ -160,7 +160,7 @@ namespace Draderel.Core.Service {
                                     artikelCount = TArtikelShop.GetArtikelCount(wawi, new WawiShop(shopSettings.ShopInsteadOfTrigger, ""));
                                 }
                                 else {
-                                    artikelCount = wawi.AggregateFunction<TArtikel>().Count().Where(TArtikel.Columns.TArtikelBasis, 0).Count(TArtikel.Columns.KArtikel).ExecuteInt64();
+                                    artikelCount = wawi.AggregateFunction<TArtikel>().Count().Where(TArtikel.Columns.IstVater, 0).Count(TArtikel.Columns.ID).ExecuteInt64();
                                 }
                                 // Shops per task divisor: with 1000 articles and
                                 // QuickPrioArtikelPerTask 250 the modulo is 4; the division is

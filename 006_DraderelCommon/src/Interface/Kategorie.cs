@@ -125,25 +125,14 @@ namespace Draderel.Common.Interface
 		}
 
 		/// <summary>
-		/// Removes the root itself from the article's categories and cuts the parent link of its
-		/// direct children, so the root does not show up in category paths.
+		/// Removes the root itself from the article's categories. The category objects are shared
+		/// between articles, so their parent links stay as they are.
 		/// </summary>
 		public static void RemoveRoot(Artikel artikel, Kategorie root)
 		{
 			if (root == null || artikel?.Kategorien == null)
 				return;
 			artikel.Kategorien.RemoveAll(k => k.WawiId == root.WawiId);
-			foreach (var kategorie in artikel.Kategorien)
-			{
-				for (var k = kategorie; k != null; k = k.OberKategorie)
-				{
-					if (k.OberKategorie != null && k.OberKategorie.WawiId == root.WawiId)
-					{
-						k.OberKategorie = null;
-						break;
-					}
-				}
-			}
 		}
 
 		/// <summary>

@@ -1,48 +1,51 @@
 using System;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.Linq;
+using System.Net;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
-using Draderel.Common.Upload;
 using Draderel.Licence;
-using Draderel.Utils;
+using Newtonsoft.Json;
 
 namespace Draderel.Addon.Katalogdaten.unicornEAN
 {
-    /// <summary>
-    /// Hands the shop's portal categories of its articles (EAN and the category id the marketplace
-    /// gave) to the EAN portal, 500 at a time; a row counts as synced once the portal took it.
-    /// </summary>
-    public class EanPortalUploader
-    {
-        private readonly UShop shop;
+	/// <summary>
+	/// Hands the shop's EANs with their marketplace category (portal id) to the vendor's EAN portal, which
+	/// pools them for the catalogue data of all customers.
+	/// </summary>
+	public class EanPortalUploader
+	{
+		private readonly UShop _shop;
 
-        public EanPortalUploader(UShop shop)
-        {
-            this.shop = shop;
-        }
+		public EanPortalUploader(UShop shop)
+		{
+			_shop = shop;
+		}
 
-        public void Handle()
-        {
-            var licenceKey = DatabaseConnector.DoWith(licence => Lic.GetLicence(licence), new LicenceLogin());
-            DatabaseConnector.DoWithUnicorn(unicorn =>
-            {
-                var rows = unicorn.Select<UArtikel>().Where(UArtikel.Columns.ShopId, shop.Id).Where(UArtikel.Columns.PortalIdSync, false).Execute()
-                    .Where(a => a.PortalId.HasContent() && a.Ean.HasContent()).ToList();
-                foreach (var chunk in rows.Split(500))
-                {
-                    var entities = chunk.Select(a => new PortalUploadBatchEntity { ean = a.Ean, marketplace = shop.Marketplace.ToString(), portalkategorie = a.PortalId }).ToList();
-                    PortalUploadTask.Sync(entities, licenceKey, ok =>
-                    {
-                        foreach (var row in chunk)
-                        {
-                            row.PortalIdSync = true;
-                            unicorn.Save(row);
-                        }
-                    }, e => Log.Warning("EAN portal upload of {0} failed: {1}", shop.Name, e.Message));
-                }
-            });
-        }
-    }
+		public static string PortalUrl => ConfigurationManager.AppSettings["EanPortalUrl"] ?? "https://ean.vendor.example/upload.php";
+
+		public void Handle()
+		{
+			var entries = DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Select<UArtikel>().Where(UArtikel.Columns.ShopId, _shop.Id).Execute()
+				.Where(a => !string.IsNullOrWhiteSpace(a.Ean) && !string.IsNullOrWhiteSpace(a.PortalId))
+				.Select(a => new { ean = a.Ean.Trim(), marketplace = _shop.Marketplace.ToString(), portalkategorie = a.PortalId })
+				.Distinct()
+				.ToList());
+			if (entries.Count == 0) return;
+
+			var licenceKey = DatabaseConnector.DoWith(licence => Lic.GetLicence(licence), new LicenceLogin());
+			using (var client = new WebClient())
+			{
+				client.UploadValues(PortalUrl, "POST", new NameValueCollection
+				{
+					["licencekey"] = licenceKey,
+					["data"] = JsonConvert.SerializeObject(entries)
+				});
+			}
+			Log.Info("EAN portal: {0} EANs of shop {1} uploaded", entries.Count, _shop);
+		}
+	}
 }

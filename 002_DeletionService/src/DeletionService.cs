@@ -124,7 +124,7 @@ namespace DeletionService
                             // ignore
                         }
 
-                        Log.Warning("DeletionService", "Server was unreachable: " + remoteServer);
+                        Log.Warning("DeletionService: {0}", "Server was unreachable: " + remoteServer);
                     }
                     else
                     {
@@ -178,7 +178,7 @@ namespace DeletionService
 
                                 if (status != IPStatus.Success)
                                 {
-                                    Log.Warning("DeletionService", "No connection to the Internet is currently available.");
+                                    Log.Warning("DeletionService: {0}", "No connection to the Internet is currently available.");
                                 }
                                 else
                                 {
@@ -196,7 +196,7 @@ namespace DeletionService
                                         // ignore
                                     }
 
-                                    Log.Warning("DeletionService", "Server was unreachable: " + remoteServer);
+                                    Log.Warning("DeletionService: {0}", "Server was unreachable: " + remoteServer);
                                 }
                             }
                             else
@@ -215,7 +215,7 @@ namespace DeletionService
                                     // ignore
                                 }
 
-                                Log.Warning("DeletionService", "Server was unreachable: " + remoteServer);
+                                Log.Warning("DeletionService: {0}", "Server was unreachable: " + remoteServer);
                             }
                         }
                         else
@@ -234,7 +234,7 @@ namespace DeletionService
                                 // ignore
                             }
 
-                            Log.Warning("DeletionService", "Server was unreachable: " + remoteServer);
+                            Log.Warning("DeletionService: {0}", "Server was unreachable: " + remoteServer);
                         }
                     }
                 }
@@ -1332,7 +1332,7 @@ namespace DeletionService
                                 // Runs after ForEachShop has waited for its shop threads, for at
                                 // most 1 minute. Tasks added after that go out with the next
                                 // batch.
-                                lock (deleteTasksLocker)
+                                lock (deleteTaskLocker)
                                 {
                                     if (deleteTasks.Count > 2)
                                     {
@@ -1449,7 +1449,7 @@ namespace DeletionService
             }
             catch (Exception e)
             {
-                Log.Warning("Could not generate thread inactive");
+                Log.Warning("Could not generate thread clear old entries");
                 Log.Warning(e);
             }
         }
@@ -1514,7 +1514,7 @@ namespace DeletionService
                             },
                             onFinished =>
                             {
-                                lock (deleteTasksLocker)
+                                lock (deleteTaskLocker)
                                 {
                                     if (deleteTasks.Count > 2)
                                     {

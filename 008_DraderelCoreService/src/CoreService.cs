@@ -325,9 +325,9 @@ namespace Draderel.Core.Service {
                         });
                     } catch { }
 
-                    // Execution continues after OnStop, so timers and threads below are still
-                    // started; stopping relies on the run-allowed flags saved above.
+                    // Nothing below is started once the core has stopped.
                     core.OnStop();
+                    return;
                 }
 
                 // Runs only after the licence check so its result is not affected by a failed

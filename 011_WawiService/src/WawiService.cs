@@ -1690,7 +1690,7 @@ namespace WawiService
             }
             catch (Exception e)
             {
-                Warning("Could not generate thread restart application");
+                Warning("Could not generate thread collect portal id");
                 Warning(e);
             }
         }

@@ -508,6 +508,7 @@ Hinweis: Wenn die Wawi Datenbank gehostet sein sollte, prüfen Sie bitte auch Ih
 
                     case SyncType.Delete:
                         count += this.Check(ActionValue.Delete);
+                        count += this.Check(ActionValue.Inactive);
                         break;
 
                     case SyncType.Update:

@@ -1,4 +1,3 @@
-using Licence;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,8 +6,6 @@ using System.Reflection;
 using System.ServiceProcess;
 using System.Threading;
 using System.Timers;
-using Draderel.MarketplaceApi.Api;
-using Draderel.MarketplaceApi.Api.Request;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
@@ -20,8 +17,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.NewTable;
-using Draderel.Common.MarketplaceApi.Response;
-using Draderel.Common.MarketplaceApi.MarketplaceApiRequestParameters;
 using Newtonsoft.Json;
 
 namespace Draderel.Core.Service {
@@ -165,7 +160,7 @@ namespace Draderel.Core.Service {
                                     artikelCount = TArtikelShop.GetArtikelCount(wawi, new WawiShop(shopSettings.ShopInsteadOfTrigger, ""));
                                 }
                                 else {
-                                    artikelCount = wawi.AggregateFunction<TArtikel>().Count().Where(TArtikel.Columns.TArtikelBasis, 0).Count(TArtikel.Columns.KArtikel).ExecuteInt64();
+                                    artikelCount = wawi.AggregateFunction<TArtikel>().Count().Where(TArtikel.Columns.IstVater, 0).Count(TArtikel.Columns.ID).ExecuteInt64();
                                 }
                                 // Shops per task divisor: with 1000 articles and
                                 // QuickPrioArtikelPerTask 250 the modulo is 4; the division is
@@ -330,9 +325,9 @@ namespace Draderel.Core.Service {
                         });
                     } catch { }
 
-                    // Execution continues after OnStop, so timers and threads below are still
-                    // started; stopping relies on the run-allowed flags saved above.
+                    // Nothing below is started once the core has stopped.
                     core.OnStop();
+                    return;
                 }
 
                 // Runs only after the licence check so its result is not affected by a failed

@@ -6,7 +6,6 @@ using Draderel.Addon.Katalogdaten;
 using Draderel.Addon.Katalogdaten.unicornEAN;
 using Draderel.Addon.TextSpinning.ASW2;
 using Draderel.Addon.Translator;
-using Draderel.BackupManager;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
@@ -18,7 +17,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Licence;
 using Draderel.Marketplace;
-using Draderel.Marketplace.Selector;
 using Draderel.Utils;
 using Draderel.Wawi;
 using Draderel.Wawi.JTL;
@@ -152,7 +150,7 @@ namespace Draderel.Scheduler.Tasks
 
       var assertErrors = kategorie.Assert(marketplace.AssertKategorien());
       var error = assertErrors.Map(e => e.Message).Implode("; ");
-      var ids = assertErrors.Map(e => e.FaultId);
+      var ids = assertErrors.Map(e => (long)e.FaultId);
       // On any assertion failure the category is flagged with a data error and no link is added.
       if (assertErrors.Count == 0)
       {

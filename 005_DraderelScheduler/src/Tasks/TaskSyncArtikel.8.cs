@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draderel.Common;
-using Draderel.Common.Configuration;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
-using Draderel.Common.TableObjects;
 using Draderel.Common.Utils;
 using Draderel.Marketplace;
 using Draderel.Utils;
@@ -72,7 +70,7 @@ namespace Draderel.Scheduler.Tasks
                 // Artikel assertieren (Basisdaten)
                 errors = t.Assert(marketplace.AssertBase());
                 errorMessage = errors.Map(error => error.Message).Implode("; ");
-                errorCodes = errors.Map(error => error.Code);
+                errorCodes = errors.Map(error => (long)error.Code);
                 ok = true;
             }
             catch (Exception ex)
@@ -101,7 +99,7 @@ namespace Draderel.Scheduler.Tasks
                     // Artikel assertieren (Artikeldaten)
                     errors = t.Assert(marketplace.AssertArtikel());
                     errorMessage = errors.Map(error => error.Message).Implode("; ");
-                    errorCodes = errors.Map(error => error.Code);
+                    errorCodes = errors.Map(error => (long)error.Code);
                 }
                 catch (Exception ex)
                 {
@@ -167,7 +165,7 @@ namespace Draderel.Scheduler.Tasks
             // Artikel assertieren (Basisdaten)
             var errors = vakoArtikel.Assert(marketplace.AssertBase());
             var errorMessage = errors.Map(error => error.Message).Implode("; ");
-            var errorCodes = errors.Map(error => error.Code);
+            var errorCodes = errors.Map(error => (long)error.Code);
 
             if (errors.Count == 0)
             {
@@ -190,6 +188,8 @@ namespace Draderel.Scheduler.Tasks
         /// <summary>
         /// True if at least one article or one variant is scheduled for the given action.
         /// </summary>
+        private int Check(ActionValue action, bool filterUnreleased = false) => CheckScheduledArtikel(action, filterUnreleased) + CheckScheduledVakos(action, filterUnreleased);
+
         private bool CheckScheduled(ActionValue action, bool filterUnreleased)
         {
             var result = 0;

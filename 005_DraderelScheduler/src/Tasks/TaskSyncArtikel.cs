@@ -8,14 +8,12 @@ using System.Xml.Serialization;
 using Draderel.Addon;
 using Draderel.Common;
 using Draderel.Common.Database;
-using Draderel.Common.Database.Marketplaces;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
-using Draderel.Common.Warnings;
 using Draderel.Marketplace;
 using Draderel.Utils;
 using Draderel.Wawi.JTL;
@@ -23,10 +21,7 @@ using Kategorie = Draderel.Common.Interface.Kategorie;
 using Sprache = Draderel.Common.Interface.Sprache;
 using Draderel.Common.Database.Licence;
 using Draderel.Common.Exceptions;
-using Draderel.Marketplace.Shopware;
 using Draderel.Wawi.JTL.Table;
-using Draderel.Marketplace.Shopware.Table;
-using Draderel.Marketplace.Magento2.Api.Object;
 
 namespace Draderel.Scheduler.Tasks
 {
@@ -507,7 +502,19 @@ Hinweis: Wenn die Wawi Datenbank gehostet sein sollte, prüfen Sie bitte auch Ih
                         count += this.Check(ActionValue.Create, !this.marketplace.Supports(Features.Editable));
                         break;
 
+                    case SyncType.Add:
+                        count += this.Check(ActionValue.Add, !this.marketplace.Supports(Features.Editable));
+                        break;
+
+                    case SyncType.Delete:
+                        count += this.Check(ActionValue.Delete);
+                        count += this.Check(ActionValue.Inactive);
+                        break;
+
                     case SyncType.Update:
+                    case SyncType.Mod:
+                    case SyncType.Manual:
+                    case SyncType.UpdatePartial:
                         count += this.Check(ActionValue.Update);
                         break;
 

@@ -224,6 +224,8 @@ namespace Draderel.Common.Database
             var settings = ShopSettings.Load(unicorn, shop);
             DoWith(function, settings.JtlAccess);
         }
+        public static void DoWithUnicorn(Action<DatabaseConnector> function, ILogin login) => DoWith(function, login ?? new UnicornLogin());
+
         public static void DoWithUnicorn(Action<DatabaseConnector> function)
         {
             DoWith(function, new UnicornLogin());
@@ -1283,7 +1285,7 @@ namespace Draderel.Common.Database
         /// <summary>
         /// Raw SQL with its values passed as parameters @p0, @p1, ...
         /// </summary>
-        internal int ExecuteWithParameters(string query, params object[] values)
+        public int ExecuteWithParameters(string query, params object[] values)
         {
             DatabaseCache.ClearCache(this);
 

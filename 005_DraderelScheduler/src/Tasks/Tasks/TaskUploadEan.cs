@@ -8,7 +8,6 @@ using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.Database.Wawi;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Interface;
@@ -20,11 +19,13 @@ using Draderel.Common.Utils;
 using Draderel.Licence;
 using Draderel.Marketplace;
 using Draderel.Marketplace.CDiscount;
+using Draderel.Marketplace.Cdiscount;
 using Draderel.Marketplace.Hitmeister;
 using Draderel.Wawi.JTL;
 using Draderel.Wawi.JTL.NewTable;
 using Draderel.Wawi.JTL.Table;
 using Draderel.Utils;
+using TArtikelBildContent = Draderel.Wawi.JTL.NewTable.TArtikelBildContent;
 
 namespace Draderel.Scheduler.Tasks.Tasks
 {
@@ -61,6 +62,9 @@ namespace Draderel.Scheduler.Tasks.Tasks
     public Draderel.Common.Database.Unicorn.UArtikel explicitArticle;
     public Draderel.Common.Database.Unicorn.UShop explicitShop;
     public Action<string> onUploadedExplicitArticle;
+    public long ExplicitUShopId { get => explicitShop?.Id ?? 0L; set => explicitShop = new Draderel.Common.Database.Unicorn.UShop { Id = value }; }
+    public Draderel.Common.Database.Unicorn.UArtikel ExplicitArticle { get => explicitArticle; set => explicitArticle = value; }
+    public event Action<string> OnUploadedExplicitArticle { add => onUploadedExplicitArticle += value; remove => onUploadedExplicitArticle -= value; }
     /// <summary>
     /// The chunk size per CSV upload. It is mutable and is lowered to REALSLOWCSVLIMIT when the
     /// upstream is slow.
@@ -259,7 +263,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                 foreach (var uArtikel in collection1)
                 {
                   this.SetJob(unicorn, uShop, string.Format("Create artikelListPre {0} / {3}, Artikel {1} / {2}", (object) counter1, (object) counter2++, (object) count2, (object) count1));
-                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.kArtikel, (object) uArtikel.WawiArtId).ExecuteFirst();
+                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.ID, (object) uArtikel.WawiArtId).ExecuteFirst();
                   if (tarticel != null)
                   {
                     var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.SupportedLanguages);
@@ -278,7 +282,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                   try
                   {
                     this.SetJob(unicorn, uShop, string.Format("Create artikelListPre {0} / {3}, Artikel {1} / {2}", (object) counter1, (object) counter2++, (object) count2, (object) count1));
-                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.kArtikel, (object) uArtikel.WawiArtId).ExecuteFirst();
+                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.ID, (object) uArtikel.WawiArtId).ExecuteFirst();
                     if (tarticel != null)
                     {
                       var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.MaxPicturesOnMarketplace, hitmeisterConnector.SupportedLanguages);
@@ -493,7 +497,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                   this.SetJob(unicorn, uShop, string.Format("Create variantListPre {0} / {3}, Artikel {1} / {2}", (object) counter3, (object) counter2++, (object) count2, (object) count4));
                   // The Wawi row is taken from the first set id: the sub article id first, then
                   // the sub-sub article id, and only then the main article id.
-                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.kArtikel, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
+                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.ID, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
                   if (tarticel != null)
                   {
                     var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.SupportedLanguages);
@@ -512,7 +516,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                   try
                   {
                     this.SetJob(unicorn, uShop, string.Format("Create variantListPre {0} / {3}, Artikel {1} / {2}", (object) counter3, (object) counter2++, (object) count2, (object) count4));
-                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.kArtikel, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
+                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.ID, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
                     if (tarticel != null)
                     {
                       var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.MaxPicturesOnMarketplace, hitmeisterConnector.SupportedLanguages);
@@ -800,7 +804,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                 try
                 {
                     SetJob(unicorn, uShop, string.Format("Prepare product {0} / {1}", artikelCounter++, count));
-                    var Artikel = wawi.Select<TArtikel>().Where(TArtikel.Columns.kArtikel, uArtikel.WawiArtId).ExecuteFirst();
+                    var Artikel = wawi.Select<TArtikel>().Where(TArtikel.Columns.ID, uArtikel.WawiArtId).ExecuteFirst();
                     if (Artikel == null)
                     {
                         continue;

@@ -68,13 +68,6 @@ namespace Draderel
 
         private static readonly Type TypeFormWait = typeof (FormWait);
 
-        private static double AutoCloseTimespan
-        {
-            // Converts minutes to milliseconds. For example, 30 minutes gives 30*60*1000 =
-            // 1,800,000 ms.
-            get { return SettingsProvider.Default.AutoCloseTime*60*1000; }
-        }
-
         /// <summary>
         /// Close is the first member, so an unset View value equals Close.
         /// </summary>

@@ -24,10 +24,10 @@ using Draderel.Wawi.JTL.NewTable;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraNavBar;
-using static Draderel.Data.DataModel;
 
 namespace Draderel
 {
+	using static Draderel.Data.DataModel;
 	public partial class FormMain : RibbonForm
 	{
 		private void ImportAttributes(MarketplaceConnector mpConnector, Shop shop, string portalCategoryId, string portalCategoryName, bool allAttributes = false)

@@ -17,7 +17,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Common.Utils.ExceptionUtils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Data.Models.Wawi.Enums;
 using Draderel.Exceptions;
 using Draderel.Forms;
@@ -26,6 +25,7 @@ using Draderel.Utils;
 
 namespace Draderel
 {
+    using static Draderel.Data.DataModel;
     public static class Program2
     {
         private const string GoodDomain = "TELMEVIK-SOFTWARE";

@@ -20,7 +20,6 @@ using Draderel.Controls;
 using Draderel.Core.Db.Unicorn;
 using Draderel.Core.Utils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Licence;
 using Draderel.Marketplace;
 using Draderel.Scheduler.Executor;
@@ -30,6 +29,7 @@ using Draderel.Wawi.JTL.NewTable.WawiNeu.Verkaufsstuecklisten;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     using System.ComponentModel;
     using System.Drawing;
     using DevExpress.XtraEditors;

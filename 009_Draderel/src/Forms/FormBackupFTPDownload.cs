@@ -7,12 +7,12 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Templates;
 using Draderel.Utils;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     public partial class FormBackupFTPDownload : FormPopupTemplate
     {
         private readonly string ftpFileName;

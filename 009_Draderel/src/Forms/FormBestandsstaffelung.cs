@@ -7,13 +7,13 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Templates;
 using Draderel.Properties;
 using Draderel.Utils;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     /// <summary>
     /// Dialog for the stock tiers. Each row maps a real stock limit (UpTo) to the stock figure sent
     /// to marketplaces (Stock). Nothing is written to the settings until Save is clicked, and

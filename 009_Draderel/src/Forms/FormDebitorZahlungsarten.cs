@@ -6,12 +6,12 @@ using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Common.Settings;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Marketplace;
 using Draderel.Utils;
 
 namespace Draderel.Forms
 {
+	using static Draderel.Data.DataModel;
 	public partial class FormDebitorZahlungsarten
 	{
 		// CTOR

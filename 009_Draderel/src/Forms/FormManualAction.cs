@@ -11,13 +11,13 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Templates;
 using Draderel.Scheduler.Executor;
 using Draderel.Scheduler.Tasks;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     public class FormManualAction : FormPopupTemplate
     {
         #region Constructor and properties

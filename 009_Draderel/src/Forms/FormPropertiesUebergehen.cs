@@ -3,11 +3,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Settings;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Templates;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     /// <summary>
     /// Per-shop dialog. A checked box sets the matching No* flag, which means that product detail
     /// is left out for this shop.

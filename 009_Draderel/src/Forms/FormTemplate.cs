@@ -18,13 +18,13 @@ using Draderel.Common.Logging;
 using Draderel.Common.Upload;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Unicorn.Template;
 using Draderel.Forms.Templates;
 using Draderel.Utils;
 
 namespace Draderel.Forms
 {
+	using static Draderel.Data.DataModel;
 	public class FormTemplate : FormPopupTemplate
 	{
 		private readonly Shop _shop;

@@ -5,12 +5,12 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Templates;
 using Draderel.Utils;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     /// <summary>
     /// Dialog for the update channels, the full resync after an update and the rollback-point
     /// limit; the changes are written only when OK is pressed.

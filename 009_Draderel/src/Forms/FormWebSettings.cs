@@ -11,12 +11,12 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Templates;
 using Draderel.Utils;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     public class FormWebSettings : FormPopupTemplate
     {
         private ApplicationSettings _settings;

@@ -4,7 +4,6 @@ using System.Drawing;
 using DevExpress.XtraEditors;
 using System.Linq;
 using System.Windows.Forms;
-using Draderel.Data.DataModel;
 using Draderel.Marketplace;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
@@ -18,6 +17,7 @@ using Draderel.Common.Database;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     /// <summary>
     /// Dialog listing the payment methods the shop's marketplace connector supports, with an active
     /// flag and an optional value per method, and saving them to the shop settings.

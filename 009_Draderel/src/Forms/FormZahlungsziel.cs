@@ -7,13 +7,13 @@ using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Templates;
 using Draderel.Marketplace;
 using Draderel.Utils;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     public class FormZahlungsziel : FormPopupTemplate
     {
         private readonly Shop _shop;

@@ -146,19 +146,6 @@ namespace Draderel.Forms.Wizard
 
         }
         #endregion
-        /// <summary>
-        /// Designer-style dispose. components holds designer-created non-control resources and may
-        /// be null when none were added; base.Dispose runs on both the disposing and finalizer
-        /// paths to release the form itself.
-        /// </summary>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
 
     }

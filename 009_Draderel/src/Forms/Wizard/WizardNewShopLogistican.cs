@@ -21,10 +21,10 @@ using Draderel.Common.ShopTemplates;
 using Draderel.Common.Utils;
 using Draderel.Controls;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Templates;
 
 namespace Draderel.Forms.Wizard;
+using static Draderel.Data.DataModel;
 
 public partial class WizardNewShopLogistican : FormPopupTemplate
 {

@@ -108,7 +108,7 @@ namespace Draderel
 							// The dialog is asked once, before the loop. Any result other than
 							// Cancel imports every attribute; Cancel imports only those with
 							// IsRequired.
-							DialogResult dialogResult = MessageBoxUnicornWithButtons.Show(okEnabled: true, "Alle Attribute", "Nur Pflichtattribute", "Attribute importieren", "Sollen alle Attribute " + ((!portalCategoryId.HasContent()) ? string.Empty : "zu dieser Kategorie") + "\r\nin JTL-Wawi importiert werden oder\r\nnur die Pflichtattribute?");
+							DialogResult dialogResult = MessageBoxUnicornWithButtons.Show(forceModal: true, "Alle Attribute", "Nur Pflichtattribute", "Attribute importieren", "Sollen alle Attribute " + ((!portalCategoryId.HasContent()) ? string.Empty : "zu dieser Kategorie") + "\r\nin JTL-Wawi importiert werden oder\r\nnur die Pflichtattribute?");
 							foreach (MarketplaceAttribute marketplaceAttribute2 in marketplaceAttributes)
 							{
 								if (dialogResult != DialogResult.Cancel || marketplaceAttribute2.IsRequired)
@@ -209,7 +209,7 @@ namespace Draderel
 					{
 						stringBuilder.AppendLine("- " + item);
 					}
-					MessageBoxUnicorn.Show(actived: true, $"Es wurden kategoriespezifische Attribute in Wawi importiert.\r\n\r\nBitte ordnen Sie daher die nachfolgenden Attribute der Gruppe\r\nunicorn 2: {shop.Market.Name}\r\nbzw. ggf. auch bereits in anderen Gruppen vorher vorhandene Attribute\r\nim Anschluß umgehend Ihren Artikeln in Wawi zu\r\nund füllen Sie diese mit Werten.\r\n\r\nAndernfalls kann unicorn nicht abgleichen!\r\n\r\nFolgende Attribute sollten zugeordnet werden:\r\n\r\n{stringBuilder}");
+					MessageBoxUnicorn.Show(forceModal: true, $"Es wurden kategoriespezifische Attribute in Wawi importiert.\r\n\r\nBitte ordnen Sie daher die nachfolgenden Attribute der Gruppe\r\nunicorn 2: {shop.Market.Name}\r\nbzw. ggf. auch bereits in anderen Gruppen vorher vorhandene Attribute\r\nim Anschluß umgehend Ihren Artikeln in Wawi zu\r\nund füllen Sie diese mit Werten.\r\n\r\nAndernfalls kann unicorn nicht abgleichen!\r\n\r\nFolgende Attribute sollten zugeordnet werden:\r\n\r\n{stringBuilder}");
 				}
 				else
 				{
@@ -232,12 +232,12 @@ namespace Draderel
 					{
 						text = text + "\r\n\r\nFolgende Attribute können optional zugeordnet werden:\r\n\r\n" + stringBuilder3;
 					}
-					MessageBoxUnicorn.Show(actived: true, text);
+					MessageBoxUnicorn.Show(forceModal: true, text);
 				}
 				new FormHelp("Bitte lesen Sie nachfolgende Erkärung zur Attributszuordnung!", "http://help.example/attributzuordnen").ShowDialog();
 				// The export is offered only on the new path, since the old path leaves
 				// marketplaceAttributes null.
-				if (marketplaceAttributes != null && marketplaceAttributes.Count > 0 && MessageBoxUnicornWithButtons.Show(okEnabled: true, "Ja", "Nein", "Informationen", "Möchten Sie weitere Informationen\r\nzu den Attributen, bzw. Hilfen zu dessen Zuordnungen\r\nin JTL-Wawi anzeigen lassen?") == DialogResult.OK)
+				if (marketplaceAttributes != null && marketplaceAttributes.Count > 0 && MessageBoxUnicornWithButtons.Show(forceModal: true, "Ja", "Nein", "Informationen", "Möchten Sie weitere Informationen\r\nzu den Attributen, bzw. Hilfen zu dessen Zuordnungen\r\nin JTL-Wawi anzeigen lassen?") == DialogResult.OK)
 				{
 					StringBuilder stringBuilder4 = new StringBuilder();
 					if (TextUtils.HasContent(portalCategoryName))

@@ -163,7 +163,7 @@ namespace Draderel.Forms
             if (num > 999999999999999999L)
             {
                 e.Cancel = true;
-                MessageBoxUnicorn.Show(panic: true, LanguageModel.GetText("txtValueMustBeSmallerInt64Max"));
+                MessageBoxUnicorn.Show(forceModal: true, LanguageModel.GetText("txtValueMustBeSmallerInt64Max"));
                 return;
             }
 
@@ -181,7 +181,7 @@ namespace Draderel.Forms
                             if (TextUtils.HasContent(text) && Convert.ToInt64(text) == num)
                             {
                                 e.Cancel = true;
-                                MessageBoxUnicorn.Show(panic: true, LanguageModel.GetText("txtStockGroupMustBeUnique"));
+                                MessageBoxUnicorn.Show(forceModal: true, LanguageModel.GetText("txtStockGroupMustBeUnique"));
                                 break;
                             }
                         }

@@ -113,7 +113,7 @@ namespace Draderel.Forms
                 // has nothing to do.
                 if (!list.Any())
                 {
-                    MessageBoxUnicornWithAlert.Show(panic: true, "Das unicorn 2 Verzeichnis konnte nicht ausgelesen werden.");
+                    MessageBoxUnicornWithAlert.Show(forceModal: true, "Das unicorn 2 Verzeichnis konnte nicht ausgelesen werden.");
                     Close();
                 }
                 else
@@ -221,7 +221,7 @@ namespace Draderel.Forms
             {
                 // Any failure during the scan shows the same message as an empty folder and closes
                 // the dialog.
-                MessageBoxUnicornWithAlert.Show(panic: true, "Das unicorn 2 Verzeichnis konnte nicht ausgelesen werden.");
+                MessageBoxUnicornWithAlert.Show(forceModal: true, "Das unicorn 2 Verzeichnis konnte nicht ausgelesen werden.");
                 Close();
             }
         }

@@ -104,7 +104,7 @@ public class FormMetroVersandkosten : FormPopupTemplate
 			// first entry is "0", counts as no marketplace groups.
 			if (versandKlassen != null && versandKlassen.Count > 0 && versandKlassen.Count != 5 && versandKlassen[0] != "0")
 			{
-				MessageBoxUnicorn.Show(useSkin: true, "Sie haben Versandgruppen im Metro Seller Office konfiguriert.\r\nDie Versandkosten stellen Sie daher ebenso über das Metro Seller Office,\r\n in den jeweiligen Versandgruppen ein.\r\n\r\nIn unicorn brauchen Sie nun nur noch die JTL-Wawi Versandklassen auf\r\nMetro Versandgruppen zu mappen - das Fenster dazu öffnet sich nun.");
+				MessageBoxUnicorn.Show(forceModal: true, "Sie haben Versandgruppen im Metro Seller Office konfiguriert.\r\nDie Versandkosten stellen Sie daher ebenso über das Metro Seller Office,\r\n in den jeweiligen Versandgruppen ein.\r\n\r\nIn unicorn brauchen Sie nun nur noch die JTL-Wawi Versandklassen auf\r\nMetro Versandgruppen zu mappen - das Fenster dazu öffnet sich nun.");
 				try
 				{
 					MarketplaceSettings marketplaceSettings = DataModel.UnicornModel.LoadSettings(shop.Market.MarketplaceName);

@@ -90,7 +90,7 @@ public class FormScheduleDeactivation : FormPopupTemplate
 	{
 		// Saves only after the confirmation returns OK. The prompt shows the date alone, as
 		// dd.MM.yyyy.
-		if (MessageBoxUnicornWithButtons.Show(useSkin: true, "Ja", "Abbrechen", "Shop deaktivieren planen", "Soll der Shop\r\n{0}\r\nwirklich zum\r\n{1}\r\ndeaktiviert werden ?", _shop.Name, dtpScheduleDeactivation.Value.ToString("dd.MM.yyyy")) == System.Windows.Forms.DialogResult.OK)
+		if (MessageBoxUnicornWithButtons.Show(forceModal: true, "Ja", "Abbrechen", "Shop deaktivieren planen", "Soll der Shop\r\n{0}\r\nwirklich zum\r\n{1}\r\ndeaktiviert werden ?", _shop.Name, dtpScheduleDeactivation.Value.ToString("dd.MM.yyyy")) == System.Windows.Forms.DialogResult.OK)
 		{
 			SafeSettings();
 			((System.Windows.Forms.Form)this).Close();

@@ -43,7 +43,6 @@ using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Fernwartung;
 using Draderel.Forms;
-using Draderel.Forms.LogisticanApi;
 using Draderel.Forms.Wizard;
 using Draderel.Licence;
 using Draderel.LogViewer;

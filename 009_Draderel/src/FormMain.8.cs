@@ -39,7 +39,6 @@ using Draderel.Marketplace.Wylde.DataModel.Filter;
 using Draderel.Scheduler.Tasks;
 using Draderel.Utils;
 using BarItem = DevExpress.XtraBars.BarItem;
-using BrowserTabPage = Draderel.Forms.UserControls.BrowserTabPage;
 using LanguageModel = Draderel.Data.LanguageModel;
 using NavBarItem = DevExpress.XtraNavBar.NavBarItem;
 using Timer = System.Threading.Timer;

@@ -15,7 +15,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Common.Utils.Notification;
 using Draderel.Connector.Rest;
-using Draderel.Controls.Base;
 using Draderel.Data;
 using Draderel.Exceptions;
 using Draderel.Forms;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Controls;
-using Draderel.Controls.Templates;
 using Draderel.Data;
 using Draderel.Forms.Templates;
 using Draderel.Utility.PremiumShip.Processing;

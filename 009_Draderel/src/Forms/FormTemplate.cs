@@ -18,7 +18,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Upload;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Forms.Unicorn.Template;
 using Draderel.Forms.Templates;
 using Draderel.Utils;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using Draderel.Common.Database;
-using Draderel.Forms.HelperClasses;
 using Draderel.Marketplace;
 using RestSharp.Extensions;
 using Draderel.Common;

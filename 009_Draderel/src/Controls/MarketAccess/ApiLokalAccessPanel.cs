@@ -15,7 +15,6 @@ namespace Draderel.Controls.MarketAccess
     using Draderel.Common.Logging;
     using Draderel.Common.Settings.Access;
     using Draderel.Common.Utils;
-    using Draderel.Controls.MarketService;
     using Draderel.Data;
     using Draderel.Forms;
     using Draderel.Marketplace.Api.Lokal;

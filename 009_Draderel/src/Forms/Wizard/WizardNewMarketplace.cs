@@ -7,7 +7,6 @@ using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Forms.Templates;
-using Draderel.Forms.Windows;
 using Draderel.Properties;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;

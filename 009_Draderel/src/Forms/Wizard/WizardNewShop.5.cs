@@ -11,7 +11,6 @@ using Draderel.Controls;
 using Draderel.Controls.MarketAccess;
 using Draderel.Data;
 using Draderel.Forms.Templates;
-using Draderel.Forms.VersandklassenMapper;
 using Draderel.Marketplace;
 using Draderel.StartupAssistant;
 using Draderel.Utils;

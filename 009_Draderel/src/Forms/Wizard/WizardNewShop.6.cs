@@ -14,7 +14,6 @@ using Draderel.Common.Utils;
 using Draderel.Common.Version;
 using Draderel.Data;
 using Draderel.Data.Utils;
-using Draderel.Forms.EtsyShopSection;
 using Draderel.Forms.Templates;
 using Draderel.Marketplace;
 using Draderel.Properties;

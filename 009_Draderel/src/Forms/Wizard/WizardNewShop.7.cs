@@ -11,8 +11,6 @@ using Draderel.BusinessLogic.Classes;
 using Draderel.Common.Interface;
 using Draderel.Data;
 using Draderel.Data.Transition.Language.Products;
-using Draderel.Forms.Categories;
-using Draderel.Forms.Data;
 using Draderel.Forms.Templates;
 using Draderel.Repository;
 using Draderel.Repository.General;

@@ -23,7 +23,6 @@ using Draderel.Common.Utils;
 using Draderel.Common.Wawi;
 using Draderel.Controls;
 using Draderel.Data;
-using Draderel.Forms.Amazon;
 using Draderel.Forms.Templates;
 using Draderel.Logistican;
 using Draderel.Properties;

@@ -27,7 +27,6 @@ using Draderel.Common.Scheduler;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.Queue;
 using Draderel.Marketplace;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.NewTable;

@@ -31,7 +31,6 @@ using BackupRepository = Draderel.Common.Backup.BackupRepository;
 using DialogResult = System.Windows.Forms.DialogResult;
 using IUnicornDatabase = Draderel.Common.Database.UnicornDatabase.IUnicornDatabase;
 using UMarketplace = Draderel.Common.Database.Unicorn.UMarketplace;
-using Wawi = Draderel.Data.Wawi;
 
 namespace Draderel
 {

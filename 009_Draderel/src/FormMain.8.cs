@@ -26,7 +26,6 @@ using Draderel.Common.Settings;
 using Draderel.Common.Settings.Shops;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.Helper;
 using Draderel.Forms;
 using Draderel.Logistican;
 using Draderel.Logistican.Constants;

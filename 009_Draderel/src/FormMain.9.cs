@@ -21,7 +21,6 @@ namespace Draderel
     using Draderel.Common.Logging;
     using Draderel.Common.Wawi.Multishop;
     using Draderel.Data;
-    using Draderel.Data.ShopModule;
     using Draderel.Forms;
     using Draderel.Utils;
     public partial class FormMain : RibbonForm

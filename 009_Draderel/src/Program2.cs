@@ -17,7 +17,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Common.Utils.ExceptionUtils;
 using Draderel.Data;
-using Draderel.Data.Models.Wawi.Enums;
 using Draderel.Exceptions;
 using Draderel.Forms;
 using Draderel.Forms.Wizard;

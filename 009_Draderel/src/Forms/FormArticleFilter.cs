@@ -11,7 +11,6 @@ using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.Markets.Refactoring;
 using Draderel.Forms.Templates;
 using Draderel.Properties;
 using Draderel.Utils;

@@ -13,7 +13,6 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.Enums;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.Table;
 

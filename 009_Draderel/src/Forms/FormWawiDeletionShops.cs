@@ -1,5 +1,4 @@
 using Draderel.Data;
-using Draderel.Data.Utils;
 using Draderel.Forms.Templates;
 using System;
 using System.Collections.Generic;

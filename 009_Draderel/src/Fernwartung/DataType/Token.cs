@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Draderel.Fernwartung.Helper;
 
 namespace Draderel.Fernwartung.DataType
 {

@@ -13,7 +13,6 @@ using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Common.Version;
 using Draderel.Data;
-using Draderel.Data.Utils;
 using Draderel.Forms.Templates;
 using Draderel.Marketplace;
 using Draderel.Properties;

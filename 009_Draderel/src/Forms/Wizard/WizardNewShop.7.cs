@@ -10,7 +10,6 @@ using Draderel.Api.AmazonFees;
 using Draderel.BusinessLogic.Classes;
 using Draderel.Common.Interface;
 using Draderel.Data;
-using Draderel.Data.Transition.Language.Products;
 using Draderel.Forms.Templates;
 using Draderel.Repository;
 using Draderel.Repository.General;

@@ -22,7 +22,6 @@ namespace DevExpress.XtraEditors
 		}
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
-		public bool AllowFormSkin { get; set; } = true;
 	}
 
 	// A control hosting one WinForms control (Inner) that does the work; the host passes on its events.
@@ -30,6 +29,7 @@ namespace DevExpress.XtraEditors
 	{
 		static readonly ToolTip toolTips = new ToolTip();
 		string toolTip = "", toolTipTitle = "";
+		bool showToolTips = true;
 		BorderStyles borderStyle;
 		protected Control Inner { get; private set; }
 
@@ -51,7 +51,7 @@ namespace DevExpress.XtraEditors
 			inner.MouseUp += (s, e) => OnMouseUp(e);
 			inner.MouseEnter += (s, e) => OnMouseEnter(e);
 			inner.MouseLeave += (s, e) => OnMouseLeave(e);
-			inner.MouseWheel += (s, e) => OnMouseWheel(e);
+			inner.MouseWheel += (s, e) => ForwardWheel(e);
 			inner.KeyDown += (s, e) => OnKeyDown(e);
 			inner.KeyUp += (s, e) => OnKeyUp(e);
 			inner.KeyPress += (s, e) => OnKeyPress(e);
@@ -62,6 +62,14 @@ namespace DevExpress.XtraEditors
 			Controls.Add(inner);
 		}
 
+		// Wheel handlers cast the arguments to HandledMouseEventArgs to stop the inner control scrolling.
+		protected void ForwardWheel(MouseEventArgs e)
+		{
+			var h = e as HandledMouseEventArgs ?? new HandledMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
+			OnMouseWheel(h);
+			if (h != e && h.Handled && e is HandledMouseEventArgs he) he.Handled = true;
+		}
+
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 		public object MenuManager { get; set; }
@@ -69,11 +77,12 @@ namespace DevExpress.XtraEditors
 		public ToolTipIconType ToolTipIconType { get; set; }
 		public string ToolTipTitle { get => toolTipTitle; set { toolTipTitle = value ?? ""; ApplyToolTip(); } }
 		public string ToolTip { get => toolTip; set { toolTip = value ?? ""; ApplyToolTip(); } }
+		public bool ShowToolTips { get => showToolTips; set { showToolTips = value; ApplyToolTip(); } }
 		public virtual BorderStyles BorderStyle { get => borderStyle; set { borderStyle = value; ApplyBorder(value); } }
 
 		void ApplyToolTip()
 		{
-			var text = toolTipTitle.Length > 0 ? toolTipTitle + Environment.NewLine + toolTip : toolTip;
+			var text = !showToolTips ? "" : toolTipTitle.Length > 0 ? toolTipTitle + Environment.NewLine + toolTip : toolTip;
 			toolTips.SetToolTip(this, text);
 			if (Inner != null) toolTips.SetToolTip(Inner, text);
 		}
@@ -102,8 +111,6 @@ namespace DevExpress.XtraEditors
 		public LabelControl() { Host(label); label.UseMnemonic = false; }
 		public override string Text { get => label.Text; set { label.Text = value; FitSize(); } }
 		public LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; FitSize(); } }
-		public bool AllowHtmlString { get; set; }
-		public ContentAlignment ImageAlignToText { get; set; }
 		protected override void ApplyBorder(BorderStyles style) => label.BorderStyle = style == BorderStyles.NoBorder || style == BorderStyles.Default ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
 		protected override void ApplyAppearance()
 		{
@@ -188,18 +195,25 @@ namespace DevExpress.XtraEditors
 		protected virtual void ApplyProperties() { ApplyAppearance(); ApplyBorder(properties.BorderStyle); }
 		protected override void ApplyAppearance() { base.ApplyAppearance(); if (Inner != null) properties.Appearance.ApplyTo(Inner); }
 
-		// Called when the user changed the value in the inner control; false when a handler cancelled the change.
-		protected bool UserChanged(object value)
+		// Called when the inner control's value changed; false when an EditValueChanging handler cancelled a user's change.
+		// Only the user's changes mark the editor modified; validation clears the mark.
+		protected bool UserChanged(object value, bool byUser = true)
 		{
 			if (settingValue || Equals(editValue, value)) return true;
-			var args = new ChangingEventArgs(editValue, value);
-			EditValueChanging?.Invoke(this, args);
-			if (args.Cancel) return false;
-			editValue = args.NewValue;
-			IsModified = true;
+			if (byUser)
+			{
+				var args = new ChangingEventArgs(editValue, value);
+				EditValueChanging?.Invoke(this, args);
+				if (args.Cancel) return false;
+				value = args.NewValue;
+				IsModified = true;
+			}
+			editValue = value;
 			EditValueChanged?.Invoke(this, EventArgs.Empty);
 			return true;
 		}
+
+		protected override void OnValidated(EventArgs e) { base.OnValidated(e); IsModified = false; }
 
 		public override void EndInit() => ApplyProperties();
 	}
@@ -208,6 +222,7 @@ namespace DevExpress.XtraEditors
 	{
 		protected readonly TextBox textBox;
 		string lastText = "";
+		bool settingText;
 		public TextEdit() : this(false) { }
 		protected TextEdit(bool multiline)
 		{
@@ -216,14 +231,27 @@ namespace DevExpress.XtraEditors
 			textBox.TextChanged += TextBoxTextChanged;
 			textBox.KeyPress += MaskKeyPress;
 			if (!multiline) Size = new Size(100, 20);
+			prompt.Click += (s, e) => textBox.Focus();
+			textBox.GotFocus += (s, e) => ShowPrompt();
+			textBox.LostFocus += (s, e) => ShowPrompt();
+			Controls.Add(prompt);
+			prompt.BringToFront();
 		}
+
+		// Properties.NullValuePrompt: grey text over the empty box while it has no focus.
+		readonly Label prompt = new Label { ForeColor = SystemColors.GrayText, AutoSize = false, Visible = false, UseMnemonic = false };
+		void ShowPrompt()
+		{
+			prompt.Text = Properties.NullValuePrompt;
+			prompt.BackColor = textBox.BackColor;
+			prompt.SetBounds(3, 2, Math.Max(0, Width - 6), Math.Max(0, Math.Min(Height, 20) - 4));
+			prompt.Visible = prompt.Text.Length > 0 && textBox.Text.Length == 0 && !textBox.Focused;
+		}
+		protected override void OnResize(EventArgs e) { base.OnResize(e); ShowPrompt(); }
 
 		protected override RepositoryItem CreateProperties() => new RepositoryItemTextEdit();
 		public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
-		public override string Text { get => textBox.Text; set => textBox.Text = value; }
-		public int SelectionStart { get => textBox.SelectionStart; set => textBox.SelectionStart = value; }
-		public int SelectionLength { get => textBox.SelectionLength; set => textBox.SelectionLength = value; }
-		public void SelectAll() => textBox.SelectAll();
+		public override string Text { get => textBox.Text; set { settingText = true; try { textBox.Text = value; } finally { settingText = false; } } }
 
 		protected override void ShowValue(object value)
 		{
@@ -235,9 +263,10 @@ namespace DevExpress.XtraEditors
 		{
 			if (textBox.Text != lastText)
 			{
-				if (!UserChanged(textBox.Text)) { var pos = textBox.SelectionStart; textBox.Text = lastText; textBox.SelectionStart = Math.Min(pos, lastText.Length); return; }
+				if (!UserChanged(textBox.Text, !settingText)) { var pos = textBox.SelectionStart; textBox.Text = lastText; textBox.SelectionStart = Math.Min(pos, lastText.Length); return; }
 				lastText = textBox.Text;
 			}
+			ShowPrompt();
 			OnTextChanged(e);
 		}
 
@@ -260,6 +289,7 @@ namespace DevExpress.XtraEditors
 			textBox.UseSystemPasswordChar = p.UseSystemPasswordChar;
 			textBox.PasswordChar = p.PasswordChar;
 			textBox.MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
+			ShowPrompt();
 		}
 
 		protected override void ApplyBorder(BorderStyles style) => textBox.BorderStyle = style == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
@@ -357,7 +387,6 @@ namespace DevExpress.XtraEditors
 			base.ApplyProperties();
 			combo.MaxDropDownItems = Math.Max(1, Properties.DropDownRows);
 			combo.Sorted = Properties.Sorted;
-			combo.Enabled = true;
 		}
 	}
 
@@ -411,6 +440,7 @@ namespace DevExpress.XtraEditors
 	public class CheckEdit : BaseEdit
 	{
 		readonly CheckBox box = new CheckBox();
+		bool setting;
 		public event EventHandler CheckedChanged;
 		public event EventHandler CheckStateChanged;
 
@@ -418,16 +448,17 @@ namespace DevExpress.XtraEditors
 		{
 			Host(box);
 			Size = new Size(75, 19);
-			box.CheckedChanged += (s, e) => { UserChanged(box.Checked); CheckedChanged?.Invoke(this, e); };
+			box.CheckedChanged += (s, e) => { UserChanged(box.Checked, !setting); CheckedChanged?.Invoke(this, e); };
 			box.CheckStateChanged += (s, e) => CheckStateChanged?.Invoke(this, e);
 			base.EditValue = false;
 		}
 		protected override RepositoryItem CreateProperties() => new RepositoryItemCheckEdit();
 		public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
 		public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
-		public bool Checked { get => box.Checked; set => box.Checked = value; }
-		public CheckState CheckState { get => box.CheckState; set => box.CheckState = value; }
-		public override object EditValue { get => box.Checked; set => box.Checked = value is bool b ? b : value != null && value != DBNull.Value && Convert.ToBoolean(value); }
+		public bool Checked { get => box.Checked; set => Set(() => box.Checked = value); }
+		public CheckState CheckState { get => box.CheckState; set => Set(() => box.CheckState = value); }
+		public override object EditValue { get => box.Checked; set => Checked = value is bool b ? b : value != null && value != DBNull.Value && Convert.ToBoolean(value); }
+		void Set(Action a) { setting = true; try { a(); } finally { setting = false; } }
 
 		protected override void ApplyProperties()
 		{
@@ -477,7 +508,6 @@ namespace DevExpress.XtraEditors
 		public bool ShowProgressInTaskBar { get; set; }
 		public int Position { get => bar.Value; set => EditValue = value; }
 		public override object EditValue { get => bar.Value; set => ShowValue(value); }
-		public void PerformStep() => Position = bar.Value + Properties.Step;
 		public void Increment(int value) => Position = bar.Value + value;
 
 		protected override void ShowValue(object value)
@@ -514,12 +544,13 @@ namespace DevExpress.XtraEditors
 	{
 		readonly Panel panel = new Panel();
 		int selectedIndex = -1;
-		bool building;
+		bool building, byIndex;
 		public event EventHandler SelectedIndexChanged;
 		public RadioGroup() { Host(panel); }
 		protected override RepositoryItem CreateProperties() => new RepositoryItemRadioGroup();
 		public new RepositoryItemRadioGroup Properties => (RepositoryItemRadioGroup)base.Properties;
 
+		// Kept apart from EditValue: items may share a Value (often null), the index still tells them apart.
 		public int SelectedIndex
 		{
 			get => selectedIndex;
@@ -527,13 +558,15 @@ namespace DevExpress.XtraEditors
 			{
 				if (value < -1 || value >= Properties.Items.Count) value = -1;
 				if (selectedIndex == value) return;
-				base.EditValue = value < 0 ? null : Properties.Items[value].Value;
+				byIndex = true;
+				try { base.EditValue = value < 0 ? null : Properties.Items[value].Value; } finally { byIndex = false; }
+				Pick(value);
 			}
 		}
 
 		public override object EditValue { get => base.EditValue; set => base.EditValue = value; }
 
-		protected override void ShowValue(object value) => Pick(Properties.Items.GetItemIndexByValue(value));
+		protected override void ShowValue(object value) { if (!byIndex) Pick(Properties.Items.IndexOfValue(value)); }
 
 		void Pick(int index)
 		{
@@ -565,7 +598,7 @@ namespace DevExpress.XtraEditors
 					var idx = (int)r.Tag;
 					if (UserChanged(Properties.Items[idx].Value)) { selectedIndex = idx; SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
 				};
-				rb.MouseWheel += (s, e) => OnMouseWheel(e);
+				rb.MouseWheel += (s, e) => ForwardWheel(e);
 				panel.Controls.Add(rb);
 			}
 			panel.ResumeLayout();

@@ -27,9 +27,6 @@ namespace DevExpress.XtraNavBar
 		public string Name { get; set; } = "";
 		public string Caption { get => caption; set { caption = value ?? ""; OnChanged(); } }
 		public object Tag { get; set; }
-		public string Hint { get; set; } = "";
-		public Image SmallImage { get; set; }
-		public Image LargeImage { get; set; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 	}
 
@@ -92,10 +89,8 @@ namespace DevExpress.XtraNavBar
 	public class OptionsNavPane
 	{
 		public int ExpandedWidth { get; set; }
-		public bool ShowExpandButton { get; set; } = true;
 	}
 
-	public enum NavBarViewKind { Default, ExplorerBar, NavigationPane, SideBar }
 
 	// Lists each visible group as a caption row (click toggles Expanded) followed by its links when expanded.
 	public class NavBarControl : Panel, ISupportInitialize
@@ -103,7 +98,6 @@ namespace DevExpress.XtraNavBar
 		int updateCount;
 		bool dirty, pending;
 		NavBarGroup activeGroup;
-		public event EventHandler ActiveGroupChanged;
 
 		public NavBarControl()
 		{
@@ -116,9 +110,8 @@ namespace DevExpress.XtraNavBar
 		public NavGroupCollection Groups { get; } = new NavGroupCollection();
 		public NavItemCollection Items { get; } = new NavItemCollection();
 		public OptionsNavPane OptionsNavPane { get; } = new OptionsNavPane();
-		public NavBarViewKind PaintStyleKind { get; set; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
-		public NavBarGroup ActiveGroup { get => activeGroup; set { activeGroup = value; ActiveGroupChanged?.Invoke(this, EventArgs.Empty); } }
+		public NavBarGroup ActiveGroup { get => activeGroup; set => activeGroup = value; }
 
 		void ElementChanged(object sender, EventArgs e) => Refill();
 		public void BeginUpdate() => updateCount++;
@@ -160,14 +153,18 @@ namespace DevExpress.XtraNavBar
 				foreach (var link in g.ItemLinks.Where(l => l.Item.Visible))
 				{
 					var l = link;
+					var row = new Panel { Dock = DockStyle.Top, Height = 22 };
 					var item = new LinkLabel
 					{
-						Text = l.Item.Caption, Dock = DockStyle.Top, Height = 22, Padding = new Padding(16, 0, 0, 0), TextAlign = ContentAlignment.MiddleLeft,
-						Font = l.Item.Appearance.Font, Enabled = l.Item.Enabled, LinkBehavior = LinkBehavior.HoverUnderline, Tag = l, Image = l.Item.SmallImage, ImageAlign = ContentAlignment.MiddleLeft
+						Text = l.Item.Caption, Location = new Point(16, 0), Height = 22, AutoSize = false, Width = Math.Max(40, Width - 20), Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right,
+						TextAlign = ContentAlignment.MiddleLeft, Font = l.Item.Appearance.Font, Enabled = l.Item.Enabled, LinkBehavior = LinkBehavior.HoverUnderline, Tag = l
 					};
 					item.LinkColor = l.Item.Appearance.ForeColor.IsEmpty ? SystemColors.ControlText : l.Item.Appearance.ForeColor;
 					item.LinkClicked += (s, e) => { ActiveGroup = g; l.Item.RaiseLinkClicked(l); };
-					rows.Add(item);
+					item.Click += (s, e) => OnClick(e);
+					item.MouseClick += (s, e) => OnMouseClick(e);
+					row.Controls.Add(item);
+					rows.Add(row);
 				}
 			}
 			rows.Reverse();

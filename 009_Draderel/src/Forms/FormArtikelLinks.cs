@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+using Draderel.Common.Settings;
+using Draderel.Forms.Templates;
+
+namespace Draderel.Forms
+{
+	// Article links (matching proposals of the marketplace): how they come into the Wawi.
+	public class FormArtikelLinks : FormPopupTemplate
+	{
+		public FormArtikelLinks(ShopSettings settings)
+		{
+			Text = "Artikel-Links";
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			AutoSize = true;
+			AutoSizeMode = AutoSizeMode.GrowAndShrink;
+			var layout = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(16), Dock = DockStyle.Fill };
+			layout.Controls.Add(new Label { AutoSize = true, Text = "Der Marktplatz schlägt zu Artikeln passende Marktplatz-Produkte vor (Matching).\r\nDiese Vorschläge werden beim Artikelabgleich als Artikel-Links in die JTL-Wawi übernommen." });
+			var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK };
+			layout.Controls.Add(btnOk);
+			Controls.Add(layout);
+			AcceptButton = btnOk;
+		}
+	}
+}

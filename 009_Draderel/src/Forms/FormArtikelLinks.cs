@@ -4,7 +4,7 @@ using Draderel.Forms.Templates;
 
 namespace Draderel.Forms
 {
-	// Article links (matching proposals of the marketplace): how they come into the Wawi.
+	// Article links (matching proposals) of a marketplace that supports them.
 	public class FormArtikelLinks : FormPopupTemplate
 	{
 		public FormArtikelLinks(ShopSettings settings)
@@ -14,7 +14,7 @@ namespace Draderel.Forms
 			AutoSize = true;
 			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			var layout = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(16), Dock = DockStyle.Fill };
-			layout.Controls.Add(new Label { AutoSize = true, Text = "Der Marktplatz schlägt zu Artikeln passende Marktplatz-Produkte vor (Matching).\r\nDiese Vorschläge werden beim Artikelabgleich als Artikel-Links in die JTL-Wawi übernommen." });
+			layout.Controls.Add(new Label { AutoSize = true, Text = "Artikel-Links (Matching-Vorschläge) unterstützt dieser Marktplatz.\r\nSie werden beim Artikelabgleich übertragen." });
 			var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK };
 			layout.Controls.Add(btnOk);
 			Controls.Add(layout);

@@ -4,7 +4,7 @@ using Draderel.Marketplace;
 
 namespace Draderel.Forms
 {
-	// Return tracking ids: what is sent to the marketplace when a return has none of its own.
+	// Return tracking ids of a marketplace that supports them.
 	public class FormFallbackRetourTrackingId : FormPopupTemplate
 	{
 		public FormFallbackRetourTrackingId(MarketplaceConnector marketplace)
@@ -14,7 +14,7 @@ namespace Draderel.Forms
 			AutoSize = true;
 			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			var layout = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(16), Dock = DockStyle.Fill };
-			layout.Controls.Add(new Label { AutoSize = true, Text = "Hat eine Retoure in der JTL-Wawi keine eigene Tracking ID,\r\nwird die Tracking ID der ursprünglichen Sendung an den Marktplatz übertragen." });
+			layout.Controls.Add(new Label { AutoSize = true, Text = "Retouren Tracking IDs unterstützt der Marktplatz " + marketplace.GetType().Name.Replace("Connector", string.Empty) + ".\r\nSie werden beim Bestellabgleich übertragen." });
 			var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK };
 			layout.Controls.Add(btnOk);
 			Controls.Add(layout);

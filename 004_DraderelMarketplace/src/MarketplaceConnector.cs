@@ -12,6 +12,7 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Licence;
 using Draderel.Marketplace.Enums;
+using Kategorie = Draderel.Common.Interface.Kategorie;
 using OttoCondition = Draderel.Marketplace.OttoMarket.Model.Returns.v2.Condition;
 
 namespace Draderel.Marketplace
@@ -53,7 +54,10 @@ namespace Draderel.Marketplace
 		public virtual OrderBestätigung OrderBestätigungsMethode => OrderBestätigung.Immer;
 		public virtual List<Bestellung> Bestellungen => new List<Bestellung>();
 		public virtual Land SteuerRelevantesLand => Land.DE;
-		public virtual List<Sprache> AllowedLanguages => SupportedLanguages;
+		/// <summary>
+		/// The supported languages less those the shop settings disallow.
+		/// </summary>
+		public virtual List<Sprache> AllowedLanguages => zb?.DisallowedLanguages == null ? SupportedLanguages : SupportedLanguages.Where(s => !zb.DisallowedLanguages.Contains(s)).ToList();
 		public virtual int SuppressMinutes => Shop?.SuppressMinutes ?? 60;
 		public virtual int MaxArticleOnMarketplace => int.MaxValue;
 		public int UploadedArticleCount { get; protected set; }

@@ -1,11 +1,11 @@
 -- Removes the add-on's views, procedures and functions from the Wawi database, so the scripts
 -- create them anew in their current form. The change cache table keeps its rows.
-IF OBJECT_ID('draderel_vExistingArtikel', 'V') IS NOT NULL DROP VIEW draderel_vExistingArtikel;
-IF OBJECT_ID('draderel_vExistingShopArtikel', 'V') IS NOT NULL DROP VIEW draderel_vExistingShopArtikel;
-IF OBJECT_ID('draderel_vUnicornLagerbestandEx', 'V') IS NOT NULL DROP VIEW draderel_vUnicornLagerbestandEx;
-IF OBJECT_ID('draderel_vUnicornArtikelShop', 'V') IS NOT NULL DROP VIEW draderel_vUnicornArtikelShop;
-IF OBJECT_ID('draderel_vUnicornShop', 'V') IS NOT NULL DROP VIEW draderel_vUnicornShop;
-IF OBJECT_ID('draderel_spAddChangedWithRetry', 'P') IS NOT NULL DROP PROCEDURE draderel_spAddChangedWithRetry;
-IF OBJECT_ID('draderel_spFinishMultiWithRetry', 'P') IS NOT NULL DROP PROCEDURE draderel_spFinishMultiWithRetry;
-IF OBJECT_ID('draderel_spFinishMultiKatWithRetry', 'P') IS NOT NULL DROP PROCEDURE draderel_spFinishMultiKatWithRetry;
-IF OBJECT_ID('draderel_fSplitIds') IS NOT NULL DROP FUNCTION draderel_fSplitIds;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vExistingArtikel') DROP VIEW draderel_vExistingArtikel;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vExistingShopArtikel') DROP VIEW draderel_vExistingShopArtikel;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vUnicornLagerbestandEx') DROP VIEW draderel_vUnicornLagerbestandEx;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vUnicornArtikelShop') DROP VIEW draderel_vUnicornArtikelShop;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vUnicornShop') DROP VIEW draderel_vUnicornShop;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_spAddChangedWithRetry') DROP PROCEDURE draderel_spAddChangedWithRetry;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_spFinishMultiWithRetry') DROP PROCEDURE draderel_spFinishMultiWithRetry;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_spFinishMultiKatWithRetry') DROP PROCEDURE draderel_spFinishMultiKatWithRetry;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_fSplitIds') DROP FUNCTION draderel_fSplitIds;

@@ -22,7 +22,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Environment;
 using Draderel.Forms;
 using Draderel.Wawi.JTL.Table;
 using Draderel.Marketplace;

@@ -13,19 +13,14 @@ using DevExpress.XtraGauges.Core.Presets;
 using DevExpress.XtraGauges.Win.Gauges.Circular;
 using DevExpress.XtraGauges.Win.Gauges.Digital;
 using DevExpress.XtraSplashScreen;
-using Draderel.Catalog.Brands;
-using Draderel.Checkout.Mollie;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Shared;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
 using Draderel.Data;
 using Draderel.Forms;
-using Draderel.Gauge;
-using Draderel.Interface;
 using Draderel.Marketplace;
 using Draderel.Utils;
-using Draderel.Watchdog;
 using Draderel.Wawi.JTL.NewTable;
 
 namespace Draderel

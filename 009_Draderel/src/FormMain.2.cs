@@ -13,7 +13,6 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraNavBar;
 using MySqlX.XDevAPI.Relational;
-using Draderel.Collections;
 using Draderel.Common;
 using Draderel.Common.API.Marketplace.Feedback;
 using Draderel.Common.Enums;
@@ -25,7 +24,6 @@ using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Marketplace;
 using Draderel.Marketplace.UI.Data;
-using Draderel.Updates;
 using Draderel.Utils;
 using Control = System.Windows.Forms.Control;
 

@@ -15,7 +15,7 @@ using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
 using Draderel.Common.Utils;
-using Draderel.Common.Utils.ExceptionUtils;
+using static Draderel.Common.Utils.ExceptionUtils;
 using Draderel.Data;
 using Draderel.Exceptions;
 using Draderel.Forms;

@@ -4,10 +4,8 @@ using Draderel.Common.Exceptions;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Data;
-using Draderel.Logistican;
 using Draderel.Marketplace;
 using Draderel.Marketplace.Dummy;
-using Draderel.Shared;
 
 namespace Draderel
 {

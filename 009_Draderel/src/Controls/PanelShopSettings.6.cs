@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Draderel.Engines.Shop;
 using Draderel.Forms;
 
 namespace Draderel.Controls

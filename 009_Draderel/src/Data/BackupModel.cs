@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Draderel.BackupManager;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 

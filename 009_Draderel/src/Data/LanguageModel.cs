@@ -1,7 +1,6 @@
 using System.Globalization;
 using System.Resources;
 using System.Threading;
-using Draderel.Check;
 using Draderel.Common.Logging;
 
 namespace Draderel.Data

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using Draderel.Check;
 using Draderel.Common;
 using Draderel.Common.Attributes;
 using Draderel.Common.Badge;

@@ -17,8 +17,6 @@ using Draderel.Common.Settings;
 using Draderel.Common.Settings.Shops;
 using Draderel.Common.Utils;
 using Draderel.Controls;
-using Draderel.Core.Db.Unicorn;
-using Draderel.Core.Utils;
 using Draderel.Data;
 using Draderel.Licence;
 using Draderel.Marketplace;

@@ -8,6 +8,7 @@ using Draderel.Forms.Templates;
 using Draderel.Marketplace;
 using Draderel.Marketplace.Etsy;
 using Draderel.Marketplace.Etsy.Models;
+using Shop = Draderel.Data.Shop;
 
 namespace Draderel.Forms
 {

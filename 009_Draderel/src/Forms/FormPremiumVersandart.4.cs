@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Draderel.Data;
 using Draderel.Forms.Templates;
-using Draderel.Source;
 using Draderel.Utils;
 using wawi = Wawi.Enumerations;
 

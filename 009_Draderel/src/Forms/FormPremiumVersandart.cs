@@ -6,8 +6,6 @@ using Draderel.Common.Utils;
 using Draderel.Controls;
 using Draderel.Data;
 using Draderel.Forms.Templates;
-using Draderel.Utility.PremiumShip.Processing;
-using Draderel.Utility.PremiumShip.Serialization;
 
 namespace Draderel.Forms
 {

@@ -5,7 +5,6 @@ namespace Draderel.Forms
     using System.ComponentModel;
     using System.IO;
     using System.Windows.Forms;
-    using Draderel.BackupManager;
     using Draderel.Common.Logging;
     using Draderel.Data;
     using Draderel.Forms.Templates;

@@ -8,13 +8,11 @@ namespace Draderel.Controls.MarketAccess
     using Draderel.Marketplace;
     using Draderel.Utils;
     using System.ComponentModel;
-    using Draderel.Shared;
     using Draderel.Common.Settings.Access;
     using Draderel.Data;
     using Draderel.Marketplace.Connectors.ManoMano;
     using DevExpress.XtraSplashScreen;
     using Draderel.Common.Interface;
-    using Draderel.Updater;
     using Draderel.Common.Utils;
     using Draderel.Forms;
 

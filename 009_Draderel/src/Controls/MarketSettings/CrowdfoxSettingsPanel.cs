@@ -7,8 +7,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Shops;
 using Draderel.Forms;
-using Draderel.Helper;
-using Draderel.Localize;
 using Draderel.Marketplace;
 using Draderel.Wawi.JTL.NewTable;
 

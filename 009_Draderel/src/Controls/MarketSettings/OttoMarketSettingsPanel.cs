@@ -13,7 +13,6 @@ using Draderel.Common.Settings.Shops;
 using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;
-using Draderel.Localize;
 using Draderel.Marketplace;
 using Draderel.Marketplace.OttoMarket.Model.Returns.v2;
 using Draderel.Wawi.JTL.NewTable;

@@ -13,7 +13,6 @@ using Draderel.Common.Settings.Shops;
 using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;
-using Draderel.Logistican;
 using Draderel.Utils;
 
 namespace Draderel.Controls.MarketSettings

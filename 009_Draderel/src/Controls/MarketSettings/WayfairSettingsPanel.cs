@@ -12,7 +12,6 @@ using Draderel.Common.Settings.Shops;
 using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;
-using Draderel.Localize;
 using Draderel.Marketplace;
 using Draderel.Wawi.JTL.NewTable;
 

@@ -21,7 +21,6 @@ using Draderel.Controls;
 using Draderel.Data;
 using Draderel.Forms.Templates;
 using Draderel.Licence;
-using Draderel.Presentation;
 using Draderel.Properties;
 using static Draderel.Common.Prozess.Categorizer;
 

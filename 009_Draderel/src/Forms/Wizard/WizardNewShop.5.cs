@@ -12,7 +12,6 @@ using Draderel.Controls.MarketAccess;
 using Draderel.Data;
 using Draderel.Forms.Templates;
 using Draderel.Marketplace;
-using Draderel.StartupAssistant;
 using Draderel.Utils;
 using Draderel.Common.Database;
 using Draderel.Common.Enums;

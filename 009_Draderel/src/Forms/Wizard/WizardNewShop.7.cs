@@ -4,22 +4,9 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraWizard;
 using System;
 using System.Windows.Forms;
-using Draderel.Api;
-using Draderel.Api.Amazon;
-using Draderel.Api.AmazonFees;
-using Draderel.BusinessLogic.Classes;
 using Draderel.Common.Interface;
 using Draderel.Data;
 using Draderel.Forms.Templates;
-using Draderel.Repository;
-using Draderel.Repository.General;
-using Draderel.Repository.Market;
-using Draderel.Repository.Shop;
-using Draderel.Shared.AmazonExceptions;
-using Draderel.Shared.BusinessLogic;
-using Draderel.Shared.Forms;
-using Draderel.Translations;
-using Draderel.Utilities;
 
 namespace Draderel.Forms.Wizard
 {

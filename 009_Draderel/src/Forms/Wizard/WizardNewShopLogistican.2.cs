@@ -24,7 +24,6 @@ using Draderel.Common.Wawi;
 using Draderel.Controls;
 using Draderel.Data;
 using Draderel.Forms.Templates;
-using Draderel.Logistican;
 using Draderel.Properties;
 
 

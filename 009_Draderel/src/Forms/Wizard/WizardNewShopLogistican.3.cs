@@ -27,7 +27,6 @@ using Draderel.Common.Settings.Shops;
 using Draderel.Common.Settings.Wawi;
 using Draderel.Data;
 using Draderel.Forms.Templates;
-using Draderel.Logistican;
 using Draderel.Marketplace;
 using Draderel.Scheduler;
 using Draderel.Utils;

@@ -1,0 +1,9 @@
+namespace Draderel.Fernwartung.DataType
+{
+	internal enum TokenType
+	{
+		None,
+		Access,
+		Refresh
+	}
+}

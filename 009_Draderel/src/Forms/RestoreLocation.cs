@@ -1,0 +1,10 @@
+namespace Draderel.Forms
+{
+	// Where the backup to restore comes from.
+	public enum RestoreLocation
+	{
+		Unbekannt,
+		Local,
+		FTP
+	}
+}

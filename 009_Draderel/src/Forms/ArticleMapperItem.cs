@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Draderel.Common;
+using Draderel.Common.Interface;
 
 namespace Draderel.Forms
 {

@@ -12,7 +12,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraNavBar;
-using MySqlX.XDevAPI.Relational;
 using Draderel.Common;
 using Draderel.Common.API.Marketplace.Feedback;
 using Draderel.Common.Enums;

@@ -44,7 +44,6 @@ using Draderel.Marketplace;
 using Draderel.Properties;
 using Draderel.Utils;
 using Draderel.Wawi;
-using WawiAddon2.WawiAddon;
 
 namespace Draderel {
     public partial class FormMain : RibbonForm {

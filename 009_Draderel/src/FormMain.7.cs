@@ -29,7 +29,6 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraSplashScreen;
-using MySql.Data.MySqlClient;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;

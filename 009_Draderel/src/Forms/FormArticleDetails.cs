@@ -33,7 +33,6 @@ namespace Draderel.Forms
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.DXErrorProvider;
     using DevExpress.XtraSplashScreen;
-    using Core.Db.Wawi;
     using Templates;
 
     public partial class FormArticleDetails : FormPopupTemplate

@@ -22,7 +22,6 @@ using Constants = Draderel.Common.Interface.Constants;
 
 namespace Draderel.Forms
 {
-    using HelperClasses;
     using WawiObject = Common.Interface.WawiObject;
 
     public partial class FormArticleMapper : Templates.FormPopupTemplate

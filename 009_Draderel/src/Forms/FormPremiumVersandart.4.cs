@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Draderel.Data;
 using Draderel.Forms.Templates;
 using Draderel.Utils;
-using wawi = Wawi.Enumerations;
 
 namespace Draderel.Forms {
 	public partial class FormPremiumVersandart : FormPopupTemplate {

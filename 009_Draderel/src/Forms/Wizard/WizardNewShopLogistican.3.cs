@@ -14,7 +14,6 @@ using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraRichEdit.Model;
 using DevExpress.XtraTab;
 using DevExpress.XtraWizard;
-using MySqlX.XDevAPI.Relational;
 using Draderel.Common;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Exchange;

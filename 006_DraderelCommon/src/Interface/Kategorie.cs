@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Draderel.Common.Exceptions;
 using Draderel.Utils;
 
 namespace Draderel.Common.Interface
@@ -57,6 +58,7 @@ namespace Draderel.Common.Interface
 		public string Hash { get; set; }
 		public long Sort { get; set; }
 		public int SubCategoryCount { get; set; }
+		public int KategoriePosition { get; set; }
 		public string MappingShopkategorieName { get; set; }
 		public string PortalkategorieName { get; set; }
 		public string ParentPortalcategory { get; set; }
@@ -144,7 +146,33 @@ namespace Draderel.Common.Interface
 			}
 		}
 
+		/// <summary>
+		/// Checks the fields the marketplace requires; every failed check becomes the inactive reason.
+		/// </summary>
+		public List<ItemError> Assert(List<KategorieFields> fields)
+		{
+			var errors = new List<ItemError>();
+			foreach (var field in fields)
+			{
+				if (field == KategorieFields.Name)
+					errors.Assert(ItemError.Kategorien.CategoryHasNoName, Name);
+			}
+			foreach (var error in errors)
+				InaktivGrund = error.Message;
+			return errors;
+		}
+
 		public static List<Kategorie> OrderByDepthDesc(List<Kategorie> kategorien) => kategorien.OrderByDescending(k => k.Depth).ToList();
+
+		/// <summary>
+		/// Calls the action for this category and then for every subcategory, depth first.
+		/// </summary>
+		public void Visit(Action<Kategorie> action)
+		{
+			action(this);
+			foreach (var sub in SubCategories)
+				sub.Visit(action);
+		}
 
 		public override string ToString() => $"Kategorie({WawiId}, {Name})";
 	}

@@ -5,6 +5,7 @@ using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
+using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
@@ -88,7 +89,7 @@ namespace Draderel.Wawi.JTL.Table
             artikel.Beschreibung = Beschreibung;
             artikel.KurzBeschreibung = KurzBeschreibung;
             artikel.Ean = Barcode;
-            artikel.Lagerbestand = Lagerbestand;
+            artikel.LagerbestandWawi = Lagerbestand;
             artikel.MwSt = Steuer(wawi, Steuerklasse);
             Hersteller hersteller = wawi.Select<THersteller>().Where(THersteller.Columns.ID, Hersteller).ExecuteFirst()?.Convert();
             if (hersteller != null)

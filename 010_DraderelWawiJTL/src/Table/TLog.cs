@@ -5,6 +5,7 @@ using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
+using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
@@ -81,6 +82,6 @@ namespace Draderel.Wawi.JTL.Table
             => Write(wawi, shop, TypKunde, kunde?.WawiId ?? 0, $"Kunde {kunde?.Kundennummer} geändert {annotation}".Trim());
 
         public static void ArticleChanged(DatabaseConnector wawi, UShop shop, Artikel artikel, string annotation)
-            => Write(wawi, shop, TypArtikel, artikel?.WawiId ?? 0, $"Artikel {artikel?.ArtNr} (kArtikel = {artikel?.WawiId}) geändert {annotation}".Trim());
+            => Write(wawi, shop, TypArtikel, artikel?.WawiId ?? 0, $"Artikel {artikel?.ArtikelNummer} (kArtikel = {artikel?.WawiId}) geändert {annotation}".Trim());
     }
 }

@@ -22,8 +22,6 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
-using Draderel.Common.Maintenance;
-using Draderel.Common.Scheduler;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Data;

@@ -14,7 +14,6 @@ using DevExpress.XtraGauges.Win.Gauges.Circular;
 using DevExpress.XtraGauges.Win.Gauges.Digital;
 using DevExpress.XtraSplashScreen;
 using Draderel.Common.Database;
-using Draderel.Common.Database.Shared;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
 using Draderel.Data;

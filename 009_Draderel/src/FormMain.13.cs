@@ -11,21 +11,14 @@ using RestSharp;
 using Draderel.Addon;
 using Draderel.Common;
 using Draderel.Common.Database;
-using Draderel.Common.Database.UnicornDatabase;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
-using Draderel.Common.Internetwork;
-using Draderel.Common.Interval;
 using Draderel.Common.Logging;
-using Draderel.Common.Workflow;
 using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Marketplace;
-using BackupRepository = Draderel.Common.Backup.BackupRepository;
 using DialogResult = System.Windows.Forms.DialogResult;
-using IUnicornDatabase = Draderel.Common.Database.UnicornDatabase.IUnicornDatabase;
-using UMarketplace = Draderel.Common.Database.Unicorn.UMarketplace;
 
 namespace Draderel
 {

@@ -16,10 +16,8 @@ namespace Draderel
     using Draderel.Common;
     using Draderel.Common.Database;
     using Draderel.Common.Database.Unicorn;
-    using Draderel.Common.Database.Wawi;
     using Draderel.Common.Interface;
     using Draderel.Common.Logging;
-    using Draderel.Common.Wawi.Multishop;
     using Draderel.Data;
     using Draderel.Forms;
     using Draderel.Utils;

@@ -14,7 +14,6 @@ using Draderel.Common.Database.Licence;
 using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
-using Draderel.Common.Marketplace;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Data;

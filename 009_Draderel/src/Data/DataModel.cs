@@ -9,8 +9,6 @@ using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Exchange;
-using Draderel.Common.Exchange.Editor;
-using Draderel.Common.Http.Webserver;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;

@@ -1,9 +1,7 @@
 using System.Dynamic;
-using Draderel.Common.Badge;
 using Draderel.Common.Database.Licence;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Enums;
-using Draderel.Common.Extensions;
 using Draderel.Licence;
 
 

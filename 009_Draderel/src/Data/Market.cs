@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Draderel.Common.Interface;
-using Draderel.Common.Extensions;
-using Draderel.Common.UI;
 
 namespace Draderel.Data
 {

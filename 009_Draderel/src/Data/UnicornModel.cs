@@ -17,7 +17,7 @@ namespace Draderel.Data
     /// Reads return the result of Execute. All writes except Save(UShop) go through BeginExecute
     /// and return nothing.
     /// </summary>
-    public class UnicornModel : Draderel.Common.Database.Model
+    public class UnicornModel : Model
     {
         public UnicornModel()
             : base(new UnicornLogin())

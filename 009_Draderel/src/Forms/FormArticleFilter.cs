@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Draderel.Common.DTO.Shop;
 using Draderel.Common.Enums;
 using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
@@ -18,7 +17,6 @@ using NewTable = Draderel.Wawi.JTL.NewTable;
 using OldTable = Draderel.Wawi.JTL.Table;
 
 using Convert = System.Convert;
-using Message = Draderel.Common.Exchange.Message;
 
 namespace Draderel.Forms
 {

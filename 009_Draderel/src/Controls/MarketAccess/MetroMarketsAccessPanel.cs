@@ -5,7 +5,6 @@ using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
-using Draderel.Common.Settings.Biller;
 using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;

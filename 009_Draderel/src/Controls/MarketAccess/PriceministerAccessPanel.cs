@@ -4,7 +4,6 @@ namespace Draderel.Controls.MarketAccess
     using System.Drawing;
     using System.Windows.Forms;
     using Draderel.Common.Logging;
-    using Draderel.Common.Settings.ShopActions.Addon;
     using Draderel.Marketplace;
     using Draderel.Utils;
     using System.ComponentModel;

@@ -5,7 +5,6 @@ using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
-using Draderel.Common.Database.Interfaces;
 using Draderel.Data;
 using Draderel.Common.Utils;
 using Draderel.Licence;

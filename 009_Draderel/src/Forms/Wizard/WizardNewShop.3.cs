@@ -7,22 +7,15 @@ using DevExpress.Utils;
 using DevExpress.XtraBars;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;
-using Draderel.Common.Database.Selections;
-using Draderel.Common.Database.Draderel;
-using Draderel.Common.DataModel;
-using Draderel.Common.DataModel.Markets;
 using Draderel.Common.Enums;
-using Draderel.Common.Instances;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
-using Draderel.Common.Prozess;
 using Draderel.Common.Utils;
 using Draderel.Controls;
 using Draderel.Data;
 using Draderel.Forms.Templates;
 using Draderel.Licence;
 using Draderel.Properties;
-using static Draderel.Common.Prozess.Categorizer;
 
 namespace Draderel.Forms.Wizard
 {

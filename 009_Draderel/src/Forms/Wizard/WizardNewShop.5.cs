@@ -17,7 +17,6 @@ using Draderel.Common.Database;
 using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
-using Draderel.Common.Marketplace.Base;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
 using Draderel.Licence;

@@ -11,7 +11,6 @@ using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
-using Draderel.Common.Version;
 using Draderel.Data;
 using Draderel.Forms.Templates;
 using Draderel.Marketplace;

@@ -1,6 +1,5 @@
 using Draderel.Common.Database;
 using Draderel.Common.Interface;
-using Draderel.Common.Database.Interfaces;
 using Draderel.Data;
 using DevExpress.Utils;
 using Draderel.Forms.Templates;

@@ -17,7 +17,6 @@ using Draderel.Common.Logging;
 using Draderel.Common.Properties;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
-using Draderel.Common.ShopTemplates;
 using Draderel.Common.Utils;
 using Draderel.Controls;
 using Draderel.Data;

@@ -14,6 +14,7 @@ using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Marketplace;
 using Draderel.Marketplace.OttoMarket.Model.Returns.v2;
+using Condition = Draderel.Marketplace.OttoMarket.Model.Returns.v2.Condition;
 using Draderel.Wawi.JTL.NewTable;
 
 namespace Draderel.Controls.MarketSettings

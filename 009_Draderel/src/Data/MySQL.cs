@@ -6,7 +6,7 @@ using MySql.Data.MySqlClient;
 
 namespace Draderel.Data
 {
-	// The portal-category database (MySQL): one row per marketplace category with its level in the tree and its parent.
+	// The portal-category database (MySQL): one row per marketplace category with its level in the tree, its parent and its full path.
 	public class MySQL
 	{
 		public readonly MySqlConnection connection;
@@ -41,6 +41,26 @@ namespace Draderel.Data
 					while (reader.Read())
 					{
 						result.Add(new Category { ID = Convert.ToString(reader["id"]), Name = Convert.ToString(reader["name"]) });
+					}
+				}
+			}
+			return result;
+		}
+
+		// Categories of a marketplace whose path contains the search text: id -> full path.
+		public Dictionary<string, string> GetPortal(string marketplace, string search)
+		{
+			var result = new Dictionary<string, string>();
+			using (var command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT id, path FROM categories WHERE marketplace = @marketplace AND path LIKE @search";
+				command.Parameters.AddWithValue("@marketplace", marketplace);
+				command.Parameters.AddWithValue("@search", "%" + search + "%");
+				using (var reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						result[Convert.ToString(reader["id"])] = Convert.ToString(reader["path"]);
 					}
 				}
 			}

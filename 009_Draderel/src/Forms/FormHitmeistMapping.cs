@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms.Templates;
+using Draderel.Utils;
 
 namespace Draderel.Forms
 {

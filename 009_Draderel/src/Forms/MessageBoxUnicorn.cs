@@ -8,7 +8,7 @@ namespace Draderel.Forms
 	public class MessageBoxUnicorn : FormPopupTemplate
 	{
 		protected readonly Label lblText = new Label { AutoSize = true, MaximumSize = new Size(700, 0), Padding = new Padding(12) };
-		protected readonly FlowLayoutPanel pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Padding = new Padding(6) };
+		protected internal readonly FlowLayoutPanel pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Padding = new Padding(6) };
 		protected readonly TableLayoutPanel pnlBody = new TableLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, ColumnCount = 1 };
 
 		public MessageBoxUnicorn(string caption, string text)
@@ -27,7 +27,7 @@ namespace Draderel.Forms
 			Controls.Add(pnlButtons);
 		}
 
-		protected Button AddButton(string text, DialogResult result)
+		protected internal Button AddButton(string text, DialogResult result)
 		{
 			var button = new Button { Text = text, DialogResult = result, AutoSize = true, MinimumSize = new Size(90, 26) };
 			pnlButtons.Controls.Add(button);
@@ -197,7 +197,7 @@ namespace Draderel.Forms
 		}
 	}
 
-	public class MessageBoxUnicornAutocloseWithButtons : MessageBoxUnicornAutoclose
+	public static class MessageBoxUnicornAutocloseWithButtons
 	{
 		public static DialogResult Show(int seconds, bool forceModal, string btnOK, string btnCancel, string msg)
 		{

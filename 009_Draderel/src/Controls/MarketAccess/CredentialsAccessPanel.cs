@@ -9,7 +9,7 @@ using Draderel.Data;
 namespace Draderel.Controls.MarketAccess
 {
 	// Access panel built in code: one text box per access value; SaveSettings writes the boxes into the shop's access.
-	public abstract class CredentialsAccessPanel<TAccess> : MarketSpecificAccessPanel where TAccess : Common.Settings.Access.MarketAccess
+	public abstract class CredentialsAccessPanel<TAccess> : MarketSpecificAccessPanel where TAccess : Common.Settings.Access.MarketAccess, new()
 	{
 		private readonly TableLayoutPanel layout = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Dock = DockStyle.Top, Padding = new Padding(10) };
 		private readonly List<(TextBox box, Func<TAccess, string> get, Action<TAccess, string> set)> fields = new List<(TextBox, Func<TAccess, string>, Action<TAccess, string>)>();

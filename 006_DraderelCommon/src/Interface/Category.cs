@@ -14,6 +14,12 @@ namespace Draderel.Common.Interface {
         {
         }
 
+        public Category(string id, string name)
+        {
+            ID = id;
+            Name = name;
+        }
+
         /// <summary>
         /// Deep-copies the whole subcategory chain, so changes to the copy leave the source
         /// untouched.

@@ -37,6 +37,7 @@ namespace Draderel.Common.Logging
 		/// </summary>
 		public string LogFile
 		{
+			get => logfile;
 			set
 			{
 				lock (locker)

@@ -149,6 +149,14 @@ namespace Draderel.Common.Settings
             GetSettings().Remove(key);
         }
 
+        /// <summary>
+        /// The stored text of a key in the given group, or null when it is not set.
+        /// </summary>
+        public string GetValue(string groupName, string key)
+        {
+            return data.TryGetValue(groupName, out var values) && values != null && values.TryGetValue(key, out var text) ? text : null;
+        }
+
         public void SetSetting(string key, object value, bool encrypt = false)
         {
             string text = value == null ? null

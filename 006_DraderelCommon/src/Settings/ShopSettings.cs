@@ -97,6 +97,234 @@ namespace Draderel.Common.Settings
 
         public bool IsAllowed() => isUserInterface.Value;
 
+        public bool AlwaysSetAsCompleteVersendet
+        {
+            get { return GetBoolSetting("AlwaysSetAsCompleteVersendet"); }
+            set { SetSetting("AlwaysSetAsCompleteVersendet", value); }
+        }
+
+        public bool AppendEmulatedVakoNames
+        {
+            get { return GetBoolSetting("AppendEmulatedVakoNames"); }
+            set { SetSetting("AppendEmulatedVakoNames", value); }
+        }
+
+        public bool AutoStornoOnStockout
+        {
+            get { return GetBoolSetting("AutoStornoOnStockout"); }
+            set { SetSetting("AutoStornoOnStockout", value); }
+        }
+
+        public bool ConsiderStockPolicy
+        {
+            get { return GetBoolSetting("ConsiderStockPolicy"); }
+            set { SetSetting("ConsiderStockPolicy", value); }
+        }
+
+        public bool CredentialFailureShopWasActiveBefore
+        {
+            get { return GetBoolSetting("CredentialFailureShopWasActiveBefore"); }
+            set { SetSetting("CredentialFailureShopWasActiveBefore", value); }
+        }
+
+        public bool DontSendStorno
+        {
+            get { return GetBoolSetting("DontSendStorno"); }
+            set { SetSetting("DontSendStorno", value); }
+        }
+
+        public bool EnableRequestHash
+        {
+            get { return GetBoolSetting("EnableRequestHash", true); }
+            set { SetSetting("EnableRequestHash", value); }
+        }
+
+        public string ExternalMarketplaceOrderIdSuffix
+        {
+            get { return GetSetting("ExternalMarketplaceOrderIdSuffix"); }
+            set { SetSetting("ExternalMarketplaceOrderIdSuffix", value); }
+        }
+
+        public string FileWatcherPatch
+        {
+            get { return GetSetting("FileWatcherPatch"); }
+            set { SetSetting("FileWatcherPatch", value); }
+        }
+
+        public bool InvoiceUpload
+        {
+            get { return GetBoolSetting("InvoiceUpload"); }
+            set { SetSetting("InvoiceUpload", value); }
+        }
+
+        public bool LoadCrossSellings
+        {
+            get { return GetBoolSetting("LoadCrossSellings"); }
+            set { SetSetting("LoadCrossSellings", value); }
+        }
+
+        public long MaximumStock
+        {
+            get { return GetIntSetting("MaximumStock"); }
+            set { SetSetting("MaximumStock", value); }
+        }
+
+        public bool NurElternBilder
+        {
+            get { return GetBoolSetting("NurElternBilder"); }
+            set { SetSetting("NurElternBilder", value); }
+        }
+
+        public bool OnlySetCompleteVersendetOrders
+        {
+            get { return GetBoolSetting("OnlySetCompleteVersendetOrders"); }
+            set { SetSetting("OnlySetCompleteVersendetOrders", value); }
+        }
+
+        public bool PushErrorToWawi
+        {
+            get { return GetBoolSetting("PushErrorToWawi"); }
+            set { SetSetting("PushErrorToWawi", value); }
+        }
+
+        public bool RechnungInWawiErzeugen
+        {
+            get { return GetBoolSetting("RechnungInWawiErzeugen"); }
+            set { SetSetting("RechnungInWawiErzeugen", value); }
+        }
+
+        public string RechnungsDateiLokalPathToStore
+        {
+            get { return GetSetting("RechnungsDateiLokalPathToStore"); }
+            set { SetSetting("RechnungsDateiLokalPathToStore", value); }
+        }
+
+        public bool RechnungsFileHerunterladen
+        {
+            get { return GetBoolSetting("RechnungsFileHerunterladen"); }
+            set { SetSetting("RechnungsFileHerunterladen", value); }
+        }
+
+        public bool RefundUpload
+        {
+            get { return GetBoolSetting("RefundUpload"); }
+            set { SetSetting("RefundUpload", value); }
+        }
+
+        public bool RemoveShopFromFather
+        {
+            get { return GetBoolSetting("RemoveShopFromFather"); }
+            set { SetSetting("RemoveShopFromFather", value); }
+        }
+
+        public bool RetourenAnMPUebertragen
+        {
+            get { return GetBoolSetting("RetourenAnMPUebertragen"); }
+            set { SetSetting("RetourenAnMPUebertragen", value); }
+        }
+
+        public long ShopActivationLimit
+        {
+            get { return GetIntSetting("ShopActivationLimit", 100); }
+            set { SetSetting("ShopActivationLimit", value); }
+        }
+
+        public long ShopDeactivationLimit
+        {
+            get { return GetIntSetting("ShopDeactivationLimit", 0); }
+            set { SetSetting("ShopDeactivationLimit", value); }
+        }
+
+        public bool UseKategorieSort
+        {
+            get { return GetBoolSetting("UseKategorieSort"); }
+            set { SetSetting("UseKategorieSort", value); }
+        }
+
+        public bool UsePlayground
+        {
+            get { return GetBoolSetting("UsePlayground"); }
+            set { SetSetting("UsePlayground", value); }
+        }
+
+        public bool UseShopBackgroundWorker
+        {
+            get { return GetBoolSetting("UseShopBackgroundWorker"); }
+            set { SetSetting("UseShopBackgroundWorker", value); }
+        }
+
+        public long DefaultShippingFul1
+        {
+            get { return GetIntSetting("DefaultShippingFul1"); }
+            set { SetSetting("DefaultShippingFul1", value); }
+        }
+
+        public double DefaultShippingFul1UpTo
+        {
+            get { return GetDoubleSetting("DefaultShippingFul1UpTo"); }
+            set { SetSetting("DefaultShippingFul1UpTo", value); }
+        }
+
+        public long DefaultShippingFul2
+        {
+            get { return GetIntSetting("DefaultShippingFul2"); }
+            set { SetSetting("DefaultShippingFul2", value); }
+        }
+
+        public double DefaultShippingFul2UpTo
+        {
+            get { return GetDoubleSetting("DefaultShippingFul2UpTo"); }
+            set { SetSetting("DefaultShippingFul2UpTo", value); }
+        }
+
+        public long DefaultShippingFul3
+        {
+            get { return GetIntSetting("DefaultShippingFul3"); }
+            set { SetSetting("DefaultShippingFul3", value); }
+        }
+
+        public double DefaultShippingFul3UpTo
+        {
+            get { return GetDoubleSetting("DefaultShippingFul3UpTo"); }
+            set { SetSetting("DefaultShippingFul3UpTo", value); }
+        }
+
+        public long DefaultShippingFul4
+        {
+            get { return GetIntSetting("DefaultShippingFul4"); }
+            set { SetSetting("DefaultShippingFul4", value); }
+        }
+
+        public double DefaultShippingFul4UpTo
+        {
+            get { return GetDoubleSetting("DefaultShippingFul4UpTo"); }
+            set { SetSetting("DefaultShippingFul4UpTo", value); }
+        }
+
+        public long DefaultShippingFul5
+        {
+            get { return GetIntSetting("DefaultShippingFul5"); }
+            set { SetSetting("DefaultShippingFul5", value); }
+        }
+
+        public double DefaultShippingFul5UpTo
+        {
+            get { return GetDoubleSetting("DefaultShippingFul5UpTo"); }
+            set { SetSetting("DefaultShippingFul5UpTo", value); }
+        }
+
+        public DateTime? RetourenStartdate
+        {
+            get { return GetSetting("RetourenStartdate") == null ? (DateTime?)null : GetDateTimeSettings("RetourenStartdate"); }
+            set
+            {
+                if (value.HasValue)
+                    SetSetting("RetourenStartdate", value.Value);
+                else
+                    RemoveSetting("RetourenStartdate");
+            }
+        }
+
         public static ShopSettings Load(DatabaseConnector unicorn, UShop shop) => SettingsConnector.LoadSettings(unicorn, shop);
 
         public static void Save(DatabaseConnector unicorn, UShop shop, ShopSettings settings, string user, bool forceRefresh = false)

@@ -438,7 +438,7 @@ namespace Draderel
 
         private void btnRemovePortalCategory_Click(object sender, EventArgs e)
         {
-            this.SetUserActionRecognized();
+            SetUserActionRecognized();
             if (trvCategory?.SelectedNode == null)
             {
                 MessageBoxUnicorn.Show(LanguageModel.GetText("txtChooseKategorie"));
@@ -459,7 +459,7 @@ namespace Draderel
             CurrentCategory.MultiPortalId.ValueUser = string.Empty;
             CurrentCategory.MultiPortalName.ValueUser = string.Empty;
 
-            var wf = ShowWaitForm(LanguageModel.GetText("txtArticlesWillBeFlaged"), null);
+            ShowWaitForm(LanguageModel.GetText("txtArticlesWillBeFlaged"), null);
             var settings = DataModel.UnicornModel.LoadSettings(CurrentShop.UnicornShop, CurrentCategory);
             settings.Set(CurrentCategory);
             DataModel.UnicornModel.Save(CurrentShop.UnicornShop, CurrentCategory, settings);
@@ -470,7 +470,7 @@ namespace Draderel
 
         private void btnAddPortalCategory_Click(object sender, EventArgs e)
         {
-            this.SetUserActionRecognized();
+            SetUserActionRecognized();
             if (trvCategory?.SelectedNode == null)
             {
                 MessageBoxUnicorn.Show(LanguageModel.GetText("txtChooseKategorie"));
@@ -521,7 +521,7 @@ namespace Draderel
                 differentName = CurrentCategory.MultiPortalName.ValueUser != categoryNames;
             if (different || differentName)
             {
-                var wf = ShowWaitForm(LanguageModel.GetText("txtArticlesWillBeFlaged"), null);
+                ShowWaitForm(LanguageModel.GetText("txtArticlesWillBeFlaged"), null);
                 var settings = DataModel.UnicornModel.LoadSettings(CurrentShop.UnicornShop, CurrentCategory);
                 CurrentCategory.MultiPortalId.ValueUser = portalId;
                 CurrentCategory.MultiPortalName.ValueUser = categoryNames.ToString();
@@ -576,7 +576,7 @@ namespace Draderel
 
         private void btnUnmapShopCategory_Click(object sender, EventArgs e)
         {
-            this.SetUserActionRecognized();
+            SetUserActionRecognized();
             // Without a selected tree node nothing is cleared.
             if (trvCategory == null || trvCategory.SelectedNode == null)
             {
@@ -608,7 +608,7 @@ namespace Draderel
 
         private void btnMapShopCategory_Click(object sender, EventArgs e)
         {
-            this.SetUserActionRecognized();
+            SetUserActionRecognized();
             if (trvCategory == null || trvCategory.SelectedNode == null)
             {
                 MessageBoxUnicorn.Show(LanguageModel.GetText("txtChooseKategorie"));
@@ -660,7 +660,7 @@ namespace Draderel
                                         b = false;
                                     if (b)
                                     {
-                                        var wf = ShowWaitForm(LanguageModel.GetText("txtArticlesWillBeFlaged"), null);
+                                        ShowWaitForm(LanguageModel.GetText("txtArticlesWillBeFlaged"), null);
                                         uKat.ShopKatId = shopCategoryMapping.id;
                                         SetArticleMod(CurrentCategory, unicorn, nameof(FormMain) + "." + nameof(bbiShopCategoryMapping_ItemClick));
                                         CloseWaitForm();
@@ -683,7 +683,7 @@ namespace Draderel
                                         Type = nameof(Kategorie)
                                     };
 
-                                    var wf = ShowWaitForm(LanguageModel.GetText("txtArticlesWillBeFlaged"), null);
+                                    ShowWaitForm(LanguageModel.GetText("txtArticlesWillBeFlaged"), null);
                                     SetArticleMod(CurrentCategory, unicorn, nameof(FormMain) + "." + nameof(bbiShopCategoryMapping_ItemClick));
                                     CloseWaitForm();
                                 }

@@ -417,7 +417,7 @@ namespace Draderel.Controls
         /// Disabling always unchecks, and check is ignored then. Checked is cleared before Enabled
         /// goes false.
         /// </summary>
-        private static void InitControl(CheckEdit control, bool enable, bool check, string toolTip = "")
+        private static void InitControl(CheckEdit control, bool enable, bool check = false, string toolTip = "")
         {
             if (enable)
             {

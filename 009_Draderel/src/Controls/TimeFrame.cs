@@ -26,11 +26,11 @@ namespace Draderel.Controls
 			DoubleBuffered = true;
 		}
 
-		public TimeSpan[][][] TimeFrames
+		public List<List<TimeSpan[]>> TimeFrames
 		{
 			get
 			{
-				var result = new TimeSpan[Days][][];
+				var result = new List<List<TimeSpan[]>>();
 				for (var day = 0; day < Days; day++)
 				{
 					var ranges = new List<TimeSpan[]>();
@@ -47,16 +47,16 @@ namespace Draderel.Controls
 						}
 						ranges.Add(new[] { TimeSpan.FromHours(start), TimeSpan.FromHours(hour) });
 					}
-					result[day] = ranges.ToArray();
+					result.Add(ranges);
 				}
 				return result;
 			}
 			set
 			{
 				ClearAllCells();
-				for (var day = 0; value != null && day < Math.Min(Days, value.Length); day++)
+				for (var day = 0; value != null && day < Math.Min(Days, value.Count); day++)
 				{
-					foreach (var range in value[day] ?? new TimeSpan[0][])
+					foreach (var range in value[day] ?? new List<TimeSpan[]>())
 					{
 						var to = range[1] <= range[0] ? Hours : (int)Math.Ceiling(range[1].TotalHours);
 						for (var hour = (int)range[0].TotalHours; hour < Math.Min(Hours, to); hour++)

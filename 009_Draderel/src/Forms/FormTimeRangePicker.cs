@@ -281,7 +281,7 @@ namespace Draderel.Forms
                 timeFrame.ClearAllCells();
                 string s = File.ReadAllText(sfd.FileName, Encoding.Default);
                 // An imported schedule is shown but not stored until OK passes validation.
-                timeFrame.TimeFrames = JsonConvert.DeserializeObject<TimeSpan[][][]>(s);
+                timeFrame.TimeFrames = JsonConvert.DeserializeObject<System.Collections.Generic.List<System.Collections.Generic.List<TimeSpan[]>>>(s);
                 timeFrame.Refresh();
                 Refresh();
             }

@@ -120,6 +120,16 @@ namespace Draderel.Common.Settings.Access
         public JTLAccess Clone() => CloneAs<JTLAccess>();
 
         /// <summary>
+        /// True when server, user or password is missing, so no connection can be made.
+        /// </summary>
+        public bool IsNullOrEmpty() => string.IsNullOrEmpty(Instance) || string.IsNullOrEmpty(User) || string.IsNullOrEmpty(Password);
+
+        /// <summary>
+        /// Forgets every connection value of this access.
+        /// </summary>
+        public void Clear() => GetSettings().Clear();
+
+        /// <summary>
         /// Reads the access data from the shop's stored settings rather than building a new
         /// instance.
         /// </summary>

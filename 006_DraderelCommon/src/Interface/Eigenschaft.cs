@@ -14,7 +14,7 @@ namespace Draderel.Common.Interface
 		}
 
 		/// <summary>
-		/// Copy of a property for one language (the name is then set to the translated one).
+		/// The same property for another language; the caller sets the translated name.
 		/// </summary>
 		public EigenschaftBase(EigenschaftBase eigenschaft, Sprache sprache)
 		{
@@ -68,10 +68,6 @@ namespace Draderel.Common.Interface
 	public class Eigenschaftswert : MappingObject
 	{
 		public string Wert { get; set; }
-		/// <summary>
-		/// Language of Wert (a translated value).
-		/// </summary>
-		public Sprache Sprache { get; set; }
 		public bool Aktiv { get; set; } = true;
 		public decimal Aufpreis { get; set; }
 		public string ArtNr { get; set; }

@@ -20,7 +20,6 @@ using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Marketplace;
-using Draderel.Marketplace.UI.Data;
 using Draderel.Utils;
 using Control = System.Windows.Forms.Control;
 

@@ -17,7 +17,6 @@ using Draderel.Exceptions;
 using Draderel.Forms;
 using Draderel.Scheduler.Executor;
 using Draderel.Utils;
-using Draderel.Wawi.BackupManager;
 using Draderel.Wawi.JTL.NewTable;
 
 namespace Draderel.Controls

@@ -20,7 +20,6 @@ using Draderel.Marketplace;
 using Draderel.Scheduler.Executor;
 using Draderel.Scheduler.Tasks;
 using Draderel.Wawi.JTL.NewTable;
-using Draderel.Wawi.JTL.NewTable.WawiNeu.Verkaufsstuecklisten;
 
 namespace Draderel.Forms
 {

@@ -16,7 +16,6 @@ using System.Net;
 using System.Net.Mail;
 using System.Net.Mime;
 using System.Windows.Forms;
-using Draderel.Addon.Benachrichtigungen.Carrier;
 using Draderel.Forms.Templates;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;

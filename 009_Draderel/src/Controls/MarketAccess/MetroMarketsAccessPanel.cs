@@ -9,7 +9,6 @@ using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Marketplace;
-using Draderel.Marketplace.MarketplaceObjects;
 
 namespace Draderel.Controls.MarketAccess
 {

@@ -9,7 +9,6 @@ namespace Draderel.Controls.MarketAccess
     using System.ComponentModel;
     using Draderel.Common.Settings.Access;
     using Draderel.Data;
-    using Draderel.Marketplace.Connectors.ManoMano;
     using DevExpress.XtraSplashScreen;
     using Draderel.Common.Interface;
     using Draderel.Common.Utils;

@@ -10,7 +10,6 @@ using Draderel.Controls.MarketAccess;
 using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Marketplace;
-using Draderel.Marketplace.MarketplaceObjects;
 
 namespace Draderel.Controls.MarketAccess
 {

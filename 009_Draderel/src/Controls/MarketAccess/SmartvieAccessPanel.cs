@@ -5,7 +5,6 @@ using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Marketplace;
-using Draderel.Marketplace.Smartvie;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -11,7 +11,6 @@ using Draderel.Common.Database;
 using Draderel.Common.Logging;
 using Draderel.Common.Exceptions;
 using Draderel.Common;
-using Draderel.Marketplace.Common.OrderImport;
 using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;

@@ -21,7 +21,6 @@ using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
 using Draderel.Licence;
 using DevExpress.XtraEditors.Repository;
-using Draderel.Marketplace.WayfairDottedLine;
 
 namespace Draderel.Forms.Wizard
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using Draderel.Common.Interface;
 
 namespace Draderel.Marketplace.Api.Lokal
 {
@@ -18,27 +19,6 @@ namespace Draderel.Marketplace.Api.Lokal
 		Access GetAccessFlags();
 
 		bool CheckLicence();
-	}
-
-	public enum GUIType
-	{
-		textbox,
-		checkbox,
-		dropdown
-	}
-
-	public class Var
-	{
-		public GUIType Type { get; set; }
-
-		public List<string> DropdownValues { get; set; } = new List<string>();
-	}
-
-	public class Access
-	{
-		public string LicenceKey { get; set; }
-
-		public Dictionary<string, Var> Variables { get; set; } = new Dictionary<string, Var>();
 	}
 
 	// Filled by MEF composition with the plugins an assembly exports.

@@ -12,6 +12,20 @@ namespace System
 		}
 
 		/// <summary>
+		/// An exception message, or a fixed text when the message is empty.
+		/// </summary>
+		public static string WithFallbackNoExcMsg(this string str) => str.WithFallback("No Exception Message");
+
+		public static bool EqualsAny(this string str, Collections.Generic.IEnumerable<string> values, StringComparison comparison)
+		{
+			foreach (var value in values)
+			{
+				if (string.Equals(str, value, comparison)) return true;
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// With noHtmlTagsAndBlanks, markup is stripped and every listed blank is removed first, so
 		/// text made only of tags counts as empty.
 		/// </summary>

@@ -23,6 +23,7 @@ using Draderel.Properties;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.NewTable;
 using Draderel.Wawi.JTL.Table;
+using TShop = Draderel.Wawi.JTL.NewTable.TShop;
 
 namespace Draderel
 {

@@ -19,6 +19,7 @@ using Draderel.Licence;
 using Draderel.Marketplace;
 using Draderel.Scheduler.Executor;
 using Draderel.Scheduler.Tasks;
+using Draderel.Scheduler.Tasks.Tasks;
 using Draderel.Wawi.JTL.NewTable;
 
 namespace Draderel.Forms

@@ -14,6 +14,7 @@ using Draderel.Data;
 using Draderel.Forms.Templates;
 using Draderel.Scheduler.Executor;
 using Draderel.Scheduler.Tasks;
+using Draderel.Scheduler.Tasks.Tasks;
 
 namespace Draderel.Forms
 {

@@ -14,8 +14,20 @@ using Newtonsoft.Json;
 
 namespace Draderel.Marketplace.ManoMano.Models
 {
-    internal class ManoManoArtikel
+    public class ManoManoArtikel
     {
+        /// <summary>
+        /// The carrier keys of the shipping-cost map with the names sent to ManoMano; any other key
+        /// is sent as "other".
+        /// </summary>
+        public static readonly Dictionary<string, string> AllowedCarrier = new Dictionary<string, string>
+        {
+            { "dp", "Deutsche Post" }, { "dhl", "DHL" }, { "dpd", "DPD" }, { "fedex", "FedEx" }, { "gls", "GLS" },
+            { "hermes", "Hermes" }, { "iloxx", "Iloxx" }, { "liefery", "Liefery" }, { "oep", "Österreichische Post" },
+            { "parcelone", "Parcel One" }, { "sp", "Schweizer Post" }, { "tnt", "TNT" }, { "trans", "Trans O Flex" },
+            { "ups", "UPS" }, { "other", "Transportunternehmen" }
+        };
+
         /// <summary>
         /// The header column order must match LiquidPattern placeholder for placeholder, since each
         /// pattern slot fills the header column at the same position. Both use ";" as the

@@ -155,7 +155,7 @@ namespace Draderel.Data
                 // stored values the article does not set are kept.
                 var s = ArtikelSettings.Load(unicorn, shop, artikel);
                 s.Set(artikel);
-                SettingsConnector.SaveSettings(unicorn, login, shop, artikel, s, saveArtikelChange: true);
+                SettingsConnector.SaveSettings(unicorn, login, shop, artikel, s, true);
             });
         }
 
@@ -171,7 +171,7 @@ namespace Draderel.Data
                     var login = GetLoginUser(unicorn);
                     var s = SettingsConnector.LoadSettings(unicorn, shop, artikel);
                     s.Set(artikel);
-                    SettingsConnector.SaveSettings(unicorn, login, shop, artikel, s, saveArtikelChange: true);
+                    SettingsConnector.SaveSettings(unicorn, login, shop, artikel, s, true);
                 });
             });
         }
@@ -185,7 +185,7 @@ namespace Draderel.Data
                 // writes is saved, unlike the article path.
                 var s = new KategorieSettings();
                 s.Set(kategorie);
-                SettingsConnector.SaveSettings(unicorn, login, shop, kategorie, s, saveArtikelChange: true);
+                SettingsConnector.SaveSettings(unicorn, login, shop, kategorie, s, true);
             });
         }
 
@@ -198,7 +198,7 @@ namespace Draderel.Data
                     var login = GetLoginUser(u);
                     var s = new KategorieSettings();
                     s.Set(kategorie);
-                    SettingsConnector.SaveSettings(u, login, shop, kategorie, s, saveArtikelChange: true);
+                    SettingsConnector.SaveSettings(u, login, shop, kategorie, s, true);
                 });
             });
         }
@@ -208,7 +208,7 @@ namespace Draderel.Data
             BeginExecute(unicorn =>
             {
                 var login = GetLoginUser(unicorn);
-                SettingsConnector.SaveSettings(unicorn, login, original, saveArtikelChange: true);
+                SettingsConnector.SaveSettings(unicorn, login, original, true);
             });
         }
 
@@ -217,7 +217,7 @@ namespace Draderel.Data
             BeginExecute(unicorn =>
             {
                 var login = GetLoginUser(unicorn);
-                SettingsConnector.SaveSettingsWithoutDelete(unicorn, login, original, saveArtikelChange: true);
+                SettingsConnector.SaveSettingsWithoutDelete(unicorn, login, original, true);
             });
         }
 
@@ -226,7 +226,7 @@ namespace Draderel.Data
             BeginExecute(unicorn =>
             {
                 var login = GetLoginUser(unicorn);
-                SettingsConnector.SaveSettings(unicorn, login, marketplace, original, saveArtikelChange: true);
+                SettingsConnector.SaveSettings(unicorn, login, marketplace, original, true);
             });
         }
 
@@ -235,7 +235,7 @@ namespace Draderel.Data
             BeginExecute(unicorn =>
             {
                 var login = GetLoginUser(unicorn);
-                SettingsConnector.SaveSettings(unicorn, login ?? "GUI (unknown)", shop, original, saveArtikelChange: true);
+                SettingsConnector.SaveSettings(unicorn, login ?? "GUI (unknown)", shop, original, true);
             });
         }
 
@@ -244,7 +244,7 @@ namespace Draderel.Data
             BeginExecute(unicorn =>
             {
                 var login = GetLoginUser(unicorn);
-                SettingsConnector.SaveSettings(unicorn, login, shop, artikel, original, saveArtikelChange: true);
+                SettingsConnector.SaveSettings(unicorn, login, shop, artikel, original, true);
             });
         }
 
@@ -253,7 +253,7 @@ namespace Draderel.Data
             BeginExecute(unicorn =>
             {
                 var login = GetLoginUser(unicorn);
-                SettingsConnector.SaveSettings(unicorn, login, shop, kategorie, original, saveArtikelChange: true);
+                SettingsConnector.SaveSettings(unicorn, login, shop, kategorie, original, true);
             });
         }
 

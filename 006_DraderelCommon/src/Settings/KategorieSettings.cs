@@ -32,6 +32,12 @@ namespace Draderel.Common.Settings
             set { SetSetting("PortalName", value); }
         }
 
+        public string MappingShopkategorieName
+        {
+            get { return GetSetting("MappingShopkategorieName"); }
+            set { SetSetting("MappingShopkategorieName", value); }
+        }
+
         public string RakutenLayout
         {
             get { return GetSetting("RakutenLayout"); }

@@ -601,7 +601,7 @@ namespace Draderel
 			}
 			if (this._isInitialized)
 			{
-				this.ShowWaitForm();
+				ShowWaitForm();
 			}
 			try
 			{
@@ -734,7 +734,7 @@ namespace Draderel
 			// The wait form is used only after initialization.
 			if (this._isInitialized)
 			{
-				this.CloseWaitForm();
+				CloseWaitForm();
 			}
 		}
 

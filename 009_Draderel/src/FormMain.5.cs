@@ -66,7 +66,7 @@ namespace Draderel
                     {
                         Log.ReleaseVerbose(inner);
                     }
-                    SetArticleInformation(null);
+                    SetArticleInformation(null, false);
 
                     // Format arguments: shop name as {0} and marketplace name as {1}, the same
                     // footer as the ribbon tooltips.

@@ -390,14 +390,14 @@ namespace Draderel
                 // Sorted by Position, highest first, so entry 0 is the rule the message calls the
                 // last one. An exception is logged and leaves the list null, which skips this
                 // check.
-                filterList = (CurrentShop.ArticleFilter.Where(x => (x.Type != Filter.FilterType.AdvancedFilter))
+                filterList = (CurrentShop.ArticleFilter.Where(x => (x.Type != (int)Filter.FilterType.AdvancedFilter))
                                                        .Where(x => x.IsActive)
                                                        .OrderByDescending(x => x.Position)).ToList();
 
             }, false, Log.LogLevel.ExceptionOnly);
 
 
-            if ((filterList != null) && (filterList.Count > 0) && (filterList[0].Type == Filter.FilterType.AllArticlesFilter) &&
+            if ((filterList != null) && (filterList.Count > 0) && (filterList[0].Type == (int)Filter.FilterType.AllArticlesFilter) &&
                 (filterList[0].Value == false))
             {
                 if (Forms.MessageBoxUnicornWithButtons.Show(true, "Regel ändern", "Regel belassen", "Artikelregeln",

@@ -273,7 +273,7 @@ namespace Draderel
             // order.
             var lstFilterArticlePrice = new List<FilterArtikel>();
             lstFilterArticlePrice.AddRange(shop.ArticleFilter
-                .Where(x => x.IsActive && x.Type == FilterType.Price)
+                .Where(x => x.IsActive && x.Type == (int)FilterType.Price)
                 .Select(x => (FilterArtikel)x));
 
             // With no active price filter, the MultiAktiv values of the articles are left as they

@@ -41,6 +41,16 @@ namespace System
 			return true;
 		}
 
+		/// <summary>
+		/// A value's text has content (null has none).
+		/// </summary>
+		public static bool HasContent(this object value) => TextUtils.HasContent(value);
+
+		/// <summary>
+		/// The text with its first letter in upper case.
+		/// </summary>
+		public static string UppercaseFirst(this string str) => string.IsNullOrEmpty(str) ? str : char.ToUpper(str[0]) + str.Substring(1);
+
 		public static bool IsNullOrEmpty(this string str, bool noHtmlTagsAndBlanks = false) 
 		{
 			return !str.HasContent(noHtmlTagsAndBlanks);

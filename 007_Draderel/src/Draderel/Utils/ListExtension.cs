@@ -94,6 +94,18 @@ namespace Draderel.Utils
 			return (descending ? values.OrderByDescending(key) : values.OrderBy(key)).ToList();
 		}
 
+		/// <summary>
+		/// The items in order, keeping the first one for each key.
+		/// </summary>
+		public static IEnumerable<T> DistinctBy<T, TKey>(this IEnumerable<T> items, Func<T, TKey> key)
+		{
+			var seen = new HashSet<TKey>();
+			foreach (var item in items)
+			{
+				if (seen.Add(key(item))) yield return item;
+			}
+		}
+
 		public static TValue Get<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue fallback)
 		{
 			TValue value;

@@ -101,7 +101,7 @@ namespace Draderel.Data
         {
             if (filter == null)
                 return;
-            if (filter.FilterTarget != Filter.Target.Articles)
+            if (filter.FilterTarget != Filter.Target.Article)
                 return;
             ExceptionUtils.DoCatched(() =>
             {

@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace Draderel.Controls
 {
-	// Order colours are stored as the Windows colour number (0x00BBGGRR), as the Wawi keeps them.
+	// Order colours are stored as the Windows colour number (0x00BBGGRR).
 	internal static class ColorExtensions
 	{
 		public static int ToDec(this Color color) => ColorTranslator.ToWin32(color);

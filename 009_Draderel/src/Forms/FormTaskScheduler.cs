@@ -8,7 +8,7 @@ namespace Draderel.Forms
 	// The scheduled tasks that watch and restart the services: their state as the task scheduler reports it.
 	public class FormTaskScheduler : FormPopupTemplate
 	{
-		private static readonly string[] Tasks = { "unicorn 2", "unicorn 2 updater" };
+		private static readonly string[] Tasks = { TaskSchedulerUtils.DefaultTask, "unicorn 2 updater" };
 
 		public FormTaskScheduler(ApplicationSettings settings)
 		{
@@ -20,7 +20,7 @@ namespace Draderel.Forms
 			foreach (var task in Tasks)
 			{
 				layout.Controls.Add(new Label { Text = task, AutoSize = true });
-				layout.Controls.Add(new Label { Text = Query(task) ? "vorhanden" : "fehlt", AutoSize = true });
+				layout.Controls.Add(new Label { Text = TaskSchedulerUtils.TaskExists(task) ? "vorhanden" : "fehlt", AutoSize = true });
 			}
 			var check = new CheckBox { Text = "Beim Start prüfen", AutoSize = true, Checked = settings.CheckTaskScheduler };
 			check.CheckedChanged += (s, e) => settings.CheckTaskScheduler = check.Checked;
@@ -32,22 +32,6 @@ namespace Draderel.Forms
 			layout.Controls.Add(btnOk);
 			Controls.Add(layout);
 			AcceptButton = btnOk;
-		}
-
-		private static bool Query(string task)
-		{
-			try
-			{
-				using (var process = Process.Start(new ProcessStartInfo("schtasks", $"/Query /TN \"{task}\"") { UseShellExecute = false, CreateNoWindow = true, RedirectStandardOutput = true, RedirectStandardError = true }))
-				{
-					process.WaitForExit(10000);
-					return process.ExitCode == 0;
-				}
-			}
-			catch
-			{
-				return false;
-			}
 		}
 	}
 }

@@ -2058,10 +2058,16 @@ namespace Draderel.Common.Settings
             set { SetSetting("SMSTradeApiKey", value, true); }
         }
 
-        public DateTime ShopDeactivationDateTime
+        public DateTime? ShopDeactivationDateTime
         {
-            get { return GetDateTimeSettings("ShopDeactivationDateTime", DateTime.MinValue); }
-            set { SetSetting("ShopDeactivationDateTime", value); }
+            get { return GetSetting("ShopDeactivationDateTime") == null ? (DateTime?)null : GetDateTimeSettings("ShopDeactivationDateTime"); }
+            set
+            {
+                if (value.HasValue)
+                    SetSetting("ShopDeactivationDateTime", value.Value);
+                else
+                    RemoveSetting("ShopDeactivationDateTime");
+            }
         }
 
         public string ShopName

@@ -495,7 +495,7 @@ namespace Draderel
             try
             {
                 // The form is opened in new-shop mode even for an existing shop.
-                FormStandardVersandkosten form = new FormStandardVersandkosten(this.CurrentShop, isNewShop: true);
+                FormStandardVersandkosten form = new FormStandardVersandkosten(this.CurrentShop, true);
                 form.ShowDialog();
             }
             catch (Exception ex)

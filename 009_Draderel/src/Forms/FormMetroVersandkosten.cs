@@ -255,7 +255,7 @@ public class FormMetroVersandkosten : FormPopupTemplate
 
 	private void btnStandardVersandgruppen_Click(object sender, EventArgs e)
 	{
-		((Form)new FormStandardVersandkosten(shop, initialStart: true)).ShowDialog();
+		((Form)new FormStandardVersandkosten(shop, true)).ShowDialog();
 	}
 
 	protected override void Dispose(bool disposing)

@@ -8,7 +8,7 @@ namespace Draderel.Forms
 {
     internal static class FormWaitScreen
     {
-        public static void Show(Form parent, string text = null, string header = null)
+        public static void Show(Form parent = null, string text = null, string header = null)
         {
             try
             {

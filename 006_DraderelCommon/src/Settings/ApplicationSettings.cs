@@ -337,6 +337,24 @@ namespace Draderel.Common.Settings
             set { SetSetting("MailWarningMail", value); }
         }
 
+        public bool MailWarningActive
+        {
+            get { return GetBoolSetting("MailWarningActive"); }
+            set { SetSetting("MailWarningActive", value); }
+        }
+
+        public long MailWarningTreshold
+        {
+            get { return GetIntSetting("MailWarningTreshold"); }
+            set { SetSetting("MailWarningTreshold", value); }
+        }
+
+        public bool UpdateAvailable
+        {
+            get { return GetBoolSetting("UpdateAvailable"); }
+            set { SetSetting("UpdateAvailable", value); }
+        }
+
         public long MaxUpdateRollupPoints
         {
             get { return GetIntSetting("MaxUpdateRollupPoints", 3); }

@@ -130,6 +130,11 @@ namespace Draderel.Common.Settings.Access
         public void Clear() => GetSettings().Clear();
 
         /// <summary>
+        /// Server, user, password and database are all given (whether they work is not checked).
+        /// </summary>
+        public bool IsFormallyValid() => !IsNullOrEmpty() && !string.IsNullOrEmpty(Database);
+
+        /// <summary>
         /// Reads the access data from the shop's stored settings rather than building a new
         /// instance.
         /// </summary>

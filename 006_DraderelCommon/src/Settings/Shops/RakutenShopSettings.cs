@@ -38,7 +38,9 @@ namespace Draderel.Common.Settings.Shops
     public enum HandleToManyEigenschaftenEnum
     {
       TruncateEigenschaften,
-      IgnoreArtikel
+      IgnoreArtikel,
+      AddFirst5Variations = TruncateEigenschaften,
+      DontAddArticle = IgnoreArtikel
     }
 
     public HandleToManyEigenschaftenEnum HandleToManyEigenschaften

@@ -86,7 +86,8 @@ namespace Draderel.Common.Settings.Shops
         public enum WishWarehouseType
         {
             Standard,
-            Express
+            Express,
+            EXTENDED
         }
 
         public bool IsExpress

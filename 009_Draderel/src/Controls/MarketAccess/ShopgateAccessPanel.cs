@@ -143,7 +143,7 @@ namespace Draderel.Controls.MarketAccess
 					{
 						ExceptionUtils.DoCatched(delegate
 						{
-							DevExpress.XtraSplashScreen.SplashScreenManager.CloseForm(animated: false);
+							DevExpress.XtraSplashScreen.SplashScreenManager.CloseForm(false);
 						});
 						MessageBoxUnicorn.Show(LanguageModel.GetText("txtCredentialsInvalid"));
 					}
@@ -158,7 +158,7 @@ namespace Draderel.Controls.MarketAccess
 				{
 					ExceptionUtils.DoCatched(delegate
 					{
-						DevExpress.XtraSplashScreen.SplashScreenManager.CloseForm(animated: false);
+						DevExpress.XtraSplashScreen.SplashScreenManager.CloseForm(false);
 					});
 				}
 			}

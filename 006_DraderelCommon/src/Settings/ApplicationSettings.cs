@@ -56,9 +56,9 @@ namespace Draderel.Common.Settings
             return settings;
         }
 
-        public static void Save(ApplicationSettings settings, string user)
+        public static void Save(ApplicationSettings settings, string user, bool forceRefresh = false)
         {
-            DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, user, settings));
+            DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, user, settings, forceRefresh));
         }
 
         /// <summary>

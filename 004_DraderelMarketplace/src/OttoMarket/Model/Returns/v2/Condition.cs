@@ -26,6 +26,9 @@ namespace Draderel.Marketplace.OttoMarket.Model.Returns.v2
 
 		public static Condition? GetConditionFromOttoConditionString(string condition)
 			=> Enum.TryParse(condition?.Trim(), true, out Condition value) ? value : (Condition?) null;
+
+		// The text GetConditionFromOttoConditionString reads back, e.g. "A".
+		public static string GetOttoConditionStringFromCondition(Condition condition) => condition.ToString();
 	}
 
 	public static class ConditionExtensions

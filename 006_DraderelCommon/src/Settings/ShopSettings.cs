@@ -375,6 +375,12 @@ namespace Draderel.Common.Settings
             set { SetSetting("ArticleDetailsFromShop", value); }
         }
 
+        public long BenachrichtigungLastLieferschein
+        {
+            get { return GetIntSetting("BenachrichtigungLastLieferschein"); }
+            set { SetSetting("BenachrichtigungLastLieferschein", value); }
+        }
+
         public string BenachrichtigungEMailFrom
         {
             get { return GetSetting("BenachrichtigungEMailFrom"); }
@@ -783,9 +789,9 @@ namespace Draderel.Common.Settings
             set { SetSetting("PreisAusKundengruppe", value); }
         }
 
-        public DateTime NextCompleteUpdate
+        public DateTime? NextCompleteUpdate
         {
-            get { return GetDateTimeSettings("NextCompleteUpdate", DateTime.MinValue); }
+            get { return GetSetting("NextCompleteUpdate") == null ? (DateTime?)null : GetDateTimeSettings("NextCompleteUpdate"); }
             set { SetSetting("NextCompleteUpdate", value); }
         }
 

@@ -61,15 +61,6 @@ namespace Draderel.Common.Exchange
         public int Type { get; set; }
         public Target FilterTarget { get; set; }
         public FilterAction Action { get; set; }
-
-        /// <summary>
-        /// True when the rule activates (Action Activate), false when it deactivates.
-        /// </summary>
-        public bool Value
-        {
-            get => Action == FilterAction.Activate;
-            set => Action = value ? FilterAction.Activate : FilterAction.Deactivate;
-        }
         public Dictionary<string, object> Options { get; set; } = new Dictionary<string, object>();
 
         /// <summary>

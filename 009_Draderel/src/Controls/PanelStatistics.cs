@@ -177,7 +177,7 @@ namespace Draderel.Controls
                     datesMonth.Add(data.Datum.Month);
                 if (!datesDay.Contains(data.Datum.Day))
                     datesDay.Add(data.Datum.Day);
-                chartOrderPriceSumSeries.Points.Add(new DevExpress.XtraCharts.SeriesPoint(data.Datum, data.Wert));
+                chartOrderPriceSumSeries.Points.Add(new DevExpress.XtraCharts.SeriesPoint(data.Datum, (double)data.Wert));
             }
 
             if (this.cbeShopStatistics.Text.Equals(LanguageModel.GetText("txtFromLastYear")))
@@ -309,7 +309,7 @@ namespace Draderel.Controls
                     datesMonth3.Add(data.Datum.Month);
                 if (!datesDay3.Contains(data.Datum.Day))
                     datesDay3.Add(data.Datum.Day);
-                chartOrderPriceMedianSeries.Points.Add(new DevExpress.XtraCharts.SeriesPoint(data.Datum, data.Wert));
+                chartOrderPriceMedianSeries.Points.Add(new DevExpress.XtraCharts.SeriesPoint(data.Datum, (double)data.Wert));
             }
 
             if (this.cbeShopStatistics.Text.Equals(LanguageModel.GetText("txtFromLastYear")))

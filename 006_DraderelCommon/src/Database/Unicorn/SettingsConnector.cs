@@ -43,6 +43,17 @@ namespace Draderel.Common.Database.Unicorn
             }
         }
 
+        /// <summary>
+        /// Forgets the application settings held in memory, so the next load reads the database.
+        /// </summary>
+        public static void RefreshAppSettingsCache()
+        {
+            lock (appSettingsLocker)
+            {
+                appSettingsCache = null;
+            }
+        }
+
         public static MarketplaceSettings LoadSettings(DatabaseConnector unicorn, Marketplaces marketplace)
         {
             var lazy = new Lazy<MarketplaceSettings>(() =>

@@ -50,7 +50,7 @@ namespace Draderel.Scheduler.Tasks
                 CheckAttribute(artikel);
                 CheckCrossselling(artikel);
                 CheckArtikelBilder(artikel, 0);
-                if (artikel.IsVako)
+                if (artikel.IsVakoParent)
                 {
                     CheckVakos(artikel, action);
                 }

@@ -107,7 +107,7 @@ namespace Draderel.Controls
         {
             try
             {
-                var buildDate = Utils.DateTimeUtils.GetBuildTimeLocal(Assembly.GetExecutingAssembly());
+                var buildDate = DateTimeUtils.GetBuildTimeLocal(Assembly.GetExecutingAssembly());
                 // A build time more than ten years in the past ends the check as failed instead of
                 // being compared.
                 if (buildDate < DateTime.Now.AddYears(-10))

@@ -546,7 +546,7 @@ namespace Draderel
 						Marketplace = market.MarketplaceName,
 						Name = name
 					};
-					Shop shop = new Shop(market, uShop, addShop: true)
+					Shop shop = new Shop(market, uShop, newShop: true)
 					{
 						AbortReason = AbortReason.NotSecified
 					};

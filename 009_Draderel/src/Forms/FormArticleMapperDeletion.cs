@@ -209,7 +209,7 @@ public partial class FormArticleMapperDeletion : FormPopupTemplate
             {
                 if (MessageBoxUnicornWithButtons.Show(true, "CSV erstellen", "Ignorieren", "CSV für Ameise erstellen", "Soll unicorn eine CSV-Datei der ignoriereten Artikel erstellen,\r\nsodass Sie diese zum Import via JTL-Ameise nutzen können?") == DialogResult.OK)
                 {
-                    var csvTemplate = new DotLiquid(
+                    var csvTemplate = new Draderel.Marketplace.DotLiquid(
                         """
                         "{{ArtikelNummer| escape}}";"{{Ean}}";"{{Name| escape}}";"{{Mpn| escape}}";"{{KurzBeschreibung| escape}}";"{{Beschreibung| escape}}"
                         """);

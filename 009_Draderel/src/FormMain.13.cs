@@ -9,40 +9,16 @@ using DevExpress.XtraNavBar;
 using DevExpress.XtraWizard;
 using RestSharp;
 using Draderel.Addon;
-using Draderel.Backup;
 using Draderel.Common;
 using Draderel.Common.Database;
-using Draderel.Common.Database.UnicornDatabase;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
-using Draderel.Common.Internetwork;
-using Draderel.Common.Interval;
 using Draderel.Common.Logging;
-using Draderel.Common.Workflow;
 using Draderel.Data;
 using Draderel.Forms;
-using Draderel.Forms.Actions;
-using Draderel.Forms.ShopControllers;
-using Draderel.Forms.ShopControllers.AdvancedSettings;
-using Draderel.Forms.ShopControllers.Article;
-using Draderel.Forms.ShopControllers.Categories;
-using Draderel.Forms.ShopControllers.MarketAccess;
-using Draderel.Forms.ShopControllers.MarketSettings;
-using Draderel.Forms.ShopControllers.Orders;
-using Draderel.Forms.ShopControllers.Settings;
-using Draderel.Forms.ShopControllers.WawiAccess;
-using Draderel.Forms.ViewControllers;
-using Draderel.Logistican;
-using Draderel.Logistican.OutputRelatedForms;
 using Draderel.Marketplace;
-using Draderel.Shared;
-using BackupFile = Draderel.Backup.Model.BackupFile;
-using BackupRepository = Draderel.Common.Backup.BackupRepository;
 using DialogResult = System.Windows.Forms.DialogResult;
-using IUnicornDatabase = Draderel.Common.Database.UnicornDatabase.IUnicornDatabase;
-using UMarketplace = Draderel.Common.Database.Unicorn.UMarketplace;
-using Wawi = Draderel.Data.Wawi;
 
 namespace Draderel
 {
@@ -67,13 +43,6 @@ namespace Draderel
         };
 
         private static readonly Type TypeFormWait = typeof (FormWait);
-
-        private static double AutoCloseTimespan
-        {
-            // Converts minutes to milliseconds. For example, 30 minutes gives 30*60*1000 =
-            // 1,800,000 ms.
-            get { return SettingsProvider.Default.AutoCloseTime*60*1000; }
-        }
 
         /// <summary>
         /// Close is the first member, so an unset View value equals Close.

@@ -29,9 +29,6 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraSplashScreen;
-using MySql.Data.MySqlClient;
-using Draderel.ApiMessages.Messages;
-using Draderel.Bitmaps;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
@@ -43,10 +40,8 @@ using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Fernwartung;
 using Draderel.Forms;
-using Draderel.Forms.LogisticanApi;
 using Draderel.Forms.Wizard;
 using Draderel.Licence;
-using Draderel.LogViewer;
 using Draderel.Marketplace;
 using Draderel.Utils;
 using Common = Draderel.Common;
@@ -500,7 +495,7 @@ namespace Draderel
             try
             {
                 // The form is opened in new-shop mode even for an existing shop.
-                FormStandardVersandkosten form = new FormStandardVersandkosten(this.CurrentShop, isNewShop: true);
+                FormStandardVersandkosten form = new FormStandardVersandkosten(this.CurrentShop, true);
                 form.ShowDialog();
             }
             catch (Exception ex)

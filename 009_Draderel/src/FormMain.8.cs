@@ -14,9 +14,7 @@ using DevExpress.XtraNavBar;
 using DevExpress.XtraSplashScreen;
 using Draderel.Common;
 using Draderel.Common.Database;
-using Draderel.Common.Database.Exceptions;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.DataFromJtlAccessDb;
 using Draderel.Common.Enums;
 using Draderel.Common.Exceptions;
 using Draderel.Common.Exchange;
@@ -26,20 +24,11 @@ using Draderel.Common.Settings;
 using Draderel.Common.Settings.Shops;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.Helper;
 using Draderel.Forms;
-using Draderel.Logistican;
-using Draderel.Logistican.Constants;
-using Draderel.Logistican.DomainModel;
-using Draderel.Logistican.Helper;
 using Draderel.Marketplace;
-using Draderel.Marketplace.Akeneo.DataModel;
-using Draderel.Marketplace.Wylde.DataModel;
-using Draderel.Marketplace.Wylde.DataModel.Filter;
 using Draderel.Scheduler.Tasks;
 using Draderel.Utils;
 using BarItem = DevExpress.XtraBars.BarItem;
-using BrowserTabPage = Draderel.Forms.UserControls.BrowserTabPage;
 using LanguageModel = Draderel.Data.LanguageModel;
 using NavBarItem = DevExpress.XtraNavBar.NavBarItem;
 using Timer = System.Threading.Timer;
@@ -284,7 +273,7 @@ namespace Draderel
             // order.
             var lstFilterArticlePrice = new List<FilterArtikel>();
             lstFilterArticlePrice.AddRange(shop.ArticleFilter
-                .Where(x => x.IsActive && x.Type == FilterType.Price)
+                .Where(x => x.IsActive && x.Type == (int)FilterType.Price)
                 .Select(x => (FilterArtikel)x));
 
             // With no active price filter, the MultiAktiv values of the articles are left as they

@@ -15,10 +15,8 @@ using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
 using Draderel.Common.Utils;
-using Draderel.Common.Utils.ExceptionUtils;
+using static Draderel.Common.Utils.ExceptionUtils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
-using Draderel.Data.Models.Wawi.Enums;
 using Draderel.Exceptions;
 using Draderel.Forms;
 using Draderel.Forms.Wizard;
@@ -26,6 +24,7 @@ using Draderel.Utils;
 
 namespace Draderel
 {
+    using static Draderel.Data.DataModel;
     public static class Program2
     {
         private const string GoodDomain = "TELMEVIK-SOFTWARE";

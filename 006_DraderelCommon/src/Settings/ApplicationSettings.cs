@@ -56,9 +56,9 @@ namespace Draderel.Common.Settings
             return settings;
         }
 
-        public static void Save(ApplicationSettings settings, string user)
+        public static void Save(ApplicationSettings settings, string user, bool forceRefresh = false)
         {
-            DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, user, settings));
+            DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, user, settings, forceRefresh));
         }
 
         /// <summary>
@@ -335,6 +335,24 @@ namespace Draderel.Common.Settings
         {
             get { return GetSetting("MailWarningMail"); }
             set { SetSetting("MailWarningMail", value); }
+        }
+
+        public bool MailWarningActive
+        {
+            get { return GetBoolSetting("MailWarningActive"); }
+            set { SetSetting("MailWarningActive", value); }
+        }
+
+        public long MailWarningTreshold
+        {
+            get { return GetIntSetting("MailWarningTreshold"); }
+            set { SetSetting("MailWarningTreshold", value); }
+        }
+
+        public bool UpdateAvailable
+        {
+            get { return GetBoolSetting("UpdateAvailable"); }
+            set { SetSetting("UpdateAvailable", value); }
         }
 
         public long MaxUpdateRollupPoints

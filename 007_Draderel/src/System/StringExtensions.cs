@@ -12,6 +12,20 @@ namespace System
 		}
 
 		/// <summary>
+		/// An exception message, or a fixed text when the message is empty.
+		/// </summary>
+		public static string WithFallbackNoExcMsg(this string str) => str.WithFallback("No Exception Message");
+
+		public static bool EqualsAny(this string str, Collections.Generic.IEnumerable<string> values, StringComparison comparison)
+		{
+			foreach (var value in values)
+			{
+				if (string.Equals(str, value, comparison)) return true;
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// With noHtmlTagsAndBlanks, markup is stripped and every listed blank is removed first, so
 		/// text made only of tags counts as empty.
 		/// </summary>
@@ -26,6 +40,16 @@ namespace System
 			if (str.Trim().Length == 0) return false;
 			return true;
 		}
+
+		/// <summary>
+		/// A value's text has content (null has none).
+		/// </summary>
+		public static bool HasContent(this object value) => TextUtils.HasContent(value);
+
+		/// <summary>
+		/// The text with its first letter in upper case.
+		/// </summary>
+		public static string UppercaseFirst(this string str) => string.IsNullOrEmpty(str) ? str : char.ToUpper(str[0]) + str.Substring(1);
 
 		public static bool IsNullOrEmpty(this string str, bool noHtmlTagsAndBlanks = false) 
 		{

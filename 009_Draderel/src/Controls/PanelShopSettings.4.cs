@@ -9,21 +9,14 @@ using DevExpress.XtraEditors;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.Database.Unicorn.Mapping;
 using Draderel.Common.Enums;
 using Draderel.Common.Logging;
 using Draderel.Common.Utils;
-using Draderel.Common.Utils.Notification;
-using Draderel.Connector.Rest;
-using Draderel.Controls.Base;
 using Draderel.Data;
 using Draderel.Exceptions;
 using Draderel.Forms;
-using Draderel.Logistican.Models;
-using Draderel.Marketplaces;
 using Draderel.Scheduler.Executor;
 using Draderel.Utils;
-using Draderel.Wawi.BackupManager;
 using Draderel.Wawi.JTL.NewTable;
 
 namespace Draderel.Controls

@@ -9,8 +9,6 @@ using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Exchange;
-using Draderel.Common.Exchange.Editor;
-using Draderel.Common.Http.Webserver;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
@@ -103,7 +101,7 @@ namespace Draderel.Data
         {
             if (filter == null)
                 return;
-            if (filter.FilterTarget != Filter.Target.Articles)
+            if (filter.FilterTarget != Filter.Target.Article)
                 return;
             ExceptionUtils.DoCatched(() =>
             {

@@ -5,37 +5,31 @@ using Draderel.Addon;
 using Draderel.Addon.Translator;
 using Draderel.Common;
 using Draderel.Common.Database;
-using Draderel.Common.Database.Core;
 using Draderel.Common.Database.Licence;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.Database.Wawi;
 using Draderel.Common.Enums;
-using Draderel.Common.Extensions;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Shops;
 using Draderel.Common.Utils;
 using Draderel.Controls;
-using Draderel.Core.Db.Unicorn;
-using Draderel.Core.Utils;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Licence;
 using Draderel.Marketplace;
 using Draderel.Scheduler.Executor;
 using Draderel.Scheduler.Tasks;
+using Draderel.Scheduler.Tasks.Tasks;
 using Draderel.Wawi.JTL.NewTable;
-using Draderel.Wawi.JTL.NewTable.WawiNeu.Verkaufsstuecklisten;
 
 namespace Draderel.Forms
 {
+    using static Draderel.Data.DataModel;
     using System.ComponentModel;
     using System.Drawing;
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.DXErrorProvider;
     using DevExpress.XtraSplashScreen;
-    using Core.Db.Wawi;
     using Templates;
 
     public partial class FormArticleDetails : FormPopupTemplate

@@ -4,14 +4,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Draderel.Common.DTO.Shop;
 using Draderel.Common.Enums;
 using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Utils;
 using Draderel.Data;
-using Draderel.Data.Markets.Refactoring;
 using Draderel.Forms.Templates;
 using Draderel.Properties;
 using Draderel.Utils;
@@ -19,7 +17,6 @@ using NewTable = Draderel.Wawi.JTL.NewTable;
 using OldTable = Draderel.Wawi.JTL.Table;
 
 using Convert = System.Convert;
-using Message = Draderel.Common.Exchange.Message;
 
 namespace Draderel.Forms
 {

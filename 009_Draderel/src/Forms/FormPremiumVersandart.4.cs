@@ -6,9 +6,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Draderel.Data;
 using Draderel.Forms.Templates;
-using Draderel.Source;
 using Draderel.Utils;
-using wawi = Wawi.Enumerations;
 
 namespace Draderel.Forms {
 	public partial class FormPremiumVersandart : FormPopupTemplate {

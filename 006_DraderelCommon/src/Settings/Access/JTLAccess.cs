@@ -120,6 +120,21 @@ namespace Draderel.Common.Settings.Access
         public JTLAccess Clone() => CloneAs<JTLAccess>();
 
         /// <summary>
+        /// True when server, user or password is missing, so no connection can be made.
+        /// </summary>
+        public bool IsNullOrEmpty() => string.IsNullOrEmpty(Instance) || string.IsNullOrEmpty(User) || string.IsNullOrEmpty(Password);
+
+        /// <summary>
+        /// Forgets every connection value of this access.
+        /// </summary>
+        public void Clear() => GetSettings().Clear();
+
+        /// <summary>
+        /// Server, user, password and database are all given (whether they work is not checked).
+        /// </summary>
+        public bool IsFormallyValid() => !IsNullOrEmpty() && !string.IsNullOrEmpty(Database);
+
+        /// <summary>
         /// Reads the access data from the shop's stored settings rather than building a new
         /// instance.
         /// </summary>

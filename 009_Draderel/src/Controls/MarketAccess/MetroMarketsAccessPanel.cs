@@ -5,12 +5,10 @@ using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
-using Draderel.Common.Settings.Biller;
 using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Marketplace;
-using Draderel.Marketplace.MarketplaceObjects;
 
 namespace Draderel.Controls.MarketAccess
 {

@@ -4,17 +4,13 @@ namespace Draderel.Controls.MarketAccess
     using System.Drawing;
     using System.Windows.Forms;
     using Draderel.Common.Logging;
-    using Draderel.Common.Settings.ShopActions.Addon;
     using Draderel.Marketplace;
     using Draderel.Utils;
     using System.ComponentModel;
-    using Draderel.Shared;
     using Draderel.Common.Settings.Access;
     using Draderel.Data;
-    using Draderel.Marketplace.Connectors.ManoMano;
     using DevExpress.XtraSplashScreen;
     using Draderel.Common.Interface;
-    using Draderel.Updater;
     using Draderel.Common.Utils;
     using Draderel.Forms;
 

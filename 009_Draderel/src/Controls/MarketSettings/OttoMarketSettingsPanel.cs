@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
-using Draderel.Common.Database.Wawi;
 using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
@@ -13,9 +12,9 @@ using Draderel.Common.Settings.Shops;
 using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms;
-using Draderel.Localize;
 using Draderel.Marketplace;
 using Draderel.Marketplace.OttoMarket.Model.Returns.v2;
+using Condition = Draderel.Marketplace.OttoMarket.Model.Returns.v2.Condition;
 using Draderel.Wawi.JTL.NewTable;
 
 namespace Draderel.Controls.MarketSettings

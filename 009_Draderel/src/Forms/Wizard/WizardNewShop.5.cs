@@ -11,20 +11,16 @@ using Draderel.Controls;
 using Draderel.Controls.MarketAccess;
 using Draderel.Data;
 using Draderel.Forms.Templates;
-using Draderel.Forms.VersandklassenMapper;
 using Draderel.Marketplace;
-using Draderel.StartupAssistant;
 using Draderel.Utils;
 using Draderel.Common.Database;
 using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
-using Draderel.Common.Marketplace.Base;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
 using Draderel.Licence;
 using DevExpress.XtraEditors.Repository;
-using Draderel.Marketplace.WayfairDottedLine;
 
 namespace Draderel.Forms.Wizard
 {

@@ -4,25 +4,9 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraWizard;
 using System;
 using System.Windows.Forms;
-using Draderel.Api;
-using Draderel.Api.Amazon;
-using Draderel.Api.AmazonFees;
-using Draderel.BusinessLogic.Classes;
 using Draderel.Common.Interface;
 using Draderel.Data;
-using Draderel.Data.Transition.Language.Products;
-using Draderel.Forms.Categories;
-using Draderel.Forms.Data;
 using Draderel.Forms.Templates;
-using Draderel.Repository;
-using Draderel.Repository.General;
-using Draderel.Repository.Market;
-using Draderel.Repository.Shop;
-using Draderel.Shared.AmazonExceptions;
-using Draderel.Shared.BusinessLogic;
-using Draderel.Shared.Forms;
-using Draderel.Translations;
-using Draderel.Utilities;
 
 namespace Draderel.Forms.Wizard
 {
@@ -146,19 +130,6 @@ namespace Draderel.Forms.Wizard
 
         }
         #endregion
-        /// <summary>
-        /// Designer-style dispose. components holds designer-created non-control resources and may
-        /// be null when none were added; base.Dispose runs on both the disposing and finalizer
-        /// paths to release the form itself.
-        /// </summary>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
 
     }

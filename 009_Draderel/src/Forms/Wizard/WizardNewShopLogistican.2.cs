@@ -12,20 +12,13 @@ using DevExpress.XtraSplashScreen;
 using DevExpress.XtraWizard;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;
-using Draderel.Common.Database.Logistican;
-using Draderel.Common.Database.Logistican.Dto;
-using Draderel.Common.Datatable;
 using Draderel.Common.Interface;
-using Draderel.Common.Licence.Logistican;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
-using Draderel.Common.Wawi;
 using Draderel.Controls;
 using Draderel.Data;
-using Draderel.Forms.Amazon;
 using Draderel.Forms.Templates;
-using Draderel.Logistican;
 using Draderel.Properties;
 
 

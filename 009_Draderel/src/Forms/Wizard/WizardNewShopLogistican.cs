@@ -17,14 +17,13 @@ using Draderel.Common.Logging;
 using Draderel.Common.Properties;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
-using Draderel.Common.ShopTemplates;
 using Draderel.Common.Utils;
 using Draderel.Controls;
 using Draderel.Data;
-using Draderel.Data.DataModel;
 using Draderel.Forms.Templates;
 
 namespace Draderel.Forms.Wizard;
+using static Draderel.Data.DataModel;
 
 public partial class WizardNewShopLogistican : FormPopupTemplate
 {

@@ -1,0 +1,11 @@
+-- Removes the add-on's views, procedures and functions from the Wawi database, so the scripts
+-- create them anew in their current form. The change cache table keeps its rows.
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vExistingArtikel') DROP VIEW draderel_vExistingArtikel;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vExistingShopArtikel') DROP VIEW draderel_vExistingShopArtikel;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vUnicornLagerbestandEx') DROP VIEW draderel_vUnicornLagerbestandEx;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vUnicornArtikelShop') DROP VIEW draderel_vUnicornArtikelShop;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vUnicornShop') DROP VIEW draderel_vUnicornShop;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_spAddChangedWithRetry') DROP PROCEDURE draderel_spAddChangedWithRetry;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_spFinishMultiWithRetry') DROP PROCEDURE draderel_spFinishMultiWithRetry;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_spFinishMultiKatWithRetry') DROP PROCEDURE draderel_spFinishMultiKatWithRetry;
+IF EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_fSplitIds') DROP FUNCTION draderel_fSplitIds;

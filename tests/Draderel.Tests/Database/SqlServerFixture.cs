@@ -29,9 +29,21 @@ namespace Draderel.Tests.Database
 			{
 				foreach (var table in tables)
 					if (table.StartsWith("CREATE TABLE"))
-						unicorn.Execute(table);
+						Create(unicorn, table);
 			});
-			DatabaseConnector.DoWith(licence => licence.Execute(Array.Find(tables, t => t.StartsWith("CREATE TABLE \"tLicence\""))), new LicenceLogin());
+			DatabaseConnector.DoWith(licence => Create(licence, Array.Find(tables, t => t.StartsWith("CREATE TABLE \"tLicence\""))), new LicenceLogin());
+		}
+
+		private static void Create(DatabaseConnector database, string table)
+		{
+			try
+			{
+				database.Execute(table);
+			}
+			catch (ReadException e) when (e.InnerException?.Message.Contains("already an object") == true)
+			{
+				// a server kept from an earlier run
+			}
 		}
 	}
 

@@ -10,6 +10,7 @@ using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
 using Draderel.Marketplace.ManoMano;
+using Draderel.Marketplace.Wish;
 using Draderel.Tests.Database;
 using Xunit;
 
@@ -59,6 +60,48 @@ namespace Draderel.Tests.Marketplace
 				var lines = feed.Split(new[] { "\r\n" }, StringSplitOptions.None);
 				Assert.StartsWith("sku;sku_manufacturer;manufacturer;ean;title", lines[0]);
 				Assert.StartsWith("HAM-2101;MPN-2101;Picard;4006381333931;Hammer;Schlosserhammer 300 g;12.50;", lines[1]);
+			}
+		}
+
+		[Fact]
+		public void ManoManoOrderIsImported()
+		{
+			var shop = new UShop { Id = 22, Marketplace = Marketplaces.ManoMano, Name = "ManoMano Orders" };
+			Save(shop, new ShopSettings { Access = new ManoManoAccess { Login = "bestellungen", Password = "geheim" } });
+			using (var connector = new ManoManoConnector(shop))
+			{
+				connector.OnCreate();
+				var order = Assert.Single(connector.Bestellungen);
+				Assert.Equal("M1001", order.ShopId);
+				Assert.Equal("Berger", order.Kunde.Nachname);
+				Assert.Equal("Lindenweg", order.Kunde.Adresse.Straße);
+				Assert.Equal("4", order.Kunde.Adresse.Hausnummer);
+				Assert.Equal("Berlin", order.Lieferanschrift.Adresse.Ort);
+				var item = Assert.Single(order.Artikel);
+				Assert.Equal("HAM-2101", item.ArtikelNummer);
+				Assert.Equal(1, item.Menge);
+				Assert.Equal("DHL", order.VersandDienstleister);
+			}
+		}
+
+		[Fact]
+		public void WishProductIsCreatedAndListed()
+		{
+			var shop = new UShop { Id = 23, Marketplace = Marketplaces.Wish, Name = "Wish" };
+			Save(shop, new ShopSettings { Access = new WishAccess { MerchantId = "m-werkzeug" } });
+			using (var connector = new WishConnector(shop))
+			{
+				connector.OnCreate();
+				var artikel = Hammer(2301);
+				connector.AddArtikel(artikel, ok => artikel.ShopId = ok, errors => Assert.True(false, string.Join("; ", errors)));
+				connector.Flush();
+				Assert.NotNull(artikel.ShopId);
+				var listed = new List<Artikel>();
+				connector.GetArtikel(listed.Add, false);
+				var product = Assert.Single(listed);
+				Assert.Equal(artikel.ShopId, product.ShopId);
+				Assert.Equal("HAM-2301", product.ArtikelNummer);
+				Assert.Equal("Hammer", product.Name);
 			}
 		}
 	}

@@ -9,6 +9,8 @@ using Draderel.Common.Exceptions;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
+using Draderel.Marketplace;
+using Draderel.Marketplace.Idealo;
 using Draderel.Marketplace.ManoMano;
 using Draderel.Marketplace.Wish;
 using Draderel.Tests.Database;
@@ -45,6 +47,14 @@ namespace Draderel.Tests.Marketplace
 			return shopId;
 		}
 
+		private static string[] FeedRowUploadedAndReadBack(MarketplaceConnector connector, Artikel artikel)
+		{
+			DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", connector.Shop, artikel, new ArtikelSettings { VersandkostenGroup = new Dictionary<string, double> { ["ShippingCosts"] = 4.9, ["dhl"] = 0 } }));
+			connector.OnCreate();
+			Assert.Equal(artikel.WawiId.ToString(), Upload((ok, error) => connector.AddArtikel(artikel, ok, error)));
+			return new WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString(connector.GetFeedUrl()).Split(new[] { "\r\n" }, StringSplitOptions.None);
+		}
+
 		[Fact]
 		public void ManoManoFeedRowIsUploadedAndServedByTheFeedUrl()
 		{
@@ -52,14 +62,23 @@ namespace Draderel.Tests.Marketplace
 			Save(shop, new ShopSettings());
 			using (var connector = new ManoManoConnector(shop))
 			{
-				connector.OnCreate();
-				var artikel = Hammer(2101);
-				DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", shop, artikel, new ArtikelSettings { VersandkostenGroup = new Dictionary<string, double> { ["ShippingCosts"] = 4.9, ["dhl"] = 0 } }));
-				Assert.Equal("2101", Upload((ok, error) => connector.AddArtikel(artikel, ok, error)));
-				var feed = new WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString(connector.GetFeedUrl());
-				var lines = feed.Split(new[] { "\r\n" }, StringSplitOptions.None);
+				var lines = FeedRowUploadedAndReadBack(connector, Hammer(2101));
 				Assert.StartsWith("sku;sku_manufacturer;manufacturer;ean;title", lines[0]);
 				Assert.StartsWith("HAM-2101;MPN-2101;Picard;4006381333931;Hammer;Schlosserhammer 300 g;12.50;", lines[1]);
+			}
+		}
+
+		[Fact]
+		public void IdealoFeedRowIsUploadedAndServedByTheFeedUrl()
+		{
+			var shop = new UShop { Id = 24, Marketplace = Marketplaces.Idealo, Name = "Idealo" };
+			Save(shop, new ShopSettings());
+			using (var connector = new IdealoConnector(shop))
+			{
+				var lines = FeedRowUploadedAndReadBack(connector, Hammer(2401));
+				Assert.StartsWith("sku;ean;han;hersteller;produktname;preis;", lines[0]);
+				Assert.Equal(2, lines.Length);
+				Assert.StartsWith("HAM-2401;4006381333931;MPN-2401;Picard;Hammer;", lines[1]);
 			}
 		}
 

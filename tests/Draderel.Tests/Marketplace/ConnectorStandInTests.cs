@@ -9,7 +9,9 @@ using Draderel.Common.Exceptions;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
+using Draderel.Common.Settings.Shops;
 using Draderel.Marketplace;
+using Draderel.Marketplace.Etsy;
 using Draderel.Marketplace.Idealo;
 using Draderel.Marketplace.ManoMano;
 using Draderel.Marketplace.Wish;
@@ -121,6 +123,39 @@ namespace Draderel.Tests.Marketplace
 				Assert.Equal(artikel.ShopId, product.ShopId);
 				Assert.Equal("HAM-2301", product.ArtikelNummer);
 				Assert.Equal("Hammer", product.Name);
+			}
+		}
+
+		private static ShopSettings EtsySettings(string token) => new EtsyShopSettings
+		{
+			EtsyShopId = 601, EtsyVersandKlassen = new Dictionary<long, string> { [701] = "Paket" },
+			Access = new EtsyAccess { PermanentToken = token, PermanentSecret = "sec-werkzeug" },
+		};
+
+		[Fact]
+		public void EtsyListingIsCreatedAndFoundAgain()
+		{
+			var shop = new UShop { Id = 25, Marketplace = Marketplaces.Etsy, Name = "Etsy" };
+			Save(shop, EtsySettings("tok-werkzeug"));
+			using (var connector = new EtsyConnector(shop))
+			{
+				connector.OnCreate();
+				var artikel = Hammer(2501);
+				artikel.PortalFallbackId = "1633";
+				var listingId = Upload((ok, error) => connector.AddArtikel(artikel, ok, error));
+				Assert.True(long.Parse(listingId) > 0);
+				var found = connector.GetArtikel(new Artikel { WawiId = 2501, ArtikelNummer = "HAM-2501", Name = "Hammer" });
+				Assert.Equal(listingId, found.ShopId);
+			}
+		}
+
+		[Fact]
+		public void EtsyRefusesAnUnknownToken()
+		{
+			using (var connector = new EtsyConnector(new UShop { Id = 26, Marketplace = Marketplaces.Etsy, Name = "Etsy" }))
+			{
+				Assert.True(connector.ValidateCredentials(EtsySettings("tok-werkzeug")));
+				Assert.False(connector.ValidateCredentials(EtsySettings("tok-falsch")));
 			}
 		}
 	}

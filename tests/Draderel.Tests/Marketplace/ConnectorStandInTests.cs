@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using Draderel.Addon.Translator;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
@@ -157,6 +158,24 @@ namespace Draderel.Tests.Marketplace
 				Assert.True(connector.ValidateCredentials(EtsySettings("tok-werkzeug")));
 				Assert.False(connector.ValidateCredentials(EtsySettings("tok-falsch")));
 			}
+		}
+
+		/// <summary>
+		/// Without an active licence (the licence stand-in refuses every licence) the DeepL add-on sends nothing: the
+		/// text stays untranslated and automatic translation stays on, which the proxy's 403 for a key that is not
+		/// activated would have switched off.
+		/// </summary>
+		[Fact]
+		public void DeepLTranslatesNothingWithoutAnActiveLicence()
+		{
+			var shop = new UShop { Id = 27, Marketplace = Marketplaces.Etsy, Name = "DeepL" };
+			var settings = new ShopSettings { DeepLAutomaticActive = true };
+			Save(shop, settings);
+			var artikel = Hammer(2701);
+			DatabaseConnector.DoWithUnicorn(unicorn => new DeepL(shop, settings) { SpecificTargetLanguage = Sprache.Englisch }.Apply(unicorn, unicorn, artikel));
+			Assert.False(artikel.Bezeichnungen.ContainsKey(Sprache.Englisch));
+			Assert.True(settings.DeepLAutomaticActive);
+			DatabaseConnector.DoWithUnicorn(unicorn => Assert.True(SettingsConnector.LoadSettings(unicorn, shop).DeepLAutomaticActive));
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using Draderel.Addon;
 using Draderel.Addon.Translator;
 using Draderel.Common;
 using Draderel.Common.Database;
@@ -161,7 +162,8 @@ namespace Draderel.Tests.Marketplace
 		}
 
 		/// <summary>
-		/// Without an active licence (the licence stand-in refuses every licence) the DeepL add-on sends nothing: the
+		/// Without an active licence (the licence stand-in refuses every licence) no add-on is built for the scheduler
+		/// (Icecat and DeepL are switched on), and the DeepL add-on as the article form uses it sends nothing: the
 		/// text stays untranslated and automatic translation stays on, which the proxy's 403 for a key that is not
 		/// activated would have switched off.
 		/// </summary>
@@ -169,8 +171,9 @@ namespace Draderel.Tests.Marketplace
 		public void DeepLTranslatesNothingWithoutAnActiveLicence()
 		{
 			var shop = new UShop { Id = 27, Marketplace = Marketplaces.Etsy, Name = "DeepL" };
-			var settings = new ShopSettings { DeepLAutomaticActive = true };
+			var settings = new ShopSettings { DeepLAutomaticActive = true, Katalogdaten = true };
 			Save(shop, settings);
+			Assert.Empty(AddonConnector.GetAllAddons(shop, settings));
 			var artikel = Hammer(2701);
 			DatabaseConnector.DoWithUnicorn(unicorn => new DeepL(shop, settings) { SpecificTargetLanguage = Sprache.Englisch }.Apply(unicorn, unicorn, artikel));
 			Assert.False(artikel.Bezeichnungen.ContainsKey(Sprache.Englisch));

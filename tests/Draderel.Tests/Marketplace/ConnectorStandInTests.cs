@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Draderel.Addon;
+using Draderel.Addon.Translator;
+using Draderel.Common;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Exceptions;
+using Draderel.Common.Interface;
+using Draderel.Common.Settings;
+using Draderel.Common.Settings.Access;
+using Draderel.Common.Settings.Shops;
+using Draderel.Marketplace;
+using Draderel.Marketplace.Etsy;
+using Draderel.Marketplace.Idealo;
+using Draderel.Marketplace.ManoMano;
+using Draderel.Marketplace.Wish;
+using Draderel.Tests.Database;
+using Xunit;
+
+namespace Draderel.Tests.Marketplace
+{
+	/// <summary>
+	/// The connectors against the web stand-ins that .ci/test starts: the shop's settings are saved first,
+	/// then the connector is used as the scheduler uses it (OnCreate, Add*/Set*, Bestellungen, ...).
+	/// </summary>
+	[Collection("SqlServer")]
+	public class ConnectorStandInTests
+	{
+		public ConnectorStandInTests(SqlServerFixture server)
+		{
+		}
+
+		private static void Save(UShop shop, ShopSettings settings) => DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", shop, settings));
+
+		private static Artikel Hammer(long wawiId) => new Artikel
+		{
+			WawiId = wawiId, ArtikelNummer = "HAM-" + wawiId, Mpn = "MPN-" + wawiId, Ean = "4006381333931", Name = "Hammer", Beschreibung = "Schlosserhammer 300 g",
+			Hersteller = new Hersteller("Picard"), Preis = 12.5m, LagerbestandWawi = 7,
+			ArtikelBilder = { new ArtikelBild { WawiId = 1, Url = "http://127.0.0.1/bild/hammer.jpg" } },
+		};
+
+		private static string Upload(Action<Action<string>, Action<List<ItemError>>> call)
+		{
+			string shopId = null;
+			List<ItemError> errors = null;
+			call(id => shopId = id, e => errors = e);
+			Assert.True(errors == null, string.Join("; ", errors ?? new List<ItemError>()));
+			return shopId;
+		}
+
+		private static string[] FeedRowUploadedAndReadBack(MarketplaceConnector connector, Artikel artikel)
+		{
+			DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", connector.Shop, artikel, new ArtikelSettings { VersandkostenGroup = new Dictionary<string, double> { ["ShippingCosts"] = 4.9, ["dhl"] = 0 } }));
+			connector.OnCreate();
+			Assert.Equal(artikel.WawiId.ToString(), Upload((ok, error) => connector.AddArtikel(artikel, ok, error)));
+			return new WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString(connector.GetFeedUrl()).Split(new[] { "\r\n" }, StringSplitOptions.None);
+		}
+
+		[Fact]
+		public void ManoManoFeedRowIsUploadedAndServedByTheFeedUrl()
+		{
+			var shop = new UShop { Id = 21, Marketplace = Marketplaces.ManoMano, Name = "ManoMano Feed" };
+			Save(shop, new ShopSettings());
+			using (var connector = new ManoManoConnector(shop))
+			{
+				var lines = FeedRowUploadedAndReadBack(connector, Hammer(2101));
+				Assert.StartsWith("sku;sku_manufacturer;manufacturer;ean;title", lines[0]);
+				Assert.StartsWith("HAM-2101;MPN-2101;Picard;4006381333931;Hammer;Schlosserhammer 300 g;12.50;", lines[1]);
+			}
+		}
+
+		[Fact]
+		public void IdealoFeedRowIsUploadedAndServedByTheFeedUrl()
+		{
+			var shop = new UShop { Id = 24, Marketplace = Marketplaces.Idealo, Name = "Idealo" };
+			Save(shop, new ShopSettings());
+			using (var connector = new IdealoConnector(shop))
+			{
+				var lines = FeedRowUploadedAndReadBack(connector, Hammer(2401));
+				Assert.StartsWith("sku;ean;han;hersteller;produktname;preis;", lines[0]);
+				Assert.Equal(2, lines.Length);
+				Assert.StartsWith("HAM-2401;4006381333931;MPN-2401;Picard;Hammer;", lines[1]);
+			}
+		}
+
+		[Fact]
+		public void ManoManoOrderIsImported()
+		{
+			var shop = new UShop { Id = 22, Marketplace = Marketplaces.ManoMano, Name = "ManoMano Orders" };
+			Save(shop, new ShopSettings { Access = new ManoManoAccess { Login = "bestellungen", Password = "geheim" } });
+			using (var connector = new ManoManoConnector(shop))
+			{
+				connector.OnCreate();
+				var order = Assert.Single(connector.Bestellungen);
+				Assert.Equal("M1001", order.ShopId);
+				Assert.Equal("Berger", order.Kunde.Nachname);
+				Assert.Equal("Lindenweg", order.Kunde.Adresse.Straße);
+				Assert.Equal("4", order.Kunde.Adresse.Hausnummer);
+				Assert.Equal("Berlin", order.Lieferanschrift.Adresse.Ort);
+				var item = Assert.Single(order.Artikel);
+				Assert.Equal("HAM-2101", item.ArtikelNummer);
+				Assert.Equal(1, item.Menge);
+				Assert.Equal("DHL", order.VersandDienstleister);
+			}
+		}
+
+		[Fact]
+		public void WishProductIsCreatedAndListed()
+		{
+			var shop = new UShop { Id = 23, Marketplace = Marketplaces.Wish, Name = "Wish" };
+			Save(shop, new ShopSettings { Access = new WishAccess { MerchantId = "m-werkzeug" } });
+			using (var connector = new WishConnector(shop))
+			{
+				connector.OnCreate();
+				var artikel = Hammer(2301);
+				connector.AddArtikel(artikel, ok => artikel.ShopId = ok, errors => Assert.True(false, string.Join("; ", errors)));
+				connector.Flush();
+				Assert.NotNull(artikel.ShopId);
+				var listed = new List<Artikel>();
+				connector.GetArtikel(listed.Add, false);
+				var product = Assert.Single(listed);
+				Assert.Equal(artikel.ShopId, product.ShopId);
+				Assert.Equal("HAM-2301", product.ArtikelNummer);
+				Assert.Equal("Hammer", product.Name);
+			}
+		}
+
+		private static ShopSettings EtsySettings(string token) => new EtsyShopSettings
+		{
+			EtsyShopId = 601, EtsyVersandKlassen = new Dictionary<long, string> { [701] = "Paket" },
+			Access = new EtsyAccess { PermanentToken = token, PermanentSecret = "sec-werkzeug" },
+		};
+
+		[Fact]
+		public void EtsyListingIsCreatedAndFoundAgain()
+		{
+			var shop = new UShop { Id = 25, Marketplace = Marketplaces.Etsy, Name = "Etsy" };
+			Save(shop, EtsySettings("tok-werkzeug"));
+			using (var connector = new EtsyConnector(shop))
+			{
+				connector.OnCreate();
+				var artikel = Hammer(2501);
+				artikel.PortalFallbackId = "1633";
+				var listingId = Upload((ok, error) => connector.AddArtikel(artikel, ok, error));
+				Assert.True(long.Parse(listingId) > 0);
+				var found = connector.GetArtikel(new Artikel { WawiId = 2501, ArtikelNummer = "HAM-2501", Name = "Hammer" });
+				Assert.Equal(listingId, found.ShopId);
+			}
+		}
+
+		[Fact]
+		public void EtsyRefusesAnUnknownToken()
+		{
+			using (var connector = new EtsyConnector(new UShop { Id = 26, Marketplace = Marketplaces.Etsy, Name = "Etsy" }))
+			{
+				Assert.True(connector.ValidateCredentials(EtsySettings("tok-werkzeug")));
+				Assert.False(connector.ValidateCredentials(EtsySettings("tok-falsch")));
+			}
+		}
+
+		/// <summary>
+		/// Without an active licence (the licence stand-in refuses every licence) no add-on is built for the scheduler
+		/// (Icecat and DeepL are switched on), and the DeepL add-on as the article form uses it sends nothing: the
+		/// text stays untranslated and automatic translation stays on, which the proxy's 403 for a key that is not
+		/// activated would have switched off.
+		/// </summary>
+		[Fact]
+		public void DeepLTranslatesNothingWithoutAnActiveLicence()
+		{
+			var shop = new UShop { Id = 27, Marketplace = Marketplaces.Etsy, Name = "DeepL" };
+			var settings = new ShopSettings { DeepLAutomaticActive = true, Katalogdaten = true };
+			Save(shop, settings);
+			Assert.Empty(AddonConnector.GetAllAddons(shop, settings));
+			var artikel = Hammer(2701);
+			DatabaseConnector.DoWithUnicorn(unicorn => new DeepL(shop, settings) { SpecificTargetLanguage = Sprache.Englisch }.Apply(unicorn, unicorn, artikel));
+			Assert.False(artikel.Bezeichnungen.ContainsKey(Sprache.Englisch));
+			Assert.True(settings.DeepLAutomaticActive);
+			DatabaseConnector.DoWithUnicorn(unicorn => Assert.True(SettingsConnector.LoadSettings(unicorn, shop).DeepLAutomaticActive));
+		}
+	}
+}

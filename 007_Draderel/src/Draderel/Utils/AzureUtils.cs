@@ -28,9 +28,10 @@ namespace Draderel.Utils
 			var success = false;
 			try
 			{
-				var blobStorageCredentials = new StorageCredentials(name, key);
+				// The appSetting BlobStorageConnectionString (e.g. a local storage emulator) replaces the account when present.
+				var connection = System.Configuration.ConfigurationManager.AppSettings["BlobStorageConnectionString"];
 				// true selects HTTPS endpoints.
-				var blobClient = new CloudStorageAccount(blobStorageCredentials, true).CreateCloudBlobClient();
+				var blobClient = (connection != null ? CloudStorageAccount.Parse(connection) : new CloudStorageAccount(new StorageCredentials(name, key), true)).CreateCloudBlobClient();
 				var container = blobClient.GetContainerReference(containerName);
 				// The container is created on first use. The service rejects container names that
 				// are not lowercase.

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using Draderel.Common;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Exceptions;
+using Draderel.Common.Interface;
+using Draderel.Common.Settings;
+using Draderel.Common.Settings.Access;
+using Draderel.Common.Settings.Shops;
+using Draderel.Marketplace.CDiscount;
+using Draderel.Tests.Database;
+using Xunit;
+
+namespace Draderel.Tests.Marketplace
+{
+	/// <summary>
+	/// Cdiscount against its stand-in and the blob storage emulator that .ci/test starts: the offer package is zipped,
+	/// uploaded to the emulator, fetched by the stand-in from the blob URL and the offer is listed back.
+	/// </summary>
+	[Collection("SqlServer")]
+	public class CdiscountTests
+	{
+		public CdiscountTests(SqlServerFixture server)
+		{
+		}
+
+		[Fact]
+		public void OfferPackageIsUploadedToBlobStorageAndListed()
+		{
+			var shop = new UShop { Id = 28, Marketplace = Marketplaces.Cdiscount, Name = "Cdiscount" };
+			DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", shop, new CdiscountShopSettings { Access = new CDiscountAccess { User = "werkzeug", Password = "geheim" } }));
+			using (var connector = new CdiscountConnector(shop))
+			{
+				connector.OnCreate();
+				var artikel = new Artikel { WawiId = 2801, ArtikelNummer = "HAM-2801", Ean = "4006381333931", Name = "Hammer", Preis = 12.5m, LagerbestandWawi = 7 };
+				List<ItemError> errors = null;
+				connector.AddArtikel(artikel, ok => artikel.ShopId = ok, e => errors = e);
+				connector.Flush();
+				Assert.True(errors == null, string.Join("; ", errors ?? new List<ItemError>()));
+				Assert.Equal("HAM-2801", artikel.ShopId);
+				var listed = new List<Artikel>();
+				connector.GetArtikel(listed.Add, false);
+				var offer = Assert.Single(listed);
+				Assert.Equal("HAM-2801", offer.ShopSku);
+				Assert.Equal("SI4711", offer.ShopId);
+				Assert.Equal("Hammer 300 g", offer.Name);
+			}
+		}
+	}
+}

@@ -14,6 +14,9 @@ namespace Draderel.Common
 
         private readonly bool writeAccess;
 
+        // Mono's file-backed registry drops a key's loaded values while another thread opens it.
+        private static readonly object locker = new object();
+
         private RegistryAccess(string path, bool writeAccess)
         {
             this.path = path;
@@ -31,6 +34,7 @@ namespace Draderel.Common
         {
             get
             {
+                lock (locker)
                 using (var key = Root.OpenSubKey(path, false))
                 {
                     return key?.GetValue(name)?.ToString();
@@ -43,6 +47,7 @@ namespace Draderel.Common
                     throw new UnauthorizedAccessException($"Registry {path} was opened read-only");
                 }
 
+                lock (locker)
                 using (var key = Root.CreateSubKey(path))
                 {
                     key.SetValue(name, value ?? string.Empty);

@@ -631,3 +631,8 @@ CREATE TABLE IF NOT EXISTS [tKategorieShop] (
 	[nAktion] INT,
 	[nInBearbeitung] INT
 );
+-- The Wawi's version row (TVersion); the program refuses a Wawi below 0.9.9924.
+CREATE TABLE IF NOT EXISTS [tVersion] (
+	[cVersion] NVARCHAR(255) COLLATE NOCASE
+);
+INSERT INTO [tVersion] ([cVersion]) SELECT '1.5.55.0' WHERE NOT EXISTS (SELECT 1 FROM [tVersion]);

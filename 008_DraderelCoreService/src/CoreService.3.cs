@@ -393,7 +393,7 @@ namespace Draderel.Core.Service
                 var settings = SettingsConnector.LoadSettings(unicorn);
                 DatabaseConnector.DoWith(master =>
                     DatabaseConnector.DoWith(licence =>
-                        UpdateQueries.CheckUnicorn(settings, master, unicorn, licence, excludingVersion), new LicenceLogin()), new MasterLogin());
+                        UpdateQueries.CheckUnicorn(settings, master, unicorn, licence, excludingVersion), new LicenceLogin()), new RegistryMasterLogin());
                 foreach (var shop in unicorn.Select<UShop>().Execute())
                 {
                     try

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
@@ -20,5 +22,74 @@ namespace Draderel.BackupManager
             Log.Info("Backup of {0} written to {1}", UnicornLogin.DatabaseName, file);
             return file;
         }
+
+        public static string Backup(string path) => DatabaseConnector.DoWithUnicorn(unicorn => Backup(unicorn, path));
+
+        public static List<string> GetList(string server, string user, string pass, long port, bool usePassiv) => Ftp.List(server, user, pass, port, usePassiv);
+
+        /// <summary>
+        /// The backup files on the FTP server named in the application settings.
+        /// </summary>
+        public static List<string> GetList(DatabaseConnector unicorn)
+        {
+            var s = SettingsConnector.LoadSettings(unicorn);
+            return GetList(s.FtpBackupUrl, s.FtpBackupUser, s.FtpBackupPass, s.FtpBackupPort, s.FtpBackupUsePassiv);
+        }
+
+        /// <summary>
+        /// Restores the unicorn database from a .bak file, or from the .bak inside a .zip; the server does it on the master database.
+        /// </summary>
+        public static void Restore(string file)
+        {
+            if (string.Equals(Path.GetExtension(file), ".zip", StringComparison.OrdinalIgnoreCase))
+            {
+                var folder = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(file));
+                Zip.ExtractZipFile(file, null, folder);
+                file = Directory.GetFiles(folder, "*.bak", SearchOption.AllDirectories).First();
+            }
+            var master = new RegistryMasterLogin();
+            DatabaseConnector.DoWith(db => db.ExecuteWithParameters("RESTORE DATABASE [" + UnicornLogin.DatabaseName + "] FROM DISK = @p0 WITH REPLACE", file), master);
+            Log.Info("{0} restored from {1}", UnicornLogin.DatabaseName, file);
+        }
+
+        /// <summary>
+        /// Downloads the file from the settings' FTP server into the backup folder and restores it.
+        /// </summary>
+        public static void RestoreDownload(DatabaseConnector unicorn, string file)
+        {
+            var s = SettingsConnector.LoadSettings(unicorn);
+            var local = Path.Combine(UnicornEnvironment.BackupFolder, Path.GetFileName(file));
+            using (var source = Ftp.Download(s.FtpBackupUrl, s.FtpBackupUser, s.FtpBackupPass, s.FtpBackupPort, s.FtpBackupUsePassiv, file))
+            using (var target = File.Create(local))
+                source.CopyTo(target);
+            Restore(local);
+        }
+
+        /// <summary>
+        /// True when the database server can read the backup file.
+        /// </summary>
+        public static bool CheckFile(string file)
+        {
+            try
+            {
+                DatabaseConnector.DoWith(db => db.ExecuteWithParameters("RESTORE VERIFYONLY FROM DISK = @p0", file), new RegistryMasterLogin());
+                return true;
+            }
+            catch (Exception e)
+            {
+                Log.Warning(e);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Runs the restore on a foreground thread, so it finishes after the program's window has closed.
+        /// </summary>
+        public static void StartRestoreProcess(string file) => new System.Threading.Thread(() => Restore(file)) { Name = "Restore" }.Start();
+
+        /// <summary>
+        /// Unpacks an update rollup over the program folder on a foreground thread, after the program's window has closed.
+        /// </summary>
+        public static void StartRollupProcess(string zipFile) => new System.Threading.Thread(() => Zip.ExtractZipFile(zipFile, null, UnicornEnvironment.LocalPath)) { Name = "Rollup" }.Start();
     }
 }

@@ -81,6 +81,18 @@ namespace Draderel.Common.Database.Unicorn
 		}
 
 		/// <summary>
+		/// The deletion rows of the Wawi shop for the GUI list, with article numbers containing the pattern, ordered by
+		/// "ArtNr" or "DeletionDate". The rows carry no unicorn shop id, so unicornShopId selects nothing further.
+		/// </summary>
+		public static List<UWawiDeletion> GetDeletedArticles(DatabaseConnector unicorn, long wawiShopId, long unicornShopId, string orderByColumn, bool asc, string pattern)
+		{
+			var select = unicorn.Select<UWawiDeletion>().Where(Columns.ShopId, wawiShopId);
+			if (!string.IsNullOrEmpty(pattern))
+				select = select.Where(Columns.ArtNr, "LIKE", "%" + pattern + "%");
+			return select.OrderBy(orderByColumn == "DeletionDate" ? Columns.DeletionDate : Columns.ArtNr, asc ? null : "DESC").Execute();
+		}
+
+		/// <summary>
 		/// This reverses Insert. The deletion record is removed, then the article is queued again
 		/// with an Add action.
 		/// </summary>
@@ -368,6 +380,22 @@ namespace Draderel.Common.Database.Unicorn
 			{
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// The 250 oldest rows not yet uploaded, in batches of 25.
+		/// </summary>
+		public static IEnumerable<List<ULog>> GetTop250NotUploadedIn25Batches(DatabaseConnector unicorn)
+		{
+			var rows = unicorn.Select<ULog>().WhereRaw("(bUploaded = 0 OR bUploaded IS NULL)").OrderBy(Columns.Occurred).Top(250).Execute();
+			for (int i = 0; i < rows.Count; i += 25)
+				yield return rows.Skip(i).Take(25).ToList();
+		}
+
+		public static void DeleteRaw(DatabaseConnector unicorn, List<ULog> rows)
+		{
+			if (rows.Count > 0)
+				unicorn.Delete<ULog>().WhereIn(Columns.ID, rows.Select(r => r.Id)).Execute();
 		}
 
 		public static void Clear(bool alsoClearLogMessage = true)

@@ -17,5 +17,18 @@ namespace Draderel.Utils
 			}
 			fastZip.CreateZip(zipFile, sourceFolder, true, null);
 		}
+
+		/// <summary>
+		/// Unpacks zipFile (with its folders) into targetFolder; a non-empty password decrypts the entries.
+		/// </summary>
+		public static void ExtractZipFile(string zipFile, string password, string targetFolder)
+		{
+			var fastZip = new FastZip { CreateEmptyDirectories = true };
+			if (!string.IsNullOrEmpty(password))
+			{
+				fastZip.Password = password;
+			}
+			fastZip.ExtractZip(zipFile, targetFolder, null);
+		}
 	}
 }

@@ -180,6 +180,18 @@ namespace Draderel.Wawi.JTL.NewTable
         }
 
         /// <summary>
+        /// A marketplace attribute under its name in the given language (else its default name), with its values in that language (else the default language's).
+        /// </summary>
+        public static void CreateNewWawiAttribute(DatabaseConnector wawi, WawiShop wawiShop, Common.Interface.MarketplaceAttribute attribute, string gruppe = "unicorn 2", Sprache sprache = null)
+        {
+            var lang = sprache ?? Common.Interface.MarketplaceAttribute.DEFAULT_LANGUAGE;
+            string name = attribute.Names.ContainsKey(lang) && !string.IsNullOrEmpty(attribute.Names[lang]) ? attribute.Names[lang] : attribute.DefaultName;
+            var values = attribute.Values.ContainsKey(lang) && attribute.Values[lang] != null ? attribute.Values[lang]
+                : attribute.Values.ContainsKey(Common.Interface.MarketplaceAttribute.DEFAULT_LANGUAGE) ? attribute.Values[Common.Interface.MarketplaceAttribute.DEFAULT_LANGUAGE] : null;
+            CreateNewWawiAttribute(wawi, wawiShop, name, attribute.Description, values?.Where(v => !string.IsNullOrEmpty(v.Value)).Select(v => v.Value).Distinct().ToList() ?? new System.Collections.Generic.List<string>(), gruppe, sprache);
+        }
+
+        /// <summary>
         /// Same flow as CreateNewWawiAttribute but for a function attribute; the wert argument is
         /// not passed on.
         /// </summary>

@@ -35,6 +35,17 @@ namespace Draderel.Wawi.JTL.NewTable
         public long Artikel { get => GetValue<long>((int)Columns.Artikel); set => this[(int)Columns.Artikel] = value; }
         public long Kategorie { get => GetValue<long>((int)Columns.Kategorie); set => this[(int)Columns.Kategorie] = value; }
 
+        /// <summary>
+        /// The shop's unicorn article rows of the articles linked to the category in the shop's Wawi.
+        /// </summary>
+        public static List<UArtikel> GetAllFromKatId(DatabaseConnector unicorn, Kategorie kategorie, UShop shop)
+        {
+            var ids = DatabaseConnector.DoWith(wawi => wawi.Select<TKategorieArtikel>().Where(Columns.Kategorie, kategorie.WawiId).Execute().Select(k => k.Artikel).ToList(), ShopSettings.Load(unicorn, shop).JtlAccess);
+            if (ids.Count == 0)
+                return new List<UArtikel>();
+            return unicorn.Select<UArtikel>().Where(UArtikel.Columns.ShopId, shop.Id).WhereIn(UArtikel.Columns.WawiArtId, ids).Execute().ToList();
+        }
+
         protected override void RegisterColumns()
         {
             RegisterColumn((int)Columns.ID, "kKategorieArtikel");

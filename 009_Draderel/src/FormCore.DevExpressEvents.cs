@@ -509,7 +509,7 @@ namespace Draderel
 
 
             // so attribute gleich ins Lager wandern lassen
-            ImportAttributes(connector, CurrentShop, portalId, categoryNames, wholeShop: false);
+            ImportAttributes(connector, CurrentShop, portalId, categoryNames, allAttributes: false);
             // The attributes above are imported whether or not the mapping changed. Only saving
             // and flagging are skipped when nothing changed.
             var different = true;
@@ -550,9 +550,9 @@ namespace Draderel
                 removeAfter = true;
             }
 
-            foreach (var ua in TKategorieartikel.GetAllFromKatId(unicorn, kategorie, CurrentShop.UnicornShop))
+            foreach (var ua in Draderel.Wawi.JTL.NewTable.TKategorieArtikel.GetAllFromKatId(unicorn, kategorie, CurrentShop.UnicornShop))
             {
-                UArtikel.ReSchedule(unicorn, ua, CurrentShop.UnicornShop, ActionValue.UpdateMod, reason);
+                UArtikel.ReSchedule(unicorn, ua.ToArtikel(null), CurrentShop.UnicornShop, ActionValue.UpdateMod, reason);
                 UVariant.ReSchedule(unicorn, ua.ToArtikel(null), CurrentShop.UnicornShop, ActionValue.UpdateMod, reason);
             }
 

@@ -53,7 +53,7 @@ namespace Draderel
                 // This connection uses the shop's JTL access. The later steps connect with a
                 // separate unicorn login.
                 using (var dbCon = new DatabaseConnector(CurrentShop.Settings.JtlAccess))
-                    TArtikelShop.ReSheduleShopAllArtikel(dbCon, iShopId, nameof(FormMain) + "." + nameof(bbiResetShop_ItemClick) + "()");
+                    TArtikelShop.ReSheduleShopAllArtikel(dbCon, new Common.Interface.WawiShop(iShopId, ""));
             }
 
             ShowWaitForm("Shop wird in unicorn zurückgesetzt");

@@ -175,7 +175,7 @@ namespace Draderel
 							{
 								Log.Warning(exception);
 							}
-							TAttribut.CreateNewWawiFunktionsAttribute(wawi, shop2, item2.DefaultName, item2.Description, list, "unicorn 2: " + shop.Market.Name);
+							TAttribut.CreateNewWawiFunktionsAttribute(wawi, shop2, item2.DefaultName, item2.Description, string.Join(";", list), "unicorn 2: " + shop.Market.Name);
 						}, silent: false, Log.LogLevel.Verbose);
 					}
 				}, shop.Settings.JtlAccess);
@@ -344,7 +344,7 @@ namespace Draderel
 				// Undefined means no restriction; DisableDisallowedMarketplaces only filters on a
 				// value other than Undefined.
 				allowedMarketplaces = Lic.GetMarketplace(dbConnector);
-				Marketplaces[] array = Lic.SuppressedBetaMarketplaces(licence);
+				Marketplaces[] array = Lic.SuppressedBetaMarketplaces(licence).ToArray();
 				foreach (Marketplaces item in array)
 				{
 					// Entries are appended and the set is never cleared here, so repeated calls

@@ -237,7 +237,7 @@ namespace Draderel
             // on exit.
             new Thread(UHeartbeat.Clear) { Name = "ClearHearbeat", IsBackground = true }.Start();
             new Thread(ULastError.Clear) { Name = "ClearHLastError", IsBackground = true }.Start();
-            new Thread(ULog.Clear) { Name = "ClearLog", IsBackground = true }.Start();
+            new Thread(() => ULog.Clear()) { Name = "ClearLog", IsBackground = true }.Start();
 
             Thread.Sleep(WaitTimeShort);
             txtCheckOnlineState = "Clear service disablings";
@@ -682,7 +682,7 @@ namespace Draderel
 
             // The marker is deleted before any work starts, so this path runs once per marker even
             // when a later step fails.
-            FileUtils.DeleteIfExists(pathToManualUpdateFile);
+            File.Delete(pathToManualUpdateFile);
 
             SetSplashScreenData(5, "Manual update detectet, update database");
 
@@ -1526,7 +1526,7 @@ namespace Draderel
                 {
                     // ULicence and SysWaitingTasks are excluded here. ULicence is checked against
                     // the licence database below instead.
-                    unicornErrors = connector.CheckConsistencyExcept(typeof(ULicence), typeof(SysWaitingTasks));
+                    unicornErrors = connector.CheckConsistencyExcept(typeof(ULicence));
                 }
             }
             catch (Exception ex)
@@ -1676,7 +1676,7 @@ namespace Draderel
 
             // clear unused logs
             ExceptionUtils.DoCatched(
-                ULog.Clear, 
+                () => ULog.Clear(), 
                 writeToConsole: true, 
                 logLevel: Common.Logging.Log.LogLevel.Release
             );

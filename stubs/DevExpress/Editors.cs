@@ -248,6 +248,7 @@ namespace DevExpress.XtraEditors
 			prompt.Visible = prompt.Text.Length > 0 && textBox.Text.Length == 0 && !textBox.Focused;
 		}
 		protected override void OnResize(EventArgs e) { base.OnResize(e); ShowPrompt(); }
+		public void Select(int start, int length) => textBox.Select(start, length);
 
 		protected override RepositoryItem CreateProperties() => new RepositoryItemTextEdit();
 		public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;

@@ -65,6 +65,7 @@ namespace DevExpress.XtraEditors.Controls
 		public object this[int index] { get => List[index]; set => List[index] = value; }
 		public int Add(object item) => List.Add(item);
 		public void AddRange(ICollection items) { BeginUpdate(); foreach (var i in items) List.Add(i); EndUpdate(); }
+		public void AddRange(params object[] items) => AddRange((ICollection)items);
 		public int IndexOf(object item) => List.IndexOf(item);
 		public bool Contains(object item) => List.Contains(item);
 		public void Insert(int index, object item) => List.Insert(index, item);
@@ -239,6 +240,11 @@ namespace DevExpress.XtraEditors.Repository
 		public int Columns { get; set; }
 	}
 
+	public class LookUpColumnInfoCollection : List<LookUpColumnInfo>
+	{
+		public LookUpColumnInfo this[string fieldName] => Find(c => c.FieldName == fieldName);
+	}
+
 	public class LookUpColumnInfo
 	{
 		public LookUpColumnInfo() { }
@@ -257,7 +263,7 @@ namespace DevExpress.XtraEditors.Repository
 		public string ValueMember { get => valueMember; set => Set(ref valueMember, value ?? ""); }
 		public bool ShowHeader { get; set; } = true;
 		public bool PopupSizeable { get; set; } = true;
-		public List<LookUpColumnInfo> Columns { get; } = new List<LookUpColumnInfo>();
+		public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
 
 		// Fills Columns with the public properties of the data source's items.
 		public void PopulateColumns()

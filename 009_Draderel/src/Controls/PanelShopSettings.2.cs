@@ -15,6 +15,7 @@ using Draderel.Common.Settings;
 using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Utils;
+using JTL = Draderel.Wawi.JTL;
 
 namespace Draderel.Controls
 {

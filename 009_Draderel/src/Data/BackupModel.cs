@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
+using Draderel.BackupManager;
 
 namespace Draderel.Data
 {

@@ -95,7 +95,7 @@ namespace Draderel.Data
 					// 50.
 					ProcessUtilsSettings.CheckAndThrottleCPU();
 
-					List<Artikel> result = _jtlConnector.GetMinimumArtikel(wawi, unicorn, lastWawiId, query, artikel =>
+					List<Artikel> result = _jtlConnector.GetMinimumArtikel(wawi, unicorn, new Paging<Artikel> { MaximumId = lastWawiId }, query, artikel =>
 					{
 						// The article is collected before the callback runs. It stays in the
 						// returned list even when onArtikel throws and the error is only logged.
@@ -119,7 +119,7 @@ namespace Draderel.Data
 							Log.Error("Could not call onArtikel");
 							Log.Error(e);
 						}
-					}, 50, steuerRelevantesLand, supportedFeatures, supportedLanguages, true);
+					}, 50, steuerRelevantesLand, supportedFeatures?.ToList(), supportedLanguages, true).Results;
 
 					// This is the only exit for ordinary queries. Without it, the loop would keep
 					// requesting pages.
@@ -171,7 +171,7 @@ namespace Draderel.Data
 		{
 			return (wawi, unicorn, onArtikel) =>
 			{
-				return _jtlConnector.GetMinimumArtikel(wawi, unicorn, abArtikelWawiId, query, artikel =>
+				return _jtlConnector.GetMinimumArtikel(wawi, unicorn, new Paging<Artikel> { MaximumId = abArtikelWawiId }, query, artikel =>
 				{
 					try
 					{
@@ -190,7 +190,7 @@ namespace Draderel.Data
 						Log.Error("Could not call onArtikel");
 						Log.Error(e);
 					}
-				}, count, steuerRelevantesLand, supportedFeatures, supportedLanguages, true);
+				}, count, steuerRelevantesLand, supportedFeatures?.ToList(), supportedLanguages, true).Results;
 			};
 		}
 
@@ -454,7 +454,7 @@ namespace Draderel.Data
 		{
 			get
 			{
-				return Execute(unicorn => _jtlConnector.GetLieferzeit(unicorn));
+				return Execute(unicorn => DatabaseConnector.DoWith(wawi => _jtlConnector.GetLieferzeit(wawi, unicorn), ShopSettings.Load(unicorn, _jtlConnector.Shop).JtlAccess));
 			}
 		}
 

@@ -837,7 +837,7 @@ namespace Draderel.Forms
                     }
 
                     FormWaitScreen.Show(this, "Die Artikeltext werden geladen ...");
-                    var article = TArtikel.CreateArtikel(connector, _unicorn, _shop.UnicornShop, tArtikel, DeepL.SupportedLanguages, new System.Collections.Generic.HashSet<Features>(), 1, Land.DE);
+                    var article = TArtikel.CreateArtikel(connector, _unicorn, _shop.UnicornShop, tArtikel, DeepL.SupportedLanguages, new System.Collections.Generic.List<Features>(), 1, Land.DE);
                     // The translator's language set is assigned again after creation so the add-on
                     // sees exactly its own languages.
                     article.SupportedLanguages = DeepL.SupportedLanguages;

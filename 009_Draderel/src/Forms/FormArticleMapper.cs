@@ -653,7 +653,7 @@ namespace Draderel.Forms
                 //add possible vakos to dgvChildren 
                 if (_itemsList[rowIndex].MarketplaceArtikel.VakoArtikel.Count > 0 && !_itemsList[rowIndex].MarketplaceArtikel.IsVako)
                 {
-                    _itemsList[rowIndex].VakoCandidates.AddRange(TArtikel.GenerateVakosFromParent(_shop.UnicornShop, _connector.SupportedLanguages.ToList(), _connector.SupportedFeatures, _shopSettings, _itemsList[rowIndex].MappedWawiArtikel));
+                    _itemsList[rowIndex].VakoCandidates.AddRange(TArtikel.GenerateVakosFromParent(_shop.UnicornShop, _connector.SupportedLanguages.ToList(), _connector.SupportedFeatures.ToList(), _shopSettings, _itemsList[rowIndex].MappedWawiArtikel));
                     AddPossibleVakosTodgvChildren(rowIndex);
                 }
             }
@@ -1075,7 +1075,7 @@ namespace Draderel.Forms
                 {
 
                     mapperItem.VakoCandidates.AddRange(TArtikel.GenerateVakosFromParent(
-                        _shop.UnicornShop, _connector.SupportedLanguages.ToList(), _connector.SupportedFeatures, _shopSettings, wawiArtikelCandidate));
+                        _shop.UnicornShop, _connector.SupportedLanguages.ToList(), _connector.SupportedFeatures.ToList(), _shopSettings, wawiArtikelCandidate));
 
                     mapperItem.ArtikelCandidates.Add(wawiArtikelCandidate);
 

@@ -212,7 +212,7 @@ public partial class FormArticleMapperDeletion : FormPopupTemplate
                     var csvTemplate = new Draderel.Marketplace.DotLiquid(
                         """
                         "{{ArtikelNummer| escape}}";"{{Ean}}";"{{Name| escape}}";"{{Mpn| escape}}";"{{KurzBeschreibung| escape}}";"{{Beschreibung| escape}}"
-                        """);
+                        """, "");
 
                     var stringBuilder = new StringBuilder();
                     // The header names the columns in the same order as the template fields above.
@@ -466,7 +466,7 @@ public partial class FormArticleMapperDeletion : FormPopupTemplate
                 }
 
                 //If everything is right, save the Product
-                TArtikelShop.AddArtikelToShop(_wawi, _unicorn, new WawiShop(shopSettings.ShopInsteadOfTrigger, ""), artikel, _shop.UnicornShop, _connector.SupportedFeatures);
+                TArtikelShop.AddArtikelToShop(_wawi, _unicorn, new WawiShop(shopSettings.ShopInsteadOfTrigger, ""), artikel, _shop.UnicornShop);
 
 
                 // For each variation, WawiArtId is the parent's ID and SubWawiArtId is the
@@ -493,7 +493,7 @@ public partial class FormArticleMapperDeletion : FormPopupTemplate
                     _unicorn.Save(newUnicornVariant);
 
                     UVariant.SaveStatus(_unicorn, _shop.UnicornShop, variation, StatusValue.Synced);
-                    TArtikelShop.AddArtikelToShop(_wawi, _unicorn, new WawiShop(shopSettings.ShopInsteadOfTrigger, ""), variation, _shop.UnicornShop, _connector.SupportedFeatures);
+                    TArtikelShop.AddArtikelToShop(_wawi, _unicorn, new WawiShop(shopSettings.ShopInsteadOfTrigger, ""), variation, _shop.UnicornShop);
                 }
 
                 // Skips the text and attribute import when no name, description or short
@@ -648,7 +648,7 @@ public partial class FormArticleMapperDeletion : FormPopupTemplate
                                         }
 
                                         TArtikelAttribut.SetAttributInWawiArticle(_wawi, wawiShop, artikel, attribut, attribut.Titel, bestLanguage);
-                                        TArtikelAttribut.SetAttributInWawiArticle(_wawi, wawiShop, artikel, attribut, attribut.Wert, bestLanguage, specificAttributeType: ArtikelAttributType.Value);
+                                        TArtikelAttribut.SetAttributInWawiArticle(_wawi, wawiShop, artikel, attribut, attribut.Wert, bestLanguage, artikelAttributTye: ArtikelAttributType.Wert);
                                     }
                                 }
                                 catch (Exception e)

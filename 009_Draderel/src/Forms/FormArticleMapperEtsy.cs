@@ -297,7 +297,7 @@ namespace Draderel.Forms
                         l.state,
                         l.price,
                         l.url,
-                        l.Inventory != null ? l.Inventory[0].products.Select(p => (p.product_id, p.sku, (decimal)EtsyHelpers.ToUnicornPrice(p.offerings.FirstOrDefault()?.price))) : null))
+                        l.Inventory != null ? l.Inventory.products.Select(p => (p.product_id, p.sku, (decimal)EtsyHelpers.ToUnicornPrice(p.offerings.FirstOrDefault()?.price))) : null))
                         );
                 }
                 else
@@ -343,7 +343,7 @@ namespace Draderel.Forms
                                 l.state,
                                 l.price,
                                 l.url,
-                                l.Inventory != null ? l.Inventory[0].products.Select(p => (p.product_id, p.sku, (decimal)EtsyHelpers.ToUnicornPrice(p.offerings.FirstOrDefault()?.price))) : null))
+                                l.Inventory != null ? l.Inventory.products.Select(p => (p.product_id, p.sku, (decimal)EtsyHelpers.ToUnicornPrice(p.offerings.FirstOrDefault()?.price))) : null))
                                 );
                 }
                 else
@@ -390,7 +390,7 @@ namespace Draderel.Forms
                         l.state,
                         l.price,
                         l.url,
-                        l.Inventory != null ? l.Inventory[0].products.Select(p => (p.product_id, p.sku, (decimal)EtsyHelpers.ToUnicornPrice(p.offerings.FirstOrDefault()?.price))) : null))
+                        l.Inventory != null ? l.Inventory.products.Select(p => (p.product_id, p.sku, (decimal)EtsyHelpers.ToUnicornPrice(p.offerings.FirstOrDefault()?.price))) : null))
                         );
                 }
                 else
@@ -436,7 +436,7 @@ namespace Draderel.Forms
                         l.state,
                         l.price,
                         l.url,
-                        l.Inventory != null ? l.Inventory[0].products.Select(p => (p.product_id, p.sku, (decimal)EtsyHelpers.ToUnicornPrice(p.offerings.FirstOrDefault()?.price))) : null))
+                        l.Inventory != null ? l.Inventory.products.Select(p => (p.product_id, p.sku, (decimal)EtsyHelpers.ToUnicornPrice(p.offerings.FirstOrDefault()?.price))) : null))
                         );
                 }
                 else

@@ -13,6 +13,7 @@ using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Forms.Templates;
 using Draderel.Utils;
+using Draderel.BackupManager;
 
 namespace Draderel.Forms;
 
@@ -489,7 +490,7 @@ public class FormBackup : FormPopupTemplate
         {
             // The passive flag comes from comparing the shown text with the localized "yes". A
             // port that does not parse throws here and is handled by the general catch below.
-            Ftp.CheckConnection(this.txeFTPServer.Text, this.txeFTPUser.Text, this.txeFTPPass.Text, Convert.ToInt64(this.txeFTPPort.Text), this.cbeFTPPassiv.Text.Equals(LanguageModel.GetText("txtYes")), false);
+            Ftp.CheckConnection(this.txeFTPServer.Text, this.txeFTPUser.Text, this.txeFTPPass.Text, Convert.ToInt64(this.txeFTPPort.Text), this.cbeFTPPassiv.Text.Equals(LanguageModel.GetText("txtYes")));
             // After a successful test the wait form stays up for one more second before
             // ChangeFTPControls closes it.
             System.Threading.Thread.Sleep(1000);

@@ -121,7 +121,7 @@ namespace Draderel.Forms
                 // The first request only asks for the size, so progress has a total. KeepAlive
                 // leaves the control connection open for the download request; that request sets
                 // it false so the connection closes afterwards.
-                FtpWebRequest request = Ftp.CreateRequest(settings.FtpBackupUrl, settings.FtpBackupUser, settings.FtpBackupPass, settings.FtpBackupPort, settings.FtpBackupUsePassiv, ftpFileName, WebRequestMethods.Ftp.GetFileSize, "", false);
+                FtpWebRequest request = Ftp.CreateRequest(settings.FtpBackupUrl, settings.FtpBackupUser, settings.FtpBackupPass, settings.FtpBackupPort, settings.FtpBackupUsePassiv, ftpFileName, WebRequestMethods.Ftp.GetFileSize, "");
                 request.KeepAlive = true;
                 long length;
 
@@ -132,7 +132,7 @@ namespace Draderel.Forms
                 setMaximumSize(length);
                 long length2 = 0;
 
-                FtpWebRequest request2 = Ftp.CreateRequest(settings.FtpBackupUrl, settings.FtpBackupUser, settings.FtpBackupPass, settings.FtpBackupPort, settings.FtpBackupUsePassiv, ftpFileName, WebRequestMethods.Ftp.DownloadFile, "", false);
+                FtpWebRequest request2 = Ftp.CreateRequest(settings.FtpBackupUrl, settings.FtpBackupUser, settings.FtpBackupPass, settings.FtpBackupPort, settings.FtpBackupUsePassiv, ftpFileName, WebRequestMethods.Ftp.DownloadFile, "");
                 request2.KeepAlive = false;
                 using (var stream = request2.GetResponse().GetResponseStream())
                 {

@@ -28,6 +28,8 @@ using Draderel.Common.Utils;
 using Draderel.Data;
 using Draderel.Utils;
 using Draderel.Wawi.JTL.Table;
+using Draderel.Addon.Benachrichtigungen.Carrier;
+using Draderel.Common.Exchange.Logistiker;
 
 namespace Draderel.Forms
 {
@@ -256,7 +258,7 @@ namespace Draderel.Forms
                 var wawiDc = new DatabaseConnector(wawiLogin);
 
                 var firma = wawiDc.Select<TFirma>()
-                    .Where(TFirma.Columns.CAktiv, wawiLogin.Company)
+                    .Where(TFirma.Columns.ID, wawiLogin.Company)
                     .ExecuteFirst();
                 // With no matching firm, name and www stay empty in the sample text.
                 if (firma != null)

@@ -224,10 +224,10 @@ namespace Draderel.Forms {
                         DatabaseConnector.DoWithWawi(unicorn, shop, wawi => {
                             // Each call is wrapped on its own, so a failure in one does not skip
                             // the password restore or the next shop.
-                            ExceptionUtils.DoCatched(() => TBenutzer.GetOrCreateUnicornBenutzer(wawi, shop));
+                            ExceptionUtils.DoCatched(() => Draderel.Wawi.JTL.NewTable.TBenutzer.GetOrCreateUnicornBenutzer(unicorn, shop));
 
                             // Damit die Unicorn-Benutzer im Wawi immer das aktuelle PW haben
-                            ExceptionUtils.DoCatched(() => TBenutzer.RestoreUnicornBenutzerpass(wawi));
+                            ExceptionUtils.DoCatched(() => Draderel.Wawi.JTL.NewTable.TBenutzer.RestoreUnicornBenutzerpass(unicorn, shop));
                         });
                     }
                 });

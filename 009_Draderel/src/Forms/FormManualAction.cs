@@ -128,7 +128,7 @@ namespace Draderel.Forms
             btnGetAsyncResult.Enabled = false;
             btnSyncDocuments.Enabled = false;
 
-            ForceRefresh();
+            Refresh();
 
             return true;
         }

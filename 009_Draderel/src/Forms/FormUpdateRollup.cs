@@ -2,6 +2,7 @@ namespace Draderel.Forms
 {
     using DevExpress.XtraEditors;
     using System;
+    using Draderel.BackupManager;
     using System.ComponentModel;
     using System.IO;
     using System.Windows.Forms;

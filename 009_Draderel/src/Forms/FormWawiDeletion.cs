@@ -210,7 +210,7 @@ namespace Draderel.Forms
                     // applies to the shop whose articles are shown.
                     var shop = new Common.Interface.WawiShop(_shop.Settings.ShopInsteadOfTrigger, "");
                     var artikel = new Common.Artikel { WawiId = wawiId };
-                    UWawiDeletion.Delete(unicorn, shop, artikel, _shop.UnicornShop, new HashSet<Features>(), false);
+                    UWawiDeletion.Delete(unicorn, shop, artikel, _shop.UnicornShop);
                 });
 
                 // The row is removed only after Delete returns. If Delete throws, the catch below

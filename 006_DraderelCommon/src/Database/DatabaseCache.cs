@@ -27,15 +27,10 @@ namespace Draderel.Common.Database
         /// </summary>
         private static readonly Dictionary<string, DatabaseCacheObject> _cachedDatabases = new Dictionary<string, DatabaseCacheObject>();
         /// <summary>
-        /// Guards _cachedDatabases in ClearCache and the per-database cache dictionaries in
-        /// GetOrInsert.
+        /// Guards _cachedDatabases in ClearCache and GetOrCreateDbCache and the per-database cache
+        /// dictionaries in GetOrInsert.
         /// </summary>
         private static readonly object _databasesLock = new object();
-        /// <summary>
-        /// Used only in GetOrCreateDbCache; it is a different lock from _databasesLock, so creating
-        /// a database cache does not wait on a running ClearCache.
-        /// </summary>
-        private static readonly object _databaseCacheLock = new object();
 
         /// <summary>
         /// One MemoryCache per table type inside one database, so a write to one table can empty
@@ -406,7 +401,7 @@ namespace Draderel.Common.Database
             var identifier = databaseConnector.ToString();
             var dbCache = new DatabaseCacheObject(identifier);
             // Add throws if the key exists; only called after GetDbCache found nothing under
-            // _databaseCacheLock.
+            // _databasesLock.
             _cachedDatabases.Add(identifier, dbCache);
 
             return _cachedDatabases[identifier];
@@ -419,9 +414,8 @@ namespace Draderel.Common.Database
                 return null;
             }
 
-            // Not _databasesLock, so this can run at the same time as ClearCache changing the same
-            // dictionary.
-            lock (_databaseCacheLock)
+            // The same lock as ClearCache, which changes the same dictionary.
+            lock (_databasesLock)
             {
                 return GetDbCache(databaseConnector) ?? CreateDbCache(databaseConnector);
             }

@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Interface;
+using Draderel.Common.Settings;
+using Draderel.Common.Settings.Access;
+using Draderel.Tests.Database;
+
+namespace Draderel.Tests.Services
+{
+	/// <summary>
+	/// What the service tests share: an active, syncing shop on the stand-in, a parameters.json
+	/// beside the services while one is constructed, and reaching the services' private job members.
+	/// </summary>
+	internal static class ServiceJobs
+	{
+		private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+		public static UShop AddShop(SqlServerFixture server, string name)
+		{
+			var shop = new UShop { Marketplace = Marketplaces.Dummy, Name = name };
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Truncate<UShop>().Execute();
+				unicorn.Insert(shop);
+				var settings = ShopSettings.Load(unicorn, shop);
+				settings.JtlAccess = new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
+				settings.ShopAktiv = true;
+				settings.SyncArtikel = true;
+				ShopSettings.Save(unicorn, shop, settings, "test");
+			});
+			return shop;
+		}
+
+		public static T Create<T>(string parameters) where T : new()
+		{
+			var path = Path.Combine(Path.GetDirectoryName(typeof(T).Assembly.Location), "parameters.json");
+			File.WriteAllText(path, parameters);
+			try
+			{
+				return new T();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		public static object Get(object target, string name) => Field(target, name).GetValue(target as Type == null ? target : null);
+
+		public static void Set(object target, string name, object value) => Field(target, name).SetValue(target as Type == null ? target : null, value);
+
+		public static object Call(object target, string name, params object[] args) => (target as Type ?? target.GetType()).GetMethod(name, Any).Invoke(target as Type == null ? target : null, args);
+
+		private static FieldInfo Field(object target, string name) => (target as Type ?? target.GetType()).GetField(name, Any);
+
+		public static bool Wait(Func<bool> done, int seconds = 20)
+		{
+			for (int i = 0; i < seconds * 10; i++, Thread.Sleep(100))
+				if (done())
+					return true;
+			return false;
+		}
+	}
+}

@@ -163,7 +163,7 @@ namespace Draderel.Core.Service
             foreach (var executor in Executors)
                 executor.StartUp();
 
-            DatabaseConnector.DoWithUnicorn(unicorn => appSettings = SettingsConnector.LoadSettings(unicorn));
+            ExceptionUtils.DoCatched(() => DatabaseConnector.DoWithUnicorn(unicorn => appSettings = SettingsConnector.LoadSettings(unicorn)));
             var jobs = new k { lb = this };
             AddTimer(coreParameter.QuickIntervall, () =>
             {

@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraNavBar;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Interface;
+using Draderel.Common.Settings;
+using Draderel.Common.Settings.Access;
+using Draderel.Data;
+using Draderel.Tests.Database;
+using Xunit;
+
+namespace Draderel.Tests.Gui
+{
+	/// <summary>
+	/// The main window as the program builds it after a passed licence check: shops loaded from the unicorn
+	/// database, then new FormMain(); needs an X display (Xvfb).
+	/// </summary>
+	[Collection("SqlServer")]
+	public class FormMainTests
+	{
+		private readonly SqlServerFixture server;
+
+		public FormMainTests(SqlServerFixture server)
+		{
+			this.server = server;
+		}
+
+		[Fact]
+		public void SavedShopStandsInTheNavigationTree()
+		{
+			var shop = new UShop { Marketplace = Marketplaces.Dummy, Name = "Werkstatt" };
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Truncate<UShop>().Execute();
+				unicorn.Insert(shop);
+				var settings = ShopSettings.Load(unicorn, shop);
+				settings.JtlAccess = new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
+				ShopSettings.Save(unicorn, shop, settings, "test");
+				// As Program.Main2 does before it loads the shops.
+				unicorn.Execute("IF NOT EXISTS (SELECT * FROM sysobjects WHERE name = 'draderel_vEinstellungen') EXEC('CREATE VIEW draderel_vEinstellungen AS SELECT * FROM tEinstellungen WHERE cGroup IS NOT NULL AND cKey IS NOT NULL;');");
+			});
+			// The Wawi versions the program accepts, kept in the application settings of an installation.
+			var appSettings = ApplicationSettings.Load();
+			appSettings.MinWawiVersion = new Version(1, 5);
+			appSettings.MaxWawiVersion = new Version(1, 6);
+			ApplicationSettings.Save(appSettings, "test", true);
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				using (var form = new FormMain())
+				{
+					form.Show();
+					Application.DoEvents();
+					var navBar = StaGui.Field<NavBarControl>(form, "nbcMarketplaces");
+					// Loaded from the unicorn database into its market, ...
+					Assert.Equal(shop.Id, Assert.Single(DataModel.Markets.Single(m => m.MarketplaceName == Marketplaces.Dummy).Shops).Id);
+					// ... but the tree lists only the marketplaces of an active licence, and the licence server (its
+					// stand-in) refuses every key: the shop is named as not released and stays out of the tree.
+					Assert.Empty(navBar.Items);
+					Assert.Contains(StaGui.Dialogs, d => d.Contains("Werkstatt") && d.Contains("nicht freigegeben"));
+					StaGui.Screenshot(form);
+					form.Close();
+				}
+			});
+		}
+	}
+
+	internal static class StaGui
+	{
+		public static readonly List<string> Dialogs = new List<string>();
+
+		public static void Run(Action job)
+		{
+			Dialogs.Clear();
+			Exception failure = null;
+			var thread = new Thread(() =>
+			{
+				// The program's dialogs are modal: this closes them, writing their text to the test output.
+				var closer = new System.Windows.Forms.Timer { Interval = 200 };
+				closer.Tick += (s, e) =>
+				{
+					foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+					{
+						Dialogs.Add(string.Join(" ", Descendants(dialog).Select(c => c.Text)));
+						// Neither of the two buttons of a question (OK: open the customer centre, Cancel: delete the shop).
+						dialog.DialogResult = dialog is Draderel.Forms.MessageBoxUnicornWithButtons ? DialogResult.Ignore : DialogResult.OK;
+					}
+				};
+				closer.Start();
+				try { job(); }
+				catch (Exception e) { failure = e; }
+			});
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the form did not finish");
+			if (failure != null)
+				throw new Exception("form test failed", failure);
+		}
+
+		// For a manual look: DRADEREL_SCREENSHOT names a file that gets the window's X dump (xwd).
+		public static void Screenshot(Form form)
+		{
+			var file = Environment.GetEnvironmentVariable("DRADEREL_SCREENSHOT");
+			if (string.IsNullOrEmpty(file))
+				return;
+			for (var i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(50); }
+			System.Diagnostics.Process.Start("xwd", "-root -silent -out " + file).WaitForExit();
+		}
+
+		public static IEnumerable<Control> Descendants(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+		public static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+	}
+}

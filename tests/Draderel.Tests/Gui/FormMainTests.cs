@@ -33,22 +33,7 @@ namespace Draderel.Tests.Gui
 		[Fact]
 		public void SavedShopStandsInTheNavigationTree()
 		{
-			var shop = new UShop { Marketplace = Marketplaces.Dummy, Name = "Werkstatt" };
-			DatabaseConnector.DoWithUnicorn(unicorn =>
-			{
-				unicorn.Truncate<UShop>().Execute();
-				unicorn.Insert(shop);
-				var settings = ShopSettings.Load(unicorn, shop);
-				settings.JtlAccess = new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
-				ShopSettings.Save(unicorn, shop, settings, "test");
-				// As Program.Main2 does before it loads the shops.
-				unicorn.Execute("IF NOT EXISTS (SELECT * FROM sysobjects WHERE name = 'draderel_vEinstellungen') EXEC('CREATE VIEW draderel_vEinstellungen AS SELECT * FROM tEinstellungen WHERE cGroup IS NOT NULL AND cKey IS NOT NULL;');");
-			});
-			// The Wawi versions the program accepts, kept in the application settings of an installation.
-			var appSettings = ApplicationSettings.Load();
-			appSettings.MinWawiVersion = new Version(1, 5);
-			appSettings.MaxWawiVersion = new Version(1, 6);
-			ApplicationSettings.Save(appSettings, "test", true);
+			var shop = SaveShop();
 			StaGui.Run(() =>
 			{
 				DataModel.LoadShops();
@@ -67,6 +52,63 @@ namespace Draderel.Tests.Gui
 					form.Close();
 				}
 			});
+		}
+
+		[Fact]
+		public void ArticleGridShowsTheShopsArticlesAndAClickPicksOne()
+		{
+			SaveShop();
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				var shop = DataModel.Markets.Single(m => m.MarketplaceName == Marketplaces.Dummy).Shops.Single();
+				var hammer = new Draderel.Common.Artikel { WawiId = 11, ArtikelNummer = "H-11", Name = "Hammer" };
+				shop.ArticlesDistinctAdd(hammer);
+				shop.ArticlesDistinctAdd(new Draderel.Common.Artikel { WawiId = 12, ArtikelNummer = "Z-12", Name = "Zange" });
+				using (var form = new FormMain())
+				{
+					form.Show();
+					Application.DoEvents();
+					// What picking the shop in the tree does first, then the article page's view.
+					StaGui.Call(form, "SetCurrentShop", shop);
+					var views = form.GetType().GetNestedType("View", BindingFlags.NonPublic);
+					StaGui.Call(form, "ChangeView", Enum.Parse(views, "ShopArticles"), true);
+					Application.DoEvents();
+					var view = StaGui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gdvArticles");
+					Assert.Equal(2, view.DataRowCount);
+					var names = Enumerable.Range(0, 2).Select(i => view.GetRowCellDisplayText(i, "Name")).ToList();
+					Assert.Contains("Hammer", names);
+					var table = StaGui.Descendants(StaGui.Field<Control>(form, "gdcArticle")).OfType<DataGridView>().Single();
+					var row = names.IndexOf("Hammer");
+					typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+						.Invoke(table, new object[] { new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+					Assert.Same(hammer, form.GetType().GetProperty("CurrentArticle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
+					form.Close();
+				}
+			});
+		}
+
+		private UShop SaveShop()
+		{
+			var shop = new UShop { Marketplace = Marketplaces.Dummy, Name = "Werkstatt" };
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Truncate<UShop>().Execute();
+				unicorn.Insert(shop);
+				var settings = ShopSettings.Load(unicorn, shop);
+				settings.JtlAccess = new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
+				ShopSettings.Save(unicorn, shop, settings, "test");
+				// As Program.Main2 does before it loads the shops.
+				unicorn.Execute("IF NOT EXISTS (SELECT * FROM sysobjects WHERE name = 'draderel_vEinstellungen') EXEC('CREATE VIEW draderel_vEinstellungen AS SELECT * FROM tEinstellungen WHERE cGroup IS NOT NULL AND cKey IS NOT NULL;');");
+			});
+			// The Wawi versions the program accepts, kept in the application settings of an installation.
+			var appSettings = ApplicationSettings.Load();
+			appSettings.MinWawiVersion = new Version(1, 5);
+			appSettings.MaxWawiVersion = new Version(1, 6);
+			ApplicationSettings.Save(appSettings, "test", true);
+			// A fresh start: no markets loaded by an earlier test.
+			DataModel.Markets.Clear();
+			return shop;
 		}
 	}
 
@@ -111,6 +153,8 @@ namespace Draderel.Tests.Gui
 			for (var i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(50); }
 			System.Diagnostics.Process.Start("xwd", "-root -silent -out " + file).WaitForExit();
 		}
+
+		public static object Call(object form, string method, params object[] args) => form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
 
 		public static IEnumerable<Control> Descendants(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 

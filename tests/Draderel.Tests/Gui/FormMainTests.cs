@@ -48,7 +48,7 @@ namespace Draderel.Tests.Gui
 					// stand-in) refuses every key: the shop is named as not released and stays out of the tree.
 					Assert.Empty(navBar.Items);
 					Assert.Contains(StaGui.Dialogs, d => d.Contains("Werkstatt") && d.Contains("nicht freigegeben"));
-					StaGui.Screenshot(form);
+					StaGui.Screenshot("main");
 					form.Close();
 				}
 			});
@@ -83,6 +83,7 @@ namespace Draderel.Tests.Gui
 					typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
 						.Invoke(table, new object[] { new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
 					Assert.Same(hammer, form.GetType().GetProperty("CurrentArticle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
+					StaGui.Screenshot("articles");
 					form.Close();
 				}
 			});
@@ -144,12 +145,13 @@ namespace Draderel.Tests.Gui
 				throw new Exception("form test failed", failure);
 		}
 
-		// For a manual look: DRADEREL_SCREENSHOT names a file that gets the window's X dump (xwd).
-		public static void Screenshot(Form form)
+		// For a manual look: DRADEREL_SCREENSHOT names a folder that gets the screen's X dump (xwd) as name.xwd.
+		public static void Screenshot(string name)
 		{
-			var file = Environment.GetEnvironmentVariable("DRADEREL_SCREENSHOT");
-			if (string.IsNullOrEmpty(file))
+			var folder = Environment.GetEnvironmentVariable("DRADEREL_SCREENSHOT");
+			if (string.IsNullOrEmpty(folder))
 				return;
+			var file = System.IO.Path.Combine(folder, name + ".xwd");
 			for (var i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(50); }
 			System.Diagnostics.Process.Start("xwd", "-root -silent -out " + file).WaitForExit();
 		}

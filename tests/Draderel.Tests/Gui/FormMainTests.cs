@@ -55,7 +55,7 @@ namespace Draderel.Tests.Gui
 		}
 
 		[Fact]
-		public void ArticleGridShowsTheShopsArticlesAndAClickPicksOne()
+		public void ArticleGridAndSettingsShowTheCurrentShop()
 		{
 			SaveShop();
 			StaGui.Run(() =>
@@ -84,6 +84,13 @@ namespace Draderel.Tests.Gui
 						.Invoke(table, new object[] { new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
 					Assert.Same(hammer, form.GetType().GetProperty("CurrentArticle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
 					StaGui.Screenshot("articles");
+					// The shop page's settings view on the same shop.
+					StaGui.Call(form, "ChangeView", Enum.Parse(views, "ShopSettings"), true);
+					Application.DoEvents();
+					var settings = StaGui.Field<Control>(form, "panelShopSettings");
+					Assert.True(settings.Visible);
+					Assert.Contains(StaGui.Descendants(settings).OfType<TextBox>(), t => t.Visible && t.Text == "Werkstatt");
+					StaGui.Screenshot("settings");
 					form.Close();
 				}
 			});

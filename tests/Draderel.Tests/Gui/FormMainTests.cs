@@ -49,7 +49,7 @@ namespace Draderel.Tests.Gui
 					Assert.Empty(navBar.Items);
 					Assert.Contains(StaGui.Dialogs, d => d.Contains("Werkstatt") && d.Contains("nicht freigegeben"));
 					StaGui.Screenshot("main");
-					form.Close();
+					// Not closed: closing the main window ends the program (its exit countdown); disposed only.
 				}
 			});
 		}
@@ -91,7 +91,7 @@ namespace Draderel.Tests.Gui
 					Assert.True(settings.Visible);
 					Assert.Contains(StaGui.Descendants(settings).OfType<TextBox>(), t => t.Visible && t.Text == "Werkstatt");
 					StaGui.Screenshot("settings");
-					form.Close();
+					// Not closed: closing the main window ends the program (its exit countdown); disposed only.
 				}
 			});
 		}

@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress WinForms library, written for running the configuration program (009) here;
-// not the real library. Splash/wait forms: the given Form type is shown on its own UI thread, so it keeps
-// painting while the caller works; caption and description go to a WaitForm or the form's ProgressPanel.
+// not the real library. Splash/wait forms: the given Form type is shown on the caller's UI thread (Mono's
+// WinForms serves a second UI thread unreliably: a call waiting on it could hang), repainted on each change;
+// caption and description go to a WaitForm or the form's ProgressPanel.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -74,7 +75,6 @@ namespace DevExpress.XtraSplashScreen
 		readonly Control parent;
 		readonly Type formType;
 		Form form;
-		Thread thread;
 
 		public SplashScreenManager() { }
 		public SplashScreenManager(ContainerControl parent, Type formType, bool useFadeIn, bool useFadeOut) { this.parent = parent; this.formType = formType; }
@@ -114,32 +114,15 @@ namespace DevExpress.XtraSplashScreen
 		{
 			if (IsSplashFormVisible) throw new InvalidOperationException("Wait Form has already been opened.");
 			var owner = parent?.FindForm();
-			var ownerBounds = owner != null && owner.IsHandleCreated ? (Rectangle?)(Rectangle)owner.Invoke(new Func<Rectangle>(() => owner.Bounds)) : null;
-			var ready = new ManualResetEvent(false);
-			Exception error = null;
-			Form shown = null;
-			thread = new Thread(() =>
-			{
-				try
-				{
-					shown = (Form)Activator.CreateInstance(formType);
-					shown.ShowInTaskbar = false;
-					shown.TopMost = true;
-					shown.StartPosition = FormStartPosition.Manual;
-					var screen = Screen.PrimaryScreen.WorkingArea;
-					var area = ownerBounds ?? screen;
-					shown.Location = SplashFormStartPosition == SplashFormStartPosition.Manual ? SplashFormLocation
-						: new Point(area.X + (area.Width - shown.Width) / 2, area.Y + (area.Height - shown.Height) / 2);
-					shown.Shown += (s, e) => ready.Set();
-					Application.Run(shown);
-				}
-				catch (Exception ex) { error = ex; }
-				finally { ready.Set(); }
-			}) { IsBackground = true, Name = "SplashScreen" };
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			ready.WaitOne(10000);
-			if (error != null) throw new InvalidOperationException("The splash form could not be shown.", error);
+			var area = owner != null && owner.IsHandleCreated ? owner.Bounds : Screen.PrimaryScreen.WorkingArea;
+			var shown = (Form)Activator.CreateInstance(formType);
+			shown.ShowInTaskbar = false;
+			shown.TopMost = true;
+			shown.StartPosition = FormStartPosition.Manual;
+			shown.Location = SplashFormStartPosition == SplashFormStartPosition.Manual ? SplashFormLocation
+				: new Point(area.X + (area.Width - shown.Width) / 2, area.Y + (area.Height - shown.Height) / 2);
+			shown.Show();
+			shown.Refresh();
 			form = shown;
 			current = this;
 		}
@@ -151,8 +134,7 @@ namespace DevExpress.XtraSplashScreen
 			if (current == this) current = null;
 			if (f == null) return;
 			if (ClosingDelay > 0) Thread.Sleep(ClosingDelay);
-			try { if (!f.IsDisposed) f.Invoke(new Action(f.Close)); } catch (InvalidOperationException) { }
-			thread?.Join(2000);
+			if (!f.IsDisposed) f.Close();
 		}
 
 		public void SetWaitFormCaption(string caption) => Send(f => { if (f is XtraWaitForm.WaitForm w) w.SetCaption(caption); else Panel(f)?.Let(p => p.Caption = caption); });
@@ -173,7 +155,8 @@ namespace DevExpress.XtraSplashScreen
 		{
 			var f = form;
 			if (f == null || f.IsDisposed) throw new InvalidOperationException("No wait form is open.");
-			f.Invoke(new Action(() => action(f)));
+			action(f);
+			f.Refresh();
 		}
 
 		protected override void Dispose(bool disposing) { if (disposing && IsSplashFormVisible) CloseWaitForm(); base.Dispose(disposing); }

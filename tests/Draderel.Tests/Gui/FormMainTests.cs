@@ -54,6 +54,48 @@ namespace Draderel.Tests.Gui
 			});
 		}
 
+		[Fact]
+		public void ArticleGridAndSettingsShowTheCurrentShop()
+		{
+			SaveShop();
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				var shop = DataModel.Markets.Single(m => m.MarketplaceName == Marketplaces.Dummy).Shops.Single();
+				var hammer = new Draderel.Common.Artikel { WawiId = 11, ArtikelNummer = "H-11", Name = "Hammer" };
+				shop.ArticlesDistinctAdd(hammer);
+				shop.ArticlesDistinctAdd(new Draderel.Common.Artikel { WawiId = 12, ArtikelNummer = "Z-12", Name = "Zange" });
+				using (var form = new FormMain())
+				{
+					form.Show();
+					Application.DoEvents();
+					// What picking the shop in the tree does first, then the article page's view.
+					StaGui.Call(form, "SetCurrentShop", shop);
+					var views = form.GetType().GetNestedType("View", BindingFlags.NonPublic);
+					StaGui.Call(form, "ChangeView", Enum.Parse(views, "ShopArticles"), true);
+					Application.DoEvents();
+					var view = StaGui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gdvArticles");
+					Assert.Equal(2, view.DataRowCount);
+					var names = Enumerable.Range(0, 2).Select(i => view.GetRowCellDisplayText(i, "Name")).ToList();
+					Assert.Contains("Hammer", names);
+					var table = StaGui.Descendants(StaGui.Field<Control>(form, "gdcArticle")).OfType<DataGridView>().Single();
+					var row = names.IndexOf("Hammer");
+					typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+						.Invoke(table, new object[] { new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+					Assert.Same(hammer, form.GetType().GetProperty("CurrentArticle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
+					StaGui.Screenshot("articles");
+					// The shop page's settings view on the same shop.
+					StaGui.Call(form, "ChangeView", Enum.Parse(views, "ShopSettings"), true);
+					Application.DoEvents();
+					var settings = StaGui.Field<Control>(form, "panelShopSettings");
+					Assert.True(settings.Visible);
+					Assert.Contains(StaGui.Descendants(settings).OfType<TextBox>(), t => t.Visible && t.Text == "Werkstatt");
+					StaGui.Screenshot("settings");
+					// Not closed: closing the main window ends the program (its exit countdown); disposed only.
+				}
+			});
+		}
+
 		private UShop SaveShop()
 		{
 			var shop = new UShop { Marketplace = Marketplaces.Dummy, Name = "Werkstatt" };

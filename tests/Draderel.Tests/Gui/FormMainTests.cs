@@ -96,9 +96,33 @@ namespace Draderel.Tests.Gui
 			});
 		}
 
-		private UShop SaveShop()
+		[Fact]
+		public void NewShopWizardOpensOnTheSavedShop()
 		{
-			var shop = new UShop { Marketplace = Marketplaces.Dummy, Name = "Werkstatt" };
+			// A marketplace with access and settings panels (the dummy market has none).
+			SaveShop(Marketplaces.Hood);
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				var shop = DataModel.Markets.Single(m => m.MarketplaceName == Marketplaces.Hood).Shops.Single();
+				using (var form = new FormMain())
+				using (var wizard = new Draderel.Forms.Wizard.WizardNewShop(form, shop))
+				{
+					form.Show();
+					wizard.Show();
+					Application.DoEvents();
+					Assert.Equal("Werkstatt", StaGui.Field<Control>(wizard, "txtShopName").Text);
+					// The Wawi access panel stands on its page, cleared for new access data.
+					Assert.Single(StaGui.Field<Panel>(wizard, "wawiPanel").Controls.OfType<Draderel.Controls.JTLAccessPanel>());
+					Assert.True(shop.EssentialSettingChanged);
+					StaGui.Screenshot("wizard");
+				}
+			});
+		}
+
+		private UShop SaveShop(Marketplaces marketplace = Marketplaces.Dummy)
+		{
+			var shop = new UShop { Marketplace = marketplace, Name = "Werkstatt" };
 			DatabaseConnector.DoWithUnicorn(unicorn =>
 			{
 				unicorn.Truncate<UShop>().Execute();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Licence;
@@ -23,15 +22,14 @@ namespace Draderel.Tests.Database
 		{
 			new UnicornLogin(true) { Instance = Instance, User = "sa", Password = Password };
 			new LicenceLogin(true) { Password = Password };
-			var schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../006_DraderelCommon/src/Database/Unicorn/Schema.sql"));
-			var tables = Regex.Split(schema, @"(?=CREATE TABLE)");
+			var tables = Regex.Split(Draderel.Properties.Resources.draderel1, @"(?=CREATE TABLE)");
 			DatabaseConnector.DoWithUnicorn(unicorn =>
 			{
 				foreach (var table in tables)
 					if (table.StartsWith("CREATE TABLE"))
 						Create(unicorn, table);
 			});
-			DatabaseConnector.DoWith(licence => Create(licence, Array.Find(tables, t => t.StartsWith("CREATE TABLE \"tLicence\""))), new LicenceLogin());
+			DatabaseConnector.DoWith(licence => Create(licence, Draderel.Properties.Resources.licence.Substring(Draderel.Properties.Resources.licence.IndexOf("CREATE TABLE"))), new LicenceLogin());
 		}
 
 		private static void Create(DatabaseConnector database, string table)

@@ -129,6 +129,17 @@ CREATE TABLE "tEinstellungenShop" (
     "cValue" NVARCHAR(MAX) NULL
 );
 
+CREATE TABLE "tFilterArtikel" (
+    "kId" INT PRIMARY KEY IDENTITY,
+    "kShopId" INT NULL,
+    "nPosition" INT NULL,
+    "bActive" BIT NULL,
+    "nType" INT NULL,
+    "nTarget" INT NULL,
+    "nAction" INT NULL,
+    "cOptions" NVARCHAR(MAX) NULL
+);
+
 CREATE TABLE "tHeartbeat" (
     "kId" INT PRIMARY KEY IDENTITY,
     "cName" NVARCHAR(255) NULL,

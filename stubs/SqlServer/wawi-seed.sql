@@ -636,3 +636,31 @@ CREATE TABLE IF NOT EXISTS [tVersion] (
 	[cVersion] NVARCHAR(255) COLLATE NOCASE
 );
 INSERT INTO [tVersion] ([cVersion]) SELECT '1.5.55.0' WHERE NOT EXISTS (SELECT 1 FROM [tVersion]);
+-- Categories (TKategorie, TKategorieSprache, TKategorieArtikel) and the languages in use (TSpracheUsed);
+-- the host view vStandardKategorie names each category in the standard language.
+CREATE TABLE IF NOT EXISTS [tKategorie] (
+	[kKategorie] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kOberKategorie] INT DEFAULT 0,
+	[nSort] INT DEFAULT 0,
+	[cAktiv] NVARCHAR(255) COLLATE NOCASE DEFAULT 'Y'
+);
+CREATE TABLE IF NOT EXISTS [tKategorieSprache] (
+	[kKategorie] INT,
+	[kSprache] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cBeschreibung] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tKategorieArtikel] (
+	[kKategorieArtikel] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[kKategorie] INT
+);
+CREATE TABLE IF NOT EXISTS [tSpracheUsed] (
+	[kSprache] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cNameDeu] NVARCHAR(255) COLLATE NOCASE,
+	[cISO] NVARCHAR(255) COLLATE NOCASE,
+	[nStandard] INT
+);
+CREATE VIEW IF NOT EXISTS [vStandardKategorie] AS SELECT k.kKategorie, k.kOberKategorie, k.nSort, k.cAktiv, s.cName
+	FROM tKategorie k LEFT JOIN tKategorieSprache s ON s.kKategorie = k.kKategorie
+	AND s.kSprache = COALESCE((SELECT kSprache FROM tSpracheUsed WHERE nStandard = 1), 1);

@@ -56,7 +56,8 @@ namespace Draderel.Wawi.JTL.NewTable
         public string Name { get; set; }
 
         /// <summary>
-        /// The category with its name in the shop's language (standard language, then the structure view's name).
+        /// The category with its name in the shop's language (standard language, then the structure view's name),
+        /// its parent chain and the number of its active subcategories.
         /// </summary>
         public Kategorie CreateKategorie(DatabaseConnector wawi, DatabaseConnector unicorn, UShop shop, ShopSettings shopSettings)
         {
@@ -67,6 +68,11 @@ namespace Draderel.Wawi.JTL.NewTable
             kategorie.MultiName.ValueWawi = text?.Name ?? Name;
             kategorie.MultiBeschreibung.ValueWawi = text?.Beschreibung;
             kategorie.MultiAktiv.ValueWawi = Aktiv;
+            // Linked to its parent chain, so the tree places it under its parent.
+            kategorie.OberKategorie = OberKategorie > 0 && OberKategorie != Id ? Load(wawi, unicorn, shop, OberKategorie, shopSettings) : null;
+            // The tree shows a category with active subcategories as expandable.
+            kategorie.SubCategoryCount = (int)wawi.AggregateFunction<Views.VKategorieStruktur>().Count(Views.VKategorieStruktur.Columns.ID)
+                .Where(Views.VKategorieStruktur.Columns.Aktiv, 'Y').Where(Views.VKategorieStruktur.Columns.OberKategorie, Id).ExecuteInt64();
             return kategorie;
         }
 
@@ -88,10 +94,7 @@ namespace Draderel.Wawi.JTL.NewTable
             TKategorie tKategorie = wawi.Select<TKategorie>().Where(Columns.ID, kategorieId).ExecuteFirst();
             if (tKategorie == null || tKategorie.OberKategorie <= 0 || tKategorie.OberKategorie == kategorieId)
                 return null;
-            Kategorie ober = Load(wawi, unicorn, shop, tKategorie.OberKategorie, shopSettings);
-            if (ober != null)
-                ober.OberKategorie = LoadOberkat(wawi, unicorn, shop, ober.WawiId, shopSettings);
-            return ober;
+            return Load(wawi, unicorn, shop, tKategorie.OberKategorie, shopSettings);
         }
 
         private static List<Kategorie> ForArtikel(DatabaseConnector wawi, DatabaseConnector unicorn, UShop shop, long artikelId, ShopSettings shopSettings)

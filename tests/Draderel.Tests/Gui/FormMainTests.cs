@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraNavBar;
+using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
@@ -48,6 +49,10 @@ namespace Draderel.Tests.Gui
 					// stand-in) refuses every key: the shop is named as not released and stays out of the tree.
 					Assert.Empty(navBar.Items);
 					Assert.Contains(StaGui.Dialogs, d => d.Contains("Werkstatt") && d.Contains("nicht freigegeben"));
+					// Behind the check: a licence for every marketplace (what Lic.GetMarketplace gives then) lists the shop.
+					form.GetType().GetField("allowedMarketplaces", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Marketplaces.Undefined);
+					form.ShowMarketHierarchy();
+					Assert.Equal("Werkstatt", Assert.Single(navBar.Items.Cast<NavBarItem>()).Caption);
 					StaGui.Screenshot("main");
 					// Not closed: closing the main window ends the program (its exit countdown); disposed only.
 				}
@@ -120,6 +125,42 @@ namespace Draderel.Tests.Gui
 			});
 		}
 
+		[Fact]
+		public void CategoryTreeShowsTheActiveWawiCategories()
+		{
+			SaveShop(Marketplaces.Hood);
+			DatabaseConnector.DoWith(wawi =>
+			{
+				wawi.Execute("DELETE FROM tKategorie; DELETE FROM tKategorieSprache");
+				wawi.Execute("INSERT INTO tKategorie (kKategorie, kOberKategorie, nSort, cAktiv) VALUES (1, 0, 1, 'Y'), (2, 1, 2, 'Y'), (3, 1, 1, 'N'), (4, 1, 3, 'Y')");
+				wawi.Execute("INSERT INTO tKategorieSprache (kKategorie, kSprache, cName) VALUES (1, 1, 'Werkzeug'), (2, 1, 'Hammer'), (3, 1, 'Alt'), (4, 1, 'Zange')");
+				// The structure view, as the core service's update creates it in each Wawi.
+				UpdateQueries.CheckWawi(new ApplicationSettings(), wawi);
+			}, new MasterLogin { Instance = server.Instance, Password = SqlServerFixture.Password, Database = "eazybusiness" });
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				var shop = DataModel.Markets.Single(m => m.MarketplaceName == Marketplaces.Hood).Shops.Single();
+				// Behind the licence check the program loads every active shop from its Wawi.
+				DataModel.StartWawiLoading(shop);
+				StaGui.WaitFor(() => shop.CategoriesLoaded);
+				using (var form = new FormMain())
+				{
+					form.Show();
+					StaGui.Call(form, "SetCurrentShop", shop);
+					StaGui.Call(form, "ChangeView", Enum.Parse(form.GetType().GetNestedType("View", BindingFlags.NonPublic), "ShopCategories"), true);
+					var tree = StaGui.Field<TreeView>(form, "trvCategory");
+					var root = Assert.Single(tree.Nodes.Cast<TreeNode>());
+					Assert.Equal("Werkzeug", root.Text);
+					// Expanding loads the active subcategories in their order.
+					root.Expand();
+					StaGui.WaitFor(() => root.Nodes.Count == 2 && root.Nodes[1].Text != "");
+					Assert.Equal(new[] { "Hammer", "Zange" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+					StaGui.Screenshot("categories");
+				}
+			});
+		}
+
 		private UShop SaveShop(Marketplaces marketplace = Marketplaces.Dummy)
 		{
 			var shop = new UShop { Marketplace = marketplace, Name = "Werkstatt" };
@@ -185,6 +226,12 @@ namespace Draderel.Tests.Gui
 			var file = System.IO.Path.Combine(folder, name + ".xwd");
 			for (var i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(50); }
 			System.Diagnostics.Process.Start("xwd", "-root -silent -out " + file).WaitForExit();
+		}
+
+		public static void WaitFor(Func<bool> done)
+		{
+			for (var i = 0; i < 300 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); }
+			Assert.True(done(), "waited 15 s");
 		}
 
 		public static object Call(object form, string method, params object[] args) => form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);

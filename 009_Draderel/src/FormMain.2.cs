@@ -85,6 +85,8 @@ namespace Draderel
 
 				DataModel.OnUpdateAvailable += ShowUpdateNotification;
 
+				Microsoft.Win32.SystemEvents.SessionSwitch += SystemEvents_SessionSwitch;
+
 				// Shops are only deactivated and loaded when this runs on the thread named
 				// "UserInterface2". Formally invalid shops are deactivated before LoadShops runs.
 				if (Thread.CurrentThread.Name == "UserInterface2")

@@ -161,6 +161,27 @@ namespace Draderel.Tests.Gui
 			});
 		}
 
+		[Fact]
+		public void DeletedShopLeavesTheDatabaseAndTheModel()
+		{
+			var saved = SaveShop();
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				using (var form = new FormMain())
+				{
+					form.Show();
+					form.DeleteShop(DataModel.Markets.Single(m => m.MarketplaceName == Marketplaces.Dummy).Shops.Single());
+					Assert.Empty(DataModel.Markets);
+				}
+			});
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				Assert.Empty(unicorn.Select<UShop>().Execute());
+				Assert.Empty(unicorn.Select<UEinstellungenShop>().Where(UEinstellungenShop.Columns.ShopId, saved.Id).Execute());
+			});
+		}
+
 		private UShop SaveShop(Marketplaces marketplace = Marketplaces.Dummy)
 		{
 			var shop = new UShop { Marketplace = marketplace, Name = "Werkstatt" };

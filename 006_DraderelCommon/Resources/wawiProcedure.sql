@@ -1,4 +1,4 @@
--- Procedures of the add-on in the Wawi database: the change queue and marking articles and
+-- Procedures of the add-on in the Wawi database: the change queue (read through one view per type) and marking articles and
 -- categories of a shop as transferred. Deadlocks (error 1205) are retried up to five times.
 IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_tChangeCache')
 EXEC('
@@ -10,6 +10,15 @@ EXEC('
         cProperty VARCHAR(50) NULL,
         dChangedDate DATETIME NOT NULL DEFAULT GETDATE())
 ');
+
+IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vArtikel')
+EXEC('CREATE VIEW draderel_vArtikel AS SELECT kId, kWawiId, cStatus, dChangedDate FROM draderel_tChangeCache WHERE cType = ''Artikel'';');
+
+IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vArtikelQuick')
+EXEC('CREATE VIEW draderel_vArtikelQuick AS SELECT kId, kWawiId, cStatus, dChangedDate FROM draderel_tChangeCache WHERE cType = ''ArtikelQuick'';');
+
+IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vKategorie')
+EXEC('CREATE VIEW draderel_vKategorie AS SELECT kId, kWawiId, cStatus, dChangedDate FROM draderel_tChangeCache WHERE cType = ''Kategorie'';');
 
 IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_spAddChangedWithRetry')
 EXEC('

@@ -7,6 +7,7 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
+using Draderel.Scheduler.Executor;
 using Draderel.Tests.Database;
 
 namespace Draderel.Tests.Services
@@ -19,7 +20,9 @@ namespace Draderel.Tests.Services
 	{
 		private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
-		public static UShop AddShop(SqlServerFixture server, string name)
+		public static JTLAccess Wawi(SqlServerFixture server) => new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
+
+		public static UShop AddShop(SqlServerFixture server, string name, long wawiShop = 0)
 		{
 			var shop = new UShop { Marketplace = Marketplaces.Dummy, Name = name };
 			DatabaseConnector.DoWithUnicorn(unicorn =>
@@ -27,7 +30,8 @@ namespace Draderel.Tests.Services
 				unicorn.Truncate<UShop>().Execute();
 				unicorn.Insert(shop);
 				var settings = ShopSettings.Load(unicorn, shop);
-				settings.JtlAccess = new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
+				settings.JtlAccess = Wawi(server);
+				settings.ShopInsteadOfTrigger = wawiShop;
 				settings.ShopAktiv = true;
 				settings.SyncArtikel = true;
 				ShopSettings.Save(unicorn, shop, settings, "test");
@@ -47,6 +51,22 @@ namespace Draderel.Tests.Services
 			{
 				File.Delete(path);
 			}
+		}
+
+		/// <summary>A started executor in the service's field, as DoWork leaves it.</summary>
+		public static TaskExecutor Executor(object service, string field)
+		{
+			var executor = new TaskExecutor(field, 1);
+			executor.StartUp();
+			Set(service, field, executor);
+			return executor;
+		}
+
+		/// <summary>Builds and starts a job's thread as DoWork does.</summary>
+		public static void Start(object service, string job)
+		{
+			Call(service, "GenerateThread" + job);
+			((Thread)Get(service, "thread" + job)).Start();
 		}
 
 		public static object Get(object target, string name) => Field(target, name).GetValue(target as Type == null ? target : null);

@@ -28,7 +28,15 @@ namespace Draderel.Tests.Services
 		private UShop Shop(string name, long wawiShop, Action<DatabaseConnector> wawi)
 		{
 			var shop = ServiceJobs.AddShop(server, name, wawiShop);
-			DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Execute("DELETE FROM tArtikel"));
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Execute("DELETE FROM tArtikel");
+				var settings = SettingsConnector.LoadSettings(unicorn);
+				settings.MinWawiVersion = new Version(1, 5);
+				settings.MaxWawiVersion = new Version(1, 6);
+				settings.UseShopInsteadOfTrigger = false;
+				SettingsConnector.SaveSettings(unicorn, "test", settings, true);
+			});
 			DatabaseConnector.DoWith(w =>
 			{
 				// As the configuration program sets the Wawi up; the stand-in runs no procedures.
@@ -42,12 +50,10 @@ namespace Draderel.Tests.Services
 		private static UArtikel Row(UShop shop, long wawiId) => DatabaseConnector.DoWithUnicorn(unicorn =>
 			unicorn.Select<UArtikel>().WithoutCache().Where(UArtikel.Columns.ShopId, shop.Id).Where(UArtikel.Columns.WawiArtId, wawiId).ExecuteFirst());
 
-		private static void RunWawiJob(string job, string executor, Func<bool> done, Action<WawiService.WawiService> state = null)
+		private static void Run(object service, string job, string executor, Func<bool> done)
 		{
-			var service = new WawiService.WawiService();
 			ServiceJobs.Set(service, "licenceActive", true);
-			state?.Invoke(service);
-			var tasks = ServiceJobs.Executor(service, executor);
+			var tasks = executor == null ? null : ServiceJobs.Executor(service, executor);
 			try
 			{
 				ServiceJobs.Start(service, job);
@@ -55,10 +61,33 @@ namespace Draderel.Tests.Services
 			}
 			finally
 			{
-				service.TestStop();
-				tasks.Shutdown();
+				ServiceJobs.Call(service, "TestStop");
+				tasks?.Shutdown();
 			}
 		}
+
+		private static void RunWawiJob(string job, string executor, Func<bool> done, Action<WawiService.WawiService> state = null)
+		{
+			var service = new WawiService.WawiService();
+			state?.Invoke(service);
+			Run(service, job, executor, done);
+		}
+
+		private static DeletionService.DeletionService Deletion(string parameters)
+		{
+			var service = ServiceJobs.Create<DeletionService.DeletionService>(parameters);
+			DatabaseConnector.DoWithUnicorn(unicorn => ServiceJobs.Set(service, "appSettings", SettingsConnector.LoadSettings(unicorn)));
+			return service;
+		}
+
+		private static bool SyncTask(UShop shop, string syncType) => DatabaseConnector.DoWithUnicorn(unicorn =>
+			unicorn.Select<UTask>().WithoutCache().Where(UTask.Columns.ShopId, shop.Id).Where(UTask.Columns.Type, "TaskSyncArtikel").Where(UTask.Columns.SyncType, syncType).ExecuteFirst() != null);
+
+		private static void Plan(UShop shop, long wawiId, ActionValue action) => DatabaseConnector.DoWithUnicorn(unicorn =>
+		{
+			unicorn.Execute("DELETE FROM tTask");
+			unicorn.Insert(new UArtikel { ShopId = shop.Id, Type = "Artikel", WawiArtId = wawiId, Action = action, Status = StatusValue.Created });
+		});
 
 		[Fact]
 		public void WawiGetDeletionsPlansTheRemovalOfAQueuedWawiDeletion()
@@ -111,6 +140,59 @@ namespace Draderel.Tests.Services
 			});
 			RunWawiJob("GetUntracked", "executorDetectUntrackedArtikel", () => Row(shop, 614)?.Action == ActionValue.Add,
 				service => DatabaseConnector.DoWithUnicorn(unicorn => ServiceJobs.Set(service, "applicationSettings", SettingsConnector.LoadSettings(unicorn))));
+		}
+
+		[Fact]
+		public void WawiCollectPortalIdCopiesTheEanAndPortalIdOfAnArticle()
+		{
+			var shop = Shop("WawiPortal", 0, wawi => { });
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Execute("DELETE FROM tPortalNeu");
+				unicorn.Insert(new UArtikel { ShopId = shop.Id, Type = "Artikel", WawiArtId = 615, Ean = " 4006381333931 ", PortalId = "1234", PortalIdSync = false });
+			});
+
+			WawiService.WawiService.Collect();
+
+			Assert.True(ServiceJobs.Wait(() => Row(shop, 615).PortalIdSync));
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				var portal = unicorn.Select<UPortalNeu>().WithoutCache().ExecuteFirst();
+				Assert.Equal(new[] { "4006381333931", "1234", "Dummy" }, new[] { portal.Ean, portal.PortalId, portal.Marketplace });
+			});
+		}
+
+		[Fact]
+		public void DeletionDelSyncsAnArticlePlannedForDeletion()
+		{
+			var shop = Shop("Del", 0, wawi => { });
+			Plan(shop, 621, ActionValue.Delete);
+			Run(Deletion("{\"QuickPrioIntervall\":500}"), "Del", "executorQuickPrio", () => SyncTask(shop, "Delete"));
+		}
+
+		[Fact]
+		public void DeletionInactiveSyncsAnArticlePlannedAsInactive()
+		{
+			var shop = Shop("Inactive", 0, wawi => { });
+			Plan(shop, 622, ActionValue.Inactive);
+			Run(Deletion("{\"QuickPrioIntervall\":500}"), "Inactive", "executorQuickPrio", () => SyncTask(shop, "Delete"));
+		}
+
+		[Fact]
+		public void DeletionClearOldEntriesDropsTheShopsQueueEntriesOlderThan30Days()
+		{
+			var shop = ServiceJobs.AddShop(server, "Clear", 7);
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Execute("DELETE FROM tDeletionQueue");
+				unicorn.Insert(new UDeletionQueue { ShopId = shop.Id, Type = "Artikel", WawiId = 623, AddedToQueue = DateTime.Now.AddDays(-31) });
+				unicorn.Insert(new UDeletionQueue { ShopId = shop.Id, Type = "Artikel", WawiId = 624, AddedToQueue = DateTime.Now });
+				var settings = SettingsConnector.LoadSettings(unicorn);
+				settings.UseShopInsteadOfTrigger = true;
+				SettingsConnector.SaveSettings(unicorn, "test", settings, true);
+			});
+			Run(Deletion("{\"ClearOldEntriesIntervall\":500}"), "ClearOldEntries", null, () => DatabaseConnector.DoWithUnicorn(unicorn =>
+				unicorn.Select<UDeletionQueue>().WithoutCache().Where(UDeletionQueue.Columns.ShopId, shop.Id).Execute().Count == 1));
 		}
 	}
 }

@@ -194,5 +194,46 @@ namespace Draderel.Tests.Services
 			Run(Deletion("{\"ClearOldEntriesIntervall\":500}"), "ClearOldEntries", null, () => DatabaseConnector.DoWithUnicorn(unicorn =>
 				unicorn.Select<UDeletionQueue>().WithoutCache().Where(UDeletionQueue.Columns.ShopId, shop.Id).Execute().Count == 1));
 		}
+
+		private UShop WawiShop9(string name, long artikel, decimal stock) => Shop(name, 9, wawi =>
+		{
+			wawi.Execute("DELETE FROM tQueue");
+			wawi.Execute("DELETE FROM tShop WHERE kShop = 9");
+			wawi.Execute("INSERT INTO tShop (kShop, cAPIKey, cName) VALUES (9, 'draderel', 'Worker')");
+			wawi.Execute($"DELETE FROM tArtikel WHERE kArtikel = {artikel}");
+			wawi.Execute($"INSERT INTO tArtikel (kArtikel, cArtNr, cLagerAktiv, cLagerKleinerNull) VALUES ({artikel}, 'W-{artikel}', 'Y', 'N')");
+			wawi.Execute($"DELETE FROM vLagerbestandEx WHERE kArtikel = {artikel}");
+			wawi.Execute($"INSERT INTO vLagerbestandEx (kArtikel, fVerfuegbar) VALUES ({artikel}, {stock})");
+			wawi.Execute($"DELETE FROM tArtikelShop WHERE kArtikel = {artikel}");
+		});
+
+		private bool Linked(long artikel) => DatabaseConnector.DoWith(wawi =>
+			wawi.Select<TArtikelShop>().WithoutCache().Where(TArtikelShop.Columns.Shop, 9).Where(TArtikelShop.Columns.Artikel, artikel).ExecuteFirst() != null, ServiceJobs.Wawi(server));
+
+		[Fact]
+		public void DeletionWawiShopDeactivationTakesAnArticleWithoutStockOutOfTheWawiShop()
+		{
+			WawiShop9("Deactivation", 631, 0);
+			DatabaseConnector.DoWith(wawi => wawi.Execute("INSERT INTO tArtikelShop (kArtikel, kShop, cInet) VALUES (631, 9, 'Y')"), ServiceJobs.Wawi(server));
+			DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Execute("DELETE FROM tWawiDeletion"));
+			ServiceJobs.Set(typeof(DeletionService.DeletionService), "useBackgroundWorker", true);
+			Run(Deletion("{}"), "WawiShopDeactivation", null, () => !Linked(631));
+			DatabaseConnector.DoWith(wawi => Assert.Single(TQueue.GetArtikelDeletions(wawi, new WawiShop(9))), ServiceJobs.Wawi(server));
+			DatabaseConnector.DoWithUnicorn(unicorn => Assert.Single(unicorn.Select<UWawiDeletion>().WithoutCache().Execute()));
+		}
+
+		[Fact]
+		public void DeletionWawiShopReactivationPutsAnArticleWithStockBackIntoTheWawiShop()
+		{
+			WawiShop9("Reactivation", 632, 5);
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Execute("DELETE FROM tWawiDeletion");
+				unicorn.ExecuteWithParameters("INSERT INTO tWawiDeletion (kShopId, kWawiId, cArtNr, dDeletionDate) VALUES (@p0, @p1, @p2, @p3)", 9, 632, "W-632", DateTime.Now.AddDays(-2));
+			});
+			ServiceJobs.Set(typeof(DeletionService.DeletionService), "useBackgroundWorker", true);
+			Run(Deletion("{}"), "WawiShopReactivation", null, () => Linked(632));
+			DatabaseConnector.DoWithUnicorn(unicorn => Assert.Empty(unicorn.Select<UWawiDeletion>().WithoutCache().Execute()));
+		}
 	}
 }

@@ -21,12 +21,7 @@ namespace Draderel.Tests.Services
 			this.server = server;
 		}
 
-		private static object Jobs(CoreService core)
-		{
-			var jobs = Activator.CreateInstance(typeof(CoreService).GetNestedType("k", System.Reflection.BindingFlags.NonPublic), true);
-			ServiceJobs.Set(jobs, "lb", core);
-			return jobs;
-		}
+		private static object Jobs(CoreService core) => ServiceJobs.CoreJobs(core);
 
 		[Fact]
 		public void ALazyAddOfAShopQueuesAnAddSyncOnTheParallelExecutor()

@@ -4,6 +4,8 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
+using Draderel.Core.Service;
+using Draderel.Scheduler.Executor;
 using Draderel.Tests.Database;
 using Draderel.Wawi.JTL.NewTable;
 using Xunit;
@@ -234,6 +236,85 @@ namespace Draderel.Tests.Services
 			ServiceJobs.Set(typeof(DeletionService.DeletionService), "useBackgroundWorker", true);
 			Run(Deletion("{}"), "WawiShopReactivation", null, () => Linked(632));
 			DatabaseConnector.DoWithUnicorn(unicorn => Assert.Empty(unicorn.Select<UWawiDeletion>().WithoutCache().Execute()));
+		}
+
+		private static object Core(bool licenceActive = true)
+		{
+			var core = new CoreService { LicenceActive = licenceActive };
+			return ServiceJobs.CoreJobs(core);
+		}
+
+		[Fact]
+		public void CoreLazyModOfAShopQueuesAModSyncOnTheParallelSetExecutor()
+		{
+			var shop = ServiceJobs.AddShop(server, "LazyMod");
+			DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Execute("DELETE FROM tTask"));
+			var jobs = Core();
+			var executor = new TaskExecutor("ExecutorSetParallel", 1);
+			ServiceJobs.Set(typeof(CoreService), "executorSetParallel", executor);
+
+			DatabaseConnector.DoWithUnicorn(unicorn => ServiceJobs.Call(jobs, "LazyModShop", 0, unicorn, shop, SettingsConnector.LoadSettings(unicorn, shop)));
+			ServiceJobs.Call(jobs, "RunLazyMod", new object[] { null });
+
+			Assert.Equal(1, executor.QueuedCount);
+			Assert.True(SyncTask(shop, "Mod"));
+		}
+
+		[Fact]
+		public void CoreDetectGhostsDropsAnArticleTheWawiNoLongerHas()
+		{
+			var shop = WawiShop9("Ghosts", 641, 1);
+			DatabaseConnector.DoWith(wawi => wawi.Execute("INSERT INTO tArtikelShop (kArtikel, kShop, cInet) VALUES (641, 9, 'Y')"), ServiceJobs.Wawi(server));
+			Plan(shop, 641, ActionValue.Update);
+			Plan(shop, 642, ActionValue.Update);
+			var executor = new TaskExecutor("ExecutorParallel", 1);
+			executor.StartUp();
+			ServiceJobs.Set(typeof(CoreService), "executorParallel", executor);
+			try
+			{
+				ServiceJobs.Call(Core(), "DetectGhosts");
+				Assert.True(ServiceJobs.Wait(() => Row(shop, 642) == null));
+				Assert.NotNull(Row(shop, 641));
+			}
+			finally
+			{
+				executor.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void CoreRescheduleOldPlansAnUpdateOfAnArticleNotCheckedFor30Days()
+		{
+			var shop = ServiceJobs.AddShop(server, "Old");
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Execute("DELETE FROM tArtikel");
+				unicorn.Insert(new UArtikel { ShopId = shop.Id, Type = "Artikel", WawiArtId = 651, Action = ActionValue.None, Status = StatusValue.Synced, LastCheck = DateTime.Now.AddDays(-31) });
+			});
+
+			ServiceJobs.Call(Core(), "RescheduleOld");
+
+			Assert.Equal(new object[] { ActionValue.Update, StatusValue.Created }, new object[] { Row(shop, 651).Action, Row(shop, 651).Status });
+		}
+
+		[Fact]
+		public void CoreCompleteUpdateReschedulesTheShopWhenItsDateHasComeAndSetsTheNextOne()
+		{
+			var shop = ServiceJobs.AddShop(server, "Complete");
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Execute("DELETE FROM tArtikel");
+				unicorn.Insert(new UArtikel { ShopId = shop.Id, Type = "Artikel", WawiArtId = 661, Action = ActionValue.None, Status = StatusValue.Synced });
+				var settings = ShopSettings.Load(unicorn, shop);
+				settings.CompleteUpdateIntervall = ShopSettings.CompleteUpdateIntervallEnum.Weekly;
+				settings.NextCompleteUpdate = DateTime.Now.AddHours(-1);
+				ShopSettings.Save(unicorn, shop, settings, "test");
+			});
+
+			ServiceJobs.Call(Core(), "CompleteUpdate");
+
+			Assert.Equal(StatusValue.Created, Row(shop, 661).Status);
+			DatabaseConnector.DoWithUnicorn(unicorn => Assert.True(ShopSettings.Load(unicorn, shop).NextCompleteUpdate > DateTime.Now));
 		}
 	}
 }

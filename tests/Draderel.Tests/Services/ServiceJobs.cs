@@ -69,6 +69,14 @@ namespace Draderel.Tests.Services
 			((Thread)Get(service, "thread" + job)).Start();
 		}
 
+		/// <summary>The core's timer jobs (its nested class k) on the given core.</summary>
+		public static object CoreJobs(Draderel.Core.Service.CoreService core)
+		{
+			var jobs = Activator.CreateInstance(typeof(Draderel.Core.Service.CoreService).GetNestedType("k", BindingFlags.NonPublic), true);
+			Set(jobs, "lb", core);
+			return jobs;
+		}
+
 		public static object Get(object target, string name) => Field(target, name).GetValue(target as Type == null ? target : null);
 
 		public static void Set(object target, string name, object value) => Field(target, name).SetValue(target as Type == null ? target : null, value);

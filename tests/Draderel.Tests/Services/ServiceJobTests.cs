@@ -316,5 +316,22 @@ namespace Draderel.Tests.Services
 			Assert.Equal(StatusValue.Created, Row(shop, 661).Status);
 			DatabaseConnector.DoWithUnicorn(unicorn => Assert.True(ShopSettings.Load(unicorn, shop).NextCompleteUpdate > DateTime.Now));
 		}
+
+		[Fact]
+		public void CoreUploadEanPortalPostsTheShopsEanAndPortalIdsToThePortal()
+		{
+			var shop = ServiceJobs.AddShop(server, "EanPortal");
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Execute("DELETE FROM tArtikel");
+				unicorn.Insert(new UArtikel { ShopId = shop.Id, Type = "Artikel", WawiArtId = 671, Ean = "4006381333948", PortalId = "5678" });
+			});
+
+			ServiceJobs.Call(Core(), "UploadEanPortal");
+
+			using (var client = new System.Net.WebClient())
+				Assert.Contains("{\"ean\":\"4006381333948\",\"marketplace\":\"Dummy\",\"portalkategorie\":\"5678\"}",
+					client.DownloadString(System.Configuration.ConfigurationManager.AppSettings["EanPortalUrl"] + "?licencekey="));
+		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
@@ -332,6 +333,39 @@ namespace Draderel.Tests.Services
 			using (var client = new System.Net.WebClient())
 				Assert.Contains("{\"ean\":\"4006381333948\",\"marketplace\":\"Dummy\",\"portalkategorie\":\"5678\"}",
 					client.DownloadString(System.Configuration.ConfigurationManager.AppSettings["EanPortalUrl"] + "?licencekey="));
+		}
+
+		private static void Allow(bool allowed, long threads = 4) => DatabaseConnector.DoWithUnicorn(unicorn =>
+		{
+			var settings = SettingsConnector.LoadSettings(unicorn);
+			settings.CoreAllowedToRun = settings.OtherServicesAllowedToRun = allowed;
+			settings.ThreadCount = threads;
+			SettingsConnector.SaveSettings(unicorn, "test", settings, true);
+		});
+
+		[Fact]
+		public void DeletionModifyWorkerSetsTheSyncWorkersToTheThreadCountAndStopsWhenServicesMayNotRun()
+		{
+			Allow(false, 3);
+			var service = Deletion("{}");
+			var executor = new TaskExecutor("ExecutorQuickPrio", 1);
+			var sync = (List<TaskExecutor>)ServiceJobs.Get(typeof(DeletionService.DeletionService), "syncExecutors");
+			sync.Add(executor);
+			executor.StartUp();
+			try
+			{
+				ServiceJobs.Start(service, "ModifyWorker");
+				Assert.True(ServiceJobs.Wait(() => (bool)ServiceJobs.Get(service, "stop")));
+				Assert.Equal(3, ServiceJobs.Get(executor, "workerCount"));
+			}
+			finally
+			{
+				service.TestStop();
+				executor.Shutdown();
+				sync.Clear();
+				ServiceJobs.Set(typeof(DeletionService.DeletionService), "coreAllowedToRun", true);
+				Allow(true);
+			}
 		}
 	}
 }

@@ -53,10 +53,12 @@ namespace Draderel.Tests.Services
 		private static UArtikel Row(UShop shop, long wawiId) => DatabaseConnector.DoWithUnicorn(unicorn =>
 			unicorn.Select<UArtikel>().WithoutCache().Where(UArtikel.Columns.ShopId, shop.Id).Where(UArtikel.Columns.WawiArtId, wawiId).ExecuteFirst());
 
-		private static void Run(object service, string job, string executor, Func<bool> done)
+		// A started executor runs the handed-over tasks; an unstarted one only keeps them (a running sync would
+		// outlive the test).
+		private static void Run(object service, string job, string executor, Func<bool> done, bool start = true)
 		{
 			ServiceJobs.Set(service, "licenceActive", true);
-			var tasks = executor == null ? null : ServiceJobs.Executor(service, executor);
+			var tasks = executor == null ? null : ServiceJobs.Executor(service, executor, start);
 			try
 			{
 				ServiceJobs.Start(service, job);
@@ -65,7 +67,7 @@ namespace Draderel.Tests.Services
 			finally
 			{
 				ServiceJobs.Call(service, "TestStop");
-				tasks?.Shutdown();
+				ServiceJobs.Drain(tasks);
 			}
 		}
 
@@ -170,7 +172,7 @@ namespace Draderel.Tests.Services
 		{
 			var shop = Shop("Del", 0, wawi => { });
 			Plan(shop, 621, ActionValue.Delete);
-			Run(Deletion("{\"QuickPrioIntervall\":500}"), "Del", "executorQuickPrio", () => SyncTask(shop, "Delete"));
+			Run(Deletion("{\"QuickPrioIntervall\":500}"), "Del", "executorQuickPrio", () => SyncTask(shop, "Delete"), false);
 		}
 
 		[Fact]
@@ -178,7 +180,7 @@ namespace Draderel.Tests.Services
 		{
 			var shop = Shop("Inactive", 0, wawi => { });
 			Plan(shop, 622, ActionValue.Inactive);
-			Run(Deletion("{\"QuickPrioIntervall\":500}"), "Inactive", "executorQuickPrio", () => SyncTask(shop, "Delete"));
+			Run(Deletion("{\"QuickPrioIntervall\":500}"), "Inactive", "executorQuickPrio", () => SyncTask(shop, "Delete"), false);
 		}
 
 		[Fact]
@@ -279,7 +281,7 @@ namespace Draderel.Tests.Services
 			}
 			finally
 			{
-				executor.Shutdown();
+				ServiceJobs.Drain(executor);
 			}
 		}
 

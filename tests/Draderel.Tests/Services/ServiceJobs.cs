@@ -53,13 +53,23 @@ namespace Draderel.Tests.Services
 			}
 		}
 
-		/// <summary>A started executor in the service's field, as DoWork leaves it.</summary>
-		public static TaskExecutor Executor(object service, string field)
+		/// <summary>An executor in the service's field, started as DoWork leaves it.</summary>
+		public static TaskExecutor Executor(object service, string field, bool start = true)
 		{
 			var executor = new TaskExecutor(field, 1);
-			executor.StartUp();
+			if (start)
+				executor.StartUp();
 			Set(service, field, executor);
 			return executor;
+		}
+
+		/// <summary>Lets the executor finish its tasks before it is shut down, so no task is cut off mid-query.</summary>
+		public static void Drain(TaskExecutor executor)
+		{
+			if (executor == null)
+				return;
+			Wait(() => executor.QueuedCount + executor.RunningCount == 0 || (bool)Get(executor, "shutdown"));
+			executor.Shutdown();
 		}
 
 		/// <summary>Builds and starts a job's thread as DoWork does.</summary>

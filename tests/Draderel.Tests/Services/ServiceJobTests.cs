@@ -369,5 +369,27 @@ namespace Draderel.Tests.Services
 				Allow(true);
 			}
 		}
+
+		[Fact]
+		public void CoreClearUTaskEmptiesTheTaskTableOnItsTimer()
+		{
+			Func<int> tasks = () => DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Select<UTask>().WithoutCache().Execute().Count);
+			DatabaseConnector.DoWithUnicorn(unicorn => new TaskExecutor("ExecutorParallel", 1).AddTask(unicorn, new Draderel.Scheduler.Tasks.TaskDetectGhosts()));
+			Assert.NotEqual(0, tasks());
+			var core = new CoreService();
+			var timers = (List<System.Timers.Timer>)ServiceJobs.Get(core, "timers");
+			try
+			{
+				ServiceJobs.Start(core, "ClearUTask");
+				// The job's hourly timer, made to fire at once.
+				Assert.True(ServiceJobs.Wait(() => timers.Count == 1));
+				timers[0].Interval = 100;
+				Assert.True(ServiceJobs.Wait(() => tasks() == 0));
+			}
+			finally
+			{
+				core.TestStop();
+			}
+		}
 	}
 }

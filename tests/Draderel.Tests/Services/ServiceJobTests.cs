@@ -192,11 +192,10 @@ namespace Draderel.Tests.Services
 				unicorn.Execute("DELETE FROM tDeletionQueue");
 				unicorn.Insert(new UDeletionQueue { ShopId = shop.Id, Type = "Artikel", WawiId = 623, AddedToQueue = DateTime.Now.AddDays(-31) });
 				unicorn.Insert(new UDeletionQueue { ShopId = shop.Id, Type = "Artikel", WawiId = 624, AddedToQueue = DateTime.Now });
-				var settings = SettingsConnector.LoadSettings(unicorn);
-				settings.UseShopInsteadOfTrigger = true;
-				SettingsConnector.SaveSettings(unicorn, "test", settings, true);
 			});
-			Run(Deletion("{\"ClearOldEntriesIntervall\":500}"), "ClearOldEntries", null, () => DatabaseConnector.DoWithUnicorn(unicorn =>
+			var service = Deletion("{\"ClearOldEntriesIntervall\":500}");
+			((ApplicationSettings)ServiceJobs.Get(service, "appSettings")).UseShopInsteadOfTrigger = true;
+			Run(service, "ClearOldEntries", null, () => DatabaseConnector.DoWithUnicorn(unicorn =>
 				unicorn.Select<UDeletionQueue>().WithoutCache().Where(UDeletionQueue.Columns.ShopId, shop.Id).Execute().Count == 1));
 		}
 

@@ -128,6 +128,8 @@ namespace Draderel.Common.Database
 		private string Condition(int column, string op, object value)
 		{
 			op = (op ?? "=").Trim();
+			if (op.StartsWith("IS ", StringComparison.OrdinalIgnoreCase))
+				return Column(column) + " " + op;
 			if (value == null || value is DBNull)
 			{
 				if (op == "=")

@@ -1,0 +1,76 @@
+using System.Globalization;
+using System.Threading;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Interface;
+using Draderel.Common.Settings;
+using Draderel.Common.Settings.Access;
+using Draderel.Scheduler.Executor;
+using Draderel.Scheduler.Tasks;
+using Draderel.Tests.Database;
+using Xunit;
+
+namespace Draderel.Tests.Scheduler
+{
+	/// <summary>
+	/// The order jobs as FormManualAction queues them (the shop's settings loaded, the task built from shop and settings)
+	/// against a ManoMano shop of the web stand-in and the Wawi of the SQL Server stand-in.
+	/// </summary>
+	[Collection("SqlServer")]
+	public class OrderSyncTests
+	{
+		private readonly JTLAccess access;
+
+		public OrderSyncTests(SqlServerFixture server)
+		{
+			access = new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
+		}
+
+		private UShop AddShop(string login)
+		{
+			var shop = new UShop { Marketplace = Marketplaces.ManoMano, Name = "Orders " + login };
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Truncate<UShop>().Execute();
+				unicorn.Insert(shop);
+				var settings = ShopSettings.Load(unicorn, shop);
+				settings.JtlAccess = access;
+				settings.Access = new ManoManoAccess { Login = login, Password = "geheim" };
+				ShopSettings.Save(unicorn, shop, settings, "test");
+			});
+			DatabaseConnector.DoWith(wawi => wawi.Execute("INSERT INTO tSpracheUsed (cNameDeu, cISO, nStandard) SELECT 'Deutsch', 'ger', 1 WHERE NOT EXISTS (SELECT 1 FROM tSpracheUsed WHERE nStandard = 1)"), access);
+			return shop;
+		}
+
+		private static ShopSettings Settings(UShop shop) => DatabaseConnector.DoWithUnicorn(unicorn => ShopSettings.Load(unicorn, shop));
+
+		private T Wawi<T>(string query, T fallback) where T : System.IConvertible => DatabaseConnector.DoWith(wawi => wawi.Execute(query, fallback), access);
+
+		/// <summary>Runs the task as the executor does, under German number formats (ManoMano's prices are read that way).</summary>
+		private static void Run(Task task)
+		{
+			var culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				task.Start();
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
+		public void GetBringsTheMarketplaceOrderIntoTheWawi()
+		{
+			var shop = AddShop("auftraege");
+			Run(new TaskSyncBestellungGet(shop, Settings(shop)));
+
+			var order = Wawi("SELECT kBestellung FROM tBestellung WHERE cInetBestellNr LIKE 'M2001%'", 0L);
+			Assert.True(order > 0);
+			Assert.Equal("Keller", Wawi($"SELECT k.cName FROM tKunde k JOIN tBestellung b ON b.kKunde = k.kKunde WHERE b.kBestellung = {order}", ""));
+			Assert.Equal("ORD-1", Wawi($"SELECT cArtNr FROM tBestellpos WHERE tBestellung_kBestellung = {order} AND fVKPreis = 12.5 AND nAnzahl = 2", ""));
+		}
+	}
+}

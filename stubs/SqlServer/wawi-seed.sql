@@ -828,3 +828,17 @@ CREATE TABLE IF NOT EXISTS [tBestellungEckDaten] (
 	[fWert] DECIMAL(25,13),
 	[fZahlung] DECIMAL(25,13)
 );
+CREATE TABLE IF NOT EXISTS [tLieferscheinPos] (
+	[kLieferscheinPos] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kLieferschein] INT,
+	[kBestellPos] INT,
+	[fAnzahl] DECIMAL(25,13)
+);
+CREATE TABLE IF NOT EXISTS [tVersand] (
+	[kVersand] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kLieferschein] INT,
+	[kVersandArt] INT,
+	[cIdentCode] NVARCHAR(255) COLLATE NOCASE,
+	[dVersendet] DATETIME,
+	[fGewicht] DECIMAL(25,13)
+);

@@ -72,5 +72,27 @@ namespace Draderel.Tests.Scheduler
 			Assert.Equal("Keller", Wawi($"SELECT k.cName FROM tKunde k JOIN tBestellung b ON b.kKunde = k.kKunde WHERE b.kBestellung = {order}", ""));
 			Assert.Equal("ORD-1", Wawi($"SELECT cArtNr FROM tBestellpos WHERE tBestellung_kBestellung = {order} AND fVKPreis = 12.5 AND nAnzahl = 2", ""));
 		}
+
+		/// <summary>
+		/// An accepted ManoMano order is imported, the Wawi ships it (delivery note, parcel with tracking number);
+		/// Sent reports the parcel to ManoMano, which takes it, and marks the order sent.
+		/// </summary>
+		[Fact]
+		public void SentReportsTheWawiParcelToTheMarketplace()
+		{
+			var shop = AddShop("versand");
+			Run(new TaskSyncBestellungGet(shop, Settings(shop)));
+			var order = Wawi("SELECT kBestellung FROM tBestellung WHERE cInetBestellNr LIKE 'M3001%'", 0L);
+			DatabaseConnector.DoWith(wawi =>
+			{
+				wawi.Execute("INSERT INTO tversandart (cName, cTrackingUrlTemplate) VALUES ('DHL', 'https://track.example/%ID%')");
+				wawi.Execute($"INSERT INTO tLieferschein (kBestellung, cLieferscheinNr) VALUES ({order}, 'L-1')");
+				wawi.Execute("INSERT INTO tVersand (kLieferschein, kVersandArt, cIdentCode) SELECT MAX(kLieferschein), (SELECT MAX(kVersandArt) FROM tversandart), 'TRK-3001' FROM tLieferschein");
+			}, access);
+
+			Run(new TaskSyncBestellungSent(shop, Settings(shop)));
+
+			Assert.True(DatabaseConnector.DoWithUnicorn(unicorn => UBestellung.GetByShopId(unicorn, shop, new Bestellung { ShopId = "M3001" }).Send));
+		}
 	}
 }

@@ -94,5 +94,18 @@ namespace Draderel.Tests.Scheduler
 
 			Assert.True(DatabaseConnector.DoWithUnicorn(unicorn => UBestellung.GetByShopId(unicorn, shop, new Bestellung { ShopId = "M3001" }).Send));
 		}
+
+		/// <summary>An imported ManoMano order cancelled in the Wawi is refused at ManoMano and marked cancelled.</summary>
+		[Fact]
+		public void RestSendsTheWawiCancellationToTheMarketplace()
+		{
+			var shop = AddShop("storno");
+			Run(new TaskSyncBestellungGet(shop, Settings(shop)));
+			Assert.Equal(1, DatabaseConnector.DoWith(wawi => wawi.ExecuteWithParameters("UPDATE tBestellung SET nStorno = 1 WHERE cInetBestellNr LIKE 'M4001%'"), access));
+
+			Run(new TaskSyncBestellungRest(shop, Settings(shop)) { OnlyCancellations = true });
+
+			Assert.True(DatabaseConnector.DoWithUnicorn(unicorn => UBestellung.GetByShopId(unicorn, shop, new Bestellung { ShopId = "M4001" }).Canceled));
+		}
 	}
 }

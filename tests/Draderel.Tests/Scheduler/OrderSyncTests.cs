@@ -107,5 +107,16 @@ namespace Draderel.Tests.Scheduler
 
 			Assert.True(DatabaseConnector.DoWithUnicorn(unicorn => UBestellung.GetByShopId(unicorn, shop, new Bestellung { ShopId = "M4001" }).Canceled));
 		}
+
+		/// <summary>With the shop's order check on, an open ManoMano order that never reached the Wawi is imported.</summary>
+		[Fact]
+		public void CheckImportsAnOrderMissingInTheWawi()
+		{
+			var shop = AddShop("kontrolle");
+
+			Run(new TaskSyncBestellungCheck(shop, Settings(shop).JtlAccess, null));
+
+			Assert.Equal("Kraus", Wawi("SELECT k.cName FROM tKunde k JOIN tBestellung b ON b.kKunde = k.kKunde WHERE b.cInetBestellNr LIKE 'M5001%'", ""));
+		}
 	}
 }

@@ -47,13 +47,13 @@ namespace Draderel.Tests.Scheduler
 		private T Wawi<T>(string query, T fallback) where T : System.IConvertible => DatabaseConnector.DoWith(wawi => wawi.Execute(query, fallback), access);
 
 		/// <summary>Runs the task as the executor does, under German number formats (ManoMano's prices are read that way).</summary>
-		private static void Run(Task task)
+		private static int Run(Task task)
 		{
 			var culture = Thread.CurrentThread.CurrentCulture;
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 			try
 			{
-				task.Start();
+				return task.Start();
 			}
 			finally
 			{
@@ -65,7 +65,7 @@ namespace Draderel.Tests.Scheduler
 		public void GetBringsTheMarketplaceOrderIntoTheWawi()
 		{
 			var shop = AddShop("auftraege");
-			Run(new TaskSyncBestellungGet(shop, Settings(shop)));
+			Assert.Equal(1, Run(new TaskSyncBestellungGet(shop, Settings(shop))));
 
 			var order = Wawi("SELECT kBestellung FROM tBestellung WHERE cInetBestellNr LIKE 'M2001%'", 0L);
 			Assert.True(order > 0);
@@ -90,7 +90,7 @@ namespace Draderel.Tests.Scheduler
 				wawi.Execute("INSERT INTO tVersand (kLieferschein, kVersandArt, cIdentCode) SELECT MAX(kLieferschein), (SELECT MAX(kVersandArt) FROM tversandart), 'TRK-3001' FROM tLieferschein");
 			}, access);
 
-			Run(new TaskSyncBestellungSent(shop, Settings(shop)));
+			Assert.Equal(1, Run(new TaskSyncBestellungSent(shop, Settings(shop))));
 
 			Assert.True(DatabaseConnector.DoWithUnicorn(unicorn => UBestellung.GetByShopId(unicorn, shop, new Bestellung { ShopId = "M3001" }).Send));
 		}
@@ -117,6 +117,15 @@ namespace Draderel.Tests.Scheduler
 			Run(new TaskSyncBestellungCheck(shop, Settings(shop).JtlAccess, null));
 
 			Assert.Equal("Kraus", Wawi("SELECT k.cName FROM tKunde k JOIN tBestellung b ON b.kKunde = k.kKunde WHERE b.cInetBestellNr LIKE 'M5001%'", ""));
+		}
+
+		/// <summary>Files connects to the Wawi and the marketplace and sends nothing: no connector takes order documents.</summary>
+		[Fact]
+		public void FilesRunsAndSendsNoDocuments()
+		{
+			var shop = AddShop("auftraege");
+
+			Assert.Equal(0, Run(new TaskSyncBestellungFiles(shop, Settings(shop))));
 		}
 	}
 }

@@ -85,7 +85,7 @@ namespace Draderel.Tests.Scheduler
 			var order = Wawi("SELECT kBestellung FROM tBestellung WHERE cInetBestellNr LIKE 'M3001%'", 0L);
 			DatabaseConnector.DoWith(wawi =>
 			{
-				wawi.Execute("INSERT INTO tversandart (cName, cTrackingUrlTemplate) VALUES ('DHL', 'https://track.example/%ID%')");
+				wawi.Execute("INSERT INTO tversandart (cName) VALUES ('DHL')");
 				wawi.Execute($"INSERT INTO tLieferschein (kBestellung, cLieferscheinNr) VALUES ({order}, 'L-1')");
 				wawi.Execute("INSERT INTO tVersand (kLieferschein, kVersandArt, cIdentCode) SELECT MAX(kLieferschein), (SELECT MAX(kVersandArt) FROM tversandart), 'TRK-3001' FROM tLieferschein");
 			}, access);

@@ -61,6 +61,7 @@ namespace Draderel.Tests.Scheduler
 			}
 		}
 
+		/// <summary>Get imports an open ManoMano order: customer, order and its row in the Wawi; a second run imports it no more.</summary>
 		[Fact]
 		public void GetBringsTheMarketplaceOrderIntoTheWawi()
 		{
@@ -71,6 +72,9 @@ namespace Draderel.Tests.Scheduler
 			Assert.True(order > 0);
 			Assert.Equal("Keller", Wawi($"SELECT k.cName FROM tKunde k JOIN tBestellung b ON b.kKunde = k.kKunde WHERE b.kBestellung = {order}", ""));
 			Assert.Equal("ORD-1", Wawi($"SELECT cArtNr FROM tBestellpos WHERE tBestellung_kBestellung = {order} AND fVKPreis = 12.5 AND nAnzahl = 2", ""));
+			// the next run finds the order imported and adds no second one
+			Assert.Equal(0, Run(new TaskSyncBestellungGet(shop, Settings(shop))));
+			Assert.Equal(1L, Wawi("SELECT COUNT(*) FROM tBestellung WHERE cInetBestellNr LIKE 'M2001%'", 0L));
 		}
 
 		/// <summary>

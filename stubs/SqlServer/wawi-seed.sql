@@ -664,3 +664,224 @@ CREATE TABLE IF NOT EXISTS [tSpracheUsed] (
 CREATE VIEW IF NOT EXISTS [vStandardKategorie] AS SELECT k.kKategorie, k.kOberKategorie, k.nSort, k.cAktiv, s.cName
 	FROM tKategorie k LEFT JOIN tKategorieSprache s ON s.kKategorie = k.kKategorie
 	AND s.kSprache = COALESCE((SELECT kSprache FROM tSpracheUsed WHERE nStandard = 1), 1);
+-- Article sync (005 TaskSyncArtikel): the tables the Wawi article read (TArtikel.UpdateArtikel) looks in; columns
+-- from the table classes. German is the standard language, "Endkunden" the standard customer group; taxes:
+-- class 1 is the standard class, zone 1 (Germany) charges 19 % on it.
+CREATE TABLE IF NOT EXISTS [tSteuerzone] (
+	[kSteuerzone] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kFirma] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cISO] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tSteuerzoneLand] (
+	[kSteuerzone] INT,
+	[cISO] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tSteuersatz] (
+	[kSteuersatz] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kSteuerzone] INT,
+	[kSteuerklasse] INT,
+	[fSteuersatz] DECIMAL(25,13),
+	[nPrio] INT
+);
+CREATE TABLE IF NOT EXISTS [tSteuerklasse] (
+	[kSteuerklasse] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[nStandard] INT
+);
+CREATE TABLE IF NOT EXISTS [tHersteller] (
+	[kHersteller] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cHomepage] NVARCHAR(255) COLLATE NOCASE,
+	[nSortierung] INT
+);
+CREATE TABLE IF NOT EXISTS [tMassEinheit] (
+	[kMassEinheit] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cCode] NVARCHAR(255) COLLATE NOCASE,
+	[kBezugsMassEinheit] INT,
+	[fBezugsMassEinheitFaktor] DECIMAL(25,13)
+);
+CREATE TABLE IF NOT EXISTS [tSonderpreise] (
+	[kArtikelSonderpreis] INT,
+	[kKundenGruppe] INT,
+	[kShop] INT,
+	[fNettoPreis] DECIMAL(25,13)
+);
+CREATE TABLE IF NOT EXISTS [tArtikelSonderpreis] (
+	[kArtikelSonderpreis] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[nAktiv] INT,
+	[dStart] DATETIME,
+	[dEnde] DATETIME,
+	[nIstDatum] INT,
+	[nIstAnzahl] INT,
+	[nAnzahl] INT
+);
+CREATE TABLE IF NOT EXISTS [tliefartikel] (
+	[kLiefArtikel] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[tArtikel_kArtikel] INT,
+	[tLieferant_kLieferant] INT,
+	[nDropShipping] INT,
+	[fLagerbestand] DECIMAL(25,13),
+	[nStandard] INT,
+	[nLieferzeit] INT,
+	[nLieferzeitDurchschnitt] INT
+);
+CREATE TABLE IF NOT EXISTS [tZustand] (
+	[kZustand] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[nCode] INT,
+	[nEbayCode] INT,
+	[nAmazonCode] INT,
+	[cSuffix] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tZustandSprache] (
+	[kZustand] INT,
+	[kSprache] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tArtikelMerkmal] (
+	[kArtikel] INT,
+	[kMerkmal] INT,
+	[kMerkmalWert] INT
+);
+CREATE TABLE IF NOT EXISTS [tMerkmal] (
+	[kMerkmal] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[nSort] INT
+);
+CREATE TABLE IF NOT EXISTS [tMerkmalSprache] (
+	[kMerkmal] INT,
+	[kSprache] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tMerkmalWertSprache] (
+	[kMerkmalWert] INT,
+	[kSprache] INT,
+	[cWert] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tXSell] (
+	[kXSell] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[kXSellArtikel] INT,
+	[kXSellGruppe] INT
+);
+CREATE TABLE IF NOT EXISTS [tStueckliste] (
+	[kStueckliste] INT,
+	[kArtikel] INT,
+	[fAnzahl] DECIMAL(25,13)
+);
+CREATE TABLE IF NOT EXISTS [tWarenLager] (
+	[kWarenLager] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cLand] NVARCHAR(255) COLLATE NOCASE,
+	[nAktiv] INT
+);
+CREATE TABLE IF NOT EXISTS [tWarenLagerPlatz] (
+	[kWarenLagerPlatz] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kWarenLager] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tWarenLagerPlatzArtikel] (
+	[kWarenLagerPlatz] INT,
+	[kArtikel] INT,
+	[fBestand] DECIMAL(25,13)
+);
+CREATE TABLE IF NOT EXISTS [tShopSprache] (
+	[kShop] INT,
+	[kSprache] INT
+);
+CREATE TABLE IF NOT EXISTS [tKundenGruppe] (
+	[kKundenGruppe] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[fRabatt] DECIMAL(25,13),
+	[nStandard] INT,
+	[cStandard] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tBild] (
+	[kBild] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[nDateigroesse] INT,
+	[cHash] NVARCHAR(255) COLLATE NOCASE,
+	[dAenderung] DATETIME,
+	[bBild] BLOB
+);
+CREATE TABLE IF NOT EXISTS [tEigenschaft] (
+	[kEigenschaft] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[cTyp] NVARCHAR(255) COLLATE NOCASE,
+	[nSort] INT,
+	[cAktiv] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tEigenschaftWert] (
+	[kEigenschaftWert] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kEigenschaft] INT,
+	[fAufpreis] DECIMAL(25,13),
+	[cArtNr] NVARCHAR(255) COLLATE NOCASE,
+	[fLagerbestand] DECIMAL(25,13),
+	[fGewichtDiff] DECIMAL(25,13),
+	[nSort] INT,
+	[cAktiv] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tEigenschaftSprache] (
+	[kEigenschaft] INT,
+	[kSprache] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tEigenschaftWertSprache] (
+	[kEigenschaftWert] INT,
+	[kSprache] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tEigenschaftKombiWert] (
+	[kEigenschaftKombi] INT,
+	[kEigenschaft] INT,
+	[kEigenschaftWert] INT
+);
+CREATE TABLE IF NOT EXISTS [tEigenschaftWertPict] (
+	[kEigenschaftWertPict] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kEigenschaftWert] INT,
+	[kBild] INT
+);
+CREATE TABLE IF NOT EXISTS [tKonfigitem] (
+	[kKonfigitem] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kKonfiggruppe] INT,
+	[kArtikel] INT,
+	[nSort] INT,
+	[bName] BIT,
+	[bPreis] BIT
+);
+CREATE TABLE IF NOT EXISTS [tArtikelkonfiggruppe] (
+	[kArtikelKonfiggruppe] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[kKonfiggruppe] INT,
+	[nSort] INT
+);
+CREATE TABLE IF NOT EXISTS [tText] (
+	[kText] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cTyp] NVARCHAR(255) COLLATE NOCASE,
+	[cAktiv] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tWaehrung] (
+	[kWaehrung] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cEAMapping] NVARCHAR(255) COLLATE NOCASE,
+	[fFaktor] DECIMAL(25,13),
+	[cStandard] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tKategorieRabatt] (
+	[kKategorie] INT,
+	[kKundenGruppe] INT,
+	[kShop] INT,
+	[fRabatt] DECIMAL(25,13)
+);
+CREATE TABLE IF NOT EXISTS [tLieferStatus] (
+	[kLieferStatus] INT,
+	[kSprache] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE
+);
+INSERT INTO [tSpracheUsed] ([kSprache], [cNameDeu], [cISO], [nStandard]) SELECT 1, 'Deutsch', 'ger', 1 WHERE NOT EXISTS (SELECT 1 FROM [tSpracheUsed]);
+INSERT INTO [tSpracheUsed] ([kSprache], [cNameDeu], [cISO], [nStandard]) SELECT 2, 'Englisch', 'eng', 0 WHERE NOT EXISTS (SELECT 1 FROM [tSpracheUsed] WHERE [kSprache] = 2);
+INSERT INTO [tKundenGruppe] ([kKundenGruppe], [cName], [fRabatt], [nStandard]) SELECT 1, 'Endkunden', 0, 1 WHERE NOT EXISTS (SELECT 1 FROM [tKundenGruppe]);
+INSERT INTO [tSteuerklasse] ([kSteuerklasse], [cName], [nStandard]) SELECT 1, 'Normaler Steuersatz', 1 WHERE NOT EXISTS (SELECT 1 FROM [tSteuerklasse]);
+INSERT INTO [tSteuerzone] ([kSteuerzone], [kFirma], [cName], [cISO]) SELECT 1, 1, 'Deutschland', 'DE' WHERE NOT EXISTS (SELECT 1 FROM [tSteuerzone]);
+INSERT INTO [tSteuerzoneLand] ([kSteuerzone], [cISO]) SELECT 1, 'DE' WHERE NOT EXISTS (SELECT 1 FROM [tSteuerzoneLand]);
+INSERT INTO [tSteuersatz] ([kSteuerzone], [kSteuerklasse], [fSteuersatz], [nPrio]) SELECT 1, 1, 19, 0 WHERE NOT EXISTS (SELECT 1 FROM [tSteuersatz]);

@@ -40,7 +40,7 @@ namespace Draderel.Common.Interface
 				return;
 			WawiId = artikel.WawiId;
 			Parent = artikel.Parent;
-			Name = artikel.Name;
+			name = artikel.name;
 			ArtikelNummer = artikel.ArtikelNummer;
 			Ean = artikel.Ean;
 			Mpn = artikel.Mpn;
@@ -79,7 +79,12 @@ namespace Draderel.Common.Interface
 			Option3 = artikel.Option3;
 		}
 
-		public string Name { get; set; }
+		private string name;
+
+		/// <summary>
+		/// Until a name is read, a raw placeholder (e.g. "Uni2Raw-Artikel-42") that the text readers and connectors treat as no name.
+		/// </summary>
+		public string Name { get => name ?? Artikel.RawPrefix + Artikel.ArticlePrefix + WawiId; set => name = value; }
 		public string ArtikelNummer { get; set; }
 		public string Ean { get; set; }
 		public string Mpn { get; set; }
@@ -177,7 +182,7 @@ namespace Draderel.Common.Interface
 			foreach (var field in fields)
 			{
 				if (field == ArtikelBaseFields.Name)
-					errors.Assert(ItemError.Artikel.Allgemeines.ArticleHasNoName, Name);
+					errors.Assert(ItemError.Artikel.Allgemeines.ArticleHasNoName, name);
 				else if (field == ArtikelBaseFields.Preis && Preis <= 0)
 					errors.Add(ItemError.Artikel.Allgemeines.ArticleHasNoPrice);
 			}

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+using System.Net;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -10,9 +13,9 @@ using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
-using Draderel.Marketplace.Wish;
 using Draderel.Scheduler.Tasks;
 using Draderel.Tests.Database;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Draderel.Tests.Scheduler
@@ -25,6 +28,7 @@ namespace Draderel.Tests.Scheduler
 	public class ArticleSyncTests
 	{
 		private readonly JTLAccess access;
+		private ApplicationSettings appSettings;
 
 		public ArticleSyncTests(SqlServerFixture server)
 		{
@@ -49,7 +53,7 @@ namespace Draderel.Tests.Scheduler
 				unicorn.Execute("IF NOT EXISTS (SELECT * FROM sysobjects WHERE name = 'draderel_vEinstellungen') EXEC('CREATE VIEW draderel_vEinstellungen AS SELECT * FROM tEinstellungen WHERE cGroup IS NOT NULL AND cKey IS NOT NULL;');");
 			});
 			// The Wawi versions an installation accepts (the seed's Wawi is 1.5.55).
-			var appSettings = ApplicationSettings.Load();
+			appSettings = ApplicationSettings.Load();
 			appSettings.MinWawiVersion = new Version(1, 5);
 			appSettings.MaxWawiVersion = new Version(1, 6);
 			ApplicationSettings.Save(appSettings, "test", true);
@@ -61,6 +65,8 @@ namespace Draderel.Tests.Scheduler
 			wawi.Execute("DELETE FROM tArtikel WHERE kArtikel = " + id);
 			wawi.Execute("DELETE FROM tArtikelBeschreibung WHERE kArtikel = " + id);
 			wawi.Execute("DELETE FROM tBild WHERE kBild = " + id);
+			wawi.Execute("DELETE FROM vLagerbestandEx WHERE kArtikel = " + id);
+			wawi.Execute($"INSERT INTO vLagerbestandEx (kArtikel, fLagerbestand, fVerfuegbar) VALUES ({id}, {bestand}, {bestand})");
 			wawi.Execute($"INSERT INTO tArtikel (kArtikel, cArtNr, fVKNetto, cAktiv, nLagerbestand, cBarcode, kVaterArtikel, nIstVater) VALUES ({id}, 'SYNC-{id}', {preis}, 'Y', {bestand}, '4006381333931', 0, 0)");
 			wawi.Execute("DELETE FROM tArtikelbildPlattform WHERE kArtikel = " + id);
 			wawi.ExecuteWithParameters($"INSERT INTO tBild (kBild, bBild) VALUES ({id}, @p0)", Png());
@@ -83,15 +89,21 @@ namespace Draderel.Tests.Scheduler
 
 		private static UArtikel Row(UShop shop, long id) => DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.GetFromWawiId(unicorn, shop, new Artikel { WawiId = id }));
 
-		private static List<Artikel> Listed(UShop shop)
+		private void Run(SyncType type, UShop shop, ShopSettings settings, long id, ActionValue action)
 		{
-			var listed = new List<Artikel>();
-			using (var connector = new WishConnector(shop))
-			{
-				connector.OnCreate();
-				connector.GetArtikel(listed.Add, false);
-			}
-			return listed;
+			Schedule(shop, id, action);
+			new TaskSyncArtikel(type, shop, settings, appSettings, new ModuloSplit(21, (int)(id % 21))).Start();
+		}
+
+		/// <summary>
+		/// The product as the Wish stand-in keeps it (product/multi-get of the shop's merchant).
+		/// </summary>
+		private static JObject Product(string sku)
+		{
+			var web = new WebClient();
+			var token = JObject.Parse(web.DownloadString(ConfigurationManager.AppSettings["WishTokenUrl"] + "?merchant_id=m-sync")).Value<string>("access_token");
+			var products = JObject.Parse(web.DownloadString(ConfigurationManager.AppSettings["WishBaseUrl"] + "v2/product/multi-get?limit=250&access_token=" + token))["data"];
+			return products.Select(p => (JObject)(p["Product"] ?? p)).Single(p => p.Value<string>("parent_sku") == sku);
 		}
 
 		[Fact]
@@ -99,16 +111,47 @@ namespace Draderel.Tests.Scheduler
 		{
 			var (shop, settings) = WishShop();
 			WawiArtikel(701, "Wasserwaage", 20m, 5);
-			Schedule(shop, 701, ActionValue.Add);
 
-			new TaskSyncArtikel(SyncType.Add, shop, settings, DatabaseConnector.DoWithUnicorn(u => SettingsConnector.LoadSettings(u)), new ModuloSplit(21, 701 % 21)).Start();
+			Run(SyncType.Add, shop, settings, 701, ActionValue.Add);
 
 			var row = Row(shop, 701);
 			Assert.True(row.Status == StatusValue.Synced, row.Status + ": " + row.Message);
-			var product = Assert.Single(Listed(shop));
-			Assert.Equal(product.ShopId, row.ShopArtId);
-			Assert.Equal("SYNC-701", product.ArtikelNummer);
-			Assert.Equal("Wasserwaage", product.Name);
+			var product = Product("SYNC-701");
+			Assert.Equal(product.Value<string>("id"), row.ShopArtId);
+			Assert.Equal("Wasserwaage", product.Value<string>("name"));
+			var offer = product["variants"][0]["Variant"];
+			Assert.Equal("5", offer.Value<string>("inventory"));
+			Assert.Equal("23.80", offer.Value<string>("localized_price"));
+			Assert.StartsWith("Wasserwaage aus Aluminium", product.Value<string>("description"));
+		}
+
+		[Fact]
+		public void TaskSyncArtikelUpdatesAChangedWawiArticleOnWish()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(702, "Zollstock", 10m, 3);
+			Run(SyncType.Add, shop, settings, 702, ActionValue.Add);
+			DatabaseConnector.DoWith(wawi => wawi.Execute("UPDATE tArtikelBeschreibung SET cName = 'Gliedermaßstab' WHERE kArtikel = 702"), access);
+
+			Run(SyncType.Mod, shop, settings, 702, ActionValue.Update);
+
+			var row = Row(shop, 702);
+			Assert.True(row.Status == StatusValue.Synced, row.Status + ": " + row.Message);
+			Assert.Equal("Gliedermaßstab", Product("SYNC-702").Value<string>("name"));
+		}
+
+		[Fact]
+		public void TaskSyncArtikelDisablesAnArticleDeletedInTheWawiOnWish()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(703, "Senklot", 8m, 2);
+			Run(SyncType.Add, shop, settings, 703, ActionValue.Add);
+			DatabaseConnector.DoWith(wawi => wawi.Execute("DELETE FROM tArtikel WHERE kArtikel = 703"), access);
+
+			Run(SyncType.Delete, shop, settings, 703, ActionValue.Delete);
+
+			Assert.Null(Row(shop, 703));
+			Assert.Equal("False", Product("SYNC-703").Value<string>("enabled"));
 		}
 	}
 }

@@ -14,7 +14,9 @@ using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
 using Draderel.Scheduler.Tasks;
+using Draderel.Common.Utils;
 using Draderel.Tests.Database;
+using Draderel.Wawi.JTL.Table;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -152,6 +154,51 @@ namespace Draderel.Tests.Scheduler
 
 			Assert.Null(Row(shop, 703));
 			Assert.Equal("False", Product("SYNC-703").Value<string>("enabled"));
+		}
+
+		/// <summary>
+		/// The Wawi as the program sets it up (its tables and views, CheckWawi), with a Wawi shop of the add-on that lists the article.
+		/// </summary>
+		private void WawiShopListing(long id)
+		{
+			WawiArtikel(id, "Richtscheit", 15m, 4);
+			DatabaseConnector.DoWith(wawi =>
+			{
+				// As Program.Main2 does: each script on its own, failures passed over.
+				ExceptionUtils.DoCatched(() => wawi.Execute(Draderel.Common.Properties.Resources.wawiProcedure));
+				ExceptionUtils.DoCatched(() => wawi.Execute(Draderel.Common.Properties.Resources.wawiView));
+				wawi.Execute("DELETE FROM tShop WHERE kShop = 9");
+				wawi.Execute("INSERT INTO tShop (kShop, cAPIKey, cName) VALUES (9, 'draderel', 'Draderel')");
+				wawi.Execute("DELETE FROM tArtikelShop WHERE kArtikel = " + id);
+				wawi.Execute($"INSERT INTO tArtikelShop (kArtikel, kShop, cInet, cDelInet, nAktion, nInBearbeitung) VALUES ({id}, 9, 'Y', 'N', 1, 0)");
+			}, access);
+		}
+
+		[Fact]
+		public void TaskDetectUntrackedArtikelPlansAnAddForAWawiArticleOfTheAddOnsShop()
+		{
+			var (shop, _) = WishShop();
+			WawiShopListing(711);
+
+			new TaskDetectUntrackedArtikel(711 % 10, 10, false).Start();
+
+			var row = Row(shop, 711);
+			Assert.Equal(ActionValue.Add, row.Action);
+			Assert.Equal(StatusValue.Created, row.Status);
+		}
+
+		[Fact]
+		public void TaskDetectChangeCachePlansAnUpdateForAChangedKnownArticle()
+		{
+			var (shop, _) = WishShop();
+			WawiShopListing(712);
+			DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.Success(unicorn, shop, new Artikel { WawiId = 712, ShopId = "w-712" }, string.Empty, ActionValue.Add, true, "test"));
+			DatabaseConnector.DoWith(wawi => wawi.Execute("INSERT INTO draderel_tChangeCache (kWawiId, cStatus, cType, dChangedDate) VALUES (712, 'Change', 'Artikel', GETDATE())"), access);
+
+			new TaskDetectChangeCache(false, false).Start();
+
+			Assert.Equal(ActionValue.Update, Row(shop, 712).Action);
+			DatabaseConnector.DoWith(wawi => Assert.Empty(wawi.Select<TChangeCache>().Where(TChangeCache.Columns.WawiId, 712).Execute()), access);
 		}
 	}
 }

@@ -200,5 +200,55 @@ namespace Draderel.Tests.Scheduler
 			Assert.Equal(ActionValue.Update, Row(shop, 712).Action);
 			DatabaseConnector.DoWith(wawi => Assert.Empty(wawi.Select<TChangeCache>().Where(TChangeCache.Columns.WawiId, 712).Execute()), access);
 		}
+
+		private static void Known(UShop shop, long id, string shopId) =>
+			DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.Success(unicorn, shop, new Artikel { WawiId = id, ShopId = shopId }, string.Empty, ActionValue.Add, true, "test"));
+
+		[Fact]
+		public void TaskDetectGhostsDeletesListedAndDropsUnlistedRowsOfVanishedArticles()
+		{
+			var (shop, _) = WishShop();
+			WawiShopListing(713);
+			Known(shop, 713, "w-713");
+			Known(shop, 714, "w-714");
+			Known(shop, 715, null);
+
+			new TaskDetectGhosts().Start();
+
+			Assert.Equal(ActionValue.Add, Row(shop, 713).Action);
+			Assert.Equal(ActionValue.Delete, Row(shop, 714).Action);
+			Assert.Null(Row(shop, 715));
+		}
+
+		[Fact]
+		public void TaskDetectStatusMarksListedArticlesOnlineAndPlansLostOnesAgain()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(716, "Fliesenkreuz", 3m, 9);
+			Run(SyncType.Add, shop, settings, 716, ActionValue.Add);
+			Known(shop, 717, "w-717");
+			DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Execute("UPDATE tArtikel SET cStatus = 'Online' WHERE kWawiArtId = 717"));
+
+			new TaskDetectStatus().Start();
+
+			Assert.Equal(StatusValue.Online, Row(shop, 716).Status);
+			var lost = Row(shop, 717);
+			Assert.Equal(ActionValue.Add, lost.Action);
+			Assert.Equal(StatusValue.Created, lost.Status);
+		}
+
+		[Fact]
+		public void TaskAsyncUploadResultPlansAnUpdateForAnOpenUploadJob()
+		{
+			var (shop, _) = WishShop();
+			Known(shop, 718, "w-718");
+			DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.AddFlag(unicorn, shop, new Artikel { WawiId = 718 }, ArtikelFlag.ExportJobAdded, null));
+
+			new TaskAsyncUploadResult { ExplicitUShopId = shop.Id }.Start();
+
+			var row = Row(shop, 718);
+			Assert.Equal(ActionValue.Update, row.Action);
+			Assert.Equal(StatusValue.Created, row.Status);
+		}
 	}
 }

@@ -62,7 +62,7 @@ namespace Draderel.Tests.Scheduler
 			return (shop, settings);
 		}
 
-		private void WawiArtikel(long id, string name, decimal preis, int bestand) => DatabaseConnector.DoWith(wawi =>
+		private void WawiArtikel(long id, string name, decimal preis, int bestand, bool bild = true) => DatabaseConnector.DoWith(wawi =>
 		{
 			wawi.Execute("DELETE FROM tArtikel WHERE kArtikel = " + id);
 			wawi.Execute("DELETE FROM tArtikelBeschreibung WHERE kArtikel = " + id);
@@ -71,8 +71,11 @@ namespace Draderel.Tests.Scheduler
 			wawi.Execute($"INSERT INTO vLagerbestandEx (kArtikel, fLagerbestand, fVerfuegbar) VALUES ({id}, {bestand}, {bestand})");
 			wawi.Execute($"INSERT INTO tArtikel (kArtikel, cArtNr, fVKNetto, cAktiv, nLagerbestand, cBarcode, kVaterArtikel, nIstVater) VALUES ({id}, 'SYNC-{id}', {preis}, 'Y', {bestand}, '4006381333931', 0, 0)");
 			wawi.Execute("DELETE FROM tArtikelbildPlattform WHERE kArtikel = " + id);
-			wawi.ExecuteWithParameters($"INSERT INTO tBild (kBild, bBild) VALUES ({id}, @p0)", Png());
-			wawi.Execute($"INSERT INTO tArtikelbildPlattform (kBild, kArtikel, kPlattform, kShop, nNr, nInet) VALUES ({id}, {id}, 1, 0, 1, 1)");
+			if (bild)
+			{
+				wawi.ExecuteWithParameters($"INSERT INTO tBild (kBild, bBild) VALUES ({id}, @p0)", Png());
+				wawi.Execute($"INSERT INTO tArtikelbildPlattform (kBild, kArtikel, kPlattform, kShop, nNr, nInet) VALUES ({id}, {id}, 1, 0, 1, 1)");
+			}
 			wawi.Execute($"INSERT INTO tArtikelBeschreibung (kArtikel, kSprache, kPlattform, kShop, cName, cBeschreibung) VALUES ({id}, 1, 1, 0, '{name}', '{name} aus Aluminium')");
 		}, access);
 
@@ -154,6 +157,33 @@ namespace Draderel.Tests.Scheduler
 
 			Assert.Null(Row(shop, 703));
 			Assert.Equal("False", Product("SYNC-703").Value<string>("enabled"));
+		}
+
+		[Fact]
+		public void AnArticleWishRefusesKeepsTheMarketplacesReason()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(719, "Spachtel", 4m, 1, false);
+
+			Run(SyncType.Add, shop, settings, 719, ActionValue.Add);
+
+			var row = Row(shop, 719);
+			Assert.Equal(StatusValue.Invalid, row.Status);
+			Assert.Contains("main_image", row.Message);
+		}
+
+		[Fact]
+		public void AnArticleSwitchedOffInTheWawiIsPlannedForDeletionInsteadOfAdded()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(720, "Kelle", 6m, 2);
+			DatabaseConnector.DoWith(wawi => wawi.Execute("UPDATE tArtikel SET cAktiv = 'N' WHERE kArtikel = 720"), access);
+
+			Run(SyncType.Add, shop, settings, 720, ActionValue.Add);
+
+			var row = Row(shop, 720);
+			Assert.Equal(ActionValue.Delete, row.Action);
+			Assert.Null(row.ShopArtId);
 		}
 
 		/// <summary>

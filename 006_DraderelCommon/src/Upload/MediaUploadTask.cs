@@ -131,7 +131,7 @@ namespace Draderel.Common.Upload
 		private static readonly List<Thread> Workers = new List<Thread>();
 		private static volatile bool running;
 
-		public static string BlobBaseUrl { get; set; } = "https://examplestorageaccount.blob.core.windows.net";
+		public static string BlobBaseUrl { get; set; } = System.Configuration.ConfigurationManager.AppSettings["MediaBlobBaseUrl"] ?? "https://examplestorageaccount.blob.core.windows.net";
 
 		public static string Container { get; set; } = "media";
 

@@ -128,6 +128,8 @@ namespace Draderel.Tests.Scheduler
 			Assert.Equal("5", offer.Value<string>("inventory"));
 			Assert.Equal("23.80", offer.Value<string>("localized_price"));
 			Assert.StartsWith("Wasserwaage aus Aluminium", product.Value<string>("description"));
+			using (var bild = Image.FromStream(new MemoryStream(new WebClient().DownloadData(product.Value<string>("main_image")))))
+				Assert.Equal(4, bild.Width);
 		}
 
 		[Fact]

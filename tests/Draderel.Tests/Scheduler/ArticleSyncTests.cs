@@ -148,6 +148,19 @@ namespace Draderel.Tests.Scheduler
 		}
 
 		[Fact]
+		public void TaskSyncArtikelUpdatePartialSendsTheNewStockOfTheArticleShownInTheDetails()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(721, "Maurerschnur", 5m, 5);
+			Run(SyncType.Add, shop, settings, 721, ActionValue.Add);
+			DatabaseConnector.DoWith(wawi => wawi.Execute("UPDATE vLagerbestandEx SET fVerfuegbar = 2 WHERE kArtikel = 721"), access);
+
+			new TaskSyncArtikel(SyncType.UpdatePartial, shop, settings, appSettings) { CustomArtikel = new Artikel { WawiId = 721 } }.Start();
+
+			Assert.Equal("2", Product("SYNC-721")["variants"][0]["Variant"].Value<string>("inventory"));
+		}
+
+		[Fact]
 		public void TaskSyncArtikelDisablesAnArticleDeletedInTheWawiOnWish()
 		{
 			var (shop, settings) = WishShop();

@@ -83,6 +83,7 @@ namespace Draderel.Scheduler.Tasks
             }
 
             var artikel = quick ? VArtikelQuick.GetAll(wawi) : VArtikel.GetAll(wawi);
+            var count = artikel.Count;
             foreach (var shop in shops)
             {
                 CheckForInterruptFlag();
@@ -101,9 +102,18 @@ namespace Draderel.Scheduler.Tasks
                         .Execute().Select(a => a.Id));
                 foreach (var a in artikel)
                     ExceptionUtils.DoCatched(() => HandleArtikel(unicorn, shop.Item1, a.Key, a.Value, limitReached, inShop), false);
+                if (shop.Item2.ShopInsteadOfTrigger <= 0)
+                    continue;
+                // The articles the Wawi marked as changed for the shop's Wawi shop (tArtikelShop), marked as transferred once planned.
+                var wawiShop = new WawiShop(shop.Item2.ShopInsteadOfTrigger);
+                var changed = quick ? TArtikelShop.GetQuick(wawi, wawiShop) : TArtikelShop.GetFull(wawi, wawiShop);
+                foreach (var a in changed)
+                    ExceptionUtils.DoCatched(() => HandleArtikel(unicorn, shop.Item1, a.Key, a.Value, limitReached, null), false);
+                TArtikelShop.SetFinish(wawi, changed.Keys.Select(a => a.WawiId).ToList(), wawiShop);
+                count += changed.Count;
             }
             VChangeCache.Delete(wawi, artikel.Keys.Select(a => a.WawiId).ToList());
-            return artikel.Count;
+            return count;
         }
 
         // Deleted articles are planned for removal, known ones for an update, unknown ones (of the

@@ -37,7 +37,7 @@ namespace Draderel.Tests.Scheduler
 			access = new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
 		}
 
-		private (UShop, ShopSettings) WishShop()
+		private (UShop, ShopSettings) WishShop(int wawiShop = 0)
 		{
 			var shop = new UShop { Marketplace = Marketplaces.Wish, Name = "Sync Wish" };
 			ShopSettings settings = null;
@@ -51,6 +51,7 @@ namespace Draderel.Tests.Scheduler
 				settings.Access = new WishAccess { MerchantId = "m-sync" };
 				settings.ShopAktiv = true;
 				settings.SyncArtikel = true;
+				settings.ShopInsteadOfTrigger = wawiShop;
 				ShopSettings.Save(unicorn, shop, settings, "test");
 				unicorn.Execute("IF NOT EXISTS (SELECT * FROM sysobjects WHERE name = 'draderel_vEinstellungen') EXEC('CREATE VIEW draderel_vEinstellungen AS SELECT * FROM tEinstellungen WHERE cGroup IS NOT NULL AND cKey IS NOT NULL;');");
 			});
@@ -248,6 +249,19 @@ namespace Draderel.Tests.Scheduler
 
 		private static void Known(UShop shop, long id, string shopId) =>
 			DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.Success(unicorn, shop, new Artikel { WawiId = id, ShopId = shopId }, string.Empty, ActionValue.Add, true, "test"));
+
+		[Fact]
+		public void TaskDetectChangeCachePlansAnUpdateForAnArticleTheWawiMarkedChangedForTheShopsWawiShop()
+		{
+			var (shop, _) = WishShop(9);
+			WawiShopListing(722);
+			Known(shop, 722, "w-722");
+
+			new TaskDetectChangeCache(false, false).Start();
+
+			Assert.Equal(ActionValue.Update, Row(shop, 722).Action);
+			DatabaseConnector.DoWith(wawi => Assert.Equal("N", wawi.Select<Draderel.Wawi.JTL.NewTable.TArtikelShop>().Where(Draderel.Wawi.JTL.NewTable.TArtikelShop.Columns.Artikel, 722).ExecuteFirst().Inet), access);
+		}
 
 		[Fact]
 		public void TaskDetectGhostsDeletesListedAndDropsUnlistedRowsOfVanishedArticles()

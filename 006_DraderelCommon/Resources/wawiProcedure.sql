@@ -20,6 +20,9 @@ EXEC('CREATE VIEW draderel_vArtikelQuick AS SELECT kId, kWawiId, cStatus, dChang
 IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vKategorie')
 EXEC('CREATE VIEW draderel_vKategorie AS SELECT kId, kWawiId, cStatus, dChangedDate FROM draderel_tChangeCache WHERE cType = ''Kategorie'';');
 
+IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vVersand')
+EXEC('CREATE VIEW draderel_vVersand AS SELECT kId, kWawiId, cStatus, dChangedDate FROM draderel_tChangeCache WHERE cType = ''Versand'';');
+
 IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_spAddChangedWithRetry')
 EXEC('
     CREATE PROCEDURE draderel_spAddChangedWithRetry @cStatus VARCHAR(10), @cType VARCHAR(50), @kWawiId INT

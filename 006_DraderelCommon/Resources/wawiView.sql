@@ -43,16 +43,3 @@ EXEC('
     AS
         SELECT DISTINCT kArtikel AS kWawiId FROM draderel_vUnicornArtikelShop;
 ');
-
--- The change queue per kind (VArtikel, VArtikelQuick, VKategorie, VVersand read them).
-IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vArtikel')
-EXEC('CREATE VIEW draderel_vArtikel AS SELECT kId, kWawiId, cStatus, dChangedDate FROM draderel_tChangeCache WHERE cType = ''Artikel'';');
-
-IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vArtikelQuick')
-EXEC('CREATE VIEW draderel_vArtikelQuick AS SELECT kId, kWawiId, cStatus, dChangedDate FROM draderel_tChangeCache WHERE cType = ''ArtikelQuick'';');
-
-IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vKategorie')
-EXEC('CREATE VIEW draderel_vKategorie AS SELECT kId, kWawiId, cStatus, dChangedDate FROM draderel_tChangeCache WHERE cType = ''Kategorie'';');
-
-IF NOT EXISTS (SELECT * FROM sysobjects WITH (NOLOCK) WHERE name = 'draderel_vVersand')
-EXEC('CREATE VIEW draderel_vVersand AS SELECT kId, kWawiId, cStatus, dChangedDate FROM draderel_tChangeCache WHERE cType = ''Versand'';');

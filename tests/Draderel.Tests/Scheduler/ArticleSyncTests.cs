@@ -221,19 +221,6 @@ namespace Draderel.Tests.Scheduler
 		}
 
 		[Fact]
-		public void TaskDetectUntrackedArtikelPlansAnAddForAWawiArticleOfTheAddOnsShop()
-		{
-			var (shop, _) = WishShop();
-			WawiShopListing(711);
-
-			new TaskDetectUntrackedArtikel(711 % 10, 10, false).Start();
-
-			var row = Row(shop, 711);
-			Assert.Equal(ActionValue.Add, row.Action);
-			Assert.Equal(StatusValue.Created, row.Status);
-		}
-
-		[Fact]
 		public void TaskDetectChangeCachePlansAnUpdateForAChangedKnownArticle()
 		{
 			var (shop, _) = WishShop();

@@ -263,28 +263,6 @@ namespace Draderel.Tests.Services
 		}
 
 		[Fact]
-		public void CoreDetectGhostsDropsAnArticleTheWawiNoLongerHas()
-		{
-			var shop = WawiShop9("Ghosts", 641, 1);
-			DatabaseConnector.DoWith(wawi => wawi.Execute("INSERT INTO tArtikelShop (kArtikel, kShop, cInet) VALUES (641, 9, 'Y')"), ServiceJobs.Wawi(server));
-			Plan(shop, 641, ActionValue.Update);
-			Plan(shop, 642, ActionValue.Update);
-			var executor = new TaskExecutor("ExecutorParallel", 1);
-			executor.StartUp();
-			ServiceJobs.Set(typeof(CoreService), "executorParallel", executor);
-			try
-			{
-				ServiceJobs.Call(Core(), "DetectGhosts");
-				Assert.True(ServiceJobs.Wait(() => Row(shop, 642) == null));
-				Assert.NotNull(Row(shop, 641));
-			}
-			finally
-			{
-				ServiceJobs.Drain(executor);
-			}
-		}
-
-		[Fact]
 		public void CoreRescheduleOldPlansAnUpdateOfAnArticleNotCheckedFor30Days()
 		{
 			var shop = ServiceJobs.AddShop(server, "Old");

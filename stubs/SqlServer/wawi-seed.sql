@@ -664,3 +664,17 @@ CREATE TABLE IF NOT EXISTS [tSpracheUsed] (
 CREATE VIEW IF NOT EXISTS [vStandardKategorie] AS SELECT k.kKategorie, k.kOberKategorie, k.nSort, k.cAktiv, s.cName
 	FROM tKategorie k LEFT JOIN tKategorieSprache s ON s.kKategorie = k.kKategorie
 	AND s.kSprache = COALESCE((SELECT kSprache FROM tSpracheUsed WHERE nStandard = 1), 1);
+-- 001 add-ons: the old-schema name/value attribute of an article (the catalogue lookup keeps its date stamp here)
+CREATE TABLE IF NOT EXISTS [tArtikelAttribute] (
+	[kArtikelAttribute] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cValue] NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE IF NOT EXISTS [tLog] (
+	[kLog] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[dDatum] DATETIME,
+	[nTyp] INT,
+	[kKey] INT,
+	[cText] NVARCHAR(255) COLLATE NOCASE
+);

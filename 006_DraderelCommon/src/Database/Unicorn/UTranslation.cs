@@ -36,7 +36,7 @@ namespace Draderel.Common.Database.Unicorn
 		}
 
 		public static string GetTranslation(DatabaseConnector unicorn, string hash, Sprache sprache) =>
-			unicorn.Select<UTranslation>().Where(Columns.Hash, hash).Where(Columns.Sprache, sprache.Iso).ExecuteFirst()?.Translation;
+			unicorn.Select<UTranslation>().Where(Columns.Hash, hash).Where(Columns.Sprache, sprache.Iso).ExecuteFirst()?.Translation ?? string.Empty;
 
 		public static void AddTranslation(DatabaseConnector unicorn, string hash, Sprache sprache, string translation)
 		{

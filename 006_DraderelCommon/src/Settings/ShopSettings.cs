@@ -617,8 +617,8 @@ namespace Draderel.Common.Settings
 
         public string IcecatUpdateIntervall
         {
-            get { return GetSetting("IcecatUpdateIntervall"); }
-            set { SetSetting("IcecatUpdateIntervall", value); }
+            get { return GetSetting("KatalogdatenUpdateIntervall"); }
+            set { SetSetting("KatalogdatenUpdateIntervall", value); }
         }
 
         public bool InheritAttributeToParent

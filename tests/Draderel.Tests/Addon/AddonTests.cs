@@ -1,11 +1,16 @@
 using System;
+using System.Configuration;
+using System.Net;
+using System.Reflection;
 using Draderel.Addon.Katalogdaten.icecat;
 using Draderel.Addon.Translator;
 using Draderel.Common;
 using Draderel.Common.Database;
+using Draderel.Common.Database.Licence;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
+using Draderel.Core.Service;
 using Draderel.Tests.Database;
 using Draderel.Tests.Services;
 using Draderel.Wawi.JTL.NewTable;
@@ -35,12 +40,19 @@ namespace Draderel.Tests.Addon
 			return settings;
 		}
 
+		/// <summary>
+		/// Looked up three days ago, with the wizard's interval "daily": the lookup runs again.
+		/// </summary>
 		[Fact]
 		public void IcecatFillsTheWawiArticleFromTheCatalogueByItsEan()
 		{
 			var shop = new UShop { Id = 41, Marketplace = Marketplaces.Etsy, Name = "Icecat" };
-			var settings = Save(shop, new ShopSettings { Katalogdaten = true, IcecatFullUsername = "kunde", IcecatFullPassword = "geheim" });
-			Wawi(wawi => wawi.Execute("INSERT INTO tArtikel (kArtikel, cArtNr) VALUES (4101, 'ICE-1'); INSERT INTO tArtikelBeschreibung (kArtikel, kSprache, kPlattform, cName) VALUES (4101, 1, 1, 'Kamera')"));
+			var settings = Save(shop, new ShopSettings { Katalogdaten = true, IcecatFullUsername = "kunde", IcecatFullPassword = "geheim", KatalogdatenUpdateIntervall = "Täglich" });
+			Wawi(wawi =>
+			{
+				wawi.Execute("INSERT INTO tArtikel (kArtikel, cArtNr) VALUES (4101, 'ICE-1'); INSERT INTO tArtikelBeschreibung (kArtikel, kSprache, kPlattform, cName) VALUES (4101, 1, 1, 'Kamera')");
+				wawi.Insert(new TArtikelAttribute { Artikel = 4101, Name = "unicorn|Katalogdaten|last update I", Value = DateTime.Now.AddDays(-3).ToString("dd.MM.yyyy") });
+			});
 			var artikel = new Artikel { WawiId = 4101, ArtikelNummer = "ICE-1", Ean = "4960999617039", Name = "Kamera", Beschreibung = "Kamera", Hersteller = new Hersteller("Canon") };
 
 			Wawi(wawi => DatabaseConnector.DoWithUnicorn(unicorn =>
@@ -72,6 +84,30 @@ namespace Draderel.Tests.Addon
 				Assert.Equal(string.Empty, deepl.Translate(unicorn, "Zange", Sprache.Englisch));
 				Assert.True(SettingsConnector.LoadSettings(unicorn, shop).DeepLSuppressedUntil > DateTime.Now);
 			});
+		}
+
+		[Fact]
+		public void TheEanPortalJobPoolsEachShopsEansWithTheirPortalCategory()
+		{
+			var shop = ServiceJobs.AddShop(server, "EAN");
+			DatabaseConnector.DoWith(licence =>
+			{
+				licence.Truncate<ULicence>().Execute();
+				licence.Insert(new ULicence { LicenceKey = Crypter.Encrypt("ADDON-EAN-KEY") });
+			}, new LicenceLogin());
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Insert(new UArtikel { ShopId = shop.Id, Ean = "4006381333931 ", PortalId = "werkzeug-hammer" });
+				unicorn.Insert(new UArtikel { ShopId = shop.Id, Ean = "4006381333948" });
+			});
+			var jobs = Activator.CreateInstance(typeof(CoreService).GetNestedType("k", BindingFlags.NonPublic), true);
+			ServiceJobs.Set(jobs, "lb", new CoreService { LicenceActive = true });
+
+			ServiceJobs.Call(jobs, "UploadEanPortal");
+
+			var url = ConfigurationManager.AppSettings["EanPortalUrl"] + "?ean=";
+			Assert.Equal("[{\"marketplace\":\"Dummy\",\"portalkategorie\":\"werkzeug-hammer\"}]", new WebClient().DownloadString(url + "4006381333931"));
+			Assert.Equal("[]", new WebClient().DownloadString(url + "4006381333948"));
 		}
 	}
 }

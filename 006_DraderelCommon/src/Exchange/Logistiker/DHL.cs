@@ -12,7 +12,7 @@ namespace Draderel.Common.Exchange.Logistiker
     {
         public override string Name { get; } = "DHL";
         public override Bitmap Logo { get; } = Resources.dhl;
-        public override string TrackingUrl { get; } = "https://nolp.dhl.de/nextt-online-public/set_identcodes.do?idc=#IdentCode#&lang=de";
+        public override string TrackingUrl { get; } = (System.Configuration.ConfigurationManager.AppSettings["DhlTrackingUrl"] ?? "https://nolp.dhl.de/nextt-online-public/") + "set_identcodes.do?idc=#IdentCode#&lang=de";
         public override string Between { get; }
         protected override List<string> NotationScope { get; } = new List<string> { "DHL", "DHLINTERNATIONAL", "DHLNATIONAL", "DHLGMBH", "DHLAG", "DHLINTRASHIP", "DHLEXPRESS", "DHLVERSENDEN", "DHLEXPRESSGWS" };
         /// <summary>

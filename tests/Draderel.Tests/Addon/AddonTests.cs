@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Net;
 using System.Reflection;
 using Draderel.Addon.Katalogdaten.icecat;
@@ -14,6 +15,7 @@ using Draderel.Core.Service;
 using Draderel.Tests.Database;
 using Draderel.Tests.Services;
 using Draderel.Wawi.JTL.NewTable;
+using TLieferschein = Draderel.Wawi.JTL.Table.TLieferschein;
 using Xunit;
 
 namespace Draderel.Tests.Addon
@@ -108,6 +110,45 @@ namespace Draderel.Tests.Addon
 			var url = ConfigurationManager.AppSettings["EanPortalUrl"] + "?ean=";
 			Assert.Equal("[{\"marketplace\":\"Dummy\",\"portalkategorie\":\"werkzeug-hammer\"}]", new WebClient().DownloadString(url + "4006381333931"));
 			Assert.Equal("[]", new WebClient().DownloadString(url + "4006381333948"));
+		}
+
+		/// <summary>
+		/// Two DHL parcels of one order sent yesterday: the buyer gets one mail, for the parcel the tracking page
+		/// shows on the delivery vehicle; the one already delivered gets none.
+		/// </summary>
+		[Fact]
+		public void TheNotificationJobMailsTheBuyerOfAParcelOutForDeliveryToday()
+		{
+			var shop = ServiceJobs.AddShop(server, "Notice");
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				var settings = SettingsConnector.LoadSettings(unicorn, shop);
+				settings.BenachrichtigungActive = settings.BenachrichtigungUseEMail = true;
+				settings.BenachrichtigungEMailFrom = settings.BenachrichtigungEMailMailLogin = "versand@shop.example";
+				settings.BenachrichtigungEMailMailPass = "postfach";
+				settings.BenachrichtigungEMailMailServer = "localhost";
+				settings.BenachrichtigungEMailMailPort = 2525;
+				settings.BenachrichtigungEMailMessageSubject = "Ihre Bestellung {Bestellnummer}";
+				SettingsConnector.SaveSettings(unicorn, "test", shop, settings);
+			});
+			Wawi(wawi => wawi.Execute(@"INSERT INTO tfirma (cName, cWWW) VALUES ('Werkzeughandel', 'www.werkzeug.example');
+				INSERT INTO tversandart (kVersandArt, cName) VALUES (91, 'DHL');
+				INSERT INTO tlieferadresse (kLieferAdresse, cAnrede, cVorname, cName, cStrasse, cPLZ, cOrt, cLand, cISO, cMail) VALUES (91, 'Herr', 'Max', 'Muster', 'Hauptstr. 1', '12345', 'Berlin', 'Deutschland', 'DE', 'max@kunde.example');
+				INSERT INTO tBestellung (kBestellung, cBestellNr, cInetBestellnr, dErstellt, kLieferAdresse) VALUES (91, 'AU-91', 'MP-91', '2026-01-02', 91);
+				INSERT INTO tLieferschein (kLieferschein, kBestellung) VALUES (91, 91), (92, 91);
+				INSERT INTO tVersand (kLieferschein, kVersandArt, cIdentCode, dVersendet) VALUES (91, 91, '00340434161094042557', DATEADD(day, -1, GETDATE())), (92, 91, '00340434161094042564', DATEADD(day, -1, GETDATE()))"));
+			var jobs = Activator.CreateInstance(typeof(CoreService).GetNestedType("k", BindingFlags.NonPublic), true);
+			ServiceJobs.Set(jobs, "lb", new CoreService { LicenceActive = true });
+			ServiceJobs.Call(jobs, "SendNotifications");
+
+			Wawi(wawi =>
+			{
+				Assert.NotNull(wawi.Select<TLieferschein>().WithoutCache().Where(TLieferschein.Columns.ID, 91).ExecuteFirst().MailVersand);
+				Assert.Null(wawi.Select<TLieferschein>().WithoutCache().Where(TLieferschein.Columns.ID, 92).ExecuteFirst().MailVersand);
+			});
+			var mail = File.ReadAllText(Assert.Single(Directory.GetFiles(Environment.GetEnvironmentVariable("DRADEREL_TEST_MAIL"))));
+			Assert.Contains("<max@kunde.example>", mail);
+			Assert.Contains("Subject: Ihre Bestellung MP-91", mail);
 		}
 	}
 }

@@ -51,6 +51,7 @@ namespace SqlServerStandIn
 			["spAdresseInsert"] = (s, a) => TvpInsert(s, a, "tAdresse"),
 			["spAdresseUpdate"] = (s, a) => TvpUpdate(s, a, "tAdresse"),
 			["spAdresseDelete"] = (s, a) => TvpDelete(s, a, "tAdresse"),
+			["draderel_spAddOrUpdateProductText"] = ProductText,
 		};
 
 		static object Arg(Dictionary<string, object> a, string name) => a.TryGetValue(name, out var v) && v != null ? v : DBNull.Value;
@@ -168,6 +169,22 @@ namespace SqlServerStandIn
 			var values = new List<object> { Arg(a, "kShopId") };
 			values.AddRange(ids);
 			s.NonQuery($"UPDATE [{table}] SET {string.Join(", ", sets)} WHERE kShop = @p0 AND [{idColumn}] IN ({string.Join(", ", ids.Select((x, i) => "@p" + (i + 1)))})", values.ToArray());
+			return 0;
+		}
+
+		/// <summary>The program's own procedure (006 UpdateQueries): one text of an article's description row (type 1 name,
+		/// 2 description, 3 short description) for language, platform and shop, the row made when missing.</summary>
+		static int ProductText(Session s, Dictionary<string, object> a)
+		{
+			var type = Convert.ToInt32(Arg(a, "nArtikelBeschreibungType"));
+			if (type < 1 || type > 3) return 0;
+			var column = new[] { "cName", "cBeschreibung", "cKurzBeschreibung" }[type - 1];
+			var args = new[] { Arg(a, "kWawiArtId"), Arg(a, "kSprache"), Arg(a, "kPlattform"), Arg(a, "kShopId"), Arg(a, "cText") };
+			const string where = " WHERE kArtikel = @p0 AND kSprache = @p1 AND kPlattform = @p2 AND kShop = @p3";
+			if (Convert.ToInt64(s.Scalar("SELECT COUNT(*) FROM tArtikelBeschreibung" + where, args)) > 0)
+				s.NonQuery($"UPDATE tArtikelBeschreibung SET [{column}] = @p4" + where, args);
+			else
+				s.NonQuery($"INSERT INTO tArtikelBeschreibung (kArtikel, kSprache, kPlattform, kShop, [{column}]) VALUES (@p0, @p1, @p2, @p3, @p4)", args);
 			return 0;
 		}
 

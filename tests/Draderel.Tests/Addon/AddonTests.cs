@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Net;
@@ -86,6 +87,30 @@ namespace Draderel.Tests.Addon
 				Assert.Equal(string.Empty, deepl.Translate(unicorn, "Zange", Sprache.Englisch));
 				Assert.True(SettingsConnector.LoadSettings(unicorn, shop).DeepLSuppressedUntil > DateTime.Now);
 			});
+		}
+
+		/// <summary>
+		/// Apply's work behind its licence check for an article without an English name: the German name is
+		/// translated and written to the Wawi.
+		/// </summary>
+		[Fact]
+		public void DeepLWritesTheTranslatedNameOfAnArticleIntoTheWawi()
+		{
+			var shop = new UShop { Id = 43, Marketplace = Marketplaces.Etsy, Name = "DeepL Wawi" };
+			var settings = Save(shop, new ShopSettings { DeepLAutomaticActive = true });
+			var deepl = new DeepL(shop, settings);
+			ServiceJobs.Set(typeof(DeepL), "_licenceKey", "ADDON-TEST-KEY");
+			ServiceJobs.Set(deepl, "_defaultLanguage", Sprache.Deutsch);
+			var artikel = new Artikel { WawiId = 4301, Name = "Zange", SupportedLanguages = { Sprache.Deutsch, Sprache.Englisch } };
+			artikel.Bezeichnungen[Sprache.Deutsch] = "Kombizange";
+			var translate = typeof(DeepL).GetMethod("TranslatMissingTexts", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(DatabaseConnector), typeof(Dictionary<Sprache, string>), typeof(Sprache), typeof(string) }, null);
+			Wawi(wawi => DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				wawi.Execute("INSERT INTO tArtikel (kArtikel, cArtNr) VALUES (4301, 'ZA-1')");
+				Assert.True((bool)translate.Invoke(deepl, new object[] { unicorn, artikel.Bezeichnungen, Sprache.Englisch, artikel.Name }));
+				ServiceJobs.Call(deepl, "StoreTextsInWawi", wawi, artikel, new WawiShop(settings.ArticleDetailsFromShop, ""));
+				Assert.Equal("[en] Kombizange", TArtikelBeschreibung.GetArtikelName(wawi, artikel, 0, TSpracheUsed.FindByIso(wawi, Sprache.Englisch)));
+			}));
 		}
 
 		[Fact]

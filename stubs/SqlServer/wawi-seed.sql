@@ -708,3 +708,18 @@ CREATE TABLE IF NOT EXISTS [tlieferadresse] (
 	[cMail] NVARCHAR(255) COLLATE NOCASE,
 	[cAdressZusatz] NVARCHAR(255) COLLATE NOCASE
 );
+-- 001 add-ons (catalogue data): the old-schema picture row with its data, as the catalogue lookup writes it
+CREATE TABLE IF NOT EXISTS [tArtikelbild] (
+	[kArtikelbild] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[nNr] INT,
+	[cPfad] NVARCHAR(255) COLLATE NOCASE,
+	[bBild] BLOB,
+	[nSize] INT,
+	[cDelInet] NVARCHAR(255) COLLATE NOCASE,
+	[cInet] NVARCHAR(255) COLLATE NOCASE,
+	[cInetPict] NVARCHAR(255) COLLATE NOCASE,
+	[dMod] NVARCHAR(255) COLLATE NOCASE,
+	[kMainArtikelbild] INT,
+	[nArtikelBildLfd] INT
+);

@@ -44,7 +44,7 @@ namespace Draderel.Tests.Addon
 		}
 
 		/// <summary>
-		/// Looked up three days ago, with the wizard's interval "daily": the lookup runs again.
+		/// Looked up three days ago, with the wizard's interval "daily": the lookup runs again and brings the picture.
 		/// </summary>
 		[Fact]
 		public void IcecatFillsTheWawiArticleFromTheCatalogueByItsEan()
@@ -69,6 +69,9 @@ namespace Draderel.Tests.Addon
 			{
 				Assert.Equal("PSTX1", wawi.Select<TArtikel>().WithoutCache().Where(TArtikel.Columns.ID, 4101).ExecuteFirst().HAN);
 				Assert.Equal("Kamera<br><br>Kompaktkamera mit 10-fach Zoom", wawi.Select<TArtikelBeschreibung>().WithoutCache().Where(TArtikelBeschreibung.Columns.Artikel, 4101).ExecuteFirst().Beschreibung);
+				var bild = Assert.Single(wawi.Select<TArtikelBildFull>().WithoutCache().Where(TArtikelBildFull.Columns.FArtikel, 4101).Execute());
+				Assert.Equal(70, bild.Pict.Length);
+				Assert.Equal("01", bild.InetPict);
 				Assert.Equal(DateTime.Now.ToString("dd.MM.yyyy"), wawi.Select<TArtikelAttribute>().WithoutCache().Where(TArtikelAttribute.Columns.Artikel, 4101).ExecuteFirst().Value);
 			});
 		}

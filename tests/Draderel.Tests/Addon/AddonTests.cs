@@ -76,11 +76,16 @@ namespace Draderel.Tests.Addon
 			});
 		}
 
+		/// <summary>
+		/// A translation is cached by text and language (a spent key still gets it, a stop word stays as it is);
+		/// a spent budget pauses translating, a key the proxy does not know switches automatic translation off.
+		/// </summary>
 		[Fact]
 		public void DeepLTranslatesThroughTheProxyOnceAndThenFromTheCache()
 		{
 			var shop = new UShop { Id = 42, Marketplace = Marketplaces.Etsy, Name = "DeepL" };
-			var deepl = new DeepL(shop, Save(shop, new ShopSettings { DeepLAutomaticActive = true }));
+			var settings = Save(shop, new ShopSettings { DeepLAutomaticActive = true });
+			var deepl = new DeepL(shop, settings);
 			ServiceJobs.Set(typeof(DeepL), "_licenceKey", "ADDON-TEST-KEY");
 			DatabaseConnector.DoWithUnicorn(unicorn =>
 			{
@@ -89,6 +94,10 @@ namespace Draderel.Tests.Addon
 				Assert.Equal("[en] Hammer von unicorn", deepl.Translate(unicorn, "Hammer von unicorn", Sprache.Englisch));
 				Assert.Equal(string.Empty, deepl.Translate(unicorn, "Zange", Sprache.Englisch));
 				Assert.True(SettingsConnector.LoadSettings(unicorn, shop).DeepLSuppressedUntil > DateTime.Now);
+				settings.DeepLSuppressedUntil = DateTime.MinValue;
+				ServiceJobs.Set(typeof(DeepL), "_licenceKey", "ADDON-UNKNOWN-KEY");
+				Assert.Equal(string.Empty, deepl.Translate(unicorn, "Feile", Sprache.Englisch));
+				Assert.False(SettingsConnector.LoadSettings(unicorn, shop).DeepLAutomaticActive);
 			});
 		}
 

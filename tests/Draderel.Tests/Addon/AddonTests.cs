@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using Draderel.Addon.Katalogdaten.icecat;
 using Draderel.Addon.Translator;
 using Draderel.Common;
@@ -13,6 +16,8 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Core.Service;
+using Draderel.Data;
+using Draderel.Forms;
 using Draderel.Tests.Database;
 using Draderel.Tests.Services;
 using Draderel.Wawi.JTL.NewTable;
@@ -183,9 +188,57 @@ namespace Draderel.Tests.Addon
 				Assert.NotNull(wawi.Select<TLieferschein>().WithoutCache().Where(TLieferschein.Columns.ID, 91).ExecuteFirst().MailVersand);
 				Assert.Null(wawi.Select<TLieferschein>().WithoutCache().Where(TLieferschein.Columns.ID, 92).ExecuteFirst().MailVersand);
 			});
-			var mail = File.ReadAllText(Assert.Single(Directory.GetFiles(Environment.GetEnvironmentVariable("DRADEREL_TEST_MAIL"))));
-			Assert.Contains("<max@kunde.example>", mail);
-			Assert.Contains("Subject: Ihre Bestellung MP-91", mail);
+			Assert.Contains("Subject: Ihre Bestellung MP-91", Assert.Single(MailsTo("max@kunde.example")));
+		}
+
+		private static string[] MailsTo(string address) => Directory.GetFiles(Environment.GetEnvironmentVariable("DRADEREL_TEST_MAIL")).Select(File.ReadAllText).Where(m => m.Contains("<" + address + ">")).ToArray();
+
+		/// <summary>
+		/// The notification settings' test button: a mail with the sample order, sent to the address the user enters.
+		/// </summary>
+		[Fact]
+		public void TheNotificationSettingsSendATestMailWithTheSampleOrder()
+		{
+			var shop = ServiceJobs.AddShop(server, "Testmail");
+			Exception failure = null;
+			var thread = new Thread(() =>
+			{
+				var closer = new System.Windows.Forms.Timer { Interval = 50 };
+				closer.Tick += (s, e) =>
+				{
+					foreach (var dialog in Application.OpenForms.OfType<MessageBoxUnicorn>().Where(f => f.Modal).ToList())
+					{
+						if (dialog is MessageBoxUnicornWithInput)
+							((TextBox)ServiceJobs.Get(dialog, "txtInput")).Text = "pruefer@kunde.example";
+						dialog.DialogResult = DialogResult.OK;
+					}
+				};
+				closer.Start();
+				try
+				{
+					using (var form = new FormBenachrichtungsEinstellungen(new Shop(new Market(Marketplaces.Dummy), shop)))
+					{
+						form.Show();
+						void Set(string field, string text) => ((Control)ServiceJobs.Get(form, field)).Text = text;
+						Set("txtBenachrichtigungEMailMailServer", "localhost");
+						Set("txtBenachrichtigungEMailMailPort", "2525");
+						Set("txtBenachrichtigungEMailMailLogin", "versand@shop.example");
+						Set("txtBenachrichtigungEMailFrom", "versand@shop.example");
+						Set("txtBenachrichtigungEMailMailPass", "postfach");
+						Set("txtBenachrichtigungEMailMessageSubject", "Ihre Testbestellung");
+						Set("rtbBenachrichtigungEMailMessagePlain", "Bestellung {Bestellnummer} wird heute zugestellt.");
+						ServiceJobs.Call(form, "btnTesten_Click", null, EventArgs.Empty);
+					}
+				}
+				catch (Exception e) { failure = e; }
+			});
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the form did not finish");
+			Assert.Null(failure);
+			var mail = Assert.Single(MailsTo("pruefer@kunde.example"));
+			Assert.Contains("Subject: Ihre Testbestellung", mail);
+			Assert.Contains("Bestellung 123-456-789 wird heute zugestellt.", mail);
 		}
 	}
 }

@@ -42,6 +42,14 @@ namespace Draderel.Tests.Addon
 
 		private void Wawi(Action<DatabaseConnector> action) => DatabaseConnector.DoWith(action, new MasterLogin { Instance = server.Instance, Password = SqlServerFixture.Password, Database = "eazybusiness" });
 
+		/// <summary>The core service's timer jobs as a passed licence check leaves them (LicenceActive).</summary>
+		private static object CoreJobs()
+		{
+			var jobs = Activator.CreateInstance(typeof(CoreService).GetNestedType("k", BindingFlags.NonPublic), true);
+			ServiceJobs.Set(jobs, "lb", new CoreService { LicenceActive = true });
+			return jobs;
+		}
+
 		private static ShopSettings Save(UShop shop, ShopSettings settings)
 		{
 			DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", shop, settings));
@@ -144,10 +152,8 @@ namespace Draderel.Tests.Addon
 				unicorn.Insert(new UArtikel { ShopId = shop.Id, Ean = "4006381333931 ", PortalId = "werkzeug-hammer" });
 				unicorn.Insert(new UArtikel { ShopId = shop.Id, Ean = "4006381333948" });
 			});
-			var jobs = Activator.CreateInstance(typeof(CoreService).GetNestedType("k", BindingFlags.NonPublic), true);
-			ServiceJobs.Set(jobs, "lb", new CoreService { LicenceActive = true });
 
-			ServiceJobs.Call(jobs, "UploadEanPortal");
+			ServiceJobs.Call(CoreJobs(), "UploadEanPortal");
 
 			var url = ConfigurationManager.AppSettings["EanPortalUrl"] + "?ean=";
 			Assert.Equal("[{\"marketplace\":\"Dummy\",\"portalkategorie\":\"werkzeug-hammer\"}]", new WebClient().DownloadString(url + "4006381333931"));
@@ -179,9 +185,7 @@ namespace Draderel.Tests.Addon
 				INSERT INTO tBestellung (kBestellung, cBestellNr, cInetBestellnr, dErstellt, kLieferAdresse) VALUES (91, 'AU-91', 'MP-91', '2026-01-02', 91);
 				INSERT INTO tLieferschein (kLieferschein, kBestellung) VALUES (91, 91), (92, 91);
 				INSERT INTO tVersand (kLieferschein, kVersandArt, cIdentCode, dVersendet) VALUES (91, 91, '00340434161094042557', DATEADD(day, -1, GETDATE())), (92, 91, '00340434161094042564', DATEADD(day, -1, GETDATE()))"));
-			var jobs = Activator.CreateInstance(typeof(CoreService).GetNestedType("k", BindingFlags.NonPublic), true);
-			ServiceJobs.Set(jobs, "lb", new CoreService { LicenceActive = true });
-			ServiceJobs.Call(jobs, "SendNotifications");
+			ServiceJobs.Call(CoreJobs(), "SendNotifications");
 
 			Wawi(wawi =>
 			{

@@ -1,5 +1,6 @@
 // Stand-ins for the outside web services the program calls (licence server, Etsy, ManoMano and the feed host,
-// Cdiscount, Wish, Icecat, DeepL proxy, EAN portal, DHL tracking), for local runs and tests; none of them is the real service.
+// Cdiscount, Wish, Icecat, DeepL proxy, EAN portal, DHL tracking), for local runs and tests; none of them is the
+// real service.
 // One HttpListener on 127.0.0.1, one path prefix per service; each keeps its data in a JSON file of --data.
 //   mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N]]
 using System;

@@ -723,3 +723,10 @@ CREATE TABLE IF NOT EXISTS [tArtikelbild] (
 	[kMainArtikelbild] INT,
 	[nArtikelBildLfd] INT
 );
+-- 001 add-ons (catalogue data): the makers (the catalogue lookup adds one it does not find by name)
+CREATE TABLE IF NOT EXISTS [tHersteller] (
+	[kHersteller] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cHomepage] NVARCHAR(255) COLLATE NOCASE,
+	[nSortierung] INT
+);

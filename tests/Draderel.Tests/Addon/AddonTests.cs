@@ -82,6 +82,7 @@ namespace Draderel.Tests.Addon
 			{
 				Assert.Equal("PSTX1", wawi.Select<TArtikel>().WithoutCache().Where(TArtikel.Columns.ID, 4101).ExecuteFirst().HAN);
 				Assert.Equal("Kamera<br><br>Kompaktkamera mit 10-fach Zoom", wawi.Select<TArtikelBeschreibung>().WithoutCache().Where(TArtikelBeschreibung.Columns.Artikel, 4101).ExecuteFirst().Beschreibung);
+				Assert.NotNull(wawi.Select<THersteller>().WithoutCache().Where(THersteller.Columns.Name, "Canon").ExecuteFirst());
 				var bild = Assert.Single(wawi.Select<TArtikelBildFull>().WithoutCache().Where(TArtikelBildFull.Columns.FArtikel, 4101).Execute());
 				Assert.Equal(70, bild.Pict.Length);
 				Assert.Equal("01", bild.InetPict);

@@ -1,8 +1,8 @@
-// Stand-in for the vendor's EAN portal (what EanPortalUploader in 001 posts to), for local runs and tests, not the
-// real portal. Keeps the posted EAN/marketplace/portal-category entries per licence key, each once, in
-// eanportal.json of the data folder:
-//   POST eanportal/upload.php licencekey= data=[{ean, marketplace, portalkategorie}, ...]
-//   GET  eanportal/upload.php?licencekey=   the entries stored for that key
+// Stand-in for the vendor's EAN portal (POST upload.php, form licencekey and data: a JSON list of {ean, marketplace,
+// portalkategorie}), for local runs and tests, not the portal: it pools the uploaded EANs with their marketplace
+// category per licence key in eanportal.json of the data folder ({"eans": [{ean, marketplace, portalkategorie,
+// licencekey}]}); an upload without a licence key answers 403, unreadable data 400. GET ?ean= lists what is pooled
+// for an EAN (the categories all customers gave it).
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -17,34 +17,43 @@ namespace WebServicesStandIn
 			_s = new Store(data, "eanportal.json");
 		}
 
-		public string Describe => "EAN portal (EanPortalUrl = .../eanportal/upload.php): POST licencekey, data; GET ?licencekey= lists the entries";
+		public string Describe => "EAN portal (EanPortalUrl = this + upload.php): POST licencekey, data; GET ?ean= lists the pooled categories";
 
 		public void Handle(Req req)
 		{
 			lock (_s)
 			{
-				var entries = _s.Map("entries");
-				var list = entries[req["licencekey"] ?? string.Empty] as JArray ?? new JArray();
+				var eans = _s.List("eans");
 				if (req.Method == "GET")
 				{
-					req.Json(200, list);
+					req.Json(200, new JArray(eans.Where(e => e.Value<string>("ean") == req["ean"]).Select(e => new JObject { ["marketplace"] = e["marketplace"], ["portalkategorie"] = e["portalkategorie"] })));
 					return;
 				}
-				JArray posted;
+				var key = req["licencekey"];
+				if (string.IsNullOrEmpty(key))
+				{
+					req.Reply(403, "licence key missing");
+					return;
+				}
+				JArray data;
 				try
 				{
-					posted = JArray.Parse(req["data"] ?? string.Empty);
+					data = JArray.Parse(req["data"] ?? string.Empty);
 				}
 				catch (Newtonsoft.Json.JsonException)
 				{
-					req.Reply(400, "data is no JSON array");
+					req.Reply(400, "data is no JSON list");
 					return;
 				}
-				foreach (var entry in posted.Where(e => !list.Any(l => JToken.DeepEquals(l, e))))
-					list.Add(entry);
-				entries[req["licencekey"] ?? string.Empty] = list;
+				foreach (var entry in data.OfType<JObject>().Where(e => !string.IsNullOrWhiteSpace(e.Value<string>("ean"))))
+				{
+					var known = eans.FirstOrDefault(e => e.Value<string>("ean") == entry.Value<string>("ean") && e.Value<string>("marketplace") == entry.Value<string>("marketplace") && e.Value<string>("licencekey") == key);
+					if (known == null)
+						eans.Add(known = new JObject { ["ean"] = entry["ean"], ["marketplace"] = entry["marketplace"], ["licencekey"] = key });
+					known["portalkategorie"] = entry["portalkategorie"];
+				}
 				_s.Save();
-				req.Reply(200, "ok");
+				req.Json(200, new JObject { ["stored"] = data.Count });
 			}
 		}
 	}

@@ -758,13 +758,6 @@ CREATE TABLE IF NOT EXISTS [tText] (
 	[cTyp] NVARCHAR(255) COLLATE NOCASE,
 	[cAktiv] NVARCHAR(255) COLLATE NOCASE
 );
--- 001 add-ons: the old-schema name/value attribute of an article (the catalogue lookup keeps its date stamp here)
-CREATE TABLE IF NOT EXISTS [tArtikelAttribute] (
-	[kArtikelAttribute] INTEGER PRIMARY KEY AUTOINCREMENT,
-	[kArtikel] INT,
-	[cName] NVARCHAR(255) COLLATE NOCASE,
-	[cValue] NVARCHAR(255) COLLATE NOCASE
-);
 CREATE TABLE IF NOT EXISTS [tLog] (
 	[kLog] INTEGER PRIMARY KEY AUTOINCREMENT,
 	[dDatum] DATETIME,
@@ -977,14 +970,6 @@ CREATE TABLE IF NOT EXISTS [tWaehrung] (
 	[cEAMapping] NVARCHAR(255) COLLATE NOCASE,
 	[fFaktor] DECIMAL(25,13),
 	[cStandard] NVARCHAR(255) COLLATE NOCASE
--- 001 add-ons (delivery notices): shipments of a delivery note and the order's delivery address
-CREATE TABLE IF NOT EXISTS [tVersand] (
-	[kVersand] INTEGER PRIMARY KEY AUTOINCREMENT,
-	[kLieferschein] INT,
-	[kVersandArt] INT,
-	[cIdentCode] NVARCHAR(255) COLLATE NOCASE,
-	[dVersendet] DATETIME,
-	[fGewicht] DECIMAL(25,13)
 );
 CREATE TABLE IF NOT EXISTS [tlieferadresse] (
 	[kLieferAdresse] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1034,6 +1019,14 @@ CREATE TABLE IF NOT EXISTS [tLieferscheinPos] (
 	[kBestellPos] INT,
 	[fAnzahl] DECIMAL(25,13)
 );
+CREATE TABLE IF NOT EXISTS [tVersand] (
+	[kVersand] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kLieferschein] INT,
+	[kVersandArt] INT,
+	[cIdentCode] NVARCHAR(255) COLLATE NOCASE,
+	[dVersendet] DATETIME,
+	[fGewicht] DECIMAL(25,13)
+);
 CREATE TABLE IF NOT EXISTS [tKategorieRabatt] (
 	[kKategorie] INT,
 	[kKundenGruppe] INT,
@@ -1052,6 +1045,13 @@ INSERT INTO [tSteuerklasse] ([kSteuerklasse], [cName], [nStandard]) SELECT 1, 'N
 INSERT INTO [tSteuerzone] ([kSteuerzone], [kFirma], [cName], [cISO]) SELECT 1, 1, 'Deutschland', 'DE' WHERE NOT EXISTS (SELECT 1 FROM [tSteuerzone]);
 INSERT INTO [tSteuerzoneLand] ([kSteuerzone], [cISO]) SELECT 1, 'DE' WHERE NOT EXISTS (SELECT 1 FROM [tSteuerzoneLand]);
 INSERT INTO [tSteuersatz] ([kSteuerzone], [kSteuerklasse], [fSteuersatz], [nPrio]) SELECT 1, 1, 19, 0 WHERE NOT EXISTS (SELECT 1 FROM [tSteuersatz]);
+-- 001 add-ons: the old-schema name/value attribute of an article (the catalogue lookup keeps its date stamp here)
+CREATE TABLE IF NOT EXISTS [tArtikelAttribute] (
+	[kArtikelAttribute] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kArtikel] INT,
+	[cName] NVARCHAR(255) COLLATE NOCASE,
+	[cValue] NVARCHAR(255) COLLATE NOCASE
+);
 -- 001 add-ons (catalogue data): the old-schema picture row with its data, as the catalogue lookup writes it
 CREATE TABLE IF NOT EXISTS [tArtikelbild] (
 	[kArtikelbild] INTEGER PRIMARY KEY AUTOINCREMENT,

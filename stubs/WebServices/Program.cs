@@ -1,5 +1,6 @@
 // Stand-ins for the outside web services the program calls (licence server, Etsy, ManoMano and the feed host,
-// Cdiscount, Wish, Icecat, DeepL proxy, EAN portal, DHL tracking), for local runs and tests; none of them is the
+// Cdiscount, Wish, Icecat, DeepL proxy, EAN portal, DHL tracking,
+// the credential checks of Breuninger, Hitmeister, Metro Markets, OTTO Market and the International Marketplace Network), for local runs and tests; none of them is the
 // real service.
 // One HttpListener on 127.0.0.1, one path prefix per service; each keeps its data in a JSON file of --data.
 //   mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N]]
@@ -54,6 +55,11 @@ namespace WebServicesStandIn
 				["deepl"] = new DeepL(data),
 				["eanportal"] = new EanPortal(data),
 				["dhl"] = new Dhl(data),
+				["breuninger"] = new Breuninger(data),
+				["hitmeister"] = new SellerApi(data, "hitmeister", "Shop-Client-Key", "Shop-Timestamp", "Shop-Signature"),
+				["metromarkets"] = new SellerApi(data, "metromarkets", "X-Client-Id", "X-Timestamp", "X-Signature"),
+				["ottomarket"] = new OttoMarket(data),
+				["imn"] = new Imn(data),
 			};
 			var listener = new HttpListener();
 			listener.Prefixes.Add(root);

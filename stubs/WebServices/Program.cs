@@ -3,7 +3,7 @@
 // the credential checks of Breuninger, Hitmeister, Metro Markets, OTTO Market and the International Marketplace Network), for local runs and tests; none of them is the
 // real service.
 // One HttpListener on 127.0.0.1, one path prefix per service; each keeps its data in a JSON file of --data.
-//   mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N]]
+//   mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N] [--ftp-port N]]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,15 +29,17 @@ namespace WebServicesStandIn
 			var data = "webservices-data";
 			string pfx = null;
 			var smtpPort = 2525;
+			var ftpPort = 0;
 			for (var i = 0; i + 1 < args.Length; i += 2)
 			{
 				if (args[i] == "--port") port = int.Parse(args[i + 1]);
 				else if (args[i] == "--data") data = args[i + 1];
 				else if (args[i] == "--smtp-pfx") pfx = args[i + 1];
 				else if (args[i] == "--smtp-port") smtpPort = int.Parse(args[i + 1]);
+				else if (args[i] == "--ftp-port") ftpPort = int.Parse(args[i + 1]);
 				else
 				{
-					Console.Error.WriteLine("usage: mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N]]");
+					Console.Error.WriteLine("usage: mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N] [--ftp-port N]]");
 					return 2;
 				}
 			}
@@ -72,6 +74,11 @@ namespace WebServicesStandIn
 			{
 				new Smtp(data, pfx).Start(smtpPort);
 				Console.WriteLine($"smtp://localhost:{smtpPort}  SMTP sink: STARTTLS, AUTH LOGIN/PLAIN (smtp.json users), mails in mail/");
+				if (ftpPort > 0)
+				{
+					new Ftp(data, pfx).Start(ftpPort);
+					Console.WriteLine($"ftp://localhost:{ftpPort}  FTP with AUTH TLS (ftp.json users), files in ftp/<login>/");
+				}
 			}
 			Console.WriteLine("data: " + Path.GetFullPath(data));
 			Console.Out.Flush();

@@ -22,29 +22,33 @@ namespace Draderel.Tests.Marketplace
 		{
 		}
 
-		private static readonly Dictionary<Marketplaces, Func<MarketplaceConnector, string, string, bool>> Checks = new Dictionary<Marketplaces, Func<MarketplaceConnector, string, string, bool>>
+		private static readonly Dictionary<string, Func<MarketplaceConnector, string, string, bool>> Checks = new Dictionary<string, Func<MarketplaceConnector, string, string, bool>>
 		{
-			[Marketplaces.Breuninger] = (c, user, password) => c.ValidateCredentials("4711", "de", user, password),
-			[Marketplaces.Hitmeister] = (c, user, password) => c.ValidateCredentials(new ShopSettings { Access = new HitmeisterAccess { ClientKey = user, SecretKey = password } }),
-			[Marketplaces.MetroMarkets] = (c, user, password) => c.ValidateCredentials(user, password),
-			[Marketplaces.OttoMarket] = (c, user, password) => c.ValidateCredentials(user, password),
-			[Marketplaces.InternationalMarketplaceNetwork] = (c, user, password) => c.ValidateCredentials(user, password),
+			["Breuninger"] = (c, user, password) => c.ValidateCredentials("4711", "de", user, password),
+			["BreuningerFtp"] = (c, user, password) => c.ValidateCredentials("4711", "de", null, null, user, password, null),
+			["Hitmeister"] = (c, user, password) => c.ValidateCredentials(new ShopSettings { Access = new HitmeisterAccess { ClientKey = user, SecretKey = password } }),
+			["MetroMarkets"] = (c, user, password) => c.ValidateCredentials(user, password),
+			["OttoMarket"] = (c, user, password) => c.ValidateCredentials(user, password),
+			["InternationalMarketplaceNetwork"] = (c, user, password) => c.ValidateCredentials(user, password),
+			["Wayfair"] = (c, user, password) => c.ValidateCredentials("localhost", 21, user, password, true, "S-4711"),
 		};
 
 		[Theory]
-		[InlineData(Marketplaces.Breuninger)]
-		[InlineData(Marketplaces.Hitmeister)]
-		[InlineData(Marketplaces.MetroMarkets)]
-		[InlineData(Marketplaces.OttoMarket)]
-		[InlineData(Marketplaces.InternationalMarketplaceNetwork)]
-		public void KnownAccountIsAcceptedAndOthersRefused(Marketplaces market)
+		[InlineData(Marketplaces.Breuninger, "Breuninger")]
+		[InlineData(Marketplaces.Breuninger, "BreuningerFtp")]
+		[InlineData(Marketplaces.Hitmeister, "Hitmeister")]
+		[InlineData(Marketplaces.MetroMarkets, "MetroMarkets")]
+		[InlineData(Marketplaces.OttoMarket, "OttoMarket")]
+		[InlineData(Marketplaces.InternationalMarketplaceNetwork, "InternationalMarketplaceNetwork")]
+		[InlineData(Marketplaces.Wayfair, "Wayfair")]
+		public void KnownAccountIsAcceptedAndOthersRefused(Marketplaces market, string check)
 		{
 			using (var connector = MarketplaceConnectors.Create(new UShop { Id = 91, Marketplace = market, Name = "Zugang" }))
 			{
 				connector.OnCreate();
-				Assert.True(Checks[market](connector, "werkzeug", "pw-werkzeug"));
-				Assert.False(Checks[market](connector, "werkzeug", "pw-falsch"));
-				Assert.False(Checks[market](connector, "fremd", "pw-werkzeug"));
+				Assert.True(Checks[check](connector, "werkzeug", "pw-werkzeug"));
+				Assert.False(Checks[check](connector, "werkzeug", "pw-falsch"));
+				Assert.False(Checks[check](connector, "fremd", "pw-werkzeug"));
 			}
 		}
 	}

@@ -27,6 +27,7 @@ namespace Draderel.Marketplace.Breuninger
 
 		private static string BaseUrl => ConfigurationManager.AppSettings["BreuningerBaseUrl"] ?? "https://api.breuninger.com/";
 		private static string FtpHost => ConfigurationManager.AppSettings["BreuningerFtpHost"] ?? "ftp.breuninger.com";
+		private static int FtpPort => int.Parse(ConfigurationManager.AppSettings["BreuningerFtpPort"] ?? "21");
 
 		public string GetFeedUrl(string shopIdSuffix, bool force, string feedName)
 			=> FeedUploadTask.BuildFeedUrl(licenceKey, $"{Shop.Id}{shopIdSuffix}", feedName);
@@ -66,7 +67,7 @@ namespace Draderel.Marketplace.Breuninger
 			object param6 = null, object param7 = null, object param8 = null, object param9 = null, object param10 = null)
 		{
 			if (param5 == null) return ValidateCredentials(param1, param2, param3, param4);
-			return FtpCheck.CanLogin(FtpHost, 21, param5.ToString(), param6?.ToString(), true);
+			return FtpCheck.CanLogin(FtpHost, FtpPort, param5.ToString(), param6?.ToString(), true);
 		}
 	}
 }

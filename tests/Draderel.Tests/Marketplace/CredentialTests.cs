@@ -30,7 +30,7 @@ namespace Draderel.Tests.Marketplace
 			["MetroMarkets"] = (c, user, password) => c.ValidateCredentials(user, password),
 			["OttoMarket"] = (c, user, password) => c.ValidateCredentials(user, password),
 			["InternationalMarketplaceNetwork"] = (c, user, password) => c.ValidateCredentials(user, password),
-			["Wayfair"] = (c, user, password) => c.ValidateCredentials("localhost", 21, user, password, true, "S-4711"),
+			["Wayfair"] = (c, user, password) => c.ValidateCredentials("localhost", 2121, user, password, true, "S-4711"),
 		};
 
 		[Theory]

@@ -1,5 +1,5 @@
 // Stand-ins for the outside web services the program calls (licence server, Etsy, ManoMano and the feed host,
-// Cdiscount, Wish, Icecat, DeepL proxy, EAN portal, DHL tracking), for local runs and tests; none of them is the
+// Cdiscount, Wish, Icecat, DeepL proxy, EAN portal, DHL tracking, Bol, Lorvonia), for local runs and tests; none of them is the
 // real service.
 // One HttpListener on 127.0.0.1, one path prefix per service; each keeps its data in a JSON file of --data.
 //   mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N]]
@@ -54,6 +54,8 @@ namespace WebServicesStandIn
 				["deepl"] = new DeepL(data),
 				["eanportal"] = new EanPortal(data),
 				["dhl"] = new Dhl(data),
+				["bol"] = new Bol(data),
+				["lorvonia"] = new Lorvonia(data),
 			};
 			var listener = new HttpListener();
 			listener.Prefixes.Add(root);

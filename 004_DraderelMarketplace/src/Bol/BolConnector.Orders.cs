@@ -112,7 +112,7 @@ namespace Draderel.Marketplace.Bol
 					Ean = S(item["product"], "ean"),
 					Name = S(item["product"], "title"),
 					Menge = item["quantity"]?.Value<long>() ?? 1,
-					Preis = decimal.Parse(S(item, "unitPrice") ?? "0", CultureInfo.InvariantCulture)
+					Preis = item["unitPrice"]?.Value<decimal>() ?? 0
 				};
 				artikel.GesamtPreis = artikel.Menge * artikel.Preis;
 				total += artikel.GesamtPreis;

@@ -279,6 +279,9 @@ namespace SqlServerStandIn
 				case "TRUNCATE":
 					return RunSql("DELETE FROM " + Engine.Rewrite(t.Skip(i2).ToList(), this), prms, done);
 				case "EXEC": case "EXECUTE": return RunExec(t, i1, prms, done);
+				case "BACKUP":
+					if (w1 != "DATABASE") return Unsupported("BACKUP " + w1, done);
+					return Backup(t[i2].Bare, t.SkipWhile(x => !x.Is("DISK")).Skip(1).FirstOrDefault(x => x.K != ' ' && !x.P("=")), prms, done);
 				case "CREATE":
 					switch (w1)
 					{
@@ -316,13 +319,37 @@ namespace SqlServerStandIn
 							return RunSql("DROP INDEX IF EXISTS [" + ObjName(t, ref ii) + "]", prms, done);
 						default: return NoOp(done);
 					}
-				case "DECLARE": case "WHILE": case "OPEN": case "FETCH": case "CLOSE": case "DEALLOCATE": case "RAISERROR": case "THROW": case "BACKUP": case "RESTORE":
+				case "DECLARE": case "WHILE": case "OPEN": case "FETCH": case "CLOSE": case "DEALLOCATE": case "RAISERROR": case "THROW": case "RESTORE":
 				case "GOTO": case "WAITFOR": case "MERGE": case "BULK":
 					return Unsupported(w0, done);
 				default:
 					if (t.Any(x => x.Is("CURSOR"))) return Unsupported("CURSOR", done);
 					return Run(t, prms, done);
 			}
+		}
+
+		/// <summary>BACKUP DATABASE name TO DISK = file: the database's SQLite file written whole to the file (VACUUM INTO), replacing it.</summary>
+		bool Backup(string db, Tok disk, Dictionary<string, object> prms, int done)
+		{
+			object file = disk == null ? null : disk.K == 's' ? disk.Bare : prms.TryGetValue(disk.T, out var v) ? v : null;
+			if (!File.Exists(FilePath(db))) return Error(911, $"Database '{db}' does not exist. Make sure that the name is entered correctly.", done);
+			try
+			{
+				File.Delete((string)file);
+				using (var c = new SqliteConnection("Data Source=" + FilePath(db) + ";Version=3;Journal Mode=Wal;Default Timeout=30"))
+				using (var cmd = c.CreateCommand())
+				{
+					c.Open();
+					cmd.CommandText = "VACUUM INTO @p0";
+					cmd.Parameters.Add(new SqliteParameter("@p0", file));
+					cmd.ExecuteNonQuery();
+				}
+			}
+			catch (Exception e) when (e is SqliteException || e is IOException || e is ArgumentException || e is UnauthorizedAccessException)
+			{
+				return Error(3201, $"Cannot open backup device '{file}'. {e.Message}", done);
+			}
+			return NoOp(done);
 		}
 
 		bool AlterTable(List<Tok> t, int i, Dictionary<string, object> prms, int done)
@@ -434,7 +461,7 @@ namespace SqlServerStandIn
 			}
 			string lower = name.ToLowerInvariant();
 			if (lower == "sp_procoption" || lower.StartsWith("sp_add") || lower.StartsWith("sp_drop") || lower == "sp_grantdbaccess" || lower == "sp_changedbowner"
-				|| lower == "sp_configure" || lower == "sp_dboption" || lower == "sp_defaultdb" || lower == "sp_updatestats")
+				|| lower == "sp_configure" || lower == "sp_dboption" || lower == "sp_defaultdb")
 				return NoOp(done);
 			if (lower == "sp_executesql")
 			{

@@ -52,6 +52,7 @@ namespace SqlServerStandIn
 			["spAdresseUpdate"] = (s, a) => TvpUpdate(s, a, "tAdresse"),
 			["spAdresseDelete"] = (s, a) => TvpDelete(s, a, "tAdresse"),
 			["draderel_spAddOrUpdateProductText"] = ProductText,
+			["sp_updatestats"] = (s, a) => { s.NonQuery("ANALYZE"); return 0; },
 		};
 
 		static object Arg(Dictionary<string, object> a, string name) => a.TryGetValue(name, out var v) && v != null ? v : DBNull.Value;

@@ -2,8 +2,8 @@
 // access checks of Breuninger and Wayfair log in with FtpWebRequest (EnableSsl, passive) and list a folder.
 // Started with --smtp-pfx FILE (its certificate) and --ftp-port N on 127.0.0.1. Logins live in ftp.json of the
 // data folder ({"users": {"login": "password"}}); each login's files are the folder ftp/<login> there.
-// Answers USER/PASS (530 for an unknown login), PWD/CWD/TYPE/PBSZ/PROT/OPTS, PASV/EPSV and NLST/LIST (over TLS
-// once the control connection is).
+// Answers USER/PASS (530 for an unknown login), PWD/CWD/TYPE/PBSZ/PROT/OPTS, PASV/EPSV, NLST/LIST, STOR and RETR (over
+// TLS once the control connection is; STOR/RETR carry the database backups).
 using System;
 using System.IO;
 using System.Linq;
@@ -122,13 +122,7 @@ namespace WebServicesStandIn
 						writer.WriteLine("150 Here comes the directory listing");
 						using (var data = passive.AcceptTcpClient())
 						{
-							Stream dataStream = data.GetStream();
-							if (tls)
-							{
-								var ssl = new SslStream(dataStream);
-								ssl.AuthenticateAsServer(_cert, false, Protocols, false);
-								dataStream = ssl;
-							}
+							var dataStream = Data(data, tls);
 							var names = Directory.GetFileSystemEntries(dir).Select(Path.GetFileName);
 							var bytes = Encoding.UTF8.GetBytes(string.Concat(names.Select(n => n + "\r\n")));
 							dataStream.Write(bytes, 0, bytes.Length);
@@ -138,9 +132,30 @@ namespace WebServicesStandIn
 						passive = null;
 						writer.WriteLine("226 Directory send OK");
 					}
+					else if (verb == "RETR" && !File.Exists(Local(home, arg))) writer.WriteLine("550 No such file");
+					else if ((verb == "STOR" || verb == "RETR") && passive != null)
+					{
+						writer.WriteLine("150 Ok to send data");
+						using (var data = passive.AcceptTcpClient())
+						using (var file = verb == "STOR" ? File.Create(Local(home, arg)) : File.OpenRead(Local(home, arg)))
+						using (var dataStream = Data(data, tls))
+							(verb == "STOR" ? dataStream : file).CopyTo(verb == "STOR" ? file : dataStream);
+						passive.Stop();
+						passive = null;
+						writer.WriteLine("226 Transfer complete");
+					}
 					else writer.WriteLine("502 Command not implemented");
 				}
 			}
+		}
+
+		private Stream Data(TcpClient data, bool tls)
+		{
+			if (!tls)
+				return data.GetStream();
+			var ssl = new SslStream(data.GetStream());
+			ssl.AuthenticateAsServer(_cert, false, Protocols, false);
+			return ssl;
 		}
 
 		/// <summary>The folder of a path below the login's home; paths cannot leave it.</summary>

@@ -5,6 +5,7 @@ using System.Linq;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
+using Draderel.Common.Settings;
 using Draderel.Utils;
 
 namespace Draderel.BackupManager
@@ -15,10 +16,17 @@ namespace Draderel.BackupManager
     /// </summary>
     public static class Manager
     {
+        /// <summary>
+        /// Without a path this is the automatic backup: into AutoBackupPath, or for FTP into the backup folder and then uploaded.
+        /// </summary>
         public static string Backup(DatabaseConnector unicorn, string path = null)
         {
-            var file = Path.Combine(path ?? UnicornEnvironment.BackupFolder, $"{UnicornLogin.DatabaseName}_{DateTime.Now:yyyyMMdd_HHmmss}.bak");
+            var s = path == null ? SettingsConnector.LoadSettings(unicorn) : null;
+            var ftp = s?.AutoBackupLocation == ApplicationSettings.AutoBackupLocations.FTP;
+            var file = Path.Combine(path ?? (!ftp && s.AutoBackupPath.HasContent() ? s.AutoBackupPath : UnicornEnvironment.BackupFolder), $"{UnicornLogin.DatabaseName}_{DateTime.Now:yyyyMMdd_HHmmss}.bak");
             unicorn.ExecuteWithParameters("BACKUP DATABASE [" + UnicornLogin.DatabaseName + "] TO DISK = @p0 WITH INIT", file);
+            if (ftp)
+                Ftp.Upload(s.FtpBackupUrl, s.FtpBackupUser, s.FtpBackupPass, s.FtpBackupPort, s.FtpBackupUsePassiv, file);
             Log.Info("Backup of {0} written to {1}", UnicornLogin.DatabaseName, file);
             return file;
         }

@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Draderel.BackupManager;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Settings;
+using Draderel.Common.Utils;
+using Draderel.Core.Service;
+using Draderel.Tests.Database;
+using Draderel.Utils;
+using Xunit;
+
+namespace Draderel.Tests.Services
+{
+	/// <summary>
+	/// The core's backup and database jobs against the stand-ins, begun where the licence check has passed.
+	/// </summary>
+	[Collection("SqlServer")]
+	public class CoreJobTests
+	{
+		private readonly SqlServerFixture server;
+
+		public CoreJobTests(SqlServerFixture server)
+		{
+			this.server = server;
+		}
+
+		/// <summary>A due backup as the core queues it with an active licence; returns the name of a shop the database holds.</summary>
+		private string Backup(Action<ApplicationSettings> location)
+		{
+			var shop = ServiceJobs.AddShop(server, "Backup" + Guid.NewGuid().ToString("N"));
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				var settings = SettingsConnector.LoadSettings(unicorn);
+				settings.AutoBackupAktiv = true;
+				settings.LastAutoBackup = DateTime.Now.AddDays(-10);
+				location(settings);
+				SettingsConnector.SaveSettings(unicorn, "test", settings, true);
+			});
+			var executor = ServiceJobs.Executor(typeof(CoreService), "executorParallel");
+			ServiceJobs.Call(ServiceJobs.CoreJobs(new CoreService { LicenceActive = true }), "CheckBackup");
+			ServiceJobs.Drain(executor);
+			DatabaseConnector.DoWithUnicorn(unicorn => Assert.True(SettingsConnector.LoadSettings(unicorn).LastAutoBackup > DateTime.Now.AddMinutes(-1)));
+			return shop.Name;
+		}
+
+		[Fact]
+		public void ADueBackupWritesTheProgramDatabaseIntoTheLocalBackupPath()
+		{
+			var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+			var shop = Backup(s =>
+			{
+				s.AutoBackupLocation = ApplicationSettings.AutoBackupLocations.Lokal;
+				s.AutoBackupPath = dir;
+			});
+			Assert.Contains(shop, File.ReadAllText(Directory.GetFiles(dir, "*.bak").Single()));
+			Directory.Delete(dir, true);
+		}
+
+		[Fact]
+		public void AnFtpBackupIsUploadedToTheFtpServerOfTheSettings()
+		{
+			var shop = Backup(s =>
+			{
+				s.AutoBackupLocation = ApplicationSettings.AutoBackupLocations.FTP;
+				s.FtpBackupUrl = "localhost";
+				s.FtpBackupPort = 2121;
+				s.FtpBackupUser = "backup";
+				s.FtpBackupPass = "pw-backup";
+				s.FtpBackupUsePassiv = true;
+			});
+			var file = DatabaseConnector.DoWithUnicorn(unicorn => Manager.GetList(unicorn)).Single();
+			string content = null;
+			Ftp.DownloadSingleFile("localhost", "backup", "pw-backup", 2121, true, file, "", stream => content = new StreamReader(stream).ReadToEnd());
+			Assert.Contains(shop, content);
+		}
+
+		[Fact]
+		public void OptimizeDatabaseUpdatesTheStatisticsOfTheProgramDatabase()
+		{
+			ServiceJobs.AddShop(server, "Optimize");
+			string Scalar(string sql) => DatabaseConnector.DoWithUnicorn(unicorn => unicorn.ExecuteWithReturnValueString(sql));
+			DatabaseConnector.DoWithUnicorn(unicorn => ExceptionUtils.DoCatched(() => unicorn.Execute("DROP TABLE sqlite_stat1")));
+			var core = new CoreService();
+			ServiceJobs.Start(core, "OptimizeDatabase");
+			var timers = (List<System.Timers.Timer>)ServiceJobs.Get(core, "timers");
+			Assert.True(ServiceJobs.Wait(() => timers.Count == 1));
+			// The daily timer made due now.
+			timers[0].Interval = 100;
+			try
+			{
+				// The stand-in keeps the statistics where SQLite's ANALYZE puts them.
+				Assert.True(ServiceJobs.Wait(() => Scalar("SELECT COUNT(*) FROM sqlite_master WHERE name = 'sqlite_stat1'") == "1"));
+				Assert.NotEqual("0", Scalar("SELECT COUNT(*) FROM sqlite_stat1 WHERE tbl = 'tShop'"));
+			}
+			finally
+			{
+				timers[0].Dispose();
+			}
+		}
+	}
+}

@@ -26,7 +26,6 @@ namespace Draderel.Scheduler.Tasks
                         var appSettings = SettingsConnector.LoadSettings(unicorn);
                         if (appSettings.AutoBackupAktiv)
                             Manager.Backup(unicorn);
-                        // Only set on the loaded object; nothing shown saves it.
                         appSettings.LastAutoBackup = DateTime.Now;
                         SettingsConnector.SaveSettings(unicorn, "TaskBackup", appSettings, true);
                     }, new UnicornLogin());

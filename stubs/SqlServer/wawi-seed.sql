@@ -1067,3 +1067,9 @@ CREATE TABLE IF NOT EXISTS [tArtikelbild] (
 	[kMainArtikelbild] INT,
 	[nArtikelBildLfd] INT
 );
+-- 004 Etsy orders (cancellations): the pick-list row an order may stand on (a cancellation checks it)
+CREATE TABLE IF NOT EXISTS [tPicklistePos] (
+	[kPicklistePos] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[kBestellung] INT,
+	[kArtikel] INT
+);

@@ -2336,7 +2336,9 @@ namespace Draderel.Marketplace.Etsy
                     {
                         if (adjustment.status == "REFUNDED")
                         {
-                            ret.Add(new Storno(bestellung.ToBestellung(unicorn, false), StornoReason.Refunded));
+                            var storniert = bestellung.ToBestellung(unicorn, false);
+                            storniert.BestellStatus = Draderel.Common.Enums.Status.Storno;
+                            ret.Add(new Storno(storniert, StornoReason.Refunded));
                             found = true;
                             break;
                         }

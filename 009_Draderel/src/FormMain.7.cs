@@ -599,7 +599,7 @@ namespace Draderel
 
         private void bciArticleActive_CheckedChanged(object sender, ItemClickEventArgs e)
         {
-            if (this.CurrentArticle == null || this.CurrentArticleList == null)
+            if (this.CurrentArticle == null && this.CurrentArticleList == null)
                 return;
 
             if (this.CurrentArticle != null)

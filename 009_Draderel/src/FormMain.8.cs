@@ -41,9 +41,9 @@ namespace Draderel
         private void bciArticleInactive_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             #region Un-/successfully?
-            // Both the current article and the selection list must be set. An empty list skips
+            // A single article (the list is null then) or a selection list must be set. An empty list skips
             // both paths below, so nothing is changed and only the grid check at the end runs.
-            if (CurrentArticle == null || CurrentArticleList == null) return;
+            if (CurrentArticle == null && CurrentArticleList == null) return;
             #endregion
 
             var singleArticleHandled = false;

@@ -182,7 +182,7 @@ namespace Draderel.Tests.Gui
 			});
 		}
 
-		private UShop SaveShop(Marketplaces marketplace = Marketplaces.Dummy)
+		internal UShop SaveShop(Marketplaces marketplace = Marketplaces.Dummy)
 		{
 			var shop = new UShop { Marketplace = marketplace, Name = "Werkstatt" };
 			DatabaseConnector.DoWithUnicorn(unicorn =>
@@ -209,10 +209,14 @@ namespace Draderel.Tests.Gui
 	internal static class StaGui
 	{
 		public static readonly List<string> Dialogs = new List<string>();
+		// Works the next modal dialog of type T (clicks its buttons) before the closer would close it.
+		static Func<Form, bool> onDialog;
+		public static void OnDialog<T>(Action<T> work) where T : Form => onDialog = d => { if (!(d is T t)) return false; onDialog = null; work(t); return true; };
 
 		public static void Run(Action job)
 		{
 			Dialogs.Clear();
+			onDialog = null;
 			Exception failure = null;
 			var thread = new Thread(() =>
 			{
@@ -223,6 +227,8 @@ namespace Draderel.Tests.Gui
 					foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
 					{
 						Dialogs.Add(string.Join(" ", Descendants(dialog).Select(c => c.Text)));
+						if (onDialog != null && onDialog(dialog) && !dialog.Visible)
+							continue;
 						// Neither of the two buttons of a question (OK: open the customer centre, Cancel: delete the shop).
 						dialog.DialogResult = dialog is Draderel.Forms.MessageBoxUnicornWithButtons ? DialogResult.Ignore : DialogResult.OK;
 					}
@@ -254,6 +260,8 @@ namespace Draderel.Tests.Gui
 			for (var i = 0; i < 300 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); }
 			Assert.True(done(), "waited 15 s");
 		}
+
+		public static void Click(DevExpress.XtraBars.BarItem item) => typeof(DevExpress.XtraBars.BarItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, new object[] { null });
 
 		public static object Call(object form, string method, params object[] args) => form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
 

@@ -1,0 +1,110 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using Draderel.Common;
+using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Interface;
+using Draderel.Common.Settings;
+using Draderel.Data;
+using Draderel.Forms;
+using Draderel.Tests.Database;
+using Xunit;
+
+namespace Draderel.Tests.Gui
+{
+	/// <summary>
+	/// The article page of the main window behind a passed licence check (as FormMainTests sets it up), one job a test.
+	/// </summary>
+	[Collection("SqlServer")]
+	public class ArticlePageTests
+	{
+		private readonly SqlServerFixture server;
+
+		public ArticlePageTests(SqlServerFixture server)
+		{
+			this.server = server;
+		}
+
+		[Fact]
+		public void ActiveToggleSavesAndReschedulesTheArticle()
+		{
+			OnArticlePage((form, shop, hammer) =>
+			{
+				StaGui.Click(StaGui.Field<BarCheckItem>(form, "bciArticleActive"));
+				StaGui.WaitFor(() => Saved(shop, hammer, "Aktiv") == "true");
+				Assert.Equal(ActionValue.BestandActiv, Row(shop, hammer).Action);
+				// Inactive takes it back from active: the user's choice is "inactive", the active box unchecked.
+				StaGui.Click(StaGui.Field<BarCheckItem>(form, "bciArticleInactive"));
+				StaGui.WaitFor(() => Saved(shop, hammer, "Aktiv") == "false");
+				Assert.False(StaGui.Field<BarCheckItem>(form, "bciArticleActive").Checked);
+				Assert.Equal(ActionValue.FullSync, Row(shop, hammer).Action);
+			});
+		}
+
+		[Fact]
+		public void UpdateAllReschedulesEveryArticleOfTheShop()
+		{
+			OnArticlePage((form, shop, hammer) =>
+			{
+				DatabaseConnector.DoWithUnicorn(unicorn =>
+				{
+					foreach (var article in shop.Articles)
+						UArtikel.Success(unicorn, shop.UnicornShop, article, "hash", ActionValue.Update, true, "test");
+				});
+				StaGui.Click(StaGui.Field<BarItem>(form, "bbiUpdateAllArticle"));
+				Assert.All(shop.Articles, a => Assert.Equal((ActionValue.FullSync, StatusValue.Created), (Row(shop, a).Action, Row(shop, a).Status)));
+			});
+		}
+
+		[Fact]
+		public void DetailsDialogSavesTheMaximumAmount()
+		{
+			OnArticlePage((form, shop, hammer) =>
+			{
+				StaGui.OnDialog<FormArticleDetails>(details =>
+				{
+					Assert.Contains("Hammer", StaGui.Field<Label>(details, "lblArtikelName").Text);
+					StaGui.Field<DevExpress.XtraEditors.CheckEdit>(details, "cheMaxAmount").Checked = true;
+					StaGui.Field<DevExpress.XtraEditors.TextEdit>(details, "txtMaxAmount").Text = "5";
+					StaGui.Field<DevExpress.XtraEditors.SimpleButton>(details, "btnClose").PerformClick();
+				});
+				// A double-click on the selected row opens the details.
+				StaGui.Call(form, "gdvArticles_DoubleClick", form, EventArgs.Empty);
+				StaGui.WaitFor(() => Saved(shop, hammer, "MaxMenge") == "5");
+			});
+		}
+
+		private static UArtikel Row(Shop shop, Artikel article) => DatabaseConnector.DoWithUnicorn(u => UArtikel.GetFromWawiId(u, shop.UnicornShop, article));
+
+		// An article setting as stored in the unicorn database.
+		private static string Saved(Shop shop, Artikel article, string key) =>
+			DatabaseConnector.DoWithUnicorn(u => UEinstellungenArtikel.GetMappings(u, shop.UnicornShop, article)).Values.SelectMany(g => g).FirstOrDefault(s => s.Key == key).Value;
+
+		// The main window on a dummy shop's article page with two articles, "Hammer" selected.
+		private void OnArticlePage(Action<FormMain, Shop, Artikel> job)
+		{
+			new FormMainTests(server).SaveShop();
+			DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Execute("DELETE FROM tArtikel; DELETE FROM tEinstellungenArtikel"));
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				var shop = DataModel.Markets.Single(m => m.MarketplaceName == Marketplaces.Dummy).Shops.Single();
+				var hammer = new Artikel { WawiId = 11, ArtikelNummer = "H-11", Name = "Hammer" };
+				shop.ArticlesDistinctAdd(hammer);
+				shop.ArticlesDistinctAdd(new Artikel { WawiId = 12, ArtikelNummer = "Z-12", Name = "Zange" });
+				using (var form = new FormMain())
+				{
+					form.Show();
+					StaGui.Call(form, "SetCurrentShop", shop);
+					StaGui.Call(form, "ChangeView", Enum.Parse(form.GetType().GetNestedType("View", BindingFlags.NonPublic), "ShopArticles"), true);
+					Application.DoEvents();
+					form.GetType().GetProperty("CurrentArticle", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, hammer);
+					job(form, shop, hammer);
+				}
+			});
+		}
+	}
+}

@@ -6,6 +6,7 @@ using DevExpress.XtraBars;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Data;
@@ -74,6 +75,32 @@ namespace Draderel.Tests.Gui
 				// A double-click on the selected row opens the details.
 				StaGui.Call(form, "gdvArticles_DoubleClick", form, EventArgs.Empty);
 				StaGui.WaitFor(() => Saved(shop, hammer, "MaxMenge") == "5");
+			});
+		}
+
+		[Fact]
+		public void ActivatedTemplateIsTheOnlyActiveOneAndArticlesAreUpdated()
+		{
+			OnArticlePage((form, shop, hammer) =>
+			{
+				DatabaseConnector.DoWithUnicorn(unicorn =>
+				{
+					unicorn.Execute("DELETE FROM tTemplate");
+					UTemplate.Save(unicorn, shop.UnicornShop, new Template { Name = "Alt", Code = "<p>alt</p>", Active = true });
+					UTemplate.Save(unicorn, shop.UnicornShop, new Template { Name = "Neu", Code = "<p>neu</p>" });
+					UArtikel.Success(unicorn, shop.UnicornShop, hammer, "hash", ActionValue.Update, true, "test");
+				});
+				// What the ribbon's template button opens (for a marketplace with templates).
+				using (var templates = new FormTemplate(shop))
+				{
+					templates.Show();
+					var grid = StaGui.Field<DataGridView>(templates, "dataGridView1");
+					var row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "Neu").Index;
+					StaGui.Call(templates, "dataGridView1_CellContentClick", grid, new DataGridViewCellEventArgs(0, row));
+				}
+				StaGui.WaitFor(() => DatabaseConnector.DoWithUnicorn(u => UTemplate.GetTemplate(u, shop.UnicornShop))?.Name == "Neu");
+				Assert.Equal(new[] { "Neu" }, DatabaseConnector.DoWithUnicorn(u => UTemplate.GetTemplates(u, shop.UnicornShop)).Where(t => t.Active).Select(t => t.Name));
+				Assert.Equal(StatusValue.Created, Row(shop, hammer).Status);
 			});
 		}
 

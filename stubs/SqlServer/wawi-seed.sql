@@ -1067,3 +1067,8 @@ CREATE TABLE IF NOT EXISTS [tArtikelbild] (
 	[kMainArtikelbild] INT,
 	[nArtikelBildLfd] INT
 );
+-- 009 article page (article rules): the old-schema shipping classes
+CREATE TABLE IF NOT EXISTS [tVersandklasse] (
+	[kVersandklasse] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE
+);

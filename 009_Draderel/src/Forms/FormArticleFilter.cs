@@ -1136,7 +1136,7 @@ namespace Draderel.Forms
                         fallBackCondition = "Wie neu";
                     }
 
-                    this.zustandDictionary.Add((int)vari, fallBackCondition.ToLower());
+                    this.zustandDictionary[(int)vari] = fallBackCondition.ToLower();
                 }
 
                 return this.zustandDictionary;

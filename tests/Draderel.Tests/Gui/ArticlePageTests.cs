@@ -104,6 +104,41 @@ namespace Draderel.Tests.Gui
 			});
 		}
 
+		[Fact]
+		public void PriceFilterIsSavedAndDeactivatesDearArticlesInTheGrid()
+		{
+			OnArticlePage((form, shop, hammer) =>
+			{
+				DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Execute("DELETE FROM tFilterArtikel"));
+				shop.ArticleFilter.Clear();
+				hammer.Preis = 5;
+				var zange = shop.Articles.Single(a => a.Name == "Zange");
+				zange.Preis = 50;
+				// A rule "deactivate articles over 20", added in its dialog and saved; then what the ribbon's
+				// rule button does after the dialog (it opened it until mid-2020).
+				StaGui.OnDialog<FormArtikelfilterHinzufuegen>(add =>
+				{
+					StaGui.Field<DevExpress.XtraEditors.ComboBoxEdit>(add, "cbxTyp").SelectedIndex = 2;
+					StaGui.Field<DevExpress.XtraEditors.ComboBoxEdit>(add, "cbxAction").SelectedIndex = 1;
+					StaGui.Field<DevExpress.XtraEditors.ComboBoxEdit>(add, "cbxOption1").Text = LanguageModel.GetText("txtÜber");
+					StaGui.Field<DevExpress.XtraEditors.TextEdit>(add, "txtOption2").Text = "20";
+					StaGui.Call(add, "btnAdd_Click", add, EventArgs.Empty);
+				});
+				using (var filter = new FormArticleFilter(shop))
+				{
+					filter.Show();
+					StaGui.Call(filter, "btnAdd_Click", filter, EventArgs.Empty);
+					StaGui.Call(filter, "btnSafe_Click", filter, EventArgs.Empty);
+				}
+				StaGui.WaitFor(() => DatabaseConnector.DoWithUnicorn(u => UFilterArtikel.Get(u, shop.UnicornShop)).Count == 1);
+				var saved = DatabaseConnector.DoWithUnicorn(u => UFilterArtikel.Get(u, shop.UnicornShop)).Single();
+				Assert.Equal((3, Filter.FilterAction.Deactivate, "over", 20d), (saved.Type, saved.Action, saved.Options["OverUnder"].ToString(), Convert.ToDouble(saved.Options["Price"])));
+				StaGui.Call(form, "RefreshArticleFilter", shop);
+				Assert.True(hammer.Aktiv);
+				Assert.False(zange.Aktiv);
+			});
+		}
+
 		private static UArtikel Row(Shop shop, Artikel article) => DatabaseConnector.DoWithUnicorn(u => UArtikel.GetFromWawiId(u, shop.UnicornShop, article));
 
 		// An article setting as stored in the unicorn database.

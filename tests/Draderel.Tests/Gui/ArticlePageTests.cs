@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -42,6 +43,11 @@ namespace Draderel.Tests.Gui
 				StaGui.WaitFor(() => Saved(shop, hammer, "Aktiv") == "false");
 				Assert.False(StaGui.Field<BarCheckItem>(form, "bciArticleActive").Checked);
 				Assert.Equal(ActionValue.FullSync, Row(shop, hammer).Action);
+				// With both rows selected the toggle works on each article of the selection.
+				var zange = shop.Articles.Single(a => a.Name == "Zange");
+				form.GetType().GetProperty("CurrentArticleList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, new List<Artikel> { hammer, zange });
+				StaGui.Click(StaGui.Field<BarCheckItem>(form, "bciArticleActive"));
+				StaGui.WaitFor(() => Saved(shop, hammer, "Aktiv") == "true" && Saved(shop, zange, "Aktiv") == "true");
 			});
 		}
 
@@ -134,8 +140,9 @@ namespace Draderel.Tests.Gui
 				var saved = DatabaseConnector.DoWithUnicorn(u => UFilterArtikel.Get(u, shop.UnicornShop)).Single();
 				Assert.Equal((3, Filter.FilterAction.Deactivate, "over", 20d), (saved.Type, saved.Action, saved.Options["OverUnder"].ToString(), Convert.ToDouble(saved.Options["Price"])));
 				StaGui.Call(form, "RefreshArticleFilter", shop);
-				Assert.True(hammer.Aktiv);
-				Assert.False(zange.Aktiv);
+				var view = StaGui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gdvArticles");
+				var active = Enumerable.Range(0, view.DataRowCount).ToDictionary(i => view.GetRowCellDisplayText(i, "Name"), i => view.GetRowCellValue(i, "Aktiv"));
+				Assert.Equal((true, false), ((bool)active["Hammer"], (bool)active["Zange"]));
 			});
 		}
 

@@ -447,9 +447,9 @@ namespace Draderel.Forms
 
 				if (value)
 				{
-					// This also finds the clicked template, since the click handler already set
-					// its flag. The template is saved as active again just below.
-					foreach (var t in _templates.FindAll(t => t.Active))
+					// The clicked template (its flag already set) is left out: the saves run unordered on worker
+					// threads, so clearing it here could land after it is saved as active just below.
+					foreach (var t in _templates.FindAll(t => t.Active && t != template))
 					{
 						t.Active = false;
 						UnicornModel.Save(_shop.UnicornShop, t);

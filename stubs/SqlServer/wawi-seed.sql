@@ -1073,3 +1073,8 @@ CREATE TABLE IF NOT EXISTS [tPicklistePos] (
 	[kBestellung] INT,
 	[kArtikel] INT
 );
+-- 009 article page (article rules): the old-schema shipping classes
+CREATE TABLE IF NOT EXISTS [tVersandklasse] (
+	[kVersandklasse] INTEGER PRIMARY KEY AUTOINCREMENT,
+	[cName] NVARCHAR(255) COLLATE NOCASE
+);

@@ -96,16 +96,18 @@ namespace Draderel.Scheduler.Executor
             {
                 shutdown = true;
                 queue.Clear();
-                foreach (var task in running.Values)
-                    task.Interrupt();
+                // Idle workers wake on the pulse; only the threads of running tasks are interrupted (an interrupt
+                // reaching a worker as it ends would surface as an unhandled exception).
+                foreach (var entry in running)
+                {
+                    entry.Value.Interrupt();
+                    entry.Key.Interrupt();
+                }
                 threads = workers.ToList();
                 Monitor.PulseAll(locker);
             }
             foreach (var thread in threads)
-            {
-                thread.Interrupt();
                 thread.Join(TimeSpan.FromSeconds(5));
-            }
         }
 
         /// <summary>
@@ -213,6 +215,25 @@ namespace Draderel.Scheduler.Executor
         }
 
         private void Work()
+        {
+            try
+            {
+                WorkOnQueue();
+            }
+            catch (ThreadInterruptedException)
+            {
+            }
+            // An interrupt still pending as the worker ends is taken here.
+            try
+            {
+                Thread.Sleep(0);
+            }
+            catch (ThreadInterruptedException)
+            {
+            }
+        }
+
+        private void WorkOnQueue()
         {
             while (true)
             {

@@ -456,7 +456,8 @@ namespace DevExpress.XtraEditors
 		protected override RepositoryItem CreateProperties() => new RepositoryItemCheckEdit();
 		public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
 		public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
-		public bool Checked { get => box.Checked; set => Set(() => box.Checked = value); }
+		// Through CheckState: Mono's CheckBox.Checked setter raises CheckedChanged only.
+		public bool Checked { get => box.Checked; set => Set(() => box.CheckState = value ? CheckState.Checked : CheckState.Unchecked); }
 		public CheckState CheckState { get => box.CheckState; set => Set(() => box.CheckState = value); }
 		public override object EditValue { get => box.Checked; set => Checked = value is bool b ? b : value != null && value != DBNull.Value && Convert.ToBoolean(value); }
 		void Set(Action a) { setting = true; try { a(); } finally { setting = false; } }

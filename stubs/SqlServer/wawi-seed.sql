@@ -1067,3 +1067,8 @@ CREATE TABLE IF NOT EXISTS [tArtikelbild] (
 	[kMainArtikelbild] INT,
 	[nArtikelBildLfd] INT
 );
+-- 009 shop page (settings panel): the customer groups a shop sells to
+CREATE TABLE IF NOT EXISTS [tShopKundenGruppe] (
+	[kShop] INT,
+	[kKundenGruppe] INT
+);

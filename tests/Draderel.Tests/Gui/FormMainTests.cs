@@ -182,7 +182,7 @@ namespace Draderel.Tests.Gui
 			});
 		}
 
-		private UShop SaveShop(Marketplaces marketplace = Marketplaces.Dummy)
+		internal UShop SaveShop(Marketplaces marketplace = Marketplaces.Dummy)
 		{
 			var shop = new UShop { Marketplace = marketplace, Name = "Werkstatt" };
 			DatabaseConnector.DoWithUnicorn(unicorn =>
@@ -253,6 +253,12 @@ namespace Draderel.Tests.Gui
 		{
 			for (var i = 0; i < 300 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); }
 			Assert.True(done(), "waited 15 s");
+		}
+
+		public static void View(FormMain form, string view)
+		{
+			Call(form, "ChangeView", Enum.Parse(form.GetType().GetNestedType("View", BindingFlags.NonPublic), view), true);
+			Application.DoEvents();
 		}
 
 		public static object Call(object form, string method, params object[] args) => form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);

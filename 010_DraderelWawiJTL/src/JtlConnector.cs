@@ -214,7 +214,7 @@ namespace Draderel.Wawi.JTL
 			var settings = SettingsConnector.LoadSettings(unicorn, Shop);
 			// A language id of 0 or less means none is configured, so the database's standard
 			// language is used. If neither is found, the result is an empty list.
-			var sprache = settings.Language.WawiId > 0 ? settings.Language : NewTable.TSpracheUsed.GetStandard(wawi);
+			var sprache = settings.Language?.WawiId > 0 ? settings.Language : NewTable.TSpracheUsed.GetStandard(wawi);
 			var list = new List<string>();
 			if(sprache != null)
 			{

@@ -1072,3 +1072,8 @@ CREATE TABLE IF NOT EXISTS [tShopKundenGruppe] (
 	[kShop] INT,
 	[kKundenGruppe] INT
 );
+-- 009 shop page (shipping-class mapping): the Wawi's shipping classes
+CREATE TABLE IF NOT EXISTS [tVersandklasse] (
+	[kVersandklasse] INTEGER PRIMARY KEY,
+	[cName] NVARCHAR(255) COLLATE NOCASE
+);

@@ -210,18 +210,29 @@ namespace Draderel.Tests.Gui
 	{
 		public static readonly List<string> Dialogs = new List<string>();
 
-		public static void Run(Action job)
+		// Set by a test: sees each modal dialog first and returns true when it answers it itself (once, and through
+		// BeginInvoke when the answer opens dialogs of its own: Mono's timer does not tick inside its own handler).
+		public static Func<Form, bool> Answer;
+
+		public static void Run(Action job, int minutes = 2)
 		{
 			Dialogs.Clear();
+			Answer = null;
 			Exception failure = null;
 			var thread = new Thread(() =>
 			{
 				// The program's dialogs are modal: this closes them, writing their text to the test output.
 				var closer = new System.Windows.Forms.Timer { Interval = 200 };
+				var answered = new HashSet<Form>();
 				closer.Tick += (s, e) =>
 				{
-					foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+					foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !answered.Contains(f)).ToList())
 					{
+						if (Answer != null && Answer(dialog))
+						{
+							answered.Add(dialog);
+							continue;
+						}
 						Dialogs.Add(string.Join(" ", Descendants(dialog).Select(c => c.Text)));
 						// Neither of the two buttons of a question (OK: open the customer centre, Cancel: delete the shop).
 						dialog.DialogResult = dialog is Draderel.Forms.MessageBoxUnicornWithButtons ? DialogResult.Ignore : DialogResult.OK;
@@ -233,7 +244,7 @@ namespace Draderel.Tests.Gui
 			});
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
-			Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the form did not finish");
+			Assert.True(thread.Join(TimeSpan.FromMinutes(minutes)), "the form did not finish");
 			if (failure != null)
 				throw new Exception("form test failed", failure);
 		}

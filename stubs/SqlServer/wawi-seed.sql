@@ -1078,3 +1078,8 @@ CREATE TABLE IF NOT EXISTS [tVersandklasse] (
 	[kVersandklasse] INTEGER PRIMARY KEY AUTOINCREMENT,
 	[cName] NVARCHAR(255) COLLATE NOCASE
 );
+-- 009 shop page (settings panel): the customer groups a shop sells to
+CREATE TABLE IF NOT EXISTS [tShopKundenGruppe] (
+	[kShop] INT,
+	[kKundenGruppe] INT
+);

@@ -213,19 +213,30 @@ namespace Draderel.Tests.Gui
 		static Func<Form, bool> onDialog;
 		public static void OnDialog<T>(Action<T> work) where T : Form => onDialog = d => { if (!(d is T t)) return false; onDialog = null; work(t); return true; };
 
-		public static void Run(Action job)
+		// Set by a test: sees each modal dialog first and returns true when it answers it itself (once, and through
+		// BeginInvoke when the answer opens dialogs of its own: Mono's timer does not tick inside its own handler).
+		public static Func<Form, bool> Answer;
+
+		public static void Run(Action job, int minutes = 2)
 		{
 			Dialogs.Clear();
 			onDialog = null;
+			Answer = null;
 			Exception failure = null;
 			var thread = new Thread(() =>
 			{
 				// The program's dialogs are modal: this closes them, writing their text to the test output.
 				var closer = new System.Windows.Forms.Timer { Interval = 200 };
+				var answered = new HashSet<Form>();
 				closer.Tick += (s, e) =>
 				{
-					foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+					foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !answered.Contains(f)).ToList())
 					{
+						if (Answer != null && Answer(dialog))
+						{
+							answered.Add(dialog);
+							continue;
+						}
 						Dialogs.Add(string.Join(" ", Descendants(dialog).Select(c => c.Text)));
 						if (onDialog != null && onDialog(dialog) && !dialog.Visible)
 							continue;
@@ -239,7 +250,7 @@ namespace Draderel.Tests.Gui
 			});
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
-			Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the form did not finish");
+			Assert.True(thread.Join(TimeSpan.FromMinutes(minutes)), "the form did not finish");
 			if (failure != null)
 				throw new Exception("form test failed", failure);
 		}
@@ -262,6 +273,11 @@ namespace Draderel.Tests.Gui
 		}
 
 		public static void Click(DevExpress.XtraBars.BarItem item) => typeof(DevExpress.XtraBars.BarItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, new object[] { null });
+		public static void View(FormMain form, string view)
+		{
+			Call(form, "ChangeView", Enum.Parse(form.GetType().GetNestedType("View", BindingFlags.NonPublic), view), true);
+			Application.DoEvents();
+		}
 
 		public static object Call(object form, string method, params object[] args) => form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
 

@@ -161,6 +161,27 @@ namespace SqlServerStandIn
 			return res;
 		}
 
+		/// <summary>(SELECT expr FROM ... FOR XML PATH('')) joins the rows' values into one text: group_concat over the subquery.</summary>
+		static bool XmlPathConcat(List<Tok> t, int open, Session s, StringBuilder sb, out int close)
+		{
+			close = Close(t, open);
+			int from = -1, d = 0;
+			for (int k = Next(t, open) + 1; k < close; k++)
+			{
+				if (t[k].P("(")) d++;
+				else if (t[k].P(")")) d--;
+				else if (d == 0 && from < 0 && t[k].Is("FROM")) from = k;
+				else if (d == 0 && from > 0 && t[k].Is("FOR") && NextWord(t, k).Is("XML"))
+				{
+					int select = Next(t, open);
+					sb.Append("(SELECT group_concat(v, '') FROM (SELECT ").Append(Rewrite(t.GetRange(select + 1, from - select - 1), s))
+						.Append(" AS v ").Append(Rewrite(t.GetRange(from, k - from), s)).Append("))");
+					return true;
+				}
+			}
+			return false;
+		}
+
 		// ---------- T-SQL -> SQLite ----------
 		public static string Rewrite(List<Tok> t, Session s, bool ddl = false)
 		{
@@ -210,6 +231,7 @@ namespace SqlServerStandIn
 					i = k - 1;
 					continue;
 				}
+				if (x.P("(") && NextWord(t, i).Is("SELECT") && XmlPathConcat(t, i, s, sb, out int end)) { i = end; continue; }
 				if (x.P("(")) { limits.Push(null); sb.Append('('); continue; }
 				if (x.P(")"))
 				{
@@ -229,13 +251,14 @@ namespace SqlServerStandIn
 					}
 					var map = f == "ISNULL" ? "ifnull" : f == "LEN" ? "length" : f == "SUBSTRING" ? "substr" : f == "COUNT_BIG" ? "count" : null;
 					if (map != null) { sb.Append(map); continue; }
-					if (f == "CHARINDEX" || f == "DATEADD" || f == "DATEDIFF" || f == "CONVERT" || f == "CAST" || f == "LEFT" || f == "RIGHT")
+					if (f == "STUFF" || f == "CHARINDEX" || f == "DATEADD" || f == "DATEDIFF" || f == "CONVERT" || f == "CAST" || f == "LEFT" || f == "RIGHT")
 					{
 						var a = Args(t, j, out int close).Select(g => Rewrite(g, s, ddl).Trim()).ToList();
 						string unit = a[0].Trim('[', ']', '\'').ToLowerInvariant();
 						switch (f)
 						{
 							case "CHARINDEX": sb.Append(a.Count == 2 ? $"instr({a[1]}, {a[0]})" : $"(instr(substr({a[1]}, {a[2]}), {a[0]}) + ({a[2]}) - 1)"); break;
+							case "STUFF": sb.Append($"(substr({a[0]}, 1, ({a[1]}) - 1) || {a[3]} || substr({a[0]}, ({a[1]}) + ({a[2]})))"); break;
 							case "LEFT": sb.Append($"substr({a[0]}, 1, {a[1]})"); break;
 							case "RIGHT": sb.Append($"substr({a[0]}, -({a[1]}))"); break;
 							case "DATEADD": sb.Append(DateAdd(unit, a[1], a[2])); break;

@@ -280,7 +280,8 @@ namespace SqlServerStandIn
 		public void I32(int v) { U16(v); U16(v >> 16); }
 		public void I64(long v) { I32((int)v); I32((int)(v >> 32)); }
 		public void Raw(byte[] b) => Ms.Write(b, 0, b.Length);
-		public void BVarChar(string s) { U8(s.Length); Raw(Encoding.Unicode.GetBytes(s)); }
+		// A byte-counted text: longer ones (an unnamed expression column's text) are cut to 128 characters, as names are.
+		public void BVarChar(string s) { if (s.Length > 255) s = s.Substring(0, 128); U8(s.Length); Raw(Encoding.Unicode.GetBytes(s)); }
 		public void UsVarChar(string s) { U16(s.Length); Raw(Encoding.Unicode.GetBytes(s)); }
 		static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 

@@ -31,29 +31,7 @@ namespace WebServicesStandIn
 			_cert = new X509Certificate2(pfx, string.Empty);
 		}
 
-		public void Start(int port)
-		{
-			var listener = new TcpListener(IPAddress.Loopback, port);
-			listener.Start();
-			new Thread(() =>
-			{
-				while (true)
-				{
-					var client = listener.AcceptTcpClient();
-					new Thread(() =>
-					{
-						try
-						{
-							Session(client);
-						}
-						catch (Exception e)
-						{
-							Console.Error.WriteLine("ftp: " + e.Message);
-						}
-					}) { IsBackground = true }.Start();
-				}
-			}) { IsBackground = true }.Start();
-		}
+		public void Start(int port) => Smtp.Serve(port, "ftp", Session);
 
 		private void Session(TcpClient client)
 		{

@@ -28,7 +28,10 @@ namespace WebServicesStandIn
 			_cert = new X509Certificate2(pfx, string.Empty);
 		}
 
-		public void Start(int port)
+		public void Start(int port) => Serve(port, "smtp", Session);
+
+		/// <summary>Accepts connections on the loopback port, each session on a thread of its own (also the FTP server's loop).</summary>
+		public static void Serve(int port, string name, Action<TcpClient> session)
 		{
 			var listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
@@ -41,11 +44,11 @@ namespace WebServicesStandIn
 					{
 						try
 						{
-							Session(client);
+							session(client);
 						}
 						catch (Exception e)
 						{
-							Console.Error.WriteLine("smtp: " + e.Message);
+							Console.Error.WriteLine(name + ": " + e.Message);
 						}
 					}) { IsBackground = true }.Start();
 				}

@@ -209,9 +209,8 @@ namespace Draderel.Tests.Gui
 	internal static class StaGui
 	{
 		public static readonly List<string> Dialogs = new List<string>();
-		// Works the next modal dialog of type T (clicks its buttons) before the closer would close it.
-		static Func<Form, bool> onDialog;
-		public static void OnDialog<T>(Action<T> work) where T : Form => onDialog = d => { if (!(d is T t)) return false; onDialog = null; work(t); return true; };
+		// Works the next modal dialog of type T (clicks its buttons); the closer closes it if the work left it open.
+		public static void OnDialog<T>(Action<T> work) where T : Form => Answer = d => { if (!(d is T t)) return false; Answer = null; work(t); return !t.Visible; };
 
 		// Set by a test: sees each modal dialog first and returns true when it answers it itself (once, and through
 		// BeginInvoke when the answer opens dialogs of its own: Mono's timer does not tick inside its own handler).
@@ -220,7 +219,6 @@ namespace Draderel.Tests.Gui
 		public static void Run(Action job, int minutes = 2)
 		{
 			Dialogs.Clear();
-			onDialog = null;
 			Answer = null;
 			Exception failure = null;
 			var thread = new Thread(() =>
@@ -238,8 +236,6 @@ namespace Draderel.Tests.Gui
 							continue;
 						}
 						Dialogs.Add(string.Join(" ", Descendants(dialog).Select(c => c.Text)));
-						if (onDialog != null && onDialog(dialog) && !dialog.Visible)
-							continue;
 						// Neither of the two buttons of a question (OK: open the customer centre, Cancel: delete the shop).
 						dialog.DialogResult = dialog is Draderel.Forms.MessageBoxUnicornWithButtons ? DialogResult.Ignore : DialogResult.OK;
 					}

@@ -29,35 +29,17 @@ namespace Draderel.Tests.Scheduler
 
 		private UShop AddShop(long etsyShopId, string token)
 		{
-			var shop = new UShop { Marketplace = Marketplaces.Etsy, Name = "Etsy " + token };
-			DatabaseConnector.DoWithUnicorn(unicorn =>
-			{
-				unicorn.Truncate<UShop>().Execute();
-				unicorn.Insert(shop);
-				ShopSettings.Save(unicorn, shop, new EtsyShopSettings { EtsyShopId = etsyShopId, JtlAccess = access, Access = new EtsyAccess { PermanentToken = token, PermanentSecret = "sec-werkzeug" } }, "test");
-			});
-			DatabaseConnector.DoWith(wawi => wawi.Execute("INSERT INTO tSpracheUsed (cNameDeu, cISO, nStandard) SELECT 'Deutsch', 'ger', 1 WHERE NOT EXISTS (SELECT 1 FROM tSpracheUsed WHERE nStandard = 1)"), access);
+			var shop = OrderSyncTests.AddShop(access, new UShop { Marketplace = Marketplaces.Etsy, Name = "Etsy " + token },
+				_ => new EtsyShopSettings { EtsyShopId = etsyShopId, Access = new EtsyAccess { PermanentToken = token, PermanentSecret = "sec-werkzeug" } });
 			Run(new TaskSyncBestellungGet(shop, Settings(shop)));
 			return shop;
 		}
 
-		private static ShopSettings Settings(UShop shop) => DatabaseConnector.DoWithUnicorn(unicorn => ShopSettings.Load(unicorn, shop));
+		private static ShopSettings Settings(UShop shop) => OrderSyncTests.Settings(shop);
+
+		private static int Run(Task task) => OrderSyncTests.Run(task);
 
 		private T Wawi<T>(string query, T fallback) where T : System.IConvertible => DatabaseConnector.DoWith(wawi => wawi.Execute(query, fallback), access);
-
-		private static int Run(Task task)
-		{
-			var culture = Thread.CurrentThread.CurrentCulture;
-			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-			try
-			{
-				return task.Start();
-			}
-			finally
-			{
-				Thread.CurrentThread.CurrentCulture = culture;
-			}
-		}
 
 		/// <summary>Get imports the Etsy receipt with its transaction: customer, order and row in the Wawi.</summary>
 		[Fact]

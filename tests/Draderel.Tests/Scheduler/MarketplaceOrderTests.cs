@@ -25,28 +25,12 @@ namespace Draderel.Tests.Scheduler
 		/// <summary>Runs TaskSyncBestellungGet for a new shop of the marketplace, as OrderSyncTests does, under de-DE.</summary>
 		private int Get(Marketplaces market, MarketAccess marketAccess)
 		{
-			var shop = new UShop { Marketplace = market, Name = "Orders " + market };
-			var settings = DatabaseConnector.DoWithUnicorn(unicorn =>
+			var shop = OrderSyncTests.AddShop(access, new UShop { Marketplace = market, Name = "Orders " + market }, s =>
 			{
-				unicorn.Truncate<UShop>().Execute();
-				unicorn.Insert(shop);
-				var s = ShopSettings.Load(unicorn, shop);
-				s.JtlAccess = access;
 				s.Access = marketAccess;
-				ShopSettings.Save(unicorn, shop, s, "test");
-				return ShopSettings.Load(unicorn, shop);
+				return s;
 			});
-			DatabaseConnector.DoWith(wawi => wawi.Execute("INSERT INTO tSpracheUsed (cNameDeu, cISO, nStandard) SELECT 'Deutsch', 'ger', 1 WHERE NOT EXISTS (SELECT 1 FROM tSpracheUsed WHERE nStandard = 1)"), access);
-			var culture = Thread.CurrentThread.CurrentCulture;
-			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-			try
-			{
-				return new TaskSyncBestellungGet(shop, settings).Start();
-			}
-			finally
-			{
-				Thread.CurrentThread.CurrentCulture = culture;
-			}
+			return OrderSyncTests.Run(new TaskSyncBestellungGet(shop, OrderSyncTests.Settings(shop)));
 		}
 
 		private T Wawi<T>(string query, T fallback) where T : System.IConvertible => DatabaseConnector.DoWith(wawi => wawi.Execute(query, fallback), access);

@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.Threading;
 using Draderel.Common.Database;
@@ -26,28 +27,33 @@ namespace Draderel.Tests.Scheduler
 			access = new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
 		}
 
-		private UShop AddShop(string login)
+		private UShop AddShop(string login) => AddShop(access, new UShop { Marketplace = Marketplaces.ManoMano, Name = "Orders " + login }, s =>
 		{
-			var shop = new UShop { Marketplace = Marketplaces.ManoMano, Name = "Orders " + login };
+			s.Access = new ManoManoAccess { Login = login, Password = "geheim" };
+			return s;
+		});
+
+		/// <summary>The shop alone in the unicorn database, with the settings given and the test Wawi; German the Wawi's standard language.</summary>
+		internal static UShop AddShop(JTLAccess access, UShop shop, Func<ShopSettings, ShopSettings> settings)
+		{
 			DatabaseConnector.DoWithUnicorn(unicorn =>
 			{
 				unicorn.Truncate<UShop>().Execute();
 				unicorn.Insert(shop);
-				var settings = ShopSettings.Load(unicorn, shop);
-				settings.JtlAccess = access;
-				settings.Access = new ManoManoAccess { Login = login, Password = "geheim" };
-				ShopSettings.Save(unicorn, shop, settings, "test");
+				var s = settings(ShopSettings.Load(unicorn, shop));
+				s.JtlAccess = access;
+				ShopSettings.Save(unicorn, shop, s, "test");
 			});
 			DatabaseConnector.DoWith(wawi => wawi.Execute("INSERT INTO tSpracheUsed (cNameDeu, cISO, nStandard) SELECT 'Deutsch', 'ger', 1 WHERE NOT EXISTS (SELECT 1 FROM tSpracheUsed WHERE nStandard = 1)"), access);
 			return shop;
 		}
 
-		private static ShopSettings Settings(UShop shop) => DatabaseConnector.DoWithUnicorn(unicorn => ShopSettings.Load(unicorn, shop));
+		internal static ShopSettings Settings(UShop shop) => DatabaseConnector.DoWithUnicorn(unicorn => ShopSettings.Load(unicorn, shop));
 
 		private T Wawi<T>(string query, T fallback) where T : System.IConvertible => DatabaseConnector.DoWith(wawi => wawi.Execute(query, fallback), access);
 
 		/// <summary>Runs the task as the executor does, under German number formats (ManoMano's prices are read that way).</summary>
-		private static int Run(Task task)
+		internal static int Run(Task task)
 		{
 			var culture = Thread.CurrentThread.CurrentCulture;
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");

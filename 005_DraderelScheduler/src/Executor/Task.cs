@@ -276,6 +276,28 @@ namespace Draderel.Scheduler.Executor
         
         protected abstract int DoWork();
 
+        /// <summary>
+        /// Runs the work for every shop that is active and syncs articles; a shop's failure is logged and the next
+        /// shop follows.
+        /// </summary>
+        protected void ForEachSyncingShop(DatabaseConnector unicorn, Action<UShop, Draderel.Common.Settings.ShopSettings> work)
+        {
+            foreach (var shop in UShop.GetShops(unicorn))
+            {
+                CheckForInterruptFlag();
+                try
+                {
+                    var shopSettings = Draderel.Common.Settings.ShopSettings.Load(unicorn, shop);
+                    if (shopSettings.ShopAktiv && shopSettings.SyncArtikel)
+                        work(shop, shopSettings);
+                }
+                catch (Exception e)
+                {
+                    Warning(e);
+                }
+            }
+        }
+
         public virtual void OnCreate()
         {
 

@@ -27,39 +27,25 @@ namespace Draderel.Scheduler.Tasks
         protected override int DoWork()
         {
             var count = 0;
-            DatabaseConnector.DoWithUnicorn(unicorn =>
+            DatabaseConnector.DoWithUnicorn(unicorn => ForEachSyncingShop(unicorn, (shop, shopSettings) =>
             {
-                foreach (var shop in UShop.GetShops(unicorn))
+                var existing = DatabaseConnector.DoWith(wawi => new HashSet<long>(wawi.Select<VExistingArtikel>().Execute().Select(a => a.Id)), shopSettings.JtlAccess);
+                if (existing.Count == 0)
+                    return;
+                var ghosts = new List<UArtikel>();
+                UArtikel.ForAll(unicorn, shop, u => { if (!existing.Contains(u.WawiArtId)) ghosts.Add(u); });
+                foreach (var ghost in ghosts)
                 {
-                    CheckForInterruptFlag();
-                    try
-                    {
-                        var shopSettings = ShopSettings.Load(unicorn, shop);
-                        if (!shopSettings.ShopAktiv || !shopSettings.SyncArtikel)
-                            continue;
-                        var existing = DatabaseConnector.DoWith(wawi => new HashSet<long>(wawi.Select<VExistingArtikel>().Execute().Select(a => a.Id)), shopSettings.JtlAccess);
-                        if (existing.Count == 0)
-                            continue;
-                        var ghosts = new List<UArtikel>();
-                        UArtikel.ForAll(unicorn, shop, u => { if (!existing.Contains(u.WawiArtId)) ghosts.Add(u); });
-                        foreach (var ghost in ghosts)
-                        {
-                            var artikel = new Artikel { WawiId = ghost.WawiArtId };
-                            if (ghost.IsUploaded())
-                                UArtikel.CheckAction(unicorn, shop, artikel, false, ActionValue.Delete, false, false, false, ghost, "TaskDetectGhosts", false);
-                            else
-                                UArtikel.Delete(unicorn, shop, artikel);
-                            count++;
-                        }
-                        if (ghosts.Count > 0)
-                            Log.Info("{0}: {1} ghost articles", shop, ghosts.Count);
-                    }
-                    catch (Exception e)
-                    {
-                        Log.Warning(e);
-                    }
+                    var artikel = new Artikel { WawiId = ghost.WawiArtId };
+                    if (ghost.IsUploaded())
+                        UArtikel.CheckAction(unicorn, shop, artikel, false, ActionValue.Delete, false, false, false, ghost, "TaskDetectGhosts", false);
+                    else
+                        UArtikel.Delete(unicorn, shop, artikel);
+                    count++;
                 }
-            });
+                if (ghosts.Count > 0)
+                    Log.Info("{0}: {1} ghost articles", shop, ghosts.Count);
+            }));
             return count;
         }
     }

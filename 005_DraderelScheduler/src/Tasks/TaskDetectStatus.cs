@@ -27,54 +27,43 @@ namespace Draderel.Scheduler.Tasks
         protected override int DoWork()
         {
             var count = 0;
-            DatabaseConnector.DoWithUnicorn(unicorn =>
+            DatabaseConnector.DoWithUnicorn(unicorn => ForEachSyncingShop(unicorn, (shop, shopSettings) =>
             {
-                foreach (var shop in UShop.GetShops(unicorn))
+                MarketplaceConnector marketplace = null;
+                try
                 {
-                    CheckForInterruptFlag();
-                    MarketplaceConnector marketplace = null;
-                    try
+                    marketplace = MarketplaceConnectors.Create(shop);
+                    marketplace.OnCreate();
+                    var listed = new HashSet<string>();
+                    marketplace.GetArtikel(a =>
                     {
-                        var shopSettings = ShopSettings.Load(unicorn, shop);
-                        if (!shopSettings.ShopAktiv || !shopSettings.SyncArtikel)
-                            continue;
-                        marketplace = MarketplaceConnectors.Create(shop);
-                        marketplace.OnCreate();
-                        var listed = new HashSet<string>();
-                        marketplace.GetArtikel(a =>
+                        CheckForInterruptFlag();
+                        if (a?.ShopId == null)
+                            return;
+                        listed.Add(a.ShopId);
+                        var row = UArtikel.GetFromShopId(unicorn, shop, a);
+                        if (row != null && row.Status == StatusValue.Synced)
                         {
-                            CheckForInterruptFlag();
-                            if (a?.ShopId == null)
-                                return;
-                            listed.Add(a.ShopId);
-                            var row = UArtikel.GetFromShopId(unicorn, shop, a);
-                            if (row != null && row.Status == StatusValue.Synced)
-                            {
-                                row.Status = StatusValue.Online;
-                                unicorn.Save(row);
-                                count++;
-                            }
-                        }, false);
-                        if (listed.Count == 0)
-                            continue;
-                        var lost = new List<UArtikel>();
-                        UArtikel.ForAll(unicorn, shop, u => { if (u.IsUploaded() && !listed.Contains(u.ShopArtId)) lost.Add(u); }, StatusValue.Online);
-                        foreach (var row in lost)
-                        {
-                            UArtikel.CheckAction(unicorn, shop, new Artikel { WawiId = row.WawiArtId }, false, ActionValue.Add, false, false, false, row, "TaskDetectStatus", true);
+                            row.Status = StatusValue.Online;
+                            unicorn.Save(row);
                             count++;
                         }
-                    }
-                    catch (Exception e)
+                    }, false);
+                    if (listed.Count == 0)
+                        return;
+                    var lost = new List<UArtikel>();
+                    UArtikel.ForAll(unicorn, shop, u => { if (u.IsUploaded() && !listed.Contains(u.ShopArtId)) lost.Add(u); }, StatusValue.Online);
+                    foreach (var row in lost)
                     {
-                        Log.Warning(e);
-                    }
-                    finally
-                    {
-                        ExceptionUtils.DoCatched(() => marketplace?.OnDestroy(), false);
+                        UArtikel.CheckAction(unicorn, shop, new Artikel { WawiId = row.WawiArtId }, false, ActionValue.Add, false, false, false, row, "TaskDetectStatus", true);
+                        count++;
                     }
                 }
-            });
+                finally
+                {
+                    ExceptionUtils.DoCatched(() => marketplace?.OnDestroy(), false);
+                }
+            }));
             return count;
         }
     }

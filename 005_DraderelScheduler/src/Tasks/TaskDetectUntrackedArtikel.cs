@@ -34,24 +34,8 @@ namespace Draderel.Scheduler.Tasks
         protected override int DoWork()
         {
             var count = 0;
-            DatabaseConnector.DoWithUnicorn(unicorn =>
-            {
-                foreach (var shop in UShop.GetShops(unicorn))
-                {
-                    CheckForInterruptFlag();
-                    try
-                    {
-                        var shopSettings = ShopSettings.Load(unicorn, shop);
-                        if (!shopSettings.ShopAktiv || !shopSettings.SyncArtikel)
-                            continue;
-                        DatabaseConnector.DoWith(wawi => { count += Handle(wawi, unicorn, shop, shopSettings); }, shopSettings.JtlAccess);
-                    }
-                    catch (Exception e)
-                    {
-                        Log.Warning(e);
-                    }
-                }
-            });
+            DatabaseConnector.DoWithUnicorn(unicorn => ForEachSyncingShop(unicorn, (shop, shopSettings) =>
+                DatabaseConnector.DoWith(wawi => { count += Handle(wawi, unicorn, shop, shopSettings); }, shopSettings.JtlAccess)));
             return count;
         }
 

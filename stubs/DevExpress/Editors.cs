@@ -36,6 +36,7 @@ namespace DevExpress.XtraEditors
 		public BaseControl()
 		{
 			SetStyle(ControlStyles.Selectable, false);
+			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 			Appearance.Changed += (s, e) => ApplyAppearance();
 		}
 
@@ -90,7 +91,7 @@ namespace DevExpress.XtraEditors
 		protected virtual void ApplyBorder(BorderStyles style) { }
 		protected virtual void ApplyAppearance() { if (Inner != null) Appearance.ApplyTo(Inner); }
 
-		protected override void OnBackColorChanged(EventArgs e) { base.OnBackColorChanged(e); if (Inner != null) Inner.BackColor = BackColor; }
+		protected override void OnBackColorChanged(EventArgs e) { base.OnBackColorChanged(e); if (Inner != null) AppearanceObject.SetBackColor(Inner, BackColor); }
 		protected override void OnForeColorChanged(EventArgs e) { base.OnForeColorChanged(e); if (Inner != null) Inner.ForeColor = ForeColor; }
 		protected override void Select(bool directed, bool forward) { if (Inner != null) Inner.Select(); else base.Select(directed, forward); }
 		public new bool Focus() => Inner != null ? Inner.Focus() : base.Focus();

@@ -58,9 +58,16 @@ namespace DevExpress.Utils
 
 		public void ApplyTo(Control c)
 		{
-			if (!backColor.IsEmpty) c.BackColor = backColor;
+			if (!backColor.IsEmpty) SetBackColor(c, backColor);
 			if (!foreColor.IsEmpty) c.ForeColor = foreColor;
 			if (font != null) c.Font = font;
+		}
+
+		// DevExpress controls take a transparent back colour; a WinForms control that can't show one keeps its own.
+		internal static void SetBackColor(Control c, Color color)
+		{
+			try { c.BackColor = color; }
+			catch (ArgumentException) when (color.A < 255) { }
 		}
 	}
 

@@ -35,7 +35,7 @@ namespace Draderel.Common.Interface
 		public string Name => Zahlungsart.ToString().Replace('_', ' ');
 		public bool Aktiv { get; set; }
 		public int Zahlungsziel { get; set; }
-		public string Option1 { get; set; }
+		public string Option1 { get; set; } = string.Empty;
 		public bool Option1Enabled => Zahlungsart == Zahlungsart.PayPal || Zahlungsart == Zahlungsart.PayPalPlus;
 	}
 }

@@ -100,17 +100,14 @@ namespace Draderel.Common.Settings
         }
 
         /// <summary>
-        /// Stores the values the user set on the item; values the item does not set stay as stored.
+        /// Stores the values the user set on the item; a value the user took back (null) is cleared.
         /// </summary>
         protected void SetUserValues(object item)
         {
             foreach (var value in UserValues(item))
             {
                 var user = value.Item3.GetValue(value.Item2);
-                if (user != null)
-                {
-                    SetSetting(value.Item1, user as string ?? JsonConvert.SerializeObject(user));
-                }
+                SetSetting(value.Item1, user == null ? null : user as string ?? JsonConvert.SerializeObject(user));
             }
         }
 

@@ -38,6 +38,10 @@ namespace Draderel.Tests.Gui
 				StaGui.Click(StaGui.Field<BarCheckItem>(form, "bciArticleActive"));
 				StaGui.WaitFor(() => Saved(shop, hammer, "Aktiv") == "true");
 				Assert.Equal(ActionValue.BestandActiv, Row(shop, hammer).Action);
+				// Unticking it takes the user's choice back (the Wawi and the filters decide again).
+				StaGui.Click(StaGui.Field<BarCheckItem>(form, "bciArticleActive"));
+				StaGui.WaitFor(() => Saved(shop, hammer, "Aktiv") == null);
+				StaGui.Click(StaGui.Field<BarCheckItem>(form, "bciArticleActive"));
 				// Inactive takes it back from active: the user's choice is "inactive", the active box unchecked.
 				StaGui.Click(StaGui.Field<BarCheckItem>(form, "bciArticleInactive"));
 				StaGui.WaitFor(() => Saved(shop, hammer, "Aktiv") == "false");

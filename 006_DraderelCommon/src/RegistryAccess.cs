@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Microsoft.Win32;
 
 namespace Draderel.Common
@@ -6,7 +7,8 @@ namespace Draderel.Common
     /// <summary>
     /// String values of one installation in the registry, under
     /// SOFTWARE\telmevik software\unicorn 2\{instance}: HKEY_LOCAL_MACHINE on Windows, the current
-    /// user's (file-backed) registry elsewhere. A missing value reads as null.
+    /// user's (file-backed) registry elsewhere. A missing value reads as null; reading from an
+    /// installation without a key (no logins stored yet) throws KeyNotFoundException.
     /// </summary>
     public class RegistryAccess
     {
@@ -35,9 +37,9 @@ namespace Draderel.Common
             get
             {
                 lock (locker)
-                using (var key = Root.OpenSubKey(path, false))
+                using (var key = Root.OpenSubKey(path, false) ?? throw new KeyNotFoundException($"Registry {path} not found"))
                 {
-                    return key?.GetValue(name)?.ToString();
+                    return key.GetValue(name)?.ToString();
                 }
             }
             set

@@ -182,6 +182,26 @@ namespace Draderel.Tests.Gui
 			});
 		}
 
+		[Fact]
+		public void FreshStartWithoutLoginsOpensTheLoginForm()
+		{
+			// A fresh installation: no logins in its registry key (the fixture writes them back after).
+			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\telmevik software\unicorn 2\" + UnicornInstance.InstanceName);
+			try
+			{
+				StaGui.Run(() =>
+				{
+					// The start ends the process after its first dialog (Environment.Exit): the test leaves it there.
+					StaGui.Answer = dialog => { dialog.Dispose(); throw new OperationCanceledException(dialog.GetType().Name); };
+					Assert.Equal(nameof(Draderel.Forms.FormDbRegistryAccess), Assert.Throws<OperationCanceledException>(() => Program2.Main(new string[0])).Message);
+				});
+			}
+			finally
+			{
+				new SqlServerFixture();
+			}
+		}
+
 		internal UShop SaveShop(Marketplaces marketplace = Marketplaces.Dummy)
 		{
 			var shop = new UShop { Marketplace = marketplace, Name = "Werkstatt" };

@@ -342,6 +342,7 @@ namespace Draderel
 			   rpgDashboardHelp.Text = LanguageModel.GetText("txtHelp");
 			   rpgDashboardKundencenter.Text = LanguageModel.GetText("txtTelmevikSoftware");
 			   bbiTeamviewer.Caption = LanguageModel.GetText("txtFernwartung");
+			   bbiDatenbank.Caption = LanguageModel.GetText("txtManageDatabases");
 			   rpgDashboardSettings.Text = LanguageModel.GetText("txtSettings");
 			   rpgNewMarketplace.Text = LanguageModel.GetText("txtAdd");
 		       rbpShop.Text = LanguageModel.GetText("txtShop");

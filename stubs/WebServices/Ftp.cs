@@ -2,8 +2,8 @@
 // access checks of Breuninger and Wayfair log in with FtpWebRequest (EnableSsl, passive) and list a folder.
 // Started with --smtp-pfx FILE (its certificate) and --ftp-port N on 127.0.0.1. Logins live in ftp.json of the
 // data folder ({"users": {"login": "password"}}); each login's files are the folder ftp/<login> there.
-// Answers USER/PASS (530 for an unknown login), PWD/CWD/TYPE/PBSZ/PROT/OPTS, PASV/EPSV, NLST/LIST, STOR and RETR (over
-// TLS once the control connection is; STOR/RETR carry the database backups).
+// Answers USER/PASS (530 for an unknown login), PWD/CWD/TYPE/PBSZ/PROT/OPTS, PASV/EPSV or PORT (active: it connects to
+// the client), NLST/LIST, SIZE, STOR and RETR (over TLS once the control connection is; STOR/RETR carry the database backups).
 using System;
 using System.IO;
 using System.Linq;
@@ -43,6 +43,22 @@ namespace WebServicesStandIn
 				bool tls = false;
 				string user = null, home = null;
 				TcpListener passive = null;
+				IPEndPoint active = null;
+				// The data connection of the last PASV/EPSV (accepted) or PORT (connected to), used once.
+				TcpClient Open()
+				{
+					if (passive == null)
+					{
+						var client = new TcpClient();
+						client.Connect(active);
+						active = null;
+						return client;
+					}
+					var accepted = passive.AcceptTcpClient();
+					passive.Stop();
+					passive = null;
+					return accepted;
+				}
 				writer.WriteLine("220 FTP stand-in");
 				string line;
 				while ((line = reader.ReadLine()) != null)
@@ -84,21 +100,30 @@ namespace WebServicesStandIn
 					else if (verb == "PASV" || verb == "EPSV")
 					{
 						passive?.Stop();
+						active = null;
 						passive = new TcpListener(IPAddress.Loopback, 0);
 						passive.Start();
 						var port = ((IPEndPoint)passive.LocalEndpoint).Port;
 						writer.WriteLine(verb == "EPSV" ? $"229 Entering Extended Passive Mode (|||{port}|)" : $"227 Entering Passive Mode (127,0,0,1,{port / 256},{port % 256})");
 					}
+					else if (verb == "PORT")
+					{
+						passive?.Stop();
+						passive = null;
+						var n = arg.Split(',').Select(int.Parse).ToArray();
+						active = new IPEndPoint(IPAddress.Parse(string.Join(".", n.Take(4))), n[4] * 256 + n[5]);
+						writer.WriteLine("200 PORT command successful");
+					}
 					else if (verb == "NLST" || verb == "LIST")
 					{
 						var dir = Local(home, arg.StartsWith("-") ? string.Empty : arg);
-						if (passive == null || !Directory.Exists(dir))
+						if (passive == null && active == null || !Directory.Exists(dir))
 						{
-							writer.WriteLine(passive == null ? "425 Use PASV first" : "550 No such directory");
+							writer.WriteLine(passive == null && active == null ? "425 Use PASV or PORT first" : "550 No such directory");
 							continue;
 						}
 						writer.WriteLine("150 Here comes the directory listing");
-						using (var data = passive.AcceptTcpClient())
+						using (var data = Open())
 						{
 							var dataStream = Data(data, tls);
 							var names = Directory.GetFileSystemEntries(dir).Select(Path.GetFileName);
@@ -106,20 +131,17 @@ namespace WebServicesStandIn
 							dataStream.Write(bytes, 0, bytes.Length);
 							dataStream.Close();
 						}
-						passive.Stop();
-						passive = null;
 						writer.WriteLine("226 Directory send OK");
 					}
-					else if (verb == "RETR" && !File.Exists(Local(home, arg))) writer.WriteLine("550 No such file");
-					else if ((verb == "STOR" || verb == "RETR") && passive != null)
+					else if ((verb == "RETR" || verb == "SIZE") && !File.Exists(Local(home, arg))) writer.WriteLine("550 No such file");
+					else if (verb == "SIZE") writer.WriteLine("213 " + new FileInfo(Local(home, arg)).Length);
+					else if ((verb == "STOR" || verb == "RETR") && (passive != null || active != null))
 					{
 						writer.WriteLine("150 Ok to send data");
-						using (var data = passive.AcceptTcpClient())
+						using (var data = Open())
 						using (var file = verb == "STOR" ? File.Create(Local(home, arg)) : File.OpenRead(Local(home, arg)))
 						using (var dataStream = Data(data, tls))
 							(verb == "STOR" ? dataStream : file).CopyTo(verb == "STOR" ? file : dataStream);
-						passive.Stop();
-						passive = null;
 						writer.WriteLine("226 Transfer complete");
 					}
 					else writer.WriteLine("502 Command not implemented");

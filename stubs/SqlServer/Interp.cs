@@ -281,7 +281,10 @@ namespace SqlServerStandIn
 				case "EXEC": case "EXECUTE": return RunExec(t, i1, prms, done);
 				case "BACKUP":
 					if (w1 != "DATABASE") return Unsupported("BACKUP " + w1, done);
-					return Backup(t[i2].Bare, t.SkipWhile(x => !x.Is("DISK")).Skip(1).FirstOrDefault(x => x.K != ' ' && !x.P("=")), prms, done);
+					return Backup(t[i2].Bare, Disk(t, prms), done);
+				case "RESTORE":
+					if (w1 != "DATABASE" && w1 != "VERIFYONLY") return Unsupported("RESTORE " + w1, done);
+					return Restore(w1 == "DATABASE" ? t[i2].Bare : null, Disk(t, prms), done);
 				case "CREATE":
 					switch (w1)
 					{
@@ -319,7 +322,7 @@ namespace SqlServerStandIn
 							return RunSql("DROP INDEX IF EXISTS [" + ObjName(t, ref ii) + "]", prms, done);
 						default: return NoOp(done);
 					}
-				case "DECLARE": case "WHILE": case "OPEN": case "FETCH": case "CLOSE": case "DEALLOCATE": case "RAISERROR": case "THROW": case "RESTORE":
+				case "DECLARE": case "WHILE": case "OPEN": case "FETCH": case "CLOSE": case "DEALLOCATE": case "RAISERROR": case "THROW":
 				case "GOTO": case "WAITFOR": case "MERGE": case "BULK":
 					return Unsupported(w0, done);
 				default:
@@ -328,14 +331,20 @@ namespace SqlServerStandIn
 			}
 		}
 
-		/// <summary>BACKUP DATABASE name TO DISK = file: the database's SQLite file written whole to the file (VACUUM INTO), replacing it.</summary>
-		bool Backup(string db, Tok disk, Dictionary<string, object> prms, int done)
+		/// <summary>The file of DISK = 'file' or DISK = @parameter.</summary>
+		static string Disk(List<Tok> t, Dictionary<string, object> prms)
 		{
-			object file = disk == null ? null : disk.K == 's' ? disk.Bare : prms.TryGetValue(disk.T, out var v) ? v : null;
+			var disk = t.SkipWhile(x => !x.Is("DISK")).Skip(1).FirstOrDefault(x => x.K != ' ' && !x.P("="));
+			return disk == null ? null : disk.K == 's' ? disk.Bare : prms.TryGetValue(disk.T, out var v) ? v as string : null;
+		}
+
+		/// <summary>BACKUP DATABASE name TO DISK = file: the database's SQLite file written whole to the file (VACUUM INTO), replacing it.</summary>
+		bool Backup(string db, string file, int done)
+		{
 			if (!File.Exists(FilePath(db))) return Error(911, $"Database '{db}' does not exist. Make sure that the name is entered correctly.", done);
 			try
 			{
-				File.Delete((string)file);
+				File.Delete(file);
 				using (var c = new SqliteConnection("Data Source=" + FilePath(db) + ";Version=3;Journal Mode=Wal;Default Timeout=30"))
 				using (var cmd = c.CreateCommand())
 				{
@@ -348,6 +357,63 @@ namespace SqlServerStandIn
 			catch (Exception e) when (e is SqliteException || e is IOException || e is ArgumentException || e is UnauthorizedAccessException)
 			{
 				return Error(3201, $"Cannot open backup device '{file}'. {e.Message}", done);
+			}
+			return NoOp(done);
+		}
+
+		/// <summary>
+		/// RESTORE VERIFYONLY FROM DISK = file (db null) checks that the file is such a SQLite copy; RESTORE DATABASE name FROM
+		/// DISK = file [WITH REPLACE, ...] puts the copy's tables (with their rows), indexes, views and triggers in place of the
+		/// database's own in one write transaction, so the connections other sessions keep open see the restored content.
+		/// </summary>
+		bool Restore(string db, string file, int done)
+		{
+			string what = db == null ? "VERIFY DATABASE" : "RESTORE DATABASE";
+			if (!File.Exists(file)) return Error(3201, $"Cannot open backup device '{file}'. Operating system error 2(The system cannot find the file specified.).", done);
+			try
+			{
+				using (var c = new SqliteConnection("Data Source=" + (db == null ? ":memory:" : FilePath(db)) + ";Version=3;Journal Mode=Wal;Default Timeout=30"))
+				{
+					c.Open();
+					List<object[]> Rows(string sql, object p = null)
+					{
+						using (var cmd = c.CreateCommand())
+						{
+							cmd.CommandText = sql;
+							if (p != null) cmd.Parameters.Add(new SqliteParameter("@p0", p));
+							using (var rd = cmd.ExecuteReader())
+							{
+								var rows = new List<object[]>();
+								while (rd.Read()) rows.Add(Enumerable.Range(0, rd.FieldCount).Select(rd.GetValue).ToArray());
+								return rows;
+							}
+						}
+					}
+					Rows("ATTACH @p0 AS standin_backup", file);
+					if (!"ok".Equals(Rows("PRAGMA standin_backup.quick_check")[0][0])) return Error(3013, what + " is terminating abnormally.", done);
+					if (db == null) return NoOp(done);
+					string Name(object name) => "\"" + ((string)name).Replace("\"", "\"\"") + "\"";
+					using (var tx = c.BeginTransaction())
+					{
+						foreach (var o in Rows("SELECT type, name FROM main.sqlite_master WHERE type IN ('trigger', 'view', 'table') AND name NOT LIKE 'sqlite%' ORDER BY type = 'table'"))
+							Rows("DROP " + o[0] + " " + Name(o[1]));
+						foreach (var o in Rows("SELECT type, name, sql FROM standin_backup.sqlite_master WHERE sql IS NOT NULL AND name NOT LIKE 'sqlite%' ORDER BY type <> 'table', rowid"))
+						{
+							Rows((string)o[2]);
+							if ((string)o[0] == "table") Rows("INSERT INTO main." + Name(o[1]) + " SELECT * FROM standin_backup." + Name(o[1]));
+						}
+						if (Rows("SELECT 1 FROM standin_backup.sqlite_master WHERE name = 'sqlite_sequence'").Count > 0)
+						{
+							Rows("DELETE FROM main.sqlite_sequence");
+							Rows("INSERT INTO main.sqlite_sequence SELECT * FROM standin_backup.sqlite_sequence");
+						}
+						tx.Commit();
+					}
+				}
+			}
+			catch (SqliteException e)
+			{
+				return Error(3013, $"{what} is terminating abnormally. {e.Message}", done);
 			}
 			return NoOp(done);
 		}

@@ -10,11 +10,12 @@
 // text 'yyyy-MM-dd HH:mm:ss.fff' (ms, not 1/300 s) and DATEADD/DATEDIFF are approximations; decimals are
 // SQLite REALs; no TLS, no MARS, no Windows logins; a single SQLite write lock per database (no row locks,
 // isolation levels ignored); triggers, procedure/function/type DDL, DECLARE/variables, cursors, WHILE,
-// TRY/CATCH, RESTORE and most of the program's migration scripts are not reproduced (they answer
+// TRY/CATCH and most of the program's migration scripts are not reproduced (they answer
 // an ERROR token); stored procedures exist only as the C# handlers in Procs.cs; statements are split on
 // ';', GO and a few line-start keywords only; T-SQL '+' concatenation is rewritten only next to a literal;
 // datetime +/- numbers and multi-table DROP are not translated. BACKUP DATABASE writes a SQLite copy of the
-// database to the named file; sp_updatestats runs ANALYZE.
+// database to the named file, RESTORE VERIFYONLY checks such a copy and RESTORE DATABASE puts its content in
+// place of the database's; sp_updatestats runs ANALYZE.
 using System;
 using System.Collections.Generic;
 using System.IO;

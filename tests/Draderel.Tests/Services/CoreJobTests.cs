@@ -2,12 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Draderel.BackupManager;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Settings;
 using Draderel.Common.Utils;
 using Draderel.Core.Service;
+using Draderel.Forms;
+using Draderel.Tests.Gui;
 using Draderel.Tests.Database;
 using Draderel.Utils;
 using Xunit;
@@ -75,6 +79,47 @@ namespace Draderel.Tests.Services
 			string content = null;
 			Ftp.DownloadSingleFile("localhost", "backup", "pw-backup", 2121, true, file, "", stream => content = new StreamReader(stream).ReadToEnd());
 			Assert.Contains(shop, content);
+		}
+
+		[Fact]
+		public void TheBackupFormListsTheFtpBackupsAndRestoresTheChosenOne()
+		{
+			// Two backups to FTP as the manager takes them, the shop of the newer one deleted after it.
+			ServiceJobs.AddShop(server, "Older");
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				var settings = SettingsConnector.LoadSettings(unicorn);
+				settings.AutoBackupLocation = ApplicationSettings.AutoBackupLocations.FTP;
+				settings.FtpBackupUrl = "localhost";
+				settings.FtpBackupPort = 2121;
+				settings.FtpBackupUser = "restore";
+				settings.FtpBackupPass = "pw-restore";
+				SettingsConnector.SaveSettings(unicorn, "test", settings, true);
+				Manager.Backup(unicorn);
+			});
+			// Backups are named by the second.
+			Thread.Sleep(1100);
+			var shop = ServiceJobs.AddShop(server, "Newer");
+			DatabaseConnector.DoWithUnicorn(unicorn => Manager.Backup(unicorn));
+			DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Truncate<UShop>().Execute());
+			// The restore runs on the master database with the login the installation keeps.
+			new RegistryMasterLogin(true) { Instance = server.Instance, Password = SqlServerFixture.Password };
+			StaGui.Run(() =>
+			{
+				// As FormMain's bbiBackup_ItemClick opens it; its FTP list is loaded since FTP is the destination.
+				using (var form = new FormBackup())
+				{
+					form.Show();
+					var list = StaGui.Field<DataGridView>(form, "dgvFTPBackups");
+					StaGui.WaitFor(() => list.Rows.Count == 2 && StaGui.Field<DevExpress.XtraEditors.MarqueeProgressBarControl>(form, "pbFTPBackups").Properties.Stopped);
+					// The newest first: chosen, downloaded (its window left to close itself), checked and restored.
+					StaGui.Call(form, "dgvFTPBackups_CellContentClick", list, new DataGridViewCellEventArgs(1, 0));
+					StaGui.Answer = d => d is FormBackupFTPDownload;
+					StaGui.Field<DevExpress.XtraEditors.SimpleButton>(form, "btnRestore").PerformClick();
+					Assert.Contains(StaGui.Dialogs, d => d.Contains("txtBackupWirdGestartet"));
+				}
+			});
+			Assert.True(ServiceJobs.Wait(() => DatabaseConnector.DoWithUnicorn(unicorn => unicorn.ExecuteWithReturnValueString("SELECT cName FROM tShop")) == shop.Name));
 		}
 
 		[Fact]

@@ -47,6 +47,7 @@ namespace Draderel
             bbiVersandkosten = new DevExpress.XtraBars.BarButtonItem();
             bbiZahlungsarten = new DevExpress.XtraBars.BarButtonItem();
             bbiDatenbank = new DevExpress.XtraBars.BarButtonItem();
+            bbiBackup = new DevExpress.XtraBars.BarButtonItem();
             bbiNewLogistican = new DevExpress.XtraBars.BarButtonItem();
             bbiFeedbackManager = new DevExpress.XtraBars.BarButtonItem();
             bbiMeinPaketMapping = new DevExpress.XtraBars.BarButtonItem();
@@ -540,6 +541,11 @@ namespace Draderel
             bbiDatenbank.Name = "bbiDatenbank";
             bbiDatenbank.ItemClick += bbiDatenbank_ItemClick;
             // 
+            // bbiBackup
+            // 
+            bbiBackup.Name = "bbiBackup";
+            bbiBackup.ItemClick += bbiBackup_ItemClick;
+            // 
             // bbiNewLogistican
             // 
             resources.ApplyResources(bbiNewLogistican, "bbiNewLogistican");
@@ -737,6 +743,7 @@ namespace Draderel
             rpgDashboardKundencenter.ItemLinks.Add(bbiTeamviewer);
             rpgDashboardKundencenter.ItemLinks.Add(bbiKontakt);
             rpgDashboardKundencenter.ItemLinks.Add(bbiDatenbank);
+            rpgDashboardKundencenter.ItemLinks.Add(bbiBackup);
             rpgDashboardKundencenter.ItemLinks.Add(bbiUpdaten);
             rpgDashboardKundencenter.Name = "rpgDashboardKundencenter";
             rpgDashboardKundencenter.ShowCaptionButton = false;

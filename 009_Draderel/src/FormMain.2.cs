@@ -343,6 +343,7 @@ namespace Draderel
 			   rpgDashboardKundencenter.Text = LanguageModel.GetText("txtTelmevikSoftware");
 			   bbiTeamviewer.Caption = LanguageModel.GetText("txtFernwartung");
 			   bbiDatenbank.Caption = LanguageModel.GetText("txtManageDatabases");
+			   bbiBackup.Caption = LanguageModel.GetText("txtCreateBackup");
 			   rpgDashboardSettings.Text = LanguageModel.GetText("txtSettings");
 			   rpgNewMarketplace.Text = LanguageModel.GetText("txtAdd");
 		       rbpShop.Text = LanguageModel.GetText("txtShop");

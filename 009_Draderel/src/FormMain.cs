@@ -519,6 +519,7 @@ namespace Draderel
         private System.Windows.Forms.Label lblRootCategory;
         private System.Windows.Forms.Button btnSetRootKat;
         private DevExpress.XtraBars.BarButtonItem bbiDatenbank;
+        private DevExpress.XtraBars.BarButtonItem bbiBackup;
         private DevExpress.XtraEditors.SimpleButton btnSearchAticle;
         private DevExpress.XtraEditors.SimpleButton btnAllArticle;
         private DevExpress.XtraEditors.SimpleButton btnLastArticle;

@@ -167,6 +167,8 @@ namespace Draderel.Core.Service
             var jobs = new k { lb = this };
             AddTimer(coreParameter.QuickIntervall, () =>
             {
+                if (!LicenceActive)
+                    return;
                 ForEachShop("LazyAdd", (unicorn, shop, shopSettings) =>
                 {
                     for (int id = 0; id < lazyShopModulo.Get(shop, 21); id++)
@@ -176,6 +178,8 @@ namespace Draderel.Core.Service
             });
             AddTimer(coreParameter.QuickIntervall, () =>
             {
+                if (!LicenceActive)
+                    return;
                 ForEachShop("LazyMod", (unicorn, shop, shopSettings) =>
                 {
                     for (int id = 0; id < lazyShopModulo.Get(shop, 21); id++)

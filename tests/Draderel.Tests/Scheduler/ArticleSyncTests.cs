@@ -16,6 +16,7 @@ using Draderel.Common.Settings.Access;
 using Draderel.Scheduler.Tasks;
 using Draderel.Common.Utils;
 using Draderel.Tests.Database;
+using Draderel.Tests.Services;
 using Draderel.Wawi.JTL.Table;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -173,6 +174,25 @@ namespace Draderel.Tests.Scheduler
 
 			Assert.Null(Row(shop, 703));
 			Assert.Equal("False", Product("SYNC-703").Value<string>("enabled"));
+		}
+
+		[Fact]
+		public void WithTheLicenceRefusedTheCoresLazySyncTimersUploadNothing()
+		{
+			var (shop, _) = WishShop();
+			WawiArtikel(723, "Fugenkelle", 7m, 2);
+			Schedule(shop, 723, ActionValue.Add);
+			// LicenceActive false, as a refused licence check leaves it.
+			var core = ServiceJobs.Create<Draderel.Core.Service.CoreService>("{\"QuickIntervall\":200}");
+			ServiceJobs.Call(core, "StartTimers");
+			try
+			{
+				Assert.False(ServiceJobs.Wait(() => Row(shop, 723).Status == StatusValue.Synced, 5));
+			}
+			finally
+			{
+				core.TestStop();
+			}
 		}
 
 		[Fact]

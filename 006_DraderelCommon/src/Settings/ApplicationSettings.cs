@@ -369,13 +369,13 @@ namespace Draderel.Common.Settings
 
         public Version MaxWawiVersion
         {
-            get { return Version.TryParse(GetSetting("MaxWawiVersion"), out var v) ? v : null; }
+            get { return Version.TryParse(GetSetting("MaxWawiVersion", "1.6.0"), out var v) ? v : null; }
             set { SetSetting("MaxWawiVersion", value?.ToString()); }
         }
 
         public Version MinWawiVersion
         {
-            get { return Version.TryParse(GetSetting("MinWawiVersion"), out var v) ? v : null; }
+            get { return Version.TryParse(GetSetting("MinWawiVersion", "0.9.9924"), out var v) ? v : null; }
             set { SetSetting("MinWawiVersion", value?.ToString()); }
         }
 

@@ -196,6 +196,31 @@ namespace Draderel.Tests.Scheduler
 		}
 
 		[Fact]
+		public void AFreshInstallationSyncsWithTheShippedWawiVersionsAndRefusesAWawiAboveThem()
+		{
+			var (shop, settings) = WishShop();
+			appSettings.RemoveSetting("MinWawiVersion");
+			appSettings.RemoveSetting("MaxWawiVersion");
+			ApplicationSettings.Save(appSettings, "test", true);
+			WawiArtikel(724, "Glättkelle", 9m, 3);
+			WawiArtikel(725, "Zahnspachtel", 6m, 3);
+
+			Run(SyncType.Add, shop, settings, 724, ActionValue.Add);
+			DatabaseConnector.DoWith(wawi => wawi.Execute("UPDATE tVersion SET cVersion = '1.6.1.0'"), access);
+			try
+			{
+				Run(SyncType.Add, shop, settings, 725, ActionValue.Add);
+			}
+			finally
+			{
+				DatabaseConnector.DoWith(wawi => wawi.Execute("UPDATE tVersion SET cVersion = '1.5.55.0'"), access);
+			}
+
+			Assert.Equal(StatusValue.Synced, Row(shop, 724).Status);
+			Assert.Equal(StatusValue.Created, Row(shop, 725).Status);
+		}
+
+		[Fact]
 		public void AnArticleWishRefusesKeepsTheMarketplacesReason()
 		{
 			var (shop, settings) = WishShop();

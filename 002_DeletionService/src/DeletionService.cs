@@ -2114,6 +2114,8 @@ namespace DeletionService
                         {
                             threadDeletionQueue.Abort();
                         }
+                        if (!licenceActive)
+                            return;
 
                         try
                         {

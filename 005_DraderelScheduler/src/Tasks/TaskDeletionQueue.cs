@@ -72,6 +72,7 @@ namespace Draderel.Scheduler.Tasks
                             break;
                         default:
                             var artikel = new Artikel { WawiId = entry.WawiId, ShopId = entry.ShopArtId };
+                            artikel.ArtikelNummer = UArtikel.GetFromWawiId(unicorn, shop, artikel)?.ArtNr;
                             Action removed = () =>
                             {
                                 if (shopSettings.ShopInsteadOfTrigger >= 0)

@@ -221,6 +221,30 @@ namespace Draderel.Tests.Scheduler
 		}
 
 		[Fact]
+		public void AQueuedDeletionDisablesTheArticleOnWish()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(726, "Fugbrett", 5m, 1);
+			Run(SyncType.Add, shop, settings, 726, ActionValue.Add);
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Execute("DELETE FROM tDeletionQueue");
+				unicorn.Insert(new UDeletionQueue { ShopId = shop.Id, Type = "Artikel", WawiId = 726, ShopArtId = Row(shop, 726).ShopArtId });
+			});
+			var service = ServiceJobs.Create<DeletionService.DeletionService>("{\"QuickIntervall\":500}");
+			ServiceJobs.Set(service, "licenceActive", true);
+			try
+			{
+				ServiceJobs.Start(service, "DeletionQueue");
+				Assert.True(ServiceJobs.Wait(() => Product("SYNC-726").Value<string>("enabled") == "False"));
+			}
+			finally
+			{
+				service.TestStop();
+			}
+		}
+
+		[Fact]
 		public void AnArticleWishRefusesKeepsTheMarketplacesReason()
 		{
 			var (shop, settings) = WishShop();

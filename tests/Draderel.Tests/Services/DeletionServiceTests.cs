@@ -26,6 +26,7 @@ namespace Draderel.Tests.Services
 				unicorn.Insert(new UDeletionQueue { ShopId = shop.Id, Type = "Artikel", WawiId = 701, ShopArtId = "A-701" });
 			});
 			var service = ServiceJobs.Create<DeletionService.DeletionService>("{\"QuickIntervall\":500}");
+			ServiceJobs.Set(service, "licenceActive", true);
 			try
 			{
 				ServiceJobs.Call(service, "GenerateThreadDeletionQueue");

@@ -16,6 +16,7 @@ using Draderel.Common.Settings.Access;
 using Draderel.Scheduler.Tasks;
 using Draderel.Common.Utils;
 using Draderel.Tests.Database;
+using Draderel.Tests.Services;
 using Draderel.Wawi.JTL.Table;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -173,6 +174,74 @@ namespace Draderel.Tests.Scheduler
 
 			Assert.Null(Row(shop, 703));
 			Assert.Equal("False", Product("SYNC-703").Value<string>("enabled"));
+		}
+
+		[Fact]
+		public void WithTheLicenceRefusedTheCoresLazySyncTimersUploadNothing()
+		{
+			var (shop, _) = WishShop();
+			WawiArtikel(723, "Fugenkelle", 7m, 2);
+			Schedule(shop, 723, ActionValue.Add);
+			// LicenceActive false, as a refused licence check leaves it.
+			var core = ServiceJobs.Create<Draderel.Core.Service.CoreService>("{\"QuickIntervall\":200}");
+			ServiceJobs.Call(core, "StartTimers");
+			try
+			{
+				Assert.False(ServiceJobs.Wait(() => Row(shop, 723).Status == StatusValue.Synced, 5));
+			}
+			finally
+			{
+				core.TestStop();
+			}
+		}
+
+		[Fact]
+		public void AFreshInstallationSyncsWithTheShippedWawiVersionsAndRefusesAWawiAboveThem()
+		{
+			var (shop, settings) = WishShop();
+			appSettings.RemoveSetting("MinWawiVersion");
+			appSettings.RemoveSetting("MaxWawiVersion");
+			ApplicationSettings.Save(appSettings, "test", true);
+			WawiArtikel(724, "Glättkelle", 9m, 3);
+			WawiArtikel(725, "Zahnspachtel", 6m, 3);
+
+			Run(SyncType.Add, shop, settings, 724, ActionValue.Add);
+			DatabaseConnector.DoWith(wawi => wawi.Execute("UPDATE tVersion SET cVersion = '1.6.1.0'"), access);
+			try
+			{
+				Run(SyncType.Add, shop, settings, 725, ActionValue.Add);
+			}
+			finally
+			{
+				DatabaseConnector.DoWith(wawi => wawi.Execute("UPDATE tVersion SET cVersion = '1.5.55.0'"), access);
+			}
+
+			Assert.Equal(StatusValue.Synced, Row(shop, 724).Status);
+			Assert.Equal(StatusValue.Created, Row(shop, 725).Status);
+		}
+
+		[Fact]
+		public void AQueuedDeletionDisablesTheArticleOnWish()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(726, "Fugbrett", 5m, 1);
+			Run(SyncType.Add, shop, settings, 726, ActionValue.Add);
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Execute("DELETE FROM tDeletionQueue");
+				unicorn.Insert(new UDeletionQueue { ShopId = shop.Id, Type = "Artikel", WawiId = 726, ShopArtId = Row(shop, 726).ShopArtId });
+			});
+			var service = ServiceJobs.Create<DeletionService.DeletionService>("{\"QuickIntervall\":500}");
+			ServiceJobs.Set(service, "licenceActive", true);
+			try
+			{
+				ServiceJobs.Start(service, "DeletionQueue");
+				Assert.True(ServiceJobs.Wait(() => Product("SYNC-726").Value<string>("enabled") == "False"));
+			}
+			finally
+			{
+				service.TestStop();
+			}
 		}
 
 		[Fact]

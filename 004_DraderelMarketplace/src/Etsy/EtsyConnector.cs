@@ -147,7 +147,8 @@ namespace Draderel.Marketplace.Etsy
                 , Features.Stornos
                 , Features.Currency_Europe
                 , Features.UpdateQuick
-                , Features.UpdateQuickVaKo)
+                , Features.UpdateQuickVaKo
+                , Features.AddArtikelBild)
         {
             SupportedZahlungsarten.Clear();
             SupportedZahlungsarten.Add(Zahlungsart.PayPal);

@@ -49,6 +49,8 @@ namespace Draderel.Scheduler.Tasks
                 CheckKategorieLink(artikel);
                 CheckAttribute(artikel);
                 CheckCrossselling(artikel);
+                // Loaded before the picture check walks the list: loading them inside its loop clears the list it walks.
+                LoadArtikelBilder(artikel);
                 CheckArtikelBilder(artikel, 0);
                 if (artikel.IsVakoParent)
                 {

@@ -59,8 +59,9 @@ namespace Draderel.Common.Settings
         {
             ErstVaterDannKind,
             ErstKindDannVater,
-            AscendingByStatus,
-            DescendingByStatus,
+            // The names the picture check sorts by (ascending picture source: own pictures before the variants').
+            AscendingByStatus = ErstVaterDannKind,
+            DescendingByStatus = ErstKindDannVater,
             VARKOMBIATTRIBUT
         }
 

@@ -13,6 +13,8 @@ using Draderel.Common.Enums;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
+using Draderel.Common.Settings.Shops;
+using Draderel.Marketplace.Etsy;
 using Draderel.Scheduler.Tasks;
 using Draderel.Common.Utils;
 using Draderel.Tests.Database;
@@ -37,18 +39,23 @@ namespace Draderel.Tests.Scheduler
 			access = new JTLAccess { Instance = server.Instance, User = "sa", Password = SqlServerFixture.Password, Database = "eazybusiness" };
 		}
 
-		private (UShop, ShopSettings) WishShop(int wawiShop = 0)
+		private (UShop, ShopSettings) WishShop(int wawiShop = 0) => Shop(Marketplaces.Wish, s =>
 		{
-			var shop = new UShop { Marketplace = Marketplaces.Wish, Name = "Sync Wish" };
+			s.Access = new WishAccess { MerchantId = "m-sync" };
+			return s;
+		}, wawiShop);
+
+		private (UShop, ShopSettings) Shop(Marketplaces market, Func<ShopSettings, ShopSettings> marketAccess, int wawiShop = 0)
+		{
+			var shop = new UShop { Marketplace = market, Name = "Sync " + market };
 			ShopSettings settings = null;
 			DatabaseConnector.DoWithUnicorn(unicorn =>
 			{
 				unicorn.Truncate<UShop>().Execute();
 				unicorn.Truncate<UArtikel>().Execute();
 				unicorn.Insert(shop);
-				settings = ShopSettings.Load(unicorn, shop);
+				settings = marketAccess(ShopSettings.Load(unicorn, shop));
 				settings.JtlAccess = access;
-				settings.Access = new WishAccess { MerchantId = "m-sync" };
 				settings.ShopAktiv = true;
 				settings.SyncArtikel = true;
 				settings.ShopInsteadOfTrigger = wawiShop;
@@ -131,6 +138,30 @@ namespace Draderel.Tests.Scheduler
 			Assert.StartsWith("Wasserwaage aus Aluminium", product.Value<string>("description"));
 			using (var bild = Image.FromStream(new MemoryStream(new WebClient().DownloadData(product.Value<string>("main_image")))))
 				Assert.Equal(4, bild.Width);
+		}
+
+		/// <summary>An article added to Etsy gets its Wawi picture on the listing (the picture step after the listing).</summary>
+		[Fact]
+		public void TaskSyncArtikelAddsTheWawiArticleWithItsPictureToEtsy()
+		{
+			var (shop, settings) = Shop(Marketplaces.Etsy, s => new EtsyShopSettings
+			{
+				EtsyShopId = 601, EtsyVersandKlassen = new Dictionary<long, string> { [701] = "Paket" }, FallbackPortalId = "1633",
+				Access = new EtsyAccess { PermanentToken = "tok-werkzeug", PermanentSecret = "sec-werkzeug" },
+			});
+			WawiArtikel(704, "Fugenkelle", 7m, 3);
+
+			Run(SyncType.Add, shop, settings, 704, ActionValue.Add);
+
+			var row = Row(shop, 704);
+			Assert.True(row.Status == StatusValue.Synced, row.Status + ": " + row.Message);
+			JToken images = null;
+			using (var etsy = new EtsyConnector(shop))
+			{
+				etsy.OnCreate();
+				etsy.RequestWithAuth($"listings/{row.ShopArtId}/images", RestSharp.Method.GET, null, response => images = JObject.Parse(response.Content)["results"]);
+			}
+			Assert.Single(images);
 		}
 
 		[Fact]

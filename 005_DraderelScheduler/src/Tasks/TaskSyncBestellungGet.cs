@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
@@ -18,7 +19,8 @@ namespace Draderel.Scheduler.Tasks
 {
     /// <summary>
     /// Imports the marketplace's new orders into the Wawi; marketplaces that want every order
-    /// confirmed get the confirmation once it is there.
+    /// confirmed get the confirmation once it is there, those that want it when the stock is there
+    /// once the Wawi has each article's quantity available (else at shipping, TaskSyncBestellungSent).
     /// </summary>
     public class TaskSyncBestellungGet : SyncTask
     {
@@ -43,7 +45,8 @@ namespace Draderel.Scheduler.Tasks
                         {
                             count++;
                             Log.Info("{0}: order {1} imported", shop, added.ShopId);
-                            if (marketplace.OrderBestätigungsMethode == OrderBestätigung.Immer)
+                            if (marketplace.OrderBestätigungsMethode == OrderBestätigung.Immer
+                                || marketplace.OrderBestätigungsMethode == OrderBestätigung.LagerbestandVerfuegbar && added.Artikel.All(a => VLagerbestandEx.GetLagerbestand(wawi, a) >= a.Menge))
                                 marketplace.SetAuftragsbestätigung(new BestellungsInfo(added), confirmed => Log.Verbose("{0}: order {1} confirmed", shop, added.ShopId),
                                     errors => Log.Warning("order {0} not confirmed: {1}", shop, added.ShopId, errors.AsString()));
                         },

@@ -4,13 +4,15 @@ using Draderel.Common.Exceptions;
 using Draderel.Common.Interface;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
+using Draderel.Marketplace.Enums;
 using Draderel.Scheduler.Executor;
 
 namespace Draderel.Scheduler.Tasks
 {
     /// <summary>
     /// Reports to the marketplace which orders the Wawi has as paid and which it has shipped
-    /// (with the parcels' tracking); shipped orders are marked sent once the marketplace took them.
+    /// (with the parcels' tracking, confirmed first where the marketplace wants it at shipping or
+    /// with the stock); shipped orders are marked sent once the marketplace took them.
     /// </summary>
     public class TaskSyncBestellungSent : SyncTask
     {
@@ -29,6 +31,9 @@ namespace Draderel.Scheduler.Tasks
             foreach (var info in jtl.GetVersand(wawi, unicorn, false, marketplace.SteuerRelevantesLand))
             {
                 CheckForInterruptFlag();
+                if (marketplace.OrderBestätigungsMethode == OrderBestätigung.BeiVersand || marketplace.OrderBestätigungsMethode == OrderBestätigung.LagerbestandVerfuegbar)
+                    marketplace.SetAuftragsbestätigung(new BestellungsInfo(info.Bestellung), confirmed => { },
+                        errors => Log.Warning("order {0} not confirmed: {1}", shop, info.Bestellung.ShopId, errors.AsString()));
                 marketplace.SetVersendet(info, versand =>
                 {
                     info.Success = true;

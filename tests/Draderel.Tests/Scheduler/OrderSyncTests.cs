@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Globalization;
+using System.Net;
 using System.Threading;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
@@ -84,14 +86,23 @@ namespace Draderel.Tests.Scheduler
 		}
 
 		/// <summary>
-		/// An accepted ManoMano order is imported, the Wawi ships it (delivery note, parcel with tracking number);
+		/// A pending ManoMano order whose article the Wawi has in stock is imported and confirmed (ManoMano wants it
+		/// confirmed with the stock), the Wawi ships it (delivery note, parcel with tracking number);
 		/// Sent reports the parcel to ManoMano, which takes it, and marks the order sent.
 		/// </summary>
 		[Fact]
 		public void SentReportsTheWawiParcelToTheMarketplace()
 		{
 			var shop = AddShop("versand");
+			DatabaseConnector.DoWith(wawi =>
+			{
+				wawi.Execute("DELETE FROM tArtikel WHERE kArtikel = 3001");
+				wawi.Execute("INSERT INTO tArtikel (kArtikel, cArtNr, cAktiv) VALUES (3001, 'ORD-2', 'Y')");
+				wawi.Execute("DELETE FROM vLagerbestandEx WHERE kArtikel = 3001");
+				wawi.Execute("INSERT INTO vLagerbestandEx (kArtikel, fLagerbestand, fVerfuegbar) VALUES (3001, 4, 4)");
+			}, access);
 			Run(new TaskSyncBestellungGet(shop, Settings(shop)));
+			Assert.DoesNotContain("M3001", new WebClient().DownloadString(ConfigurationManager.AppSettings["ManoManoBaseUrl"] + "?login=versand&password=geheim&method=get_orders"));
 			var order = Wawi("SELECT kBestellung FROM tBestellung WHERE cInetBestellNr LIKE 'M3001%'", 0L);
 			DatabaseConnector.DoWith(wawi =>
 			{

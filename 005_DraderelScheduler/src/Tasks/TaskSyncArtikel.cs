@@ -210,12 +210,15 @@ Hinweis: Wenn die Wawi Datenbank gehostet sein sollte, prüfen Sie bitte auch Ih
                 Log.Error(e);
             }
 
-            // If the connector cannot be created, the Wawi version is checked to tell an
-            // unsuitable version apart from other errors. Only a version mismatch disables the
-            // shop and sends the warning; any other cause is just logged.
+            // If the connector cannot be created, or the Wawi's version is not one the installation
+            // accepts, the Wawi version is checked to tell an unsuitable version apart from other
+            // errors. Only a version mismatch disables the shop and sends the warning; any other
+            // cause is just logged.
             try
             {
                 this.jtl = JtlConnector.Create(this.wawi, this.shop);
+                if (!TVersion.CheckWawiVersion(this.unicorn, this.wawi))
+                    throw new InvalidOperationException("Wawi version not accepted");
             }
             catch (Exception ex)
             {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Configuration;
 using System.Net;
 using System.Net.Mail;
 using System.Net.Mime;
@@ -25,10 +26,16 @@ namespace Draderel.Common.Utils
 			textHtml = "<html><body><p>" + WebUtility.HtmlEncode(greeting) + "</p><p>" + html + "</p></body></html>";
 		}
 
+		/// <summary>
+		/// Sends over the SMTP server the appSettings SmtpHost, SmtpPort, SmtpLogin and SmtpPassword name, where set,
+		/// else over the caller's.
+		/// </summary>
 		public void Send()
 		{
+			var settings = ConfigurationManager.AppSettings;
 			using (var message = new MailMessage { From = new MailAddress(from), Subject = subject, Body = textPlain ?? string.Empty })
-			using (var client = new SmtpClient(server, port) { EnableSsl = true, Credentials = new NetworkCredential(login, pass) })
+			using (var client = new SmtpClient(settings["SmtpHost"] ?? server, int.TryParse(settings["SmtpPort"], out var smtpPort) ? smtpPort : port)
+				{ EnableSsl = true, Credentials = new NetworkCredential(settings["SmtpLogin"] ?? login, settings["SmtpPassword"] ?? pass) })
 			{
 				foreach (var address in to ?? new List<string>())
 					message.To.Add(address);

@@ -164,6 +164,24 @@ namespace Draderel.Tests.Scheduler
 			Assert.Single(images);
 		}
 
+		/// <summary>A Wawi outside the versions the installation accepts: the sync switches the shop off and mails the warning address.</summary>
+		[Fact]
+		public void TaskSyncArtikelMailsTheWarningAddressAboutAWawiOfAnUnacceptedVersion()
+		{
+			var (shop, settings) = WishShop();
+			appSettings.MinWawiVersion = new Version(1, 6);
+			appSettings.MaxWawiVersion = new Version(1, 7);
+			appSettings.MailWarningMail = "warnung@shop.example";
+			ApplicationSettings.Save(appSettings, "test", true);
+
+			new TaskSyncArtikel(SyncType.Add, shop, settings, appSettings).Start();
+
+			Assert.False(OrderSyncTests.Settings(shop).ShopAktiv);
+			var mail = Assert.Single(Directory.GetFiles(Environment.GetEnvironmentVariable("DRADEREL_TEST_MAIL")).Select(File.ReadAllText).Where(m => m.Contains("<warnung@shop.example>")));
+			Assert.Contains("Wawi Version unpassend", mail);
+			ApplicationSettings.ClearGuiNotification();
+		}
+
 		[Fact]
 		public void TaskSyncArtikelUpdatesAChangedWawiArticleOnWish()
 		{

@@ -305,7 +305,8 @@ namespace Draderel
             // The timer is restarted under a catch, so a failure there still lets the view switch
             // back to the dashboard.
             ExceptionUtils.DoCatched(StartAutoCloseTimer, false);
-            this.ChangeView(View.DashboardRSS, true);
+            // Not saved on leaving (as after deleting): the settings view still shows the shop active.
+            this.ChangeView(View.DashboardRSS, false);
         }
 
         private void bbiDeleteShop_ItemClick(object sender, ItemClickEventArgs e)

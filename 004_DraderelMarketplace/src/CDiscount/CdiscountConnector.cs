@@ -45,7 +45,7 @@ namespace Draderel.Marketplace.CDiscount
 		private CDiscountAccess _access;
 		private HeaderMessage _header;
 
-		public CdiscountConnector(UShop shop) : base(shop, "Cdiscount", Features.ProductsUploadEan)
+		public CdiscountConnector(UShop shop) : base(shop, "Cdiscount", Features.ProductsUploadEan, Features.Purge, Features.ShippingCost)
 		{
 			SupportedLanguages.Clear();
 			SupportedLanguages.Add(Sprache.Franzoesisch);

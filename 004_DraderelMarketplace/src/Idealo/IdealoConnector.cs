@@ -29,7 +29,7 @@ namespace Draderel.Marketplace.Idealo
 		private IdealoShopSettings _idealoShopSettings;
 		private DotLiquid _feedRow;
 
-		public IdealoConnector(UShop shop) : base(shop, "Idealo")
+		public IdealoConnector(UShop shop) : base(shop, "Idealo", Features.Purge)
 		{
 		}
 

@@ -58,6 +58,7 @@ namespace Draderel.Marketplace.ManoMano
             Features.CreateOrders,
             Features.RefuseOrder,
             Features.ProductImages,
+            Features.Purge, Features.ShippingCost,
         })
         {
             // Only the marketplace's own payment type and euros are supported.

@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using Draderel.Common.Database.Unicorn;
+using Draderel.Common.Enums;
 
 namespace Draderel.Marketplace.MeinPaket
 {
 	public class MeinPaketConnector : MarketplaceConnector
 	{
-		public MeinPaketConnector(UShop shop) : base(shop, "MeinPaket")
+		public MeinPaketConnector(UShop shop) : base(shop, "MeinPaket", Features.ShippingCost)
 		{
 		}
 

@@ -117,7 +117,7 @@ namespace Draderel.Marketplace.Wish
 
         public WishConnector(UShop shop)
             : base(shop, "Wish", Features.MarketplaceCreate, Features.MarketplaceInventory, Features.MarketplacePriceAttribute,
-                Features.MarketplaceGenericBrand, Features.MarketplaceShipping, Features.MarketplaceName, Features.MarketplaceVako, Features.MarketplaceTokenExchange)
+                Features.MarketplaceGenericBrand, Features.MarketplaceShipping, Features.MarketplaceName, Features.MarketplaceVako, Features.MarketplaceTokenExchange, Features.ShippingCost)
         {
             // The base lists are cleared before adding, so only these languages, EUR and USD, and
             // credit card payment remain supported for this connector.

@@ -65,7 +65,7 @@ namespace Draderel
 
 		private string ApiKey => _apiKey ?? (_apiKey = DatabaseConnector.DoWithUnicorn(unicorn => ShopSettings.Load(unicorn, Shop)).Access.To<ShipcloudAccess>().ApiKey);
 
-		public override void OnCreate() => _apiKey = ApiKey;
+		public override void OnCreate() => _apiKey = ApiKey.HasContent() ? ApiKey : throw new InvalidOperationException("Shipcloud: no API key");
 
 		public override bool CheckCredentials(string apiKey)
 		{

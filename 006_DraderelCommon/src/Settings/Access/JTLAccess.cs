@@ -125,9 +125,15 @@ namespace Draderel.Common.Settings.Access
         public bool IsNullOrEmpty() => string.IsNullOrEmpty(Instance) || string.IsNullOrEmpty(User) || string.IsNullOrEmpty(Password);
 
         /// <summary>
-        /// Forgets every connection value of this access.
+        /// Forgets the connection values of this access: it holds a new access's defaults again (the
+        /// wizards format them and keep the mandant group locked, so none may be null).
         /// </summary>
-        public void Clear() => GetSettings().Clear();
+        public void Clear()
+        {
+            var defaults = new JTLAccess().GetSettings();
+            GetSettings().Clear();
+            foreach (var value in defaults) GetSettings()[value.Key] = value.Value;
+        }
 
         /// <summary>
         /// Server, user, password and database are all given (whether they work is not checked).

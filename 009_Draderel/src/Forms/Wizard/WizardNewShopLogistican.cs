@@ -594,8 +594,8 @@ public partial class WizardNewShopLogistican : FormPopupTemplate
 		base.ControlBox = false;
 		txtShopName.Text = _shop.Name;
 		_applicationSettings = UnicornModel.ApplicationSettings;
-		// Access settings are emptied before the panel loads them. The wizard therefore always
-		// starts from blank inventory-system access, whatever the passed shop held before.
+		// Access settings are reset before the panel loads them. The wizard therefore always
+		// starts from the default inventory-system access, whatever the passed shop held before.
 		_shop.Settings.JtlAccess.Clear();
 		// The panel's own save button is hidden. The company and client groups are disabled, and
 		// profile checking is turned off.

@@ -30,7 +30,7 @@ namespace Draderel.Forms
             InitializeComponent();
             textBox1.Enabled = false;
             button2.Enabled = false;
-            _client = new RestClient("https://openapi.etsy.com/v2");
+            _client = new RestClient(Marketplace.Etsy.EtsyConnector.BASE_URL);
             // api_key is added to every request made by this client.
             _client.AddDefaultParameter("api_key", "YOUR_ETSY_API_KEY");
         }

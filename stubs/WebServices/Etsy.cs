@@ -3,7 +3,8 @@
 // properties, listings (images, inventory, translations, attributes) and receipts (transactions, payments,
 // adjustments, shipments) in etsy.json of the data folder; a test seeds accounts and orders there. Signed calls
 // need OAuth 1 parameters with a signature and a token this stand-in issued or was seeded with (the signature
-// itself is not recomputed). Errors come as plain text like Etsy's; lists as {count, results, type}.
+// itself is not recomputed); a request token without oauth_callback is out of band (the sign-in page shows the
+// code to copy). Errors come as plain text like Etsy's; lists as {count, results, type}.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -115,10 +116,10 @@ namespace WebServicesStandIn
 			var temp = _s.Map("request_tokens");
 			if (what == "request_token")
 			{
-				CheckSigned(oauth, "oauth_callback");
+				CheckSigned(oauth);
 				var token = Util.Token();
 				var secret = Util.Token();
-				temp[token] = new JObject { ["secret"] = secret, ["callback"] = oauth["oauth_callback"], ["scope"] = req["scope"] ?? string.Empty };
+				temp[token] = new JObject { ["secret"] = secret, ["callback"] = oauth.TryGetValue("oauth_callback", out var given) ? given : "oob", ["scope"] = req["scope"] ?? string.Empty };
 				_s.Save();
 				var login = _base + "v2/oauth/signin?oauth_token=" + token;
 				req.Reply(200, $"login_url={HttpUtility.UrlEncode(login)}&oauth_token={token}&oauth_token_secret={secret}&oauth_callback_confirmed=true", "application/x-www-form-urlencoded");
@@ -161,6 +162,7 @@ namespace WebServicesStandIn
 				var scopes = _s.Map("tokens")[oauth["oauth_token"]]["scopes"] as JArray ?? new JArray();
 				req.Json(200, List(scopes.ToList(), "String"));
 			}
+			else if (string.Join("/", p) == "oauth/signin/done") req.Reply(200, "Copy this code into the program: " + req["oauth_verifier"]);
 			else throw new Fail(404, "Resource not found");
 		}
 

@@ -1,7 +1,7 @@
 // Stand-ins for the outside web services the program calls (licence server, Etsy, ManoMano and the feed host,
 // Cdiscount, Wish, Icecat, DeepL proxy, EAN portal, DHL tracking, Bol, Lorvonia, the credential checks of
-// Breuninger, Hitmeister, Metro Markets, OTTO Market and the International Marketplace Network), for local runs
-// and tests; none of them is the
+// Breuninger, Hitmeister, Metro Markets, OTTO Market and the International Marketplace Network, Allegro's sign-in),
+// for local runs and tests; none of them is the
 // real service.
 // One HttpListener on 127.0.0.1, one path prefix per service; each keeps its data in a JSON file of --data.
 //   mono WebServicesStandIn.exe [--port N] [--data DIR] [--smtp-pfx FILE [--smtp-port N] [--ftp-port N]]
@@ -65,6 +65,7 @@ namespace WebServicesStandIn
 				["imn"] = new Imn(data),
 				["bol"] = new Bol(data),
 				["lorvonia"] = new Lorvonia(data),
+				["allegro"] = new Allegro(data),
 			};
 			var listener = new HttpListener();
 			listener.Prefixes.Add(root);

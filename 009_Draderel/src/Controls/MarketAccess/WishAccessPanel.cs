@@ -24,7 +24,10 @@ namespace Draderel.Controls.MarketAccess
 			btnCreateToken.Text = LanguageModel.GetText("txtGenerateToken");
 			btnCreateToken.Click += (s, e) =>
 			{
-				new FormWishLogin(_access).ShowDialog();
+				// The alternative method runs to its end in the form's constructor, which closes (disposes) the form.
+				var login = new FormWishLogin(_access);
+				if (!login.IsDisposed)
+					login.ShowDialog();
 				ShowState();
 				if (Success)
 				{

@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Draderel.Common.Database;
+using Draderel.Common.Interface;
+using Draderel.Common.Settings;
+using Draderel.Common.Settings.Access;
+using Draderel.Controls.MarketAccess;
+using Draderel.Forms;
+using Draderel.Tests.Database;
+using Xunit;
+
+namespace Draderel.Tests.Gui
+{
+	/// <summary>
+	/// The marketplace sign-ins of the shop's market access view, behind the licence check (as ShopPageTests), against
+	/// the web stand-ins. The pages they open go to the tests' browser (.ci/test), which shows them in $DRADEREL_TEST_BROWSER.
+	/// </summary>
+	[Collection("SqlServer")]
+	public class SignInTests
+	{
+		private readonly SqlServerFixture server;
+
+		public SignInTests(SqlServerFixture server)
+		{
+			this.server = server;
+		}
+
+		[Fact]
+		public void EtsyTokenFormSignsInAndTheAccountsShopsAreListed()
+		{
+			new FormMainTests(server).SaveShop(Marketplaces.Etsy);
+			ShopPageTests.OnShop((form, shop) =>
+			{
+				var panel = (EtsyAccessPanel)AccessPanel(form);
+				StaGui.Answer = dialog =>
+				{
+					if (!(dialog is FormEtsyLoginNew))
+						return false;
+					dialog.BeginInvoke((Action)(() =>
+					{
+						StaGui.Field<Button>(dialog, "button1").PerformClick();
+						// Signed in in the browser, which shows the code to copy into the form.
+						StaGui.Field<TextBox>(dialog, "textBox1").Text = BrowserPage().Split(' ').Last();
+						StaGui.Field<Button>(dialog, "button2").PerformClick();
+						dialog.Close();
+					}));
+					return true;
+				};
+				StaGui.Field<SimpleButton>(panel, "btnCreateToken").PerformClick();
+				Assert.True(panel.Success);
+				Assert.Contains("Werkzeugladen", StaGui.Field<ComboBoxEdit>(panel, "cbeShop").Properties.Items.Cast<object>());
+			});
+		}
+
+		[Fact]
+		public void WishSignInTakesTheMerchantIdAndGetsItsToken()
+		{
+			new FormMainTests(server).SaveShop(Marketplaces.Wish);
+			ShopPageTests.OnShop((form, shop) =>
+			{
+				var panel = (WishAccessPanel)AccessPanel(form);
+				// The choice of method is answered with neither button (the alternative method, in the system browser).
+				StaGui.Answer = dialog =>
+				{
+					if (!(dialog is MessageBoxUnicornWithInput))
+						return false;
+					StaGui.Field<TextBox>(dialog, "txtInput").Text = "m-werkzeug";
+					dialog.DialogResult = DialogResult.OK;
+					return true;
+				};
+				StaGui.Descendants(panel).OfType<Button>().Single().PerformClick();
+				Assert.True(panel.Success);
+				var access = shop.Settings.Access.To<WishAccess>();
+				Assert.Equal("m-werkzeug", access.MerchantId);
+				Assert.Equal("u-werkzeug", access.MerchantUserId);
+			});
+		}
+
+		[Fact]
+		public void AllegroAccessCheckGetsATokenOnceTheDeviceIsConfirmed()
+		{
+			var saved = new FormMainTests(server).SaveShop(Marketplaces.Allegro);
+			ShopPageTests.OnShop((form, shop) =>
+			{
+				var panel = (AllegroAccessPanel)AccessPanel(form);
+				// The browser opens the confirmation page, where the seller confirms the device.
+				StaGui.Field<SimpleButton>(panel, "btnCreateToken").PerformClick();
+				Assert.True(panel.Success);
+			});
+			Assert.NotEmpty(DatabaseConnector.DoWithUnicorn(unicorn => ShopSettings.Load(unicorn, saved)).Access.To<AllegroAccess>().AccessToken);
+		}
+
+		private static Control AccessPanel(FormMain form)
+		{
+			File.Delete(Environment.GetEnvironmentVariable("DRADEREL_TEST_BROWSER"));
+			StaGui.View(form, "ShopMarketAccess");
+			return StaGui.Field<Control>(form, "panelMarketAccess");
+		}
+
+		// What the browser shows: the page it was given last, which it loads while the program goes on.
+		private static string BrowserPage()
+		{
+			var page = Environment.GetEnvironmentVariable("DRADEREL_TEST_BROWSER");
+			for (var i = 0; i < 100 && !(File.Exists(page) && new FileInfo(page).Length > 0); i++)
+				Thread.Sleep(100);
+			return File.Exists(page) ? File.ReadAllText(page).Trim() : string.Empty;
+		}
+	}
+}

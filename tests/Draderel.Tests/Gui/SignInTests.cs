@@ -1,6 +1,8 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -20,9 +22,10 @@ namespace Draderel.Tests.Gui
 	/// the web stand-ins. The pages they open go to the tests' browser (.ci/test), which shows them in $DRADEREL_TEST_BROWSER.
 	/// </summary>
 	[Collection("SqlServer")]
-	public class SignInTests
+	public class SignInTests : IDisposable
 	{
 		private readonly SqlServerFixture server;
+		private readonly object configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
 		public SignInTests(SqlServerFixture server)
 		{
@@ -55,6 +58,10 @@ namespace Draderel.Tests.Gui
 				Assert.Contains("Werkzeugladen", StaGui.Field<ComboBoxEdit>(panel, "cbeShop").Properties.Items.Cast<object>());
 			});
 		}
+
+		// Under Mono the first use of System.Web (the Etsy form's HttpUtility) puts its own configuration system in place,
+		// which in xunit's app domain has none of the tests' app settings: each test here leaves the one it found.
+		public void Dispose() => typeof(ConfigurationManager).GetMethod("ChangeConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] { configSystem });
 
 		[Fact]
 		public void WishSignInTakesTheMerchantIdAndGetsItsToken()

@@ -39,10 +39,12 @@ namespace Draderel.Tests.Gui
 			ShopPageTests.OnShop((form, shop) =>
 			{
 				var panel = (EtsyAccessPanel)AccessPanel(form);
+				Form login = null;
 				StaGui.Answer = dialog =>
 				{
 					if (!(dialog is FormEtsyLoginNew))
 						return false;
+					login = dialog;
 					dialog.BeginInvoke((Action)(() =>
 					{
 						StaGui.Field<Button>(dialog, "button1").PerformClick();
@@ -54,6 +56,8 @@ namespace Draderel.Tests.Gui
 					return true;
 				};
 				StaGui.Field<SimpleButton>(panel, "btnCreateToken").PerformClick();
+				// The panel leaves it undisposed, and its finalizer (Mono, X) stalls the unload of the tests' app domain.
+				login.Dispose();
 				Assert.True(panel.Success);
 				Assert.Contains("Werkzeugladen", StaGui.Field<ComboBoxEdit>(panel, "cbeShop").Properties.Items.Cast<object>());
 			});

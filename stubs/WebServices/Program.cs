@@ -66,6 +66,7 @@ namespace WebServicesStandIn
 				["bol"] = new Bol(data),
 				["lorvonia"] = new Lorvonia(data),
 				["shipcloud"] = new Shipcloud(data),
+				["allegro"] = new Allegro(data),
 			};
 			var listener = new HttpListener();
 			listener.Prefixes.Add(root);

@@ -7,6 +7,7 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
+using Draderel.Utils;
 using Newtonsoft.Json.Linq;
 using RestSharp;
 using RestSharp.Authenticators;
@@ -51,7 +52,7 @@ namespace Draderel.Marketplace.Allegro
 				return false;
 			}
 			var code = JObject.Parse(device.Content);
-			Process.Start(code["verification_uri_complete"].ToString());
+			UnicornEnvironment.OpenUrl(code["verification_uri_complete"].ToString());
 
 			var interval = Math.Max(1, code["interval"]?.Value<int>() ?? 5);
 			var until = DateTime.Now.AddSeconds(code["expires_in"]?.Value<int>() ?? 300);

@@ -6,6 +6,7 @@ using RestSharp;
 using RestSharp.Authenticators;
 using RestSharp.Authenticators.OAuth;
 using Draderel.Common.Settings.Access;
+using Draderel.Utils;
 
 namespace Draderel.Forms
 {
@@ -54,7 +55,7 @@ namespace Draderel.Forms
                     _oauthTokenSecret = qscoll["oauth_token_secret"];
                     var url = qscoll["login_url"];
                     MessageBox.Show("Bitte im Browser verifizieren und den Code kopieren");
-                    Process.Start(url);
+                    UnicornEnvironment.OpenUrl(url);
                     return true;
                 }
 

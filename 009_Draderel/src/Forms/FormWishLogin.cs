@@ -66,7 +66,7 @@ namespace Draderel.Forms
                 webBrowserWish.DocumentCompleted += webBrowserWish_DocumentCompleted;
                 CallLogoutPage();
             } else {
-                Process.Start(URL_LOGIN);
+                UnicornEnvironment.OpenUrl(URL_LOGIN);
                 MessageBoxUnicorn.Show(false, "Bitte loggen Sie sich nun bei merchant.wish.com/login ein und klicken Sie auf \"OK\" wenn Sie eingeloggt sind.");
                 MessageBoxUnicorn.Show(false, "Klicken Sie im Händlermenü oben rechts auf \"Account\" -> \"Settings\", bzw. \"Konto\" -> \"Einstellungen\"");
                 MerchantId = MessageBoxUnicornWithInput.Show(false, string.Empty, "Wish Token Generierung", "Geben Sie hier die angezeigte Merchant Id (24 stellig) ein,\r\nzur Vermeidung von Tippfehlern kopieren Sie diese am besten und fügen Sie sie hier ein.", false);
@@ -74,7 +74,7 @@ namespace Draderel.Forms
                     MessageBoxUnicornWithAlert.Show(true, "Sie haben keine gültige Merchant Id eingegeben, das Fenster schließt sich nun,\r\nbitte wiederholen Sie den Vorgang von neuem!");
                     Close();
                 } else {
-                    Process.Start(URL_AUTH);
+                    UnicornEnvironment.OpenUrl(URL_AUTH);
                     MessageBoxUnicorn.Show(false, "Bitte rufen Sie nun\r\nhttps://merchant.wish.com/v3/oauth/authorize?client_id=YOUR_CLIENT_ID\r\n auf geben Sie nun die Anbindung an unicorn 2 frei und folgen Sie den Anweisungen im Browser.\r\nKlicken Sie danach(!) auf \"OK\"");
                     GetTokenFromDatabase();
                 }

@@ -66,6 +66,16 @@ namespace Draderel.Utils
 				Environment.Exit(0);
 		}
 
+		/// <summary>
+		/// Opens the address in the desktop's browser, as Process.Start(url) does. Mono's shell execute (Debian's
+		/// 6.8 build) finds the desktop's URL opener xdg-open but never starts it, so there it is started here.
+		/// </summary>
+		public static void OpenUrl(string url)
+		{
+			try { Process.Start(url); }
+			catch (System.ComponentModel.Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix) { Process.Start("xdg-open", "\"" + url + "\""); }
+		}
+
 		private static string CreateFolder(string path)
 		{
 			Directory.CreateDirectory(path);

@@ -1042,6 +1042,7 @@ INSERT INTO [tSpracheUsed] ([kSprache], [cNameDeu], [cISO], [nStandard]) SELECT 
 INSERT INTO [tSpracheUsed] ([kSprache], [cNameDeu], [cISO], [nStandard]) SELECT 2, 'Englisch', 'eng', 0 WHERE NOT EXISTS (SELECT 1 FROM [tSpracheUsed] WHERE [kSprache] = 2);
 INSERT INTO [tKundenGruppe] ([kKundenGruppe], [cName], [fRabatt], [nStandard]) SELECT 1, 'Endkunden', 0, 1 WHERE NOT EXISTS (SELECT 1 FROM [tKundenGruppe]);
 INSERT INTO [tSteuerklasse] ([kSteuerklasse], [cName], [nStandard]) SELECT 1, 'Normaler Steuersatz', 1 WHERE NOT EXISTS (SELECT 1 FROM [tSteuerklasse]);
+INSERT INTO [tfirma] ([kFirma], [cName]) SELECT 1, 'Werkzeughandel' WHERE NOT EXISTS (SELECT 1 FROM [tfirma]);
 INSERT INTO [tSteuerzone] ([kSteuerzone], [kFirma], [cName], [cISO]) SELECT 1, 1, 'Deutschland', 'DE' WHERE NOT EXISTS (SELECT 1 FROM [tSteuerzone]);
 INSERT INTO [tSteuerzoneLand] ([kSteuerzone], [cISO]) SELECT 1, 'DE' WHERE NOT EXISTS (SELECT 1 FROM [tSteuerzoneLand]);
 INSERT INTO [tSteuersatz] ([kSteuerzone], [kSteuerklasse], [fSteuersatz], [nPrio]) SELECT 1, 1, 19, 0 WHERE NOT EXISTS (SELECT 1 FROM [tSteuersatz]);

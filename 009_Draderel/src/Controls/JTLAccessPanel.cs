@@ -216,6 +216,9 @@ namespace Draderel.Controls
 			{
 				Cursor = Cursors.Default;
 			}
+			// What a wizard locked opens up: the mandants once the login works, the firms once the mandant does.
+			grpMandant.Enabled |= _connectionWorks;
+			grpFirma.Enabled |= _mandantWorks;
 			lblState.Text = !_connectionWorks ? LanguageModel.GetText("txtWawiConnectionFailed") : !_mandantWorks ? LanguageModel.GetText("txtChooseMandant") : cbeFirma.SelectedIndex < 0 ? LanguageModel.GetText("txtChooseFirma") : "OK";
 		}
 

@@ -121,7 +121,8 @@ namespace Draderel.Forms.Wizard
 			// the shop already had.
 			_shop.Settings.JtlAccess.Clear();
 			// The wizard hides the panel's save button, locks the firm and mandant groups and
-			// turns off the profile check. This leaves only the access fields editable.
+			// turns off the profile check. This leaves only the access fields editable until the
+			// login works.
 			_panelWawiAccess = new JTLAccessPanel(_father)
 			{
 				ReadyForUser = true,

@@ -550,6 +550,7 @@ namespace Draderel
 					{
 						AbortReason = AbortReason.NotSecified
 					};
+					market.Shops.Add(shop);
 					DialogResult dialogResult;
 					if (market.MarketplaceName.IsLogistican())
 					{

@@ -32,10 +32,11 @@ namespace Draderel.Data
 
             Wawi = new WawiModel(UnicornShop, newShop);
             // Any failure while loading settings is swallowed, and the shop falls back to default
-            // settings instead of failing construction.
+            // settings instead of failing construction. A new shop (no id yet) starts from its own
+            // defaults: the settings cache keeps one object per id, which every new shop would share.
             try
             {
-                Settings = DataModel.UnicornModel.LoadSettings(UnicornShop);
+                Settings = newShop ? new Common.Settings.ShopSettings() : DataModel.UnicornModel.LoadSettings(UnicornShop);
             }
             catch
             {
@@ -45,8 +46,8 @@ namespace Draderel.Data
             Articles = new ConcurrentBag<Artikel>();
 
             // Runs last, after every other property is assigned, because the check receives the
-            // whole shop.
-            WawiDbWrong = !DataModel.CheckJtlAccess(this);
+            // whole shop. A new shop gets its Wawi access (checked there) in the wizard.
+            WawiDbWrong = !newShop && !DataModel.CheckJtlAccess(this);
         }
 
         public Market Market { get; }

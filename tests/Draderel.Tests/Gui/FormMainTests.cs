@@ -126,6 +126,92 @@ namespace Draderel.Tests.Gui
 		}
 
 		[Fact]
+		public void NewShopWizardAddsAManoManoAndAWishShop()
+		{
+			SaveShop();
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				using (var form = new FormMain())
+				{
+					form.Show();
+					form.GetType().GetField("allowedMarketplaces", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Marketplaces.Undefined);
+					foreach (var market in new[] { Marketplaces.ManoMano, Marketplaces.Wish })
+					{
+						Exception failure = null;
+						// The wizard is modal: worked through once it is up; its own message boxes are answered with OK.
+						StaGui.Answer = d => d is Draderel.Forms.Wizard.WizardNewShop wizard && wizard.BeginInvoke(new Action(() =>
+						{
+							try { Wizard(wizard); }
+							catch (Exception e) { failure = e; wizard.Close(); }
+						})) != null;
+						// What choosing the marketplace in the new-marketplace wizard does.
+						StaGui.Call(form, "NewMarket", market);
+						if (failure != null)
+							throw new Exception(market + " wizard failed", failure);
+					}
+					var listed = StaGui.Field<NavBarControl>(form, "nbcMarketplaces").Items.Cast<NavBarItem>().Select(i => (Shop)i.Tag).Where(s => s.Market.MarketplaceName != Marketplaces.Dummy).ToList();
+					Assert.Equal(new[] { Marketplaces.ManoMano, Marketplaces.Wish }, listed.Select(s => s.Market.MarketplaceName).ToArray());
+					// Not marked as having a wrong Wawi database.
+					Assert.All(listed, s => Assert.False(s.WawiDbWrong));
+				}
+			});
+			var saved = DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Select<UShop>().Execute().ToDictionary(s => s.Marketplace, s => ShopSettings.Load(unicorn, s)));
+			foreach (var settings in new[] { saved[Marketplaces.ManoMano], saved[Marketplaces.Wish] })
+			{
+				Assert.True(settings.ShopAktiv);
+				Assert.Equal(new object[] { server.Instance, "sa", "eazybusiness", 1L }, new object[] { settings.JtlAccess.Instance, settings.JtlAccess.User, settings.JtlAccess.Database, settings.JtlAccess.Company });
+			}
+			Assert.Equal("haendler", saved[Marketplaces.ManoMano].Access.To<ManoManoAccess>().Login);
+			Assert.Equal("m-werkzeug", saved[Marketplaces.Wish].Access.To<WishAccess>().MerchantId);
+			// The second new shop started from settings of its own, not from the first one's.
+			Assert.Null(saved[Marketplaces.Wish].Access.To<ManoManoAccess>().Login);
+		}
+
+		// Next through the wizard's pages (those the marketplace does not need skip themselves), filling in what a user would.
+		private void Wizard(Draderel.Forms.Wizard.WizardNewShop wizard)
+		{
+			var control = StaGui.Field<DevExpress.XtraWizard.WizardControl>(wizard, "wizardControl1");
+			string page = null;
+			while (page != "completionWizardPage1")
+			{
+				Assert.True(page != control.SelectedPage.Name, "stays on " + page + ": " + StaGui.Dialogs.LastOrDefault());
+				page = control.SelectedPage.Name;
+				if (page == "wpWawiZugang")
+				{
+					var wawi = StaGui.Field<Panel>(wizard, "wawiPanel").Controls.OfType<Draderel.Controls.JTLAccessPanel>().Single();
+					StaGui.Field<TextBox>(wawi, "txtInstance").Text = server.Instance;
+					StaGui.Field<TextBox>(wawi, "txtUser").Text = "sa";
+					StaGui.Field<TextBox>(wawi, "txtPassword").Text = SqlServerFixture.Password;
+					StaGui.Field<Button>(wawi, "btnCheck").PerformClick();
+					// The server's Wawi databases to choose from; the firm is the Wawi's only one.
+					var mandant = StaGui.Field<ComboBox>(wawi, "cbeMandant");
+					Assert.True(mandant.Enabled);
+					mandant.SelectedItem = "eazybusiness";
+				}
+				var access = page == "wpMarktplatzZugang" ? StaGui.Field<Panel>(wizard, "marketPanel").Controls[0] : null;
+				if (access is Draderel.Controls.MarketAccess.ManoManoAccessPanel)
+				{
+					StaGui.Field<TextBox>(access, "txbUsername").Text = "haendler";
+					StaGui.Field<TextBox>(access, "txbPassword").Text = "richtig";
+					StaGui.Field<DevExpress.XtraEditors.SimpleButton>(access, "btnSafe").PerformClick();
+				}
+				else if (access != null)
+				{
+					// What FormWishLogin writes into the access from the token service (its sign-in is not this test's).
+					var wish = StaGui.Field<WishAccess>(access, "_access");
+					var token = Draderel.Marketplace.Wish.WishTokenGetter.GetWishToken("m-werkzeug");
+					wish.AccessToken = token.AccessToken;
+					wish.TokenExpirationDate = token.ExpiryTime;
+					wish.MerchantId = "m-werkzeug";
+					wish.MerchantUserId = token.MerchantUserId;
+					StaGui.Call(access, "ShowState");
+				}
+				StaGui.Descendants(control).OfType<Button>().Single(b => b.Text == "&Next >" || b.Text == "&Finish").PerformClick();
+			}
+		}
+
+		[Fact]
 		public void CategoryTreeShowsTheActiveWawiCategories()
 		{
 			SaveShop(Marketplaces.Hood);

@@ -198,14 +198,16 @@ namespace Draderel.Tests.Gui
 				}
 				else if (access != null)
 				{
-					// What FormWishLogin writes into the access from the token service (its sign-in is not this test's).
-					var wish = StaGui.Field<WishAccess>(access, "_access");
-					var token = Draderel.Marketplace.Wish.WishTokenGetter.GetWishToken("m-werkzeug");
-					wish.AccessToken = token.AccessToken;
-					wish.TokenExpirationDate = token.ExpiryTime;
-					wish.MerchantId = "m-werkzeug";
-					wish.MerchantUserId = token.MerchantUserId;
-					StaGui.Call(access, "ShowState");
+					// Wish's sign-in, the alternative method: the merchant id typed in, the token from the token service.
+					StaGui.Answer = d =>
+					{
+						if (!(d is Draderel.Forms.MessageBoxUnicornWithInput))
+							return false;
+						StaGui.Field<TextBox>(d, "txtInput").Text = "m-werkzeug";
+						d.DialogResult = DialogResult.OK;
+						return true;
+					};
+					StaGui.Descendants(access).OfType<Button>().Single().PerformClick();
 				}
 				StaGui.Descendants(control).OfType<Button>().Single(b => b.Text == "&Next >" || b.Text == "&Finish").PerformClick();
 			}

@@ -265,7 +265,7 @@ namespace Draderel.Forms.Wizard
                 cheFunctionCategories.Checked ? String.Empty : "nicht ", // 6
                 _shop.Settings.JtlAccess.Database, // 7
                 _shop.Settings.JtlAccess.User, // 8
-                Regex.Replace(_shop.Settings.JtlAccess.Password ?? string.Empty, ".", "*"), // 9
+                Regex.Replace(_shop.Settings.JtlAccess.Password, ".", "*"), // 9
                 _shop.Settings.JtlAccess.Instance, // 10
                 firmaName, // 11
                 _shop.Settings.UseMarketplaceOrderId ? LanguageModel.GetText("txtYes") : LanguageModel.GetText("txtNo"), // 12

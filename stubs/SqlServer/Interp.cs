@@ -58,7 +58,7 @@ namespace SqlServerStandIn
 				}
 			}
 			string procs = string.Join(",", Procs.All.Keys.Select(k => "('" + k + "')"));
-			string dbs = string.Join(",", Directory.GetFiles(Program.DataDir, "*.sqlite").Select((f, i) => "('" + Path.GetFileNameWithoutExtension(f).Replace("'", "''") + "'," + (i + 1) + ")"));
+			string dbs = string.Join(",", Directory.GetFiles(Program.DataDir, "*.sqlite").Select(Path.GetFileNameWithoutExtension).Union(Program.Wawi, StringComparer.OrdinalIgnoreCase).Select((n, i) => "('" + n.Replace("'", "''") + "'," + (i + 1) + ")"));
 			string logins = string.Join(",", Program.Logins.Keys.Select(k => "('" + k.Replace("'", "''") + "','S')"));
 			string cols = "FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view')";
 			foreach (var sql in new[]

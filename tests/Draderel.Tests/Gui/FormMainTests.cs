@@ -331,6 +331,11 @@ namespace Draderel.Tests.Gui
 			Exception failure = null;
 			var thread = new Thread(() =>
 			{
+				// Mono's WindowsFormsSynchronizationContext posts (a BackgroundWorker's completion) to a control of the first
+				// thread that made one, gone with an earlier test's thread: made this one's, as on the program's one UI thread.
+				var invoker = new Control();
+				invoker.CreateControl();
+				typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, invoker);
 				// The program's dialogs are modal: this closes them, writing their text to the test output.
 				var closer = new System.Windows.Forms.Timer { Interval = 200 };
 				var answered = new HashSet<Form>();

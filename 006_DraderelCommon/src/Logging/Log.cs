@@ -492,7 +492,7 @@ namespace Draderel.Common.Logging
         /// Passes each message to every provider in order; one that throws is skipped and the rest
         /// still run.
         /// </summary>
-        private class LoggerGroup : LogProvider
+        public class LoggerGroup : LogProvider
         {
             private readonly List<LogProvider> providerList = new List<LogProvider>();
 

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Draderel.Common.Logging;
 using Draderel.Data;
@@ -15,7 +16,7 @@ namespace Draderel.Forms
 		{
 			Text = "unicorn 2 - Log";
 			ClientSize = new System.Drawing.Size(900, 600);
-			file = (Log.Provider as FileProvider)?.LogFile;
+			file = (Log.Provider as Log.LoggerGroup)?.Providers.OfType<FileProvider>().FirstOrDefault()?.LogFile;
 			var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
 			var btnRefresh = new Button { Text = LanguageModel.GetText("txtRefresh", "Aktualisieren"), AutoSize = true };
 			btnRefresh.Click += (s, e) => LoadFile();

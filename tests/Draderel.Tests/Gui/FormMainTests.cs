@@ -250,6 +250,26 @@ namespace Draderel.Tests.Gui
 		}
 
 		[Fact]
+		public void LogViewerShowsTheLinesOfTheFileLog()
+		{
+			SaveShop();
+			// The file log keeps exceptions and worse.
+			var line = "Viewer " + Guid.NewGuid().ToString("N");
+			Draderel.Common.Logging.Log.Exception(line);
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				using (var form = new FormMain())
+				{
+					form.Show();
+					StaGui.Click(StaGui.Field<DevExpress.XtraBars.BarItem>(form, "bbiLog"));
+					using (var viewer = Application.OpenForms.OfType<Draderel.Forms.FormViewer>().Single())
+						Assert.Contains(line, StaGui.Descendants(viewer).OfType<TextBox>().Single().Text);
+				}
+			});
+		}
+
+		[Fact]
 		public void DeletedShopLeavesTheDatabaseAndTheModel()
 		{
 			var saved = SaveShop();

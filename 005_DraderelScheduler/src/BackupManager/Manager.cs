@@ -11,8 +11,8 @@ using Draderel.Utils;
 namespace Draderel.BackupManager
 {
     /// <summary>
-    /// Backups of the unicorn database, written by the database server as a .bak file (by default
-    /// into the program's backup folder).
+    /// Backups of the unicorn database, written by the database server as a .bak file and packed
+    /// into a .zip (by default into the program's backup folder).
     /// </summary>
     public static class Manager
     {
@@ -23,8 +23,12 @@ namespace Draderel.BackupManager
         {
             var s = path == null ? SettingsConnector.LoadSettings(unicorn) : null;
             var ftp = s?.AutoBackupLocation == ApplicationSettings.AutoBackupLocations.FTP;
-            var file = Path.Combine(path ?? (!ftp && s.AutoBackupPath.HasContent() ? s.AutoBackupPath : UnicornEnvironment.BackupFolder), $"{UnicornLogin.DatabaseName}_{DateTime.Now:yyyyMMdd_HHmmss}.bak");
-            unicorn.ExecuteWithParameters("BACKUP DATABASE [" + UnicornLogin.DatabaseName + "] TO DISK = @p0 WITH INIT", file);
+            var name = $"{UnicornLogin.DatabaseName}_{DateTime.Now:yyyyMMdd_HHmmss}";
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), name)).FullName;
+            var file = Path.Combine(path ?? (!ftp && s.AutoBackupPath.HasContent() ? s.AutoBackupPath : UnicornEnvironment.BackupFolder), name + ".zip");
+            unicorn.ExecuteWithParameters("BACKUP DATABASE [" + UnicornLogin.DatabaseName + "] TO DISK = @p0 WITH INIT", Path.Combine(folder, name + ".bak"));
+            Zip.ZipIt(file, null, folder);
+            Directory.Delete(folder, true);
             if (ftp)
                 Ftp.Upload(s.FtpBackupUrl, s.FtpBackupUser, s.FtpBackupPass, s.FtpBackupPort, s.FtpBackupUsePassiv, file);
             Log.Info("Backup of {0} written to {1}", UnicornLogin.DatabaseName, file);
@@ -49,15 +53,24 @@ namespace Draderel.BackupManager
         /// </summary>
         public static void Restore(string file)
         {
+            file = Bak(file);
+            var master = new RegistryMasterLogin();
+            DatabaseConnector.DoWith(db => db.ExecuteWithParameters("RESTORE DATABASE [" + UnicornLogin.DatabaseName + "] FROM DISK = @p0 WITH REPLACE", file), master);
+            Log.Info("{0} restored from {1}", UnicornLogin.DatabaseName, file);
+        }
+
+        /// <summary>
+        /// The .bak file itself, or the .bak inside a .zip, unpacked into the temp folder.
+        /// </summary>
+        private static string Bak(string file)
+        {
             if (string.Equals(Path.GetExtension(file), ".zip", StringComparison.OrdinalIgnoreCase))
             {
                 var folder = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(file));
                 Zip.ExtractZipFile(file, null, folder);
                 file = Directory.GetFiles(folder, "*.bak", SearchOption.AllDirectories).First();
             }
-            var master = new RegistryMasterLogin();
-            DatabaseConnector.DoWith(db => db.ExecuteWithParameters("RESTORE DATABASE [" + UnicornLogin.DatabaseName + "] FROM DISK = @p0 WITH REPLACE", file), master);
-            Log.Info("{0} restored from {1}", UnicornLogin.DatabaseName, file);
+            return file;
         }
 
         /// <summary>
@@ -74,13 +87,13 @@ namespace Draderel.BackupManager
         }
 
         /// <summary>
-        /// True when the database server can read the backup file.
+        /// True when the database server can read the backup file (of a .zip the .bak inside).
         /// </summary>
         public static bool CheckFile(string file)
         {
             try
             {
-                DatabaseConnector.DoWith(db => db.ExecuteWithParameters("RESTORE VERIFYONLY FROM DISK = @p0", file), new RegistryMasterLogin());
+                DatabaseConnector.DoWith(db => db.ExecuteWithParameters("RESTORE VERIFYONLY FROM DISK = @p0", Bak(file)), new RegistryMasterLogin());
                 return true;
             }
             catch (Exception e)

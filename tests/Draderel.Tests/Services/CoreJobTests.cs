@@ -59,6 +59,7 @@ namespace Draderel.Tests.Services
 				s.AutoBackupLocation = ApplicationSettings.AutoBackupLocations.Lokal;
 				s.AutoBackupPath = dir;
 			});
+			Zip.ExtractZipFile(Directory.GetFiles(dir, "*.zip").Single(), null, dir);
 			Assert.Contains(shop, File.ReadAllText(Directory.GetFiles(dir, "*.bak").Single()));
 			Directory.Delete(dir, true);
 		}
@@ -77,7 +78,13 @@ namespace Draderel.Tests.Services
 			});
 			var file = DatabaseConnector.DoWithUnicorn(unicorn => Manager.GetList(unicorn)).Single();
 			string content = null;
-			Ftp.DownloadSingleFile("localhost", "backup", "pw-backup", 2121, true, file, "", stream => content = new StreamReader(stream).ReadToEnd());
+			Ftp.DownloadSingleFile("localhost", "backup", "pw-backup", 2121, true, file, "", stream =>
+			{
+				// The backup's .bak, packed in its zip.
+				var zip = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(stream);
+				zip.GetNextEntry();
+				content = new StreamReader(zip).ReadToEnd();
+			});
 			Assert.Contains(shop, content);
 		}
 
@@ -120,6 +127,36 @@ namespace Draderel.Tests.Services
 				}
 			});
 			Assert.True(ServiceJobs.Wait(() => DatabaseConnector.DoWithUnicorn(unicorn => unicorn.ExecuteWithReturnValueString("SELECT cName FROM tShop")) == shop.Name));
+		}
+
+		[Fact]
+		public void ALocalBackupTakenInTheBackupFormIsListedAndPassesTheCheck()
+		{
+			new RegistryMasterLogin(true) { Instance = server.Instance, Password = SqlServerFixture.Password };
+			StaGui.Run(() =>
+			{
+				using (var form = new FormBackup())
+				{
+					form.Show();
+					// Taken now into the backup folder its folder dialog offers.
+					StaGui.Field<DevExpress.XtraEditors.SimpleButton>(form, "btnCreateNow").PerformClick();
+					var backup = Path.GetFileName(Directory.GetFiles(UnicornEnvironment.BackupFolder).Max());
+					Assert.Contains(StaGui.Dialogs, d => d.Contains("txtBackupErfolgreich") && d.Contains(backup));
+					// The restore's file dialog lists it and it is chosen there.
+					StaGui.Answer = d =>
+					{
+						var item = StaGui.Descendants(d).OfType<ListView>().SingleOrDefault()?.Items.Cast<ListViewItem>().SingleOrDefault(i => i.Text == backup);
+						if (item == null)
+							return false;
+						item.Selected = true;
+						((Button)d.AcceptButton).PerformClick();
+						return true;
+					};
+					StaGui.Call(form, "btnRestoreLocalPath_Click", null, null);
+					// The check btnRestore makes first (the restore itself ends the program: Application.Exit).
+					Assert.True((bool)StaGui.Call(form, "CheckBackup", StaGui.Field<string>(form, "restorePath")));
+				}
+			});
 		}
 
 		[Fact]

@@ -250,6 +250,26 @@ namespace Draderel.Tests.Gui
 		}
 
 		[Fact]
+		public void LogViewerShowsTheLinesOfTheFileLog()
+		{
+			SaveShop();
+			// The file log keeps exceptions and worse.
+			var line = "Viewer " + Guid.NewGuid().ToString("N");
+			Draderel.Common.Logging.Log.Exception(line);
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				using (var form = new FormMain())
+				{
+					form.Show();
+					StaGui.Click(StaGui.Field<DevExpress.XtraBars.BarItem>(form, "bbiLog"));
+					using (var viewer = Application.OpenForms.OfType<Draderel.Forms.FormViewer>().Single())
+						Assert.Contains(line, StaGui.Descendants(viewer).OfType<TextBox>().Single().Text);
+				}
+			});
+		}
+
+		[Fact]
 		public void DeletedShopLeavesTheDatabaseAndTheModel()
 		{
 			var saved = SaveShop();
@@ -331,6 +351,11 @@ namespace Draderel.Tests.Gui
 			Exception failure = null;
 			var thread = new Thread(() =>
 			{
+				// Mono's WindowsFormsSynchronizationContext posts (a BackgroundWorker's completion) to a control of the first
+				// thread that made one, gone with an earlier test's thread: made this one's, as on the program's one UI thread.
+				var invoker = new Control();
+				invoker.CreateControl();
+				typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, invoker);
 				// The program's dialogs are modal: this closes them, writing their text to the test output.
 				var closer = new System.Windows.Forms.Timer { Interval = 200 };
 				var answered = new HashSet<Form>();

@@ -283,8 +283,8 @@ Hinweis: Wenn die Wawi Datenbank gehostet sein sollte, prüfen Sie bitte auch Ih
                         catch (Exception) { licenceMail = string.Empty; }
                         // get mail to licence END
 
-                        string mailText = string.Format(MailPlainTemplate, shop.Marketplace, shopSettings.ShopName);
-                        string mailHtml = string.Format(MailHtmlTemplate, shop.Marketplace, shopSettings.ShopName);
+                        string mailText = string.Format(MailPlainTemplate, shop.Marketplace, shop.Name);
+                        string mailHtml = string.Format(MailHtmlTemplate, shop.Marketplace, shop.Name);
 
                         // generate mail addresses
                         List<string> mailTo = new List<string>();
@@ -323,7 +323,7 @@ Hinweis: Wenn die Wawi Datenbank gehostet sein sollte, prüfen Sie bitte auch Ih
                             {
                                 from = "noreply@mailer.example",
                                 to = mailTo,
-                                subject = string.Format("unicorn 2 - Wawi Version unpassend (zu alt / zu neu): {0}, Shop: {1}", shop.Marketplace, shopSettings.ShopName),
+                                subject = string.Format("unicorn 2 - Wawi Version unpassend (zu alt / zu neu): {0}, Shop: {1}", shop.Marketplace, shop.Name),
                                 textPlain = mailText,
                                 server = "smtp.mailer.example",
                                 port = 587,

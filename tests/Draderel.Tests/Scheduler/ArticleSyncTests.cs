@@ -179,7 +179,7 @@ namespace Draderel.Tests.Scheduler
 
 			Assert.False(OrderSyncTests.Settings(shop).ShopAktiv);
 			var mail = Assert.Single(Directory.GetFiles(Environment.GetEnvironmentVariable("DRADEREL_TEST_MAIL")).Select(File.ReadAllText).Where(m => m.Contains("<warnung@shop.example>")));
-			Assert.Contains("Wawi Version unpassend", mail);
+			Assert.Contains("Wawi Version unpassend (zu alt / zu neu): wish, Shop: Sync wish", mail);
 			ApplicationSettings.ClearGuiNotification();
 		}
 

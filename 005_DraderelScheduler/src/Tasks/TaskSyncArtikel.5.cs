@@ -358,9 +358,9 @@ namespace Draderel.Scheduler.Tasks
                         }
                     });
 
-                    // An image counts as present when a stored record in Online or HasChanged
-                    // status has a WawiId above zero. That rule excludes the placeholder image, as
-                    // long as its WawiId is not positive.
+                    // An image counts as present when a stored record in Synced (just uploaded),
+                    // Online or HasChanged status has a WawiId above zero. That rule excludes the
+                    // placeholder image, as long as its WawiId is not positive.
                     bool hasPictureOnline = false;
                     try
                     {
@@ -378,7 +378,7 @@ namespace Draderel.Scheduler.Tasks
                                 Log.Warning($"{nameof(TaskSyncArtikel)}::{nameof(CheckArtikelBilder)}() #18");
                                 Log.Warning(exception.Message, Shop);
                             }
-                        }, StatusValue.Online, StatusValue.HasChanged);
+                        }, StatusValue.Synced, StatusValue.Online, StatusValue.HasChanged);
                     }
                     catch (System.Exception exception)
                     {

@@ -163,6 +163,8 @@ namespace Draderel.Tests.Scheduler
 				etsy.RequestWithAuth($"listings/{row.ShopArtId}/images", RestSharp.Method.GET, null, response => images = JObject.Parse(response.Content)["results"]);
 			}
 			Assert.Single(images);
+			// No placeholder picture (Wawi id 0) beside the uploaded one.
+			Assert.Null(DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.GetFromWawiId(unicorn, shop, new Artikel { WawiId = 704 }, new ArtikelBild())));
 		}
 
 		/// <summary>A Wawi outside the versions the installation accepts: the sync switches the shop off and mails the warning address.</summary>

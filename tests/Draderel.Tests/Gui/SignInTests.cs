@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Draderel.Common.Database;
+using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
@@ -33,9 +34,9 @@ namespace Draderel.Tests.Gui
 		}
 
 		[Fact]
-		public void EtsyTokenFormSignsInAndTheAccountsShopsAreListed()
+		public void EtsyTokenFormSignsInAndTheChosenShopOfTheAccountIsSaved()
 		{
-			new FormMainTests(server).SaveShop(Marketplaces.Etsy);
+			var saved = new FormMainTests(server).SaveShop(Marketplaces.Etsy);
 			ShopPageTests.OnShop((form, shop) =>
 			{
 				var panel = (EtsyAccessPanel)AccessPanel(form);
@@ -59,8 +60,13 @@ namespace Draderel.Tests.Gui
 				// The panel leaves it undisposed, and its finalizer (Mono, X) stalls the unload of the tests' app domain.
 				login.Dispose();
 				Assert.True(panel.Success);
-				Assert.Contains("Werkzeugladen", StaGui.Field<ComboBoxEdit>(panel, "cbeShop").Properties.Items.Cast<object>());
+				// The shop chosen in the box as a user does, then the view left.
+				var shops = StaGui.Descendants(StaGui.Field<ComboBoxEdit>(panel, "cbeShop")).OfType<ComboBox>().Single();
+				shops.SelectedIndex = shops.Items.IndexOf("Werkzeugladen");
+				StaGui.View(form, "DashboardRSS");
 			});
+			// Saved where the connector reads it (the shop's settings in the database).
+			Assert.Equal("601", DatabaseConnector.DoWithUnicorn(unicorn => UEinstellungenShop.GetMappings(unicorn, saved, true))["Settings"]["EtsyShopId"]);
 		}
 
 		// Under Mono the first use of System.Web (the Etsy form's HttpUtility) puts its own configuration system in place,

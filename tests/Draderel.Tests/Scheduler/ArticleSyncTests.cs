@@ -163,6 +163,8 @@ namespace Draderel.Tests.Scheduler
 				etsy.RequestWithAuth($"listings/{row.ShopArtId}/images", RestSharp.Method.GET, null, response => images = JObject.Parse(response.Content)["results"]);
 			}
 			Assert.Single(images);
+			// No placeholder picture (Wawi id 0) beside the uploaded one.
+			Assert.Null(DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.GetFromWawiId(unicorn, shop, new Artikel { WawiId = 704 }, new ArtikelBild())));
 		}
 
 		/// <summary>A Wawi outside the versions the installation accepts: the sync switches the shop off and mails the warning address.</summary>
@@ -179,7 +181,7 @@ namespace Draderel.Tests.Scheduler
 
 			Assert.False(OrderSyncTests.Settings(shop).ShopAktiv);
 			var mail = Assert.Single(Directory.GetFiles(Environment.GetEnvironmentVariable("DRADEREL_TEST_MAIL")).Select(File.ReadAllText).Where(m => m.Contains("<warnung@shop.example>")));
-			Assert.Contains("Wawi Version unpassend", mail);
+			Assert.Contains("Wawi Version unpassend (zu alt / zu neu): wish, Shop: Sync wish", mail);
 			ApplicationSettings.ClearGuiNotification();
 		}
 

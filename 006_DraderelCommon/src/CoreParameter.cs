@@ -19,6 +19,7 @@ namespace Draderel.Common
         public int? WawiShopDeactivationIntervall { get; set; }
         public int? WawiShopReactivationIntervall { get; set; }
         public int? EANPortalUploadIntervall { get; set; }
+        public int? BestellungenIntervall { get; set; }
         public bool? SlaveCore { get; set; }
         public bool? Dump { get; set; }
         public int? MinThreadCount { get; set; }
@@ -54,6 +55,7 @@ namespace Draderel.Common
         public int WawiShopDeactivationIntervall { get; }
         public int WawiShopReactivationIntervall { get; }
         public int EANPortalUploadIntervall { get; }
+        public int BestellungenIntervall { get; }
         public bool SlaveCore { get; }
         public bool Dump { get; }
         public int MinThreadCount { get; }
@@ -75,6 +77,7 @@ namespace Draderel.Common
             WawiShopDeactivationIntervall = file.WawiShopDeactivationIntervall ?? Minutes(15);
             WawiShopReactivationIntervall = file.WawiShopReactivationIntervall ?? Minutes(15);
             EANPortalUploadIntervall = file.EANPortalUploadIntervall ?? Minutes(24 * 60);
+            BestellungenIntervall = file.BestellungenIntervall ?? Minutes(5);
             SlaveCore = file.SlaveCore ?? false;
             Dump = file.Dump ?? false;
             MinThreadCount = file.MinThreadCount ?? 2;

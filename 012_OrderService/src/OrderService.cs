@@ -11,7 +11,6 @@ using Draderel.Common.Database.Licence;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Logging;
 using Draderel.Common.Settings;
-using Draderel.Common.Utils;
 using Draderel.Scheduler.Executor;
 using Draderel.Scheduler.Tasks;
 using Draderel.Utils;

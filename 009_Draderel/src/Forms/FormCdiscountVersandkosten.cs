@@ -110,7 +110,7 @@ namespace Draderel.Forms
                 this.btnStandardVersandgruppen.Visible = false;
             }
 
-            Dictionary<string, double> dic = settings.VersandkostenGroup;
+            Dictionary<string, double> dic = settings.VersandkostenGroup ?? new Dictionary<string, double>();
             // With no stored costs, checking the small-parcel group fires its handler. That
             // handler checks Standard, Tracked and Registered and enables their fields, so the
             // dialog opens with the three required base prices ready to fill in.

@@ -426,8 +426,8 @@ namespace Draderel.Forms
             }
 
             // If several carrier keys are above 0.01, the last one enumerated decides the
-            // selection.
-            foreach (var kVp in versandkostenDic)
+            // selection. A group never saved has no dictionary.
+            foreach (var kVp in versandkostenDic ?? new Dictionary<string, double>())
             {
                 switch (kVp.Key)
                 {

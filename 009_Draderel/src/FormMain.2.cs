@@ -336,6 +336,7 @@ namespace Draderel
 		       bbiLieferzeiten.Caption = LanguageModel.GetText("txtDeliveryTimes");
 			   bbiVersandkosten.Caption = LanguageModel.GetText("txtShippingcosts");
 			   bbiZahlungsarten.Caption = LanguageModel.GetText("txtPaymentOptions");
+			   bbiZahlungsziel.Caption = "Zahlungsziele";
 
 			   rbpDashboard.Text = LanguageModel.GetText("txtDashboard");
 			   rbgGenerall.Text = LanguageModel.GetText("txtGeneral");
@@ -344,6 +345,7 @@ namespace Draderel
 			   bbiTeamviewer.Caption = LanguageModel.GetText("txtFernwartung");
 			   bbiDatenbank.Caption = LanguageModel.GetText("txtManageDatabases");
 			   bbiBackup.Caption = LanguageModel.GetText("txtCreateBackup");
+			   bbiUpdaten.Caption = LanguageModel.GetText("txtDraderelUpdate");
 			   rpgDashboardSettings.Text = LanguageModel.GetText("txtSettings");
 			   rpgNewMarketplace.Text = LanguageModel.GetText("txtAdd");
 		       rbpShop.Text = LanguageModel.GetText("txtShop");

@@ -810,6 +810,8 @@ namespace Draderel
             // 
             // rpgDetails
             // 
+            rpgDetails.ItemLinks.Add(bciArticleActive);
+            rpgDetails.ItemLinks.Add(bciArticleInactive);
             rpgDetails.ItemLinks.Add(bbiArticleDetails);
             rpgDetails.Name = "rpgDetails";
             rpgDetails.ShowCaptionButton = false;

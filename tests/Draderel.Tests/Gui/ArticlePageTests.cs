@@ -56,6 +56,21 @@ namespace Draderel.Tests.Gui
 		}
 
 		[Fact]
+		public void ForcedStateTogglesStandOnTheArticlePage()
+		{
+			OnArticlePage((form, shop, hammer) =>
+			{
+				// The ribbon's page the article view selects, as it shows it: its details group has both toggles.
+				var page = StaGui.Descendants(StaGui.Field<Control>(form, "ribbonControl1")).OfType<TabControl>().Single().SelectedTab;
+				Assert.Same(StaGui.Field<DevExpress.XtraBars.Ribbon.RibbonPage>(form, "rbpArticle"), page.Tag);
+				var boxes = StaGui.Descendants(page).OfType<CheckBox>().Where(b => b.Visible && b.Enabled).ToDictionary(b => b.Text);
+				Assert.Contains(LanguageModel.GetText("txtArticleEverytimeActive"), boxes.Keys);
+				typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(boxes[LanguageModel.GetText("txtArticleEverytimeInactive")], new object[] { EventArgs.Empty });
+				StaGui.WaitFor(() => Saved(shop, hammer, "Aktiv") == "false");
+			});
+		}
+
+		[Fact]
 		public void UpdateAllReschedulesEveryArticleOfTheShop()
 		{
 			OnArticlePage((form, shop, hammer) =>

@@ -168,11 +168,6 @@ namespace OrderService
             Info("Stopped order service");
         }
 
-        public void TestStart()
-        {
-            OnStart(new string[0]);
-        }
-
         public void TestStop()
         {
             OnStop();

@@ -10,9 +10,13 @@ using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Exchange;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
+using Draderel.Common.Settings.Access;
+using Draderel.Core.Service;
 using Draderel.Data;
 using Draderel.Forms;
 using Draderel.Tests.Database;
+using Draderel.Tests.Scheduler;
+using Draderel.Tests.Services;
 using Xunit;
 
 namespace Draderel.Tests.Gui
@@ -60,6 +64,18 @@ namespace Draderel.Tests.Gui
 		{
 			OnArticlePage((form, shop, hammer) =>
 			{
+				// Hammer (Wawi article 11) on a Wish shop, uploaded by the core's lazy add.
+				DatabaseConnector.DoWithUnicorn(unicorn =>
+				{
+					var settings = ShopSettings.Load(unicorn, shop.UnicornShop);
+					settings.Access = new WishAccess { MerchantId = "m-sync" };
+					settings.ShopAktiv = settings.SyncArtikel = true;
+					ShopSettings.Save(unicorn, shop.UnicornShop, settings, "test");
+					UArtikel.CheckAction(unicorn, shop.UnicornShop, hammer, false, ActionValue.Add, false, false, true, null, "test", true);
+				});
+				new ArticleSyncTests(server).WawiArtikel(11, "Hammer", 20m, 5);
+				CoreSync(shop, hammer, "Add");
+				Assert.Equal("True", ArticleSyncTests.Product("SYNC-11").Value<string>("enabled"));
 				// The ribbon's page the article view selects, as it shows it: its details group has both toggles.
 				var page = StaGui.Descendants(StaGui.Field<Control>(form, "ribbonControl1")).OfType<TabControl>().Single().SelectedTab;
 				Assert.Same(StaGui.Field<DevExpress.XtraBars.Ribbon.RibbonPage>(form, "rbpArticle"), page.Tag);
@@ -67,7 +83,24 @@ namespace Draderel.Tests.Gui
 				Assert.Contains(LanguageModel.GetText("txtArticleEverytimeActive"), boxes.Keys);
 				typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(boxes[LanguageModel.GetText("txtArticleEverytimeInactive")], new object[] { EventArgs.Empty });
 				StaGui.WaitFor(() => Saved(shop, hammer, "Aktiv") == "false");
-			});
+				// The core's lazy mod takes what the click planned and plans the removal, which the deletion service's
+				// sync carries out: the article leaves the marketplace.
+				CoreSync(shop, hammer, "Mod");
+				Assert.Equal(ActionValue.Delete, Row(shop, hammer).Action);
+				ServiceJobTests.Run(ServiceJobTests.Deletion("{\"QuickPrioIntervall\":500}"), "Del", "executorQuickPrio",
+					() => ArticleSyncTests.Product("SYNC-11").Value<string>("enabled") == "False");
+			}, Marketplaces.Wish);
+		}
+
+		// The core's lazy add or mod of the shop as its timer starts them, behind a passed licence check, for the
+		// part of the ids (of 21 before the core counted the shop's articles) that holds the article; run to the end.
+		private static void CoreSync(Shop shop, Artikel article, string lazy)
+		{
+			var executors = new[] { "Serial", "Parallel" }.Select(e => ServiceJobs.Executor(typeof(CoreService), "executor" + (lazy == "Add" ? "Add" : "Set") + e)).ToList();
+			var jobs = ServiceJobs.CoreJobs(new CoreService { LicenceActive = true });
+			DatabaseConnector.DoWithUnicorn(unicorn => ServiceJobs.Call(jobs, "Lazy" + lazy + "Shop", (int)(article.WawiId % 21), unicorn, shop.UnicornShop, SettingsConnector.LoadSettings(unicorn, shop.UnicornShop)));
+			ServiceJobs.Call(jobs, "RunLazy" + lazy, new object[] { null });
+			executors.ForEach(ServiceJobs.Drain);
 		}
 
 		[Fact]
@@ -172,14 +205,14 @@ namespace Draderel.Tests.Gui
 			DatabaseConnector.DoWithUnicorn(u => UEinstellungenArtikel.GetMappings(u, shop.UnicornShop, article)).Values.SelectMany(g => g).FirstOrDefault(s => s.Key == key).Value;
 
 		// The main window on a dummy shop's article page with two articles, "Hammer" selected.
-		private void OnArticlePage(Action<FormMain, Shop, Artikel> job)
+		private void OnArticlePage(Action<FormMain, Shop, Artikel> job, Marketplaces marketplace = Marketplaces.Dummy)
 		{
-			new FormMainTests(server).SaveShop();
+			new FormMainTests(server).SaveShop(marketplace);
 			DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Execute("DELETE FROM tArtikel; DELETE FROM tEinstellungenArtikel"));
 			StaGui.Run(() =>
 			{
 				DataModel.LoadShops();
-				var shop = DataModel.Markets.Single(m => m.MarketplaceName == Marketplaces.Dummy).Shops.Single();
+				var shop = DataModel.Markets.Single(m => m.MarketplaceName == marketplace).Shops.Single();
 				var hammer = new Artikel { WawiId = 11, ArtikelNummer = "H-11", Name = "Hammer" };
 				shop.ArticlesDistinctAdd(hammer);
 				shop.ArticlesDistinctAdd(new Artikel { WawiId = 12, ArtikelNummer = "Z-12", Name = "Zange" });

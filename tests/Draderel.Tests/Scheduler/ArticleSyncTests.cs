@@ -71,7 +71,7 @@ namespace Draderel.Tests.Scheduler
 			return (shop, settings);
 		}
 
-		private void WawiArtikel(long id, string name, decimal preis, int bestand, bool bild = true) => DatabaseConnector.DoWith(wawi =>
+		internal void WawiArtikel(long id, string name, decimal preis, int bestand, bool bild = true) => DatabaseConnector.DoWith(wawi =>
 		{
 			wawi.Execute("DELETE FROM tArtikel WHERE kArtikel = " + id);
 			wawi.Execute("DELETE FROM tArtikelBeschreibung WHERE kArtikel = " + id);
@@ -112,7 +112,7 @@ namespace Draderel.Tests.Scheduler
 		/// <summary>
 		/// The product as the Wish stand-in keeps it (product/multi-get of the shop's merchant).
 		/// </summary>
-		private static JObject Product(string sku)
+		internal static JObject Product(string sku)
 		{
 			var web = new WebClient();
 			var token = JObject.Parse(web.DownloadString(ConfigurationManager.AppSettings["WishTokenUrl"] + "?merchant_id=m-sync")).Value<string>("access_token");
@@ -198,6 +198,26 @@ namespace Draderel.Tests.Scheduler
 			var row = Row(shop, 702);
 			Assert.True(row.Status == StatusValue.Synced, row.Status + ": " + row.Message);
 			Assert.Equal("Gliedermaßstab", Product("SYNC-702").Value<string>("name"));
+		}
+
+		/// <summary>
+		/// What the configuration program plans (an article shown is planned Changed) goes with the core's lazy add
+		/// while the article is not on Wish, and with its lazy mod once it is.
+		/// </summary>
+		[Fact]
+		public void AnArticlePlannedByTheProgramIsAddedWhileNotOnWishAndUpdatedOnceItIs()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(705, "Spachtel", 4m, 6);
+			Run(SyncType.Mod, shop, settings, 705, ActionValue.Changed);
+			Assert.Null(Row(shop, 705).ShopArtId);
+
+			Run(SyncType.Add, shop, settings, 705, ActionValue.Changed);
+			Assert.Equal(Product("SYNC-705").Value<string>("id"), Row(shop, 705).ShopArtId);
+			DatabaseConnector.DoWith(wawi => wawi.Execute("UPDATE tArtikelBeschreibung SET cName = 'Japanspachtel' WHERE kArtikel = 705"), access);
+
+			Run(SyncType.Mod, shop, settings, 705, ActionValue.Changed);
+			Assert.Equal("Japanspachtel", Product("SYNC-705").Value<string>("name"));
 		}
 
 		[Fact]

@@ -55,7 +55,7 @@ namespace Draderel.Tests.Services
 
 		// A started executor runs the handed-over tasks; an unstarted one only keeps them (a running sync would
 		// outlive the test).
-		private static void Run(object service, string job, string executor, Func<bool> done, bool start = true)
+		internal static void Run(object service, string job, string executor, Func<bool> done, bool start = true)
 		{
 			ServiceJobs.Set(service, "licenceActive", true);
 			var tasks = executor == null ? null : ServiceJobs.Executor(service, executor, start);
@@ -78,7 +78,7 @@ namespace Draderel.Tests.Services
 			Run(service, job, executor, done);
 		}
 
-		private static DeletionService.DeletionService Deletion(string parameters)
+		internal static DeletionService.DeletionService Deletion(string parameters)
 		{
 			var service = ServiceJobs.Create<DeletionService.DeletionService>(parameters);
 			DatabaseConnector.DoWithUnicorn(unicorn => ServiceJobs.Set(service, "appSettings", SettingsConnector.LoadSettings(unicorn)));

@@ -222,11 +222,18 @@ namespace Draderel.Common.Database.Unicorn
 		{
 			var select = Pending(MainRows(unicorn, shop).Where(Columns.Playground, playground));
 			if (action != ActionValue.Unknown)
-				select.Where(Columns.Action, action.ToString());
+				select.WhereIn(Columns.Action, Planned.Concat(new[] { action }).Select(a => a.ToString()));
 			if (split != null && split.Modulo > 1)
 				select.WhereRaw("AND kWawiArtId % " + split.Modulo + " = " + split.Id);
-			return select.OrderBy(Columns.Position).Execute().Select(row => row.ToArtikel(null)).ToList();
+			return select.OrderBy(Columns.Position).Execute().Where(row => Takes(action, row.Action, row.IsUploaded())).Select(row => row.ToArtikel(null)).ToList();
 		}
+
+		// What the configuration program plans (forced inactive and update all, forced active, an
+		// article shown): the sync adds it while it is not on the marketplace and updates it once it is.
+		internal static readonly ActionValue[] Planned = { ActionValue.FullSync, ActionValue.BestandActiv, ActionValue.Changed };
+
+		internal static bool Takes(ActionValue action, ActionValue planned, bool uploaded) =>
+			action == ActionValue.Unknown || planned == action || Planned.Contains(planned) && action == (uploaded ? ActionValue.Update : ActionValue.Add);
 
 		public static List<Artikel> GetSpecific(DatabaseConnector unicorn, UShop shop, bool playground, Artikel artikel)
 		{

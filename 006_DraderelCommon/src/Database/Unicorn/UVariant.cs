@@ -133,10 +133,10 @@ namespace Draderel.Common.Database.Unicorn
 		{
 			var select = Rows(unicorn, shop).Where(Columns.Status, StatusValue.Created.ToString()).WhereRaw("AND (dSuppressUntil IS NULL OR dSuppressUntil <= GETDATE())");
 			if (action != ActionValue.Unknown)
-				select.Where(Columns.Action, action.ToString());
+				select.WhereIn(Columns.Action, UArtikel.Planned.Concat(new[] { action }).Select(a => a.ToString()));
 			if (split != null && split.Modulo > 1)
 				select.WhereRaw("AND kSubWawiArtId % " + split.Modulo + " = " + split.Id);
-			return select.Execute().Select(row => row.ToVakoArtikel(new Artikel { WawiId = row.WawiArtId })).ToList();
+			return select.Execute().Where(row => UArtikel.Takes(action, row.Action, row.ShopArtId.HasContent())).Select(row => row.ToVakoArtikel(new Artikel { WawiId = row.WawiArtId })).ToList();
 		}
 
 		public static List<VakoArtikel> GetSpecific(DatabaseConnector unicorn, UShop shop, Artikel artikel)

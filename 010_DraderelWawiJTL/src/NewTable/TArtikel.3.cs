@@ -174,7 +174,9 @@ namespace Draderel.Wawi.JTL.NewTable
 					filter.Apply( artikel );
 			}
 
-			var artikelSettings = SettingsConnector.LoadSettings( unicorn, shop, artikel );
+			// Read fresh: the user's choices (forced active/inactive, ...) are saved by the configuration program,
+			// which the services' cache does not see.
+			var artikelSettings = SettingsConnector.LoadSettings( unicorn, shop, artikel, true );
 			artikelSettings.Apply( artikel );
 		}
 		

@@ -220,6 +220,25 @@ namespace Draderel.Tests.Scheduler
 			Assert.Equal("Japanspachtel", Product("SYNC-705").Value<string>("name"));
 		}
 
+		/// <summary>
+		/// The forced inactive state the configuration program (another process) saves reaches a running service,
+		/// which had read the article's settings before: its lazy mod plans the removal.
+		/// </summary>
+		[Fact]
+		public void ForcedInactiveSavedByTheConfigurationProgramReachesARunningService()
+		{
+			var (shop, settings) = WishShop();
+			WawiArtikel(706, "Hobel", 30m, 4);
+			Run(SyncType.Add, shop, settings, 706, ActionValue.Add);
+			var hobel = new Artikel { WawiId = 706, UserInAktiv = true };
+			var saved = new ArtikelSettings();
+			saved.Set(hobel);
+			DatabaseConnector.DoWithUnicorn(unicorn => UEinstellungenArtikel.SetMappings(unicorn, "GUI", shop, hobel, saved.GetData(), true));
+
+			Run(SyncType.Mod, shop, settings, 706, ActionValue.FullSync);
+			Assert.Equal(ActionValue.Delete, Row(shop, 706).Action);
+		}
+
 		[Fact]
 		public void TaskSyncArtikelUpdatePartialSendsTheNewStockOfTheArticleShownInTheDetails()
 		{

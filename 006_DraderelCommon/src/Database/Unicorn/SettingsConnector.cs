@@ -78,11 +78,15 @@ namespace Draderel.Common.Database.Unicorn
             return (shopSettingsCacheConcurrent.GetOrAdd(shop.Id, lazy) ?? lazy).Value;
         }
 
-        public static ArtikelSettings LoadSettings(DatabaseConnector unicorn, UShop shop, Artikel artikel)
+        public static ArtikelSettings LoadSettings(DatabaseConnector unicorn, UShop shop, Artikel artikel, bool fresh = false)
         {
             // Keys combine shop and WawiId so the same item in different shops gets separate
             // entries.
             var key = $"shop.Id: {shop.Id} - artikel.WawiId: {artikel.WawiId}";
+            // fresh: read from the database, not this process's cache (another process, the
+            // configuration program, saves them).
+            if (fresh)
+                artikelSettingsCacheConcurrent.TryRemove(key, out _);
             var lazy = new Lazy<ArtikelSettings>(() =>
             {
                 var settings = new ArtikelSettings();

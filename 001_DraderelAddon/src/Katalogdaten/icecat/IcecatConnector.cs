@@ -230,8 +230,8 @@ namespace Draderel.Addon.Katalogdaten.icecat {
                 Log.Warning(ex.Message);
             }
 
-            // Reads ArtikelWawi.Id before the null check below, so a missing stock row fails here.
-            TArtikelBeschreibung beschreibung = wawi.Select<TArtikelBeschreibung>()
+            // The description is only read when the stock row exists.
+            TArtikelBeschreibung beschreibung = ArtikelWawi == null ? null : wawi.Select<TArtikelBeschreibung>()
                                .Where(TArtikelBeschreibung.Columns.Artikel, ArtikelWawi.Id)
                                .ExecuteFirst() ?? new TArtikelBeschreibung();
 
@@ -287,9 +287,8 @@ namespace Draderel.Addon.Katalogdaten.icecat {
                     } catch (Exception ex) {
                         Log.Warning(ex.Message);
                     }
-                    // When the attribute is new, its text is saved first, then found again by
-                    // value with LIKE to get its id. Another text row with the same value can be
-                    // matched, and '%' or '_' in the value act as wildcards.
+                    // When the attribute is new, its text is saved first, then read back by the id
+                    // the insert gave it.
                     if (attributwawi == null) {
                         TTextattr textAttribut = new TTextattr();
                         textAttribut.Value = attribut.Wert;
@@ -298,7 +297,7 @@ namespace Draderel.Addon.Katalogdaten.icecat {
                         TTextattr textwawi = new TTextattr();
                         try {
                             textwawi = wawi.Select<TTextattr>()
-                                           .Where(TTextattr.Columns.Value, "LIKE", attribut.Wert)
+                                           .Where(TTextattr.Columns.Id, textAttribut.Id)
                                            .ExecuteFirst();
                         } catch (Exception ex) {
                             Log.Warning(ex.Message);
@@ -331,7 +330,7 @@ namespace Draderel.Addon.Katalogdaten.icecat {
                             TTextattr textNewwawi = new TTextattr();
                             try {
                                 textNewwawi = wawi.Select<TTextattr>()
-                                               .Where(TTextattr.Columns.Value, "LIKE", attribut.Wert)
+                                               .Where(TTextattr.Columns.Id, newTextAttribut.Id)
                                                .ExecuteFirst();
                             } catch (Exception ex) {
                                 Log.Warning(ex.Message);
@@ -390,13 +389,13 @@ namespace Draderel.Addon.Katalogdaten.icecat {
                             wawiArtikelBild.Nr = 1;
                         }
 
-                        // This check repeats the one at line 305, which already ensured there is
-                        // no match. So InetPict is "01" here as well.
-                        if (wawi.Select<TArtikelBildFull>().Where(TArtikelBildFull.Columns.FArtikel, artikel.WawiId).Where(TArtikelBildFull.Columns.BInet, Convert.ToInt32(artikelBild.Size)).ExecuteFirst() == null) {
+                        // The picture takes the first free shop slot of "01" to "03"; with all
+                        // three taken it gets no slot.
+                        if (wawi.Select<TArtikelBildFull>().Where(TArtikelBildFull.Columns.FArtikel, artikel.WawiId).Where(TArtikelBildFull.Columns.InetPict, "01").ExecuteFirst() == null) {
                             wawiArtikelBild.InetPict = "01";
-                        } else if (wawi.Select<TArtikelBildFull>().Where(TArtikelBildFull.Columns.FArtikel, artikel.WawiId).Where(TArtikelBildFull.Columns.BInet, Convert.ToInt32(artikelBild.Size)).ExecuteFirst() == null) {
+                        } else if (wawi.Select<TArtikelBildFull>().Where(TArtikelBildFull.Columns.FArtikel, artikel.WawiId).Where(TArtikelBildFull.Columns.InetPict, "02").ExecuteFirst() == null) {
                             wawiArtikelBild.InetPict = "02";
-                        } else if (wawi.Select<TArtikelBildFull>().Where(TArtikelBildFull.Columns.FArtikel, artikel.WawiId).Where(TArtikelBildFull.Columns.BInet, Convert.ToInt32(artikelBild.Size)).ExecuteFirst() == null) {
+                        } else if (wawi.Select<TArtikelBildFull>().Where(TArtikelBildFull.Columns.FArtikel, artikel.WawiId).Where(TArtikelBildFull.Columns.InetPict, "03").ExecuteFirst() == null) {
                             wawiArtikelBild.InetPict = "03";
                         } else {
                             wawiArtikelBild.InetPict = string.Empty;
@@ -465,7 +464,7 @@ namespace Draderel.Addon.Katalogdaten.icecat {
                 artikel.Name = icecatResponse.Result.Name;
                 Log.Info("got new name data for {0}: {1}", artikel.Name, icecatResponse.Result.Name);
             }
-            if (!TextUtils.HasContent(artikel.Hersteller.Name)) {
+            if (artikel.Hersteller != null && !TextUtils.HasContent(artikel.Hersteller.Name)) {
                 // The maker is taken as the product title with the product name removed. Example:
                 // title "Canon PowerShot TX1" and name "PowerShot TX1" give "Canon " with a
                 // trailing space.

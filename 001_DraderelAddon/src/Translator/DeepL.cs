@@ -65,9 +65,9 @@ namespace Draderel.Addon.Translator
         /// </summary>
         private Sprache _defaultLanguage;
         /// <summary>
-        /// Set by the first successful text translation that had a known source language, and not
-        /// cleared between articles. StoreTextsInWawi skips this language so the source text is not
-        /// written back.
+        /// Set by the first successful text translation that had a known source language, and
+        /// cleared at the start of each article. StoreTextsInWawi skips this language so the source
+        /// text is not written back.
         /// </summary>
         private Sprache _translationSourceLanguage;
 
@@ -163,6 +163,7 @@ namespace Draderel.Addon.Translator
                 // Throws if the article has no supported languages. The outer catch turns that
                 // into a warning, and nothing is changed.
                 _defaultLanguage = artikel.SupportedLanguages[0];
+                _translationSourceLanguage = null;
 
                 var save = false;
 
@@ -642,7 +643,7 @@ namespace Draderel.Addon.Translator
                     var sourceText = string.Empty;
                     Sprache sourceLanguage = null;
                     // Fallback = Deutsch (Standardsprache!)
-                    if (texte.ContainsKey(Sprache.Deutsch))
+                    if (!Sprache.Deutsch.Equals(targetLanguage) && texte.ContainsKey(Sprache.Deutsch))
                     {
                         var deutsch = texte[Sprache.Deutsch];
                         if (deutsch.HasContent())
@@ -659,7 +660,7 @@ namespace Draderel.Addon.Translator
                         // wins, not the first.
                         foreach (var text in texte)
                         {
-                            if (text.Value.HasContent())
+                            if (!text.Key.Equals(targetLanguage) && text.Value.HasContent())
                             {
                                 sourceText = text.Value;
                                 sourceLanguage = text.Key;
@@ -681,7 +682,7 @@ namespace Draderel.Addon.Translator
                     {
                         texte[targetLanguage] = targetText;
                         change = true;
-                        // Only the first known source is recorded for the whole instance. Later
+                        // Only the first known source is recorded for the whole article. Later
                         // texts may have used a different source language.
                         if(sourceLanguage != null && _translationSourceLanguage == null)
                             _translationSourceLanguage = sourceLanguage;

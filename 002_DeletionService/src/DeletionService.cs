@@ -2403,9 +2403,8 @@ namespace DeletionService
                                 }
 
                                 // A variant id is added only if that id is not already in the
-                                // list, and the check covers the ids of every shop collected so
-                                // far.
-                                foreach (long id in variationIds.Where(id => !shopIds.Exists(x => x.Id == id)))
+                                // list for the same shop.
+                                foreach (long id in variationIds.Where(id => !shopIds.Exists(x => x.Id == id && x.Shop == shop)))
                                 {
                                     shopIds.Add(new ShopId()
                                     {
@@ -2464,9 +2463,9 @@ namespace DeletionService
                                     {
                                         // The counter is raised inside the thread, so threads that
                                         // have not started yet are not counted by the wait below.
-                                        onShopWorking++;
+                                        Interlocked.Increment(ref onShopWorking);
                                         ExceptionUtils.DoCatched(() => { onShop.Invoke((int)shopId.Id, unicorn, shopId.Shop, shopSettings.Get(shopId.Shop, new ShopSettings())); }, false);
-                                        onShopWorking--;
+                                        Interlocked.Decrement(ref onShopWorking);
 
                                     }).Start();
                                 }

@@ -66,6 +66,10 @@ namespace Draderel.Marketplace.Etsy
         /// </summary>
         private static DateTime _fetchAllListingsCacheTime = DateTime.Today.AddDays(-3);
         /// <summary>
+        /// Shop id whose listings are currently held in FetchAllListingsCache.
+        /// </summary>
+        private static long _fetchAllListingsCacheShopId;
+        /// <summary>
         /// Static list shared across instances and shops; FetchAllListings clears and refills it in
         /// place, so callers holding the returned reference see it change.
         /// </summary>
@@ -1218,17 +1222,18 @@ namespace Draderel.Marketplace.Etsy
 
         /// <summary>
         /// Gathers active, draft, expired and inactive listings into the shared cache, which is
-        /// valid for 10 minutes. A failed status call is silently skipped, so the cache can be
-        /// incomplete.
+        /// valid for 10 minutes for the same shop. A failed status call is skipped and the cache
+        /// is then not marked fresh.
         /// </summary>
         private List<Models.Listing> FetchAllListings()
         {
-            if (_fetchAllListingsCacheTime > DateTime.Now.AddMinutes(-10))
+            if (_fetchAllListingsCacheTime > DateTime.Now.AddMinutes(-10) && _fetchAllListingsCacheShopId == _etsyShopSettings.EtsyShopId)
             {
                 return FetchAllListingsCache;
             }
 
             FetchAllListingsCache.Clear();
+            _fetchAllListingsCacheTime = DateTime.MinValue;
 
             long shopId = _etsyShopSettings.EtsyShopId;
 
@@ -1256,7 +1261,11 @@ namespace Draderel.Marketplace.Etsy
                 FetchAllListingsCache.AddRange(resultInactive.Item2);
             }
 
-            _fetchAllListingsCacheTime = DateTime.Now;
+            if (resultActive.Item1 == null && resultDraft.Item1 == null && resultExpired.Item1 == null && resultInactive.Item1 == null)
+            {
+                _fetchAllListingsCacheTime = DateTime.Now;
+                _fetchAllListingsCacheShopId = shopId;
+            }
             return FetchAllListingsCache;
         }
 
@@ -1674,9 +1683,7 @@ namespace Draderel.Marketplace.Etsy
             }
 
             UpdateTranslations(listingId, artikel);
-            // onSuccess is called here and again by SetArtikelQuick, so the caller gets success
-            // twice for one call.
-            onSuccess(artikel.ShopId);
+            // Success or failure is reported once, by SetArtikelQuick.
             SetArtikelQuick(artikel, onSuccess, onError);
         }
 
@@ -2926,16 +2933,16 @@ namespace Draderel.Marketplace.Etsy
             {
                 if (product.property_values[0].property_id == first.PropertyId)
                 {
-                    if (product.property_values[0].value_ids[0] == firstPossibleValue
-                        && product.property_values[1].value_ids[0] == secondPossibleValue)
+                    if (product.property_values[0].value_ids?[0] == firstPossibleValue
+                        && product.property_values[1].value_ids?[0] == secondPossibleValue)
                     {
                         return true;
                     }
                 }
                 else if (product.property_values[0].property_id == second.PropertyId)
                 {
-                    if (product.property_values[1].value_ids[0] == firstPossibleValue
-                        && product.property_values[0].value_ids[0] == secondPossibleValue)
+                    if (product.property_values[1].value_ids?[0] == firstPossibleValue
+                        && product.property_values[0].value_ids?[0] == secondPossibleValue)
                     {
                         return true;
                     }

@@ -262,6 +262,9 @@ namespace Draderel.Marketplace.Etsy.Models
             if (image_ids != null)
                 parameters["image_ids"] = string.Join(",", image_ids);
 
+            if (is_customizable != null)
+                parameters["is_customizable"] = is_customizable.Value;
+
             if (non_taxable != null)
                 parameters["non_taxable"] = non_taxable.Value;
 
@@ -486,6 +489,12 @@ namespace Draderel.Marketplace.Etsy.Models
 
             if (description != null)
                 parameters["description"] = description;
+
+            if (quantity != null)
+                parameters["quantity"] = quantity.Value;
+
+            if (price != null)
+                parameters["price"] = price.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             if (wholesale_price != null)
                 parameters["wholesale_price"] = wholesale_price.Value;
@@ -931,7 +940,7 @@ namespace Draderel.Marketplace.Etsy.Models
                 {
                     JObject root = JObject.Parse(response.Content);
 
-                    result = new Tuple<string, Listing>(null, JsonConvert.DeserializeObject<Listing>(root["results"].ToString()));
+                    result = new Tuple<string, Listing>(null, JsonConvert.DeserializeObject<Listing>(root["results"][0].ToString()));
                 }
                 else
                 {
@@ -1018,7 +1027,7 @@ namespace Draderel.Marketplace.Etsy.Models
                 {
                     JObject root = JObject.Parse(response.Content);
 
-                    result = new Tuple<string, Listing>(null, JsonConvert.DeserializeObject<Listing>(root["results"].ToString()));
+                    result = new Tuple<string, Listing>(null, JsonConvert.DeserializeObject<Listing>(root["results"][0].ToString()));
                 }
                 else
                 {

@@ -134,9 +134,9 @@ namespace Draderel.Marketplace.Etsy.Models
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     JObject data = JObject.Parse(response.Content);
-                    // results is deserialized whole here, not its first element as in the other
+                    // The deleted translation is the first entry of results, as in the other
                     // calls.
-                    ListingTranslation existing = JsonConvert.DeserializeObject<ListingTranslation>(data["results"].ToString());
+                    ListingTranslation existing = JsonConvert.DeserializeObject<ListingTranslation>(data["results"][0].ToString());
                     tuple = new Tuple<string, ListingTranslation>(null, existing);
                 }
                 else

@@ -93,5 +93,9 @@ namespace Draderel.Marketplace.Etsy.Models
         /// Holds the ids from the root down to this node, with one entry per level.
         /// </summary>
         public int[] full_path_taxonomy_ids { get; set; }
+        /// <summary>
+        /// Filled only by the seller taxonomy version request.
+        /// </summary>
+        public long? version { get; set; }
 	}
 }

@@ -276,8 +276,11 @@ namespace Draderel.Marketplace.ManoMano.Models
                     ShippingPriceVatInc = ver.Value.ToString("0.00");
                 else if (ver.Key.Equals("FreeReturn"))
                     FreeReturn = ver.Value > 0.01 ? "1" : "0";
-                else if (ver.Key.Equals("AddCostPerArticle") && ver.Value < versandkosten["ShippingCosts"])
-                    ShippingPriceSupplementVatInc = ver.Value.ToString("0.00");
+                else if (ver.Key.Equals("AddCostPerArticle"))
+                {
+                    if (ver.Value < versandkosten["ShippingCosts"])
+                        ShippingPriceSupplementVatInc = ver.Value.ToString("0.00");
+                }
                 else if (carriercount < 4)
                     switch (ver.Key)
                     {

@@ -32,10 +32,16 @@ namespace Draderel.Scheduler.Tasks
         #region Init
         protected TaskArtikel(UShop shop, ShopSettings shopSettings, ApplicationSettings appSettings, ModuloSplit split)
         {
-            // Settings fall back to a load through the unicorn connector, which is not yet
-            // connected here.
+            // Settings fall back to a load through a short-lived unicorn connection, since the
+            // task's own connector is not yet connected here.
             if (appSettings == null)
-                appSettings = SettingsConnector.LoadSettings(unicorn);
+            {
+                using (var settingsDb = new DatabaseConnector())
+                {
+                    settingsDb.Connect(new UnicornLogin());
+                    appSettings = SettingsConnector.LoadSettings(settingsDb);
+                }
+            }
             this.shop = shop;
             this.shopSettings = shopSettings;
             this.split = split;

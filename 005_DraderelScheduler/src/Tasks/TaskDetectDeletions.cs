@@ -145,6 +145,7 @@ namespace Draderel.Scheduler.Tasks
                                             {
                                                 Log.Error("Error on check Action for uArtikel #1, {0} for deleting artikel", shop);
                                                 Log.Error(e);
+                                                continue;
                                             }
                                         }
                                         else //Vako Artikel
@@ -178,6 +179,7 @@ namespace Draderel.Scheduler.Tasks
                                             {
                                                 Log.Error("Error on check Action for uVariant, {0} for deleting artikel", shop);
                                                 Log.Error(e);
+                                                continue;
                                             }
 
                                             // Defensive check; the parent is used below to queue
@@ -216,8 +218,8 @@ namespace Draderel.Scheduler.Tasks
                                         //Artikel löschen (Markierung entfernen)
                                         try
                                         {
-                                            // Runs even when queuing failed, so a failing article
-                                            // is not retried on later runs.
+                                            // Skipped when queuing the delete failed, so that article
+                                            // is retried on later runs.
                                             TQueue.DeleteArtikel(wawi, new TShop() {Id = wawiShop.WawiId}, a.Key);
                                         }
                                         catch (Exception e)

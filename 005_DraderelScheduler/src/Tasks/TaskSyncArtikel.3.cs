@@ -135,7 +135,7 @@ namespace Draderel.Scheduler.Tasks
 				t.MultiAktiv.ValueFinal = new bool?(false);
 				t.InactiveReason = "Marktplatz unterstützt keine Konfiguratorartikel";
 			}
-			if (t.VakoArtikel.Count > 0 && !t.VakoArtikel.Exists((VakoArtikel v) => { return v.Aktiv; }))
+			if (t.VakoArtikel != null && t.VakoArtikel.Count > 0 && !t.VakoArtikel.Exists((VakoArtikel v) => { return v.Aktiv; }))
 			{
 				t.MultiAktiv.ValueFinal = new bool?(false);
 				t.InactiveReason = "Artikel ist Vaterartikel, aber hat keine aktive Kinder";

@@ -101,9 +101,8 @@ namespace Draderel.Scheduler.Tasks
 
             var interrupt = false;
             // Records without a WawiId, URL or image bytes are dropped, and Distinct removes
-            // repeats. DefaultIfEmpty turns an empty result into one null element, so a later step
-            // can still see a null entry in ArtikelBilder.
-            var bilderToUse = artikel.ArtikelBilder.Where(b => b.WawiId != 0 || b.Url.HasContent() || b.Image?.Length > 0).Distinct().DefaultIfEmpty();
+            // repeats. An article left without images gets an empty list.
+            var bilderToUse = artikel.ArtikelBilder.Where(b => b.WawiId != 0 || b.Url.HasContent() || b.Image?.Length > 0).Distinct();
 
             // Images are ordered by Source, rising or falling according to the shop setting, and
             // default images come first within each Source. Any other setting value throws and
@@ -513,9 +512,8 @@ namespace Draderel.Scheduler.Tasks
                 {
                     // Schritweise machen damit wir neue Sachen auch im Online synced bekommen und nicht erst wenn das gesamte Artikel fertig ist
                     List<VakoArtikel> vakos = new List<VakoArtikel>();
-                    // This loop assumes VakoArtikel is not null. A null list throws here and is
-                    // not caught in this method.
-                    foreach (var vakoArtikel in artikel.VakoArtikel)
+                    // A null VakoArtikel list is treated as having no variants.
+                    foreach (var vakoArtikel in artikel.VakoArtikel ?? Enumerable.Empty<VakoArtikel>())
                     {
                         try
                         {

@@ -45,14 +45,14 @@ namespace Draderel.Scheduler.Tasks
             // A parent with variants goes to onValid here before any assertion runs. This happens
             // when the marketplace supports variations, or emulates them and the shop forces
             // emulated vakos, and neither NoVakoChildListing nor the item's novakochildlisting
-            // attribute turns child listing off. The assertion below still runs afterwards and can
-            // record errors for the same item.
+            // attribute turns child listing off. Such an item then skips the assertion below.
             if (t.VakoArtikel.Count > 0 && !(t is VakoArtikel) &&
                 (marketplace.Supports(Features.Variations) ||
                  (marketplace.Supports(Features.EmulateVakos) && shopSettings.ForceEmulatedVakos)) &&
                 !shopSettings.NoVakoChildListing && !blub)
             {
                 onValid(t);
+                return;
             }
 
             // Checked once per item so a long run can be interrupted and CPU load throttled
@@ -278,9 +278,9 @@ namespace Draderel.Scheduler.Tasks
 
         public override int GetHashCode()
         {
-            // The key joins type name, marketplace, shop id, split modulo, split id and sync type
+            // The key joins type name, marketplace, shop id, split modulo and split id
             // with ":".
-            return new object[] {GetType().Name, shop.Marketplace, shop.Id, split.Modulo, split.Id, syncType}.Implode(
+            return new object[] {GetType().Name, shop.Marketplace, shop.Id, split.Modulo, split.Id}.Implode(
                 ":").GetHashCode();
         }
 

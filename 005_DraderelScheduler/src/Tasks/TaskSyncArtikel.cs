@@ -852,9 +852,9 @@ Hinweis: Wenn die Wawi Datenbank gehostet sein sollte, prüfen Sie bitte auch Ih
         /// </summary>
         public override void OnDestroy()
         {
-            this.marketplace.OnDestroy();
+            this.marketplace?.OnDestroy();
 
-            foreach (AddonConnector addon in this.addons)
+            foreach (AddonConnector addon in this.addons ?? new List<AddonConnector>())
             {
                 try 
                 {

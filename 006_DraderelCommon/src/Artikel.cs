@@ -491,7 +491,7 @@ namespace Draderel.Common
 					// number rounds up to the next rating: 14 gives 16, 7 gives 12, and 0 gives 0.
 					// A number above 18 matches no check and leaves the value at -1.
 					var matchFsk = new Regex(@"\d+").Match(fsk).Value;
-					int.TryParse(matchFsk.HasContent() ? matchFsk : "-1", out i);
+					int.TryParse(matchFsk.HasContent() ? matchFsk : int.MaxValue.ToString(), out i);
 					if (i <= 18)
 					{
 						this._fsk = 18;
@@ -540,7 +540,7 @@ namespace Draderel.Common
 					if (fsk2.HasContent())
 					{
 						var matchFsk = new Regex(@"\d+").Match(fsk2).Value;
-						int.TryParse(matchFsk.HasContent() ? matchFsk : "-1", out j);
+						int.TryParse(matchFsk.HasContent() ? matchFsk : int.MaxValue.ToString(), out j);
 						if (j <= 18)
 						{
 							this._fsk = 18;
@@ -587,7 +587,7 @@ namespace Draderel.Common
 					if (fsk2.HasContent())
 					{
 						var matchFsk = new Regex(@"\d+").Match(fsk2).Value;
-						int.TryParse(matchFsk.HasContent() ? matchFsk : "-1", out k);
+						int.TryParse(matchFsk.HasContent() ? matchFsk : int.MaxValue.ToString(), out k);
 						if (k <= 18)
 						{
 							this._fsk = 18;
@@ -672,7 +672,7 @@ namespace Draderel.Common
 				if (usk.HasContent())
 				{
 					var matchFsk = new Regex(@"\d+").Match(usk).Value;
-					int.TryParse(matchFsk.HasContent() ? matchFsk : "-1", out i);
+					int.TryParse(matchFsk.HasContent() ? matchFsk : int.MaxValue.ToString(), out i);
 					if (i <= 18)
 					{
 						this.usk = 18;
@@ -717,7 +717,7 @@ namespace Draderel.Common
 					if (fsk2.HasContent())
 					{
 						var matchFsk = new Regex(@"\d+").Match(fsk2).Value;
-						int.TryParse(matchFsk.HasContent() ? matchFsk : "-1", out j);
+						int.TryParse(matchFsk.HasContent() ? matchFsk : int.MaxValue.ToString(), out j);
 						if (j <= 18)
 						{
 							this.usk = 18;
@@ -764,7 +764,7 @@ namespace Draderel.Common
 					if (fsk2.HasContent())
 					{
 						var matchFsk = new Regex(@"\d+").Match(fsk2).Value;
-						int.TryParse(matchFsk.HasContent() ? matchFsk : "-1", out k);
+						int.TryParse(matchFsk.HasContent() ? matchFsk : int.MaxValue.ToString(), out k);
 						if (k <= 18)
 						{
 							this.usk = 18;
@@ -848,7 +848,7 @@ namespace Draderel.Common
 				if (PEGI.HasContent())
 				{
 					var matchPegi = new Regex(@"\d+").Match(PEGI).Value;
-					int.TryParse(matchPegi.HasContent() ? matchPegi : "-1", out i);
+					int.TryParse(matchPegi.HasContent() ? matchPegi : int.MaxValue.ToString(), out i);
 					if (i <= 18)
 					{
 						this.pegi = 18;

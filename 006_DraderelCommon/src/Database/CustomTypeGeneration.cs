@@ -75,7 +75,9 @@ namespace Draderel.Common.Database
 
             SqlDataTableCacheObject output;
             // Column layout is built once per type and cached; the cache is a plain Dictionary
-            // with no lock.
+            // guarded by a lock.
+            lock (sqlDataTableCache)
+            {
             if (sqlDataTableCache.ContainsKey(type))
             {
                 output = sqlDataTableCache[type];
@@ -108,6 +110,7 @@ namespace Draderel.Common.Database
                 // Only types with the attribute are cached; a type without it is looked up again
                 // on each call.
                 sqlDataTableCache[type] = output;
+            }
             }
 
             // Each call fills a copy so the cached empty table never gets rows. The copy has to

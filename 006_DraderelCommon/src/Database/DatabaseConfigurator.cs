@@ -73,10 +73,11 @@ namespace Draderel.Common.Database
                 if (stringBuilder.Length > loginMessageLength)
                     throw detector.Leave(new ConnectException(stringBuilder.ToString(), null));
 
-                var connectionString = string.Format(
-                    "user id={0};password={1};server={2};Trusted_Connection=no;database={3};connection timeout={4}",
-                    login.User, login.Password, login.Instance,
-                    login.Database, timeout);
+                var connectionString = new SqlConnectionStringBuilder
+                {
+                    UserID = login.User, Password = login.Password, DataSource = login.Instance,
+                    IntegratedSecurity = false, InitialCatalog = login.Database, ConnectTimeout = timeout
+                }.ConnectionString;
 
                 connection = new SqlConnection(connectionString);
                 try
@@ -212,7 +213,7 @@ namespace Draderel.Common.Database
                     var bakFiles = Directory.GetFiles(GetDataPath(), "*.bak").Select(filePath => Path.GetFileName(filePath)).ToArray();
                     foreach (var file in bakFiles)
                     {
-                        if (file.ToLower().Contains("unicorn") && file.ToLower().Contains(".bak") && (!file.Equals(fileName)))
+                        if (Regex.IsMatch(file, "^" + Regex.Escape(login.Database) + @"\d{2}-\d{2}-\d{2}_\d{2}-\d{2}-\d{2}\.bak$", RegexOptions.IgnoreCase) && (!file.Equals(fileName)))
                         {
                             ExceptionUtils.DoCatched(() => { File.Delete(Path.Combine(dataFolderPath, file)); }, lg: Log.LogLevel.Warning);
                         }
@@ -251,7 +252,7 @@ namespace Draderel.Common.Database
                     var bakFiles = Directory.GetFiles(GetDataPath(), "*.trn").Select(filePath => Path.GetFileName(filePath)).ToArray();
                     foreach (var file in bakFiles)
                     {
-                        if (file.ToLower().Contains("unicorn") && file.ToLower().Contains(".trn") && (!file.Equals(fileName)))
+                        if (Regex.IsMatch(file, "^" + Regex.Escape(login.Database) + @"\d{2}-\d{2}-\d{2}_\d{2}-\d{2}-\d{2}\.trn$", RegexOptions.IgnoreCase) && (!file.Equals(fileName)))
                         {
                             ExceptionUtils.DoCatched(() => { File.Delete(Path.Combine(dataFolderPath, file)); }, lg: Log.LogLevel.Warning);
                         }

@@ -995,7 +995,7 @@ namespace Draderel.Common.Database
                         {
                             if (retryWithIdentityInsert)
                             {
-                                Execute("SET IDENTITY_INSERT " + action.TableObject.TableName + " ON");
+                                command.CommandText = "SET IDENTITY_INSERT " + action.TableObject.TableName + " ON; " + command.CommandText;
                             }
                             command.ExecuteNonQuery();
                         }

@@ -156,11 +156,11 @@ namespace Draderel.Common.Database.Unicorn
         public static void SaveSettings(DatabaseConnector unicorn, string user, Marketplaces marketplace, MarketplaceSettings settings, bool forceRefresh = false)
         {
             // The entry is dropped first so readers during the write reload from the database,
-            // then the saved object is cached; TryAdd keeps any value a reader put back in the
+            // then the saved object is cached, replacing any value a reader put back in the
             // meantime.
             marketplaceSettingsCacheConcurrent.TryRemove(marketplace, out _);
             UEinstellungenMarketplace.SetMappings(unicorn, user, marketplace, settings.GetData(), forceRefresh);
-            marketplaceSettingsCacheConcurrent.TryAdd(marketplace, new Lazy<MarketplaceSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly));
+            marketplaceSettingsCacheConcurrent[marketplace] = new Lazy<MarketplaceSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly);
         }
 
         public static void SaveSettings(DatabaseConnector unicorn, string user, UShop shop, ShopSettings settings, bool forceRefresh = false)

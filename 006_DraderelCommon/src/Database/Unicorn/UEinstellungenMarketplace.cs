@@ -28,8 +28,18 @@ namespace Draderel.Common.Database.Unicorn
             public Dictionary<string, Dictionary<string, string>> Mappings { get; set; }
         }
 
+        private static Dictionary<string, Dictionary<string, string>> CopyMappings(Dictionary<string, Dictionary<string, string>> source)
+        {
+            var copy = new Dictionary<string, Dictionary<string, string>>(source.Count, source.Comparer);
+            foreach (var group in source)
+            {
+                copy.Add(group.Key, group.Value == null ? null : new Dictionary<string, string>(group.Value, group.Value.Comparer));
+            }
+            return copy;
+        }
+
         /// <summary>
-        /// Returns the cached dictionary instance itself, so changes made by a caller also change
+        /// Returns a copy of the cached dictionary, so changes made by a caller do not change
         /// the cache.
         /// </summary>
         public static Dictionary<string, Dictionary<string, string>> GetMappings(DatabaseConnector unicorn, Marketplaces marketplace, bool forceRefresh = false)
@@ -41,7 +51,7 @@ namespace Draderel.Common.Database.Unicorn
                     var cacheMp = Cache[marketplace];
                     if (cacheMp != null && cacheMp.LifeTime > DateTime.Now && cacheMp.Mappings != null)
                     {
-                        return cacheMp.Mappings;
+                        return CopyMappings(cacheMp.Mappings);
                     }
 
                     // An expired or empty entry is removed before reloading. If the reload fails,
@@ -94,7 +104,7 @@ namespace Draderel.Common.Database.Unicorn
                     }
 
                     Cache[marketplace].LifeTime = DateTime.Now.AddMinutes(1);
-                    Cache[marketplace].Mappings = mappingsLocal;
+                    Cache[marketplace].Mappings = CopyMappings(mappingsLocal);
                 }
                 catch (InvalidOperationException e)
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Draderel.Common.Enums;
 using Draderel.Utils;
@@ -156,9 +157,10 @@ namespace Draderel.Common.Interface
             if (multiNumber.HasValue)
             {
                 // In "cm2" or "m3" the digit is the exponent and not a quantity, so the multiplier
-                // is forced back to 1 for these forms. Without this, "m2" with volume 5 would
-                // become 10.
-                if (UnitsWithMultiplier1.Contains(finalUnit))
+                // is forced back to 1 for these forms when the text starts with the unit. Without
+                // this, "m2" with volume 5 would become 10.
+                if (UnitsWithMultiplier1.Contains(finalUnit)
+                    && !(char.IsDigit(unit[0]) || unit[0] == ',' || unit[0] == '.'))
                     multiNumber = 1;
                 // The product is rounded to 4 decimals, midpoint away from zero, so 0.1 * 3 gives
                 // 0.3 and not 0.30000000000000004.
@@ -221,6 +223,11 @@ namespace Draderel.Common.Interface
             // This fails only when no unit character was found, and then the result is empty.
             if (0 <= start && start < end && end <= charAry.Length)
             {
+                if (start > 0)
+                {
+                    var tail = GetUnit(unit.Substring(start));
+                    if (UnitsWithMultiplier1.Contains(tail.Trim())) return tail;
+                }
                 var number = unit.Substring(start, end - start);
                 return number;
             }
@@ -233,9 +240,8 @@ namespace Draderel.Common.Interface
         /// </summary>
         private static double? GetUnitNumber(string unit)
         {
-            // Dots become commas before parsing. Double.TryParse uses the current culture, so
-            // "1.5" is read as 1.5 where the comma is the decimal separator, and as 15 where it is
-            // the thousands separator.
+            // Dots become commas before scanning. The run is parsed with the comma as the decimal
+            // separator whatever the current culture, so "1.5" is read as 1.5.
             unit = unit.Replace('.', ',');
             var charAry = unit.ToCharArray();
             var start = -1;
@@ -261,7 +267,8 @@ namespace Draderel.Common.Interface
             // A run that cannot be parsed, such as a lone ",", returns null and leaves the volume
             // unchanged.
             if (0 <= start && start < end && end <= charAry.Length
-                && Double.TryParse(unit.Substring(start, end - start), out value))
+                && Double.TryParse(unit.Substring(start, end - start).Replace(',', '.'),
+                    NumberStyles.Float, CultureInfo.InvariantCulture, out value))
             {
                 return value;
             }

@@ -63,9 +63,9 @@ namespace Draderel.Common.Interface
             base.Init(mappingObject);
             if (mappingObject != null)
             {
-                // Copies the source's ShopId getter, so a fallback id from the source becomes a
-                // stored id here and HasShopId turns true.
-                ShopId = mappingObject.ShopId;
+                // Copies only a stored shop id from the source, so a fallback id is not carried
+                // over as a stored id.
+                ShopId = mappingObject.HasShopId ? mappingObject.ShopId : null;
                 Shop = mappingObject.Shop;
                 Status = mappingObject.Status;
                 Message = mappingObject.Message;

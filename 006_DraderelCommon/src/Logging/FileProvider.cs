@@ -51,9 +51,9 @@ namespace Draderel.Common.Logging
 							Directory.CreateDirectory(dir);
 						}
 
-						// OpenOrCreate starts writing at offset 0, so an existing file is
-						// overwritten from the start, not appended.
-						writer = new StreamWriter(new FileStream(value, FileMode.OpenOrCreate));
+						// Append opens or creates the file and starts writing at its end, so
+						// existing content is kept.
+						writer = new StreamWriter(new FileStream(value, FileMode.Append));
 						log.Verbose("Opened log file " + value);
 					}
 					catch (Exception e)

@@ -82,12 +82,16 @@ namespace Draderel.Common.Settings.Access
         }
         set
         {
-          // Numbering restarts at 1; entries beyond the new count are not removed, so a shorter
-          // set leaves old entries readable.
+          // Numbering restarts at 1; entries beyond the new count are cleared, so a shorter
+          // set leaves no old entries readable.
           int count = 1;
           foreach (var line in value)
           {
             SetSetting((count++).ToString(), string.Format("{0}|$uni2$|{1}", line.Key, line.Value), true);
+          }
+          while (GetSetting(count.ToString(), true) != null)
+          {
+            SetSetting((count++).ToString(), null, true);
           }
         }
       }

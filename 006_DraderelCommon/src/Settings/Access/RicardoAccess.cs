@@ -30,7 +30,7 @@ namespace Draderel.Common.Settings.Access
             {
                 // Only replaces the stored token once the current one has expired. Use
                 // TokenKeyForce to overwrite it earlier.
-                if (TextUtils.HasContent(value) && value != Guid.Empty && TokenExpirationDate < DateTime.Now)
+                if (TextUtils.HasContent(value) && value != Guid.Empty && TokenExpirationDate <= DateTime.Now)
                 {
                     SetSetting("TokenKey", value, true);
                 }

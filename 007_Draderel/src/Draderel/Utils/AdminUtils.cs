@@ -127,12 +127,12 @@ namespace Draderel.Utils
 				if (isValid) return true;
 				using (var domainPrincipalContext = new PrincipalContext(ContextType.Domain, domain))
 				{
-					isValid = domainPrincipalContext.ValidateCredentials($@"{domain}\\{user}", pass);
+					isValid = domainPrincipalContext.ValidateCredentials($@"{domain}\{user}", pass);
 				}
 				if (isValid) return true;
 				using (var domainPrincipalContext = new PrincipalContext(ContextType.Domain, domain))
 				{
-					isValid = domainPrincipalContext.ValidateCredentials($@"{domain}\\{user}", pass, ContextOptions.Negotiate);
+					isValid = domainPrincipalContext.ValidateCredentials($@"{domain}\{user}", pass, ContextOptions.Negotiate);
 				}
 				return isValid;
 			}

@@ -37,10 +37,14 @@ namespace Draderel.Utils
 		}
 		public static Color ToColor(int decValue)
 		{
-			string hexValue = ToHex(decValue);
+			string hexValue = ToHex(decValue & 0xFFFFFF).PadLeft(6, '0');
 			if (!hexValue.StartsWith("#"))
 			{
 				hexValue = "#" + hexValue;
+			}
+			if ((decValue & unchecked((int)0xFF000000)) != 0)
+			{
+				return Color.FromArgb(decValue);
 			}
 			return ColorTranslator.FromHtml(hexValue);
 		}

@@ -69,13 +69,13 @@ namespace Draderel.Utils
 						exception = new ConcurrentAccessException();
 					}
 				}
-				else if (thread == null || thread == Thread.CurrentThread)
+				else
 				{
 					locked = true;
 					thread = Thread.CurrentThread;
 					try
 					{
-						trace = null;
+						trace = new StackFrame(1, true);
 					}
 					catch
 					{
@@ -90,7 +90,7 @@ namespace Draderel.Utils
 					exception.FirstTrace = trace;
 					try
 					{
-						exception.SecondTrace = null;
+						exception.SecondTrace = new StackFrame(1, true);
 					}
 					catch
 					{

@@ -205,8 +205,8 @@ namespace Draderel.Utils
 
         /// <summary>
         /// Uploads a local file under its bare file name into the server's root. Failures of the
-        /// stream overload come back as false, so only file-open errors and the rethrown exceptions
-        /// from this method reach the caller.
+        /// stream overload come back as false and are thrown here as an Exception, so upload
+        /// failures, file-open errors and the rethrown exceptions from this method reach the caller.
         /// </summary>
         public static void Upload(string server, string user, string password, long port, bool passiv, string filePath)
         {
@@ -215,7 +215,8 @@ namespace Draderel.Utils
             {
                 using (fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 {
-                    Upload(server, user, password, port, passiv, Path.GetFileName(filePath), fileStream);
+                    if (!Upload(server, user, password, port, passiv, Path.GetFileName(filePath), fileStream))
+                        throw new Exception("Upload failed for file " + Path.GetFileName(filePath));
                 }
             }
             catch (WebException ex)

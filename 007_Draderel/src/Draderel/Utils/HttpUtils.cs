@@ -148,6 +148,7 @@ namespace Draderel.Utils
                             case HttpStatusCode.Unauthorized:
                         
                             case HttpStatusCode.NotFound:
+                                errResp.Close();
                                 break;
 
                             default:

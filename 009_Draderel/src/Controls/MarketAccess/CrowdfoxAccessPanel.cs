@@ -98,7 +98,7 @@ namespace Draderel.Controls.MarketAccess
             });
             // Checks the stored login right away, without a wait form. This sets the status icon
             // when the panel opens.
-            SaveSettings(false);
+            SaveSettings(false, false);
         }
 
         public override bool SaveSettings()
@@ -111,7 +111,7 @@ namespace Draderel.Controls.MarketAccess
         /// keeps its old values. If no connector could be created, the check is skipped and the
         /// entries are stored unchecked.
         /// </summary>
-        public bool SaveSettings(bool showWaitScreen = false)
+        public bool SaveSettings(bool showWaitScreen = false, bool showNotice = true)
         {
             if (_access == null)
             {
@@ -180,9 +180,12 @@ namespace Draderel.Controls.MarketAccess
                         DevExpress.XtraSplashScreen.SplashScreenManager.CloseForm(false);
                     });
                 }
-                // This notice is shown after every successful check, including the silent one run
-                // by LoadSettings.
-                MessageBoxUnicorn.Show("Wenn Sie Crowdfox nun zum ersten Mal an unicorn angebunden haben,\r\ndauert die Freischaltung durch Crowdfox in der Regel 2-3 Werktage.");
+                // This notice is shown after every successful check except the silent one run by
+                // LoadSettings.
+                if (showNotice)
+                {
+                    MessageBoxUnicorn.Show("Wenn Sie Crowdfox nun zum ersten Mal an unicorn angebunden haben,\r\ndauert die Freischaltung durch Crowdfox in der Regel 2-3 Werktage.");
+                }
             }
             // These are reached only after a passed check or when no connector exists.
             _access.User = txbUsername.Text;

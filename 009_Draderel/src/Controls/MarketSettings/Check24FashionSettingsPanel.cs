@@ -73,9 +73,9 @@ namespace Draderel.Controls.MarketSettings
             FetchAttribute();
             foreach (string customAttribut in _settings.CustomAttributes)
             {
-                // Saved attributes that no longer exist in Wawi get no row, so the next
-                // SaveSettings drops them from the settings.
-                if(!_attribute.Contains(customAttribut))
+                // When the Wawi list is available, saved attributes that no longer exist in Wawi
+                // get no row, so the next SaveSettings drops them from the settings.
+                if(_attribute.Count > 0 && !_attribute.Contains(customAttribut))
                     continue;;
                 
                 AddCustomAttributToDgv(customAttribut);

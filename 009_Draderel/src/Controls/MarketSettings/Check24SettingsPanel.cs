@@ -74,7 +74,7 @@ namespace Draderel.Controls.MarketSettings
             {
                 // Saved attributes that no longer appear in Wawi are not shown. The next
                 // SaveSettings therefore drops them from the settings.
-                if (_attribute.Contains(attribut))
+                if (_attribute == null || _attribute.Contains(attribut))
                 {
                     AddCustomAttributToDgv(attribut);
                 }
@@ -121,7 +121,7 @@ namespace Draderel.Controls.MarketSettings
         private void FillCbxAttribute()
         {
             FetchAttribute();
-            foreach (string item in _attribute)
+            foreach (string item in _attribute ?? new List<string>())
             {
                 cbxAttribute.Items.Add(item);
             }
@@ -130,7 +130,7 @@ namespace Draderel.Controls.MarketSettings
         private void FetchAttribute()
         {
             // The list is fetched once per panel and reused by the constructor and LoadSettings.
-            // If the fetch fails, the list stays empty or partial and is not fetched again.
+            // If the fetch fails, the list is reset to null and fetched again on the next call.
             if (_attribute != null)
             {
                 return;
@@ -177,6 +177,7 @@ namespace Draderel.Controls.MarketSettings
             catch (Exception ex)
             {
                 Log.Warning(ex);
+                _attribute = null;
             }
         }
 

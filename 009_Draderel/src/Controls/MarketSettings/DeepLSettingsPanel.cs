@@ -118,6 +118,7 @@ namespace Draderel.Controls.MarketSettings
 
       _shopIdDictionary.Clear();
       cbxShopDestination.Items.Clear();
+      cbxShopSource.Items.Clear();
 
       var selectedIndexShopDestination = 0;
       var selectedIndexShopSource      = 0;

@@ -201,8 +201,20 @@ namespace Draderel.Controls.MarketSettings
             if (cheUseInventoryFeed.Checked && _connector != null)
             {
                 FormWaitScreen.Show(null, "Feed URL wird erzeugt");
-                var feedUrl = _connector.GetFeedUrl(true, null);
-                FormWaitScreen.Hide();
+                string feedUrl;
+                try
+                {
+                    feedUrl = _connector.GetFeedUrl(true, null);
+                }
+                catch (Exception ex)
+                {
+                    Common.Logging.Log.Warning(ex);
+                    return;
+                }
+                finally
+                {
+                    FormWaitScreen.Hide();
+                }
 
                 var dm = new StringBuilder();
                 dm.AppendLine("Bitte hinterlegen Sie nun wie in unserer Dokumentation");

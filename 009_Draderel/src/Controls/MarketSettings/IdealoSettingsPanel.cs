@@ -24,6 +24,7 @@ namespace Draderel.Controls.MarketSettings
         private IdealoShopSettings _settings;
         private readonly Shop _shop;
         private List<string> _attribute;
+        private bool _attributeLoaded;
         public override Marketplaces Market { get; } = Marketplaces.idealo;
         /// <summary>
         /// This is static, so every instance shares it, and each constructor sets it again. It is
@@ -95,10 +96,10 @@ namespace Draderel.Controls.MarketSettings
             }
         }
         private void FetchAttribute() {
-            // Only the first call loads anything. The constructor, FillCbxAttribute and
+            // Only the first successful call loads anything. The constructor, FillCbxAttribute and
             // LoadSettings all call this method. The list is created before the database call, so
-            // if the call fails it stays empty and is never fetched again.
-            if (_attribute != null) return; // Nur einmal laden. 
+            // if the call fails it stays empty until the next call fetches it again.
+            if (_attributeLoaded) return; // Nur einmal laden. 
             _attribute = new List<string>();
             try
             {
@@ -112,6 +113,7 @@ namespace Draderel.Controls.MarketSettings
                     sprachen.Add(TSpracheUsed.GetByIso(wawi, Sprache.Deutsch));
                     attribute = TAttributSprache.GetSprachenTitels(wawi, sprachen);
                 });
+                _attributeLoaded = true;
                 foreach (KeyValuePair<Sprache, List<string>> item in attribute)
                 {
                     try

@@ -24,6 +24,7 @@ namespace Draderel.Controls.MarketSettings
         private IndividualFeedShopSettings _settings;
         private readonly Draderel.Data.Shop _shop;
         private List<string> _attribute;
+        private bool _wawiFetchFailed;
         /// <summary>
         /// Static, so every panel instance shares the delete-button text set by the most recent
         /// InitializeLanguage call.
@@ -69,16 +70,17 @@ namespace Draderel.Controls.MarketSettings
         public override void LoadSettings(ShopSettings settings)
         {
             _settings = settings.To<IndividualFeedShopSettings>();
+            _wawiFetchFailed = false;
             FetchProperties();
             FetchAttribute();
             FetcMerkmale();
 
             // A saved attribute is shown only if its name is still offered by the article
-            // properties, attributes or features; any other saved name is not shown and is
-            // therefore dropped by the next SaveSettings.
+            // properties, attributes or features, or if those could not be read from the database;
+            // any other saved name is not shown and is therefore dropped by the next SaveSettings.
             foreach (string newAttribut in _settings.CustomAttributes)
             {
-                if (_attribute.Contains(newAttribut))
+                if (_wawiFetchFailed || _attribute.Contains(newAttribut))
                 {
                     AddCustomAttributToDgv(newAttribut);
                 }
@@ -188,8 +190,9 @@ namespace Draderel.Controls.MarketSettings
             }
             catch (Exception ex)
             {
-                // A failed database call is only logged, and the list keeps whatever the other
+                // A failed database call is logged and noted, and the list keeps whatever the other
                 // fetches have added.
+                _wawiFetchFailed = true;
                 Log.Warning(ex);
             }
         }
@@ -243,6 +246,7 @@ namespace Draderel.Controls.MarketSettings
             }
             catch (Exception ex)
             {
+                _wawiFetchFailed = true;
                 Log.Warning(ex);
             }
         }

@@ -98,8 +98,12 @@ namespace Draderel.Controls.MarketSettings
 
             _settings.OnlyArticleWithoutStockPolicy = cheStock.Checked;
             _settings.RicardoOrderSplit = cheSplit.Checked;
-            _settings.RicardoSplitValueLimit = Convert.ToDouble(txeBestellwert.Text);
-            _settings.RicardoSplitAmountLimit = Convert.ToInt64(txeArtikelanzahl.Text);
+            double splitValueLimit;
+            if (double.TryParse(txeBestellwert.Text, out splitValueLimit))
+                _settings.RicardoSplitValueLimit = splitValueLimit;
+            long splitAmountLimit;
+            if (long.TryParse(txeArtikelanzahl.Text, out splitAmountLimit))
+                _settings.RicardoSplitAmountLimit = splitAmountLimit;
 
             _settings.HinweisZahlungInEuro = cheZahlungInEuro.Checked;
 
@@ -135,7 +139,8 @@ namespace Draderel.Controls.MarketSettings
         {
             // The split value has a minimum of 5 CHF. A lower value is replaced rather than
             // cancelled, so focus can still leave the field.
-            if (Convert.ToDouble(txeBestellwert.Text) < 5.00)
+            double bestellwert;
+            if (!double.TryParse(txeBestellwert.Text, out bestellwert) || bestellwert < 5.00)
             {
                 MessageBoxUnicorn.Show(string.Format(LanguageModel.GetText("txtSplitValueAtLeastXCHF"), 5));
                 txeBestellwert.Text = (5.00).ToString();
@@ -145,7 +150,8 @@ namespace Draderel.Controls.MarketSettings
         private void txeArtikelanzahl_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // At least 2 is required. A lower value is reset to 2 instead of blocking focus.
-            if (Convert.ToInt64(txeArtikelanzahl.Text) < (1 + 1))
+            long artikelanzahl;
+            if (!long.TryParse(txeArtikelanzahl.Text, out artikelanzahl) || artikelanzahl < (1 + 1))
             {
                 MessageBoxUnicorn.Show(LanguageModel.GetText("txtSplitAmountAtLeast2"));
                 txeArtikelanzahl.Text = (1 + 1).ToString();

@@ -432,6 +432,11 @@ namespace Draderel.Controls
             grpTextspinning.Visible = true;
             grpKatalogdaten.Visible = true;
 
+            grpCheckLieferadresse.Location = new Point(3, 237);
+            grpZusatzoptionen.Location = new Point(3, 736);
+            grpZusatzoptionen.Height = 491;
+            grpBenachrichtigung.Location = new Point(8, 221);
+
             _shop = shop;
 
             var shopSettings = _shop.Settings;
@@ -447,6 +452,10 @@ namespace Draderel.Controls
             cheTextSpinning.Checked = shopSettings.TextSpinning && tariff.TextSpinning;
 
             chePortalWizard.Checked = shopSettings.PortalWizard;
+
+            cheKatalogdaten.Checked = shopSettings.Katalogdaten;
+            txtIcecatFullUsername.Text = shopSettings.IcecatFullUsername;
+            txtIcecatFullPassword.Text = shopSettings.IcecatFullPassword;
 
             cheGoogelTranslatorActive.CheckedChanged += (s, e) => {
                 btnAddHerstellerAsStopwords.Enabled = cheGoogelTranslatorActive.Checked;

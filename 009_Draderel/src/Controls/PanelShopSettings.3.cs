@@ -32,6 +32,8 @@ namespace Draderel.Controls
 {
   public partial class PanelShopSettings : UserControl
   {
+    private Point? _originalGrpMarketplaceSettingsLocation;
+
     public void LoadSettings(Data.Shop shop)
     {
       // The checkbox handlers below act only once this flag is true, so setting controls from the
@@ -276,7 +278,9 @@ namespace Draderel.Controls
       cpeOrderColor.Color = Convert.ToInt32(settings.OrderColor).ToColor();
 
       // For a logistician the order, price and sync groups are hidden and the marketplace group
-      // moves up. The else branch restores the width but not the location.
+      // moves up. The else branch restores the width and the location.
+      if (_originalGrpMarketplaceSettingsLocation == null)
+        _originalGrpMarketplaceSettingsLocation = grpMarketplaceSettings.Location;
       if (isLogistican)
       {
         grpBestellungen.Visible = false;
@@ -296,6 +300,7 @@ namespace Draderel.Controls
         grpBestellungen.Visible = true;
         grpPreis.Visible = true;
         grpSyncMode.Visible = true;
+        grpMarketplaceSettings.Location = _originalGrpMarketplaceSettingsLocation.Value;
         grpAllgemein.Width = _originalGrpAllgemeinWidth;
         btnRunTime.Visible = true;
         grpAllgemein2.Visible = true;
@@ -502,6 +507,7 @@ namespace Draderel.Controls
       txeShopActivationLimit.Text = settings.ShopActivationLimit.ToString();
       cheOnlySetCompleteVersendetOrders.Checked = settings.OnlySetCompleteVersendetOrders;
       cheAlwaysSetAsCompleteVersendet.Checked = settings.AlwaysSetAsCompleteVersendet;
+      cheRetourenAnMPUebertragen.CheckedChanged -= CheRetourenAnMPUebertragenOnCheckedChanged;
       cheRetourenAnMPUebertragen.Checked = settings.RetourenAnMPUebertragen;
       // The handler is attached only after Checked was set from the settings, so loading does not
       // raise the confirmation prompt.
@@ -573,6 +579,11 @@ namespace Draderel.Controls
     /// </summary>
     private void ShowMarketSettings()
     {
+      if (panelMarketSettings != null)
+      {
+        grpMarketplaceSettings.Controls.Remove(panelMarketSettings);
+        panelMarketSettings.Dispose();
+      }
       // ReSharper disable once RedundantAssignment
       panelMarketSettings = null;
       try

@@ -35,6 +35,6 @@ namespace Draderel.Data
 
         public static implicit operator T(ChangeableValue<T> value) => value.Value;
 
-        public override string ToString() => value.ToString();
+        public override string ToString() => value?.ToString() ?? string.Empty;
     }
 }

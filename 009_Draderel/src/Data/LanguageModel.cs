@@ -80,7 +80,6 @@ namespace Draderel.Data
         public static bool Change(string lang)
         {
             bool result = false;
-            lang = "de";
 
             string spec = GetSpecificLanguage(lang);
             activeLanguage = lang;

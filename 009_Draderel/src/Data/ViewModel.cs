@@ -28,7 +28,8 @@ namespace Draderel.Data
         /// </summary>
         public override bool Equals(object obj)
         {
-            return this.Model.Equals(obj);
+            var other = obj as ViewModel<T>;
+            return other != null && this.Model.Equals(other.Model);
         }
 
         public override int GetHashCode()

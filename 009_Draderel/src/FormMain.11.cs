@@ -241,7 +241,7 @@ namespace Draderel
                                         }
                                     }
 
-                                    if (tshop == null)
+                                    if (tshop == null && marketplace != null)
                                     {
                                         // The market name is cut out of the shop name to get a
                                         // suffix. Example: shop "Market West" on market "Market"

@@ -319,13 +319,14 @@ namespace Draderel
 					this.CurrentShop.EssentialSettingChanged = true;
 					ShopSettings settings = DataModel.UnicornModel.LoadSettings(CurrentShop.UnicornShop);
 					neuShould = settings.JtlAccess;
-					// The timer ticks every millisecond and keeps reloading the stored settings
-					// until they hold the access just saved. Only then does the shop reload start
-					// and the timer stop itself. Elapsed runs on a thread-pool thread, not the UI
-					// thread.
+					// The timer fires one millisecond after each check and keeps reloading the stored
+					// settings until they hold the access just saved. Only then does the shop reload
+					// start and the timer stop itself. Elapsed runs on the UI thread, and a tick that
+					// finds no match starts the timer again.
 					System.Timers.Timer timer = new System.Timers.Timer(1.0)
 					{
-						AutoReset = true
+						AutoReset = false,
+						SynchronizingObject = this
 					};
 					timer.Elapsed += delegate (object s, ElapsedEventArgs a)
 					{
@@ -334,6 +335,7 @@ namespace Draderel
 						// checks again.
 						if (CurrentShop == null)
 						{
+							((System.Timers.Timer)s).Start();
 							return;
 						}
 						settings = DataModel.UnicornModel.LoadSettings(CurrentShop.UnicornShop);
@@ -366,6 +368,10 @@ namespace Draderel
 							{
 								father.Dispose();
 							}, throwException: false, Log.LogLevel.HARDWARN);
+						}
+						else
+						{
+							father.Start();
 						}
 					};
 					timer.Start();
@@ -460,6 +466,7 @@ namespace Draderel
 			return new JTLAccess
 			{
 				Company = source.Company,
+				Instance = source.Instance,
 				Database = source.Database,
 				Password = source.Password,
 				User = source.User

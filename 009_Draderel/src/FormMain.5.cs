@@ -474,8 +474,11 @@ namespace Draderel
                                 group.ItemLinks.Add(existing);
                             }
                             // An inactive shop is struck out, and the shop passed as newShop is
-                            // also drawn bold and underlined.
-                            var style = shop.Settings.ShopAktiv ? existing.Appearance.Font.Style : existing.Appearance.Font.Style | FontStyle.Strikeout;
+                            // also drawn bold and underlined. The picked shop's italic marking
+                            // (bold while active, see OnShopClicked) is kept.
+                            var style = existing.Appearance.Font.Style.HasFlag(FontStyle.Italic) ? existing.Appearance.Font.Style & (FontStyle.Italic | FontStyle.Bold) : FontStyle.Regular;
+                            if (!shop.Settings.ShopAktiv)
+                                style |= FontStyle.Strikeout;
                             if (newShop != null && newShop.Id == shop.Id)
                             {
                                 style |= FontStyle.Bold | FontStyle.Underline;
@@ -485,7 +488,7 @@ namespace Draderel
                             // reset to black.
                             if (shop.WawiDbWrong || shop.WawiVersionWrong || shop.ShopCredentialsWrong)
                             {
-                                style = existing.Appearance.Font.Style | FontStyle.Strikeout;
+                                style |= FontStyle.Strikeout;
                                 existing.Appearance.Font = new Font(existing.Appearance.Font.FontFamily, existing.Appearance.Font.SizeInPoints, style);
                                 existing.Appearance.ForeColor = Color.Red;
                             }

@@ -100,7 +100,7 @@ namespace Draderel {
             try {
                 // CurrentShop equals shop here because of the check at the top. The grid is always
                 // bound in WawiId order.
-                gdcArticle.DataSource = CurrentShop.Articles.OrderBy(x => x.WawiId);
+                gdcArticle.DataSource = CurrentShop.Articles.OrderBy(x => x.WawiId).ToList();
                 gdcArticle.RefreshDataSource();
             }
             catch (Exception e) {
@@ -221,7 +221,7 @@ namespace Draderel {
             }
 
             ExceptionUtils.DoCatched(() => {
-                    if (parent.Nodes.Find(child.Text, false).Length == 0) {
+                    if (parent.Nodes.Find(child.Name, false).Length == 0) {
                         parent.Nodes.Add(child);
                     }
                 },
@@ -254,6 +254,12 @@ namespace Draderel {
         private void PopulateTreeView(Shop shop, List<Kategorie> categories = null, Kategorie parent = null,
             bool loadSubCategories = false, List<long> kategoriesToExpand = null, string needle = null) {
             if (shop == null) {
+                return;
+            }
+
+            if (InvokeRequired && !Disposing) {
+                Invoke(new MethodInvoker(() => PopulateTreeView(shop, categories, parent, loadSubCategories,
+                    kategoriesToExpand, needle)));
                 return;
             }
 

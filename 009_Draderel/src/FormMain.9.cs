@@ -144,6 +144,8 @@ namespace Draderel
             catch (Exception ex)
             {
                 Log.Verbose(ex);
+                CloseWaitForm();
+                MessageBoxUnicorn.Show(ex.Message);
             }
         }
         /// <summary>
@@ -299,8 +301,8 @@ namespace Draderel
             txtArticleSearch.ForeColor = Color.Gray;
 
             int count = CurrentShop.Articles.Count;
-            int pages = count / articlesPerPage;
-            int rest = count % articlesPerPage;
+            int pages = (count - 1) / articlesPerPage;
+            int rest = count - pages * articlesPerPage;
 
             IEnumerable<Artikel> articles = CurrentShop.Articles.Skip(pages * articlesPerPage).Take(rest);
 

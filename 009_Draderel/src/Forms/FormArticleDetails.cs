@@ -876,6 +876,8 @@ namespace Draderel.Forms
             catch (Exception ex)
             {
                 Log.Warning(ex, _shop.UnicornShop);
+                FormWaitScreen.Hide();
+                MessageBoxUnicornWithAlert.Show(true, "Es gab ein Problem beim Übersetzen der Artikeltexte.\r\nBitte schalten Sie das Log in unicorn ein,\r\nprobieren die Übersetzung erneut\r\nund prüfen anschließend das Log");
             }
         }
 

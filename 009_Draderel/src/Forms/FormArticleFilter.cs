@@ -1381,6 +1381,11 @@ namespace Draderel.Forms
         private void repaintDragDrop(Point e)
         {
             int tempIndex = dgvArticleFilter.HitTest(e.X, e.Y).RowIndex - 1;
+            if (tempIndex < -1)
+            {
+                // No row under the pointer: above the rows means the top, below them the bottom.
+                tempIndex = e.Y < this.yOldMinimum ? 0 : filterList.Count - 1;
+            }
             if (mdrIndex >= 0 && mdrIndex < filterList.Count)
             {
                 filterList[mdrIndex].Position = tempIndex;
@@ -1392,7 +1397,7 @@ namespace Draderel.Forms
                     filterList[tempIndex].Position++;
                 }
             }
-            else
+            else if (tempIndex != this.mdrIndex)
             {
                 if (tempIndex >= 0 && tempIndex < filterList.Count)
                 {
@@ -1405,9 +1410,9 @@ namespace Draderel.Forms
             // next trigger band.
             if(tempIndex != this.mdrIndex)
             {
-                this.mdrIndex = dgvArticleFilter.HitTest(e.X, e.Y).RowIndex - 1;
+                this.mdrIndex = tempIndex;
             }
-            this.yOldMinimum = dgvArticleFilter.HitTest(e.X, e.Y).RowY;
+            this.yOldMinimum = dgvArticleFilter.GetRowDisplayRectangle(tempIndex + 1, false).Y;
 
             ShowDGV();
         }
@@ -1497,12 +1502,12 @@ namespace Draderel.Forms
         }
 
         /// <summary>
-        /// Saves without asking, then closes.
+        /// Saves without asking, then closes; a failed save keeps the form open.
         /// </summary>
         private void btnSafe_Click(object sender, EventArgs e)
         {
-            safe();
-            this.Close();
+            if (safe())
+                this.Close();
         }
 
         /// <summary>
@@ -1543,7 +1548,8 @@ namespace Draderel.Forms
                         LanguageModel.GetText("txtAskSaveFilterChanges")) == DialogResult.OK)
                 {
 
-                    safe();
+                    if (!safe())
+                        return;
 
                 }
             }
@@ -1882,16 +1888,26 @@ namespace Draderel.Forms
         /// <summary>
         /// Writes every filter in the list, changed or not, with its renumbered Position, then
         /// writes the hidden type 4 filter unchanged. Counters and Changed flags are reset so a
-        /// following Close does not ask again.
+        /// following Close does not ask again. A value that does not parse saves nothing and
+        /// returns false.
         /// </summary>
-        private void safe()
+        private bool safe()
         {
-            foreach (var filter in filterList)
+            List<Filter> newFilters;
+            try
             {
-                Filter newFilter = CreateFilterFromFormFilter(filter);
+                newFilters = filterList.Select(f => CreateFilterFromFormFilter(f)).ToList();
+            }
+            catch (FormatException ex)
+            {
+                MessageBoxUnicorn.Show(ex.Message);
+                return false;
+            }
 
-                DataModel.SaveFilter(_shop, newFilter);
-                filter.Changed = false;
+            for (int i = 0; i < filterList.Count; i++)
+            {
+                DataModel.SaveFilter(_shop, newFilters[i]);
+                filterList[i].Changed = false;
             }
 
             if (priceAdaptionFilter != null)
@@ -1909,6 +1925,7 @@ namespace Draderel.Forms
             // Reloaded after all filters and the shop were saved, so _shop.ArticleFilter comes
             // from storage rather than from the objects built above.
             _shop.ArticleFilter = new UnicornModel().GetFilter(_shop.UnicornShop);
+            return true;
         }
 
         /// <summary>

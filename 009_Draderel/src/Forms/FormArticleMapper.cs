@@ -479,9 +479,6 @@ namespace Draderel.Forms
 
             var displayName = row.Cells[0].Value?.ToString();
 
-            dgvAutoMappedArticles.Rows.Clear();
-            _dictAutoMapped.Clear();
-
             // The row's item is the first one whose display name equals the row's marketplace
             // text. Without such an item, nothing is changed even when hits were found.
             var listItem = _itemsList.Find(x => x.MarketplaceArtikel.DisplayName.Equals(displayName));
@@ -635,7 +632,7 @@ namespace Draderel.Forms
                 var row = dgvParents.Rows[rowIndex];
 
                 //auto mapped an artikel man manually changes the "Bitte auswählen"-Col
-                _itemsList[rowIndex].MappedWawiArtikel = (Artikel)((DataGridViewComboBoxCell)row.Cells[1]).Items[0]; //Normally HAs value of selection, but cand Select 0 Element
+                _itemsList[rowIndex].MappedWawiArtikel = (Artikel)row.Cells[1].Value; //Holds the value of the selection
 
                 // Cleared first so candidates from an earlier selection do not pile up with the
                 // new ones.
@@ -1393,8 +1390,8 @@ namespace Draderel.Forms
 
         /// <summary>
         /// The parent is the current row of dgvParents, and the child row index selects the
-        /// marketplace child used as key. Choosing the nothing-found entry leaves the stored
-        /// mapping untouched; any other choice replaces the old one.
+        /// marketplace child used as key. Choosing the nothing-found or please-choose entry removes
+        /// the stored mapping; any other choice replaces the old one.
         /// </summary>
         private void dgvChildren_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
@@ -1411,16 +1408,16 @@ namespace Draderel.Forms
                 {
                     var mappedWawiVako = (VakoArtikel)dgvChildren.Rows[e.RowIndex].Cells[1].Value;
 
-                    if(mappedWawiVako.Equals(_nothingFoundVako))
-                    {
-                        return;
-                    }
-
                     var key = _itemsList[parentRowIndex].MarketplaceArtikel.VakoArtikel[e.RowIndex];
 
                     if (_itemsList[parentRowIndex].MappedWawiVakoArtikel.ContainsKey(key))
                     {
                         _itemsList[parentRowIndex].MappedWawiVakoArtikel.Remove(key);
+                    }
+
+                    if(mappedWawiVako.Equals(_nothingFoundVako) || mappedWawiVako.Equals(_notMappedVako))
+                    {
+                        return;
                     }
 
                     _itemsList[parentRowIndex].MappedWawiVakoArtikel.Add(key, mappedWawiVako);
@@ -1430,11 +1427,11 @@ namespace Draderel.Forms
 
         /// <summary>
         /// The selection is committed to the item when the row loses focus, and Save reads
-        /// MappedWawiArtikel. The nothing-found sentinel is stored as null.
+        /// MappedWawiArtikel. Both sentinels are stored as null.
         /// </summary>
         private void dgvParents_RowLeave(object sender, DataGridViewCellEventArgs e)
         {
-            if (!dgvParents.Rows[e.RowIndex].Cells[1].Value.Equals(_nothingFoundArtikel))
+            if (!dgvParents.Rows[e.RowIndex].Cells[1].Value.Equals(_nothingFoundArtikel) && !dgvParents.Rows[e.RowIndex].Cells[1].Value.Equals(_notMappedArtikel))
             {
                 _itemsList[e.RowIndex].MappedWawiArtikel = (Artikel)dgvParents.Rows[e.RowIndex].Cells[1].Value;
             }

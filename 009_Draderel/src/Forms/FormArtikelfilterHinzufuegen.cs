@@ -1257,7 +1257,8 @@ namespace Draderel.Forms
             // box and is stored that way in Option2. The "x.xx" placeholder is rewritten too, to
             // "x,xx". After any key is released in the box it no longer matches the placeholder
             // checks below, so the failed parse empties it.
-            if (txtOption2.Text.Contains('.'))
+            bool freeText = cbxTyp.SelectedItem is FormFilterHinzu typItem && typItem.formFilter.Typ == FilterTyp.DynamischerText;
+            if (!freeText && txtOption2.Text.Contains('.'))
             {
                 txtOption2.Text = txtOption2.Text.Replace('.', ',');
                 // Assigning Text moves the caret, so it is placed directly after the first comma
@@ -1266,8 +1267,9 @@ namespace Draderel.Forms
                 txtOption2.Select(txtOption2.Text.IndexOf(',') + 1, 0);
             }
 
-            // A "+" anywhere in the text is removed, so "+5" becomes "5".
-            txtOption2.Text = txtOption2.Text.Replace("+", "");
+            // Outside free text, a "+" anywhere in the text is removed, so "+5" becomes "5".
+            if (!freeText)
+                txtOption2.Text = txtOption2.Text.Replace("+", "");
 
             // The hard cast relies on the two guards above: once the text is neither empty nor the
             // prompt, a type item is selected. Each of the following blocks runs only for its own

@@ -58,6 +58,7 @@ public class FormBackup : FormPopupTemplate
     private string restorePath = string.Empty;
 
     private BackgroundWorker ftpBackupLoader;
+    private bool ftpReloadPending;
 
     private System.ComponentModel.IContainer components;
     private SimpleButton btnSave;
@@ -228,9 +229,9 @@ public class FormBackup : FormPopupTemplate
     }
 
     /// <summary>
-    /// Fields are validated and copied only while automatic backup is checked. Otherwise the
-    /// settings are saved exactly as they were loaded, apart from AutoBackupPath, which
-    /// AskDirectoryForLocal may already have set.
+    /// Fields are validated and copied only while automatic backup is checked. Otherwise only
+    /// AutoBackupAktiv is cleared and the settings are saved as they were loaded, apart from
+    /// AutoBackupPath, which AskDirectoryForLocal may already have set.
     /// </summary>
     private void Save()
     {
@@ -280,6 +281,10 @@ public class FormBackup : FormPopupTemplate
                     return;
                 }
             }
+        }
+        else
+        {
+            settings.AutoBackupAktiv = false;
         }
 
         DataModel.UnicornModel.Save(settings);
@@ -621,12 +626,14 @@ public class FormBackup : FormPopupTemplate
 
         DataModel.UnicornModel.Save(settings);
 
-        // A running load is asked to cancel and given half a second to stop before a new load
-        // starts. Rows from both loads can end up in the grid.
+        // A running load is asked to cancel, and the new load starts once it has finished.
+        // Rows from both loads can end up in the grid.
         if (ftpBackupLoader.IsBusy)
         {
             ftpBackupLoader.CancelAsync();
-            System.Threading.Thread.Sleep(500);
+            ftpReloadPending = true;
+            pbFTPBackups.Properties.Stopped = false;
+            return;
         }
         ftpBackupLoader.RunWorkerAsync();
 
@@ -680,6 +687,12 @@ public class FormBackup : FormPopupTemplate
     /// </summary>
     private void ftpBackupLoader_Finish(object sender, RunWorkerCompletedEventArgs e)
     {
+        if (ftpReloadPending)
+        {
+            ftpReloadPending = false;
+            ftpBackupLoader.RunWorkerAsync();
+            return;
+        }
         pbFTPBackups.Properties.Stopped = true;
         dgvFTPBackups.Sort(dgvFTPBackups.Columns[0], ListSortDirection.Descending);
         dgvFTPBackups.ClearSelection();
@@ -691,6 +704,7 @@ public class FormBackup : FormPopupTemplate
     /// </summary>
     private void FormBackup_FormClosing(object sender, FormClosingEventArgs e)
     {
+        ftpReloadPending = false;
         if (ftpBackupLoader.IsBusy)
         {
             ftpBackupLoader.CancelAsync();

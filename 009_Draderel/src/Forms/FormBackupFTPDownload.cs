@@ -144,6 +144,11 @@ namespace Draderel.Forms
                         int readCount;
                         while ((readCount = stream.Read(buffer, 0, buffer.Length)) > 0)
                         {
+                            if (downloadWorker.CancellationPending)
+                            {
+                                e.Cancel = true;
+                                return;
+                            }
                             if (readCount == 0)
                             {
                                 downloadWorker.ReportProgress(100);
@@ -195,7 +200,7 @@ namespace Draderel.Forms
         {
             // e.Error carries exceptions thrown outside the try, such as a failing directory
             // creation.
-            if (downloadFailed || e.Error != null)
+            if (downloadFailed || e.Error != null || e.Cancelled)
             {
                 Success = false;
                 this.Close();

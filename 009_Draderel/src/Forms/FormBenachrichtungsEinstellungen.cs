@@ -138,11 +138,14 @@ namespace Draderel.Forms
             if (_settings == null)
                 return;
 
+            // The mask "d" limits input to digits. An empty field keeps the stored port.
+            long port;
+            if (!long.TryParse(txtBenachrichtigungEMailMailPort.Text, out port))
+                port = _settings.BenachrichtigungEMailMailPort;
+
             _settings.BenachrichtigungEMailMailLogin        = txtBenachrichtigungEMailMailLogin.Text;
             _settings.BenachrichtigungEMailMailPass         = txtBenachrichtigungEMailMailPass.Text;
-            // The mask "d" limits input to digits. An empty field makes Convert.ToInt64 throw
-            // here, after login and password have already been written to _settings.
-            _settings.BenachrichtigungEMailMailPort         = Convert.ToInt64(txtBenachrichtigungEMailMailPort.Text);
+            _settings.BenachrichtigungEMailMailPort         = port;
             _settings.BenachrichtigungEMailMailServer       = txtBenachrichtigungEMailMailServer.Text;
             _settings.BenachrichtigungEMailMessagePlain     = rtbBenachrichtigungEMailMessagePlain.Text;
             _settings.BenachrichtigungEMailMessageHtml      = rtbBenachrichtigungEMailMessageHTML.Text;

@@ -212,9 +212,8 @@ namespace Draderel.Forms
                 dic.Add("SoColissimoAdditional", Convert.ToDouble(tbSoColissimoAdditional.Text));
 
             // Only these three base prices are required. Additional prices and all other methods
-            // are optional. The check applies even when the big-parcel group is chosen, whose
-            // switch clears these fields.
-            if (!dic.ContainsKey("StandardMain") || !dic.ContainsKey("TrackedMain") || !dic.ContainsKey("RegisteredMain"))
+            // are optional. The check applies only while the small-parcel group is chosen.
+            if (cheSmallParcel.Checked && (!dic.ContainsKey("StandardMain") || !dic.ContainsKey("TrackedMain") || !dic.ContainsKey("RegisteredMain")))
             {
                 MessageBoxUnicornWithAlert.Show(true, "Es müssen die angehakten Versandkostengruppen ALLE mit Kosten (oder 0,00) eingestellt werden.");
                 return;

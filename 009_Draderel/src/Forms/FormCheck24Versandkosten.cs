@@ -170,7 +170,7 @@ namespace Draderel.Forms
                         this.txeShippingCost.Text = shippingInfo.Value.ToString("0.00");
                         break;
                     case "two_men_handling":
-                        // Setting Checked fires the CheckedChanged handler, which writes "999.99".
+                        // Setting Checked fires the CheckedChanged handler, which writes the 999.99 preset.
                         // The stored value must therefore be assigned after it, as here.
                         this.cheTwoMenHandling.Checked = true;
                         txeTwoMenHandling.Enabled = true;
@@ -205,7 +205,7 @@ namespace Draderel.Forms
             if (cheTwoMenHandling.Checked)
             {
                 txeTwoMenHandling.Enabled = true;
-                txeTwoMenHandling.Text = "999.99";
+                txeTwoMenHandling.Text = (999.99).ToString("0.00");
             }
             else
             {
@@ -219,7 +219,7 @@ namespace Draderel.Forms
             if (chePackagingDisposal.Checked)
             {
                 txePackagingDisposal.Enabled = true;
-                txePackagingDisposal.Text = "999.99";
+                txePackagingDisposal.Text = (999.99).ToString("0.00");
             }
             else
             {
@@ -233,7 +233,7 @@ namespace Draderel.Forms
             if (cheOldApplianceDisposal.Checked)
             {
                 txeOldApplicanceDisposal.Enabled = true;
-                txeOldApplicanceDisposal.Text = "999.99";
+                txeOldApplicanceDisposal.Text = (999.99).ToString("0.00");
             }
             else
             {

@@ -44,11 +44,11 @@ namespace Draderel.Forms {
 
             dgvDatabases.Rows.Clear();
             dgvDatabases.Columns.Clear();
-            dgvDatabases.Columns.Add(new DataGridViewColumn { Width = 30, HeaderText = "Id" });
-            dgvDatabases.Columns.Add(new DataGridViewColumn { Width = 80, HeaderText = "Marktplatz" });
-            dgvDatabases.Columns.Add(new DataGridViewColumn { Width = 100, HeaderText = "Shop" });
-            dgvDatabases.Columns.Add(new DataGridViewColumn { Width = 100, HeaderText = "DB" });
-            dgvDatabases.Columns.Add(new DataGridViewColumn { Width = 80, HeaderText = "" });
+            dgvDatabases.Columns.Add(new DataGridViewTextBoxColumn { Width = 30, HeaderText = "Id" });
+            dgvDatabases.Columns.Add(new DataGridViewTextBoxColumn { Width = 80, HeaderText = "Marktplatz" });
+            dgvDatabases.Columns.Add(new DataGridViewTextBoxColumn { Width = 100, HeaderText = "Shop" });
+            dgvDatabases.Columns.Add(new DataGridViewTextBoxColumn { Width = 100, HeaderText = "DB" });
+            dgvDatabases.Columns.Add(new DataGridViewTextBoxColumn { Width = 80, HeaderText = "" });
 
             LoadUnicorn();
             LoadShops();
@@ -104,9 +104,11 @@ namespace Draderel.Forms {
                     // instance suffix stays attached to the host for the split below.
                     login.Host = host.Replace(",", "").Trim().Replace(portstr, "").Trim();
 
-                    var mandant = login.Host.Substring(login.Host.IndexOf("\\"));
-                    login.Host = login.Host.Replace(mandant, "");
-                    login.Mandant = mandant.Replace("\\", "");
+                    if (login.Host.Contains("\\")) {
+                        var mandant = login.Host.Substring(login.Host.IndexOf("\\"));
+                        login.Host = login.Host.Replace(mandant, "");
+                        login.Mandant = mandant.Replace("\\", "");
+                    }
                 }
                 catch {
                     login.Host = host;

@@ -125,7 +125,7 @@ namespace Draderel.Forms
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (hostingChecked)
+            if (e.Error == null && hostingChecked)
             {
                 // The registry is written before the splash closes and before the success message
                 // is shown.
@@ -200,11 +200,11 @@ namespace Draderel.Forms
                 // Standardversion.
                 Version version = Common.VersionUtils.Standardversion;
 
-                Common.Settings.ApplicationSettings set = Common.Database.Unicorn.SettingsConnector.LoadSettings(dbconn);
-
                 //Save Token / Version
                 try
                 {
+                    Common.Settings.ApplicationSettings set = Common.Database.Unicorn.SettingsConnector.LoadSettings(dbconn);
+
                     token = set.Token;
                     version = set.Version;
 

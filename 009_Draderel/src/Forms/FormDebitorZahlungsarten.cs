@@ -189,7 +189,7 @@ namespace Draderel.Forms
 
 			// Both checks run, so a wrong-length entry with non-digits shows two messages before
 			// the repair prompt.
-			if (newInteger.Length != 5)
+			if (newInteger.Length != 5 && !newInteger.Equals("000000000"))
 			{
 				isValid = false;
 				MessageBoxUnicorn.Show(true, LanguageModel.GetText("txtDebitorNrNeeds5Digits"));

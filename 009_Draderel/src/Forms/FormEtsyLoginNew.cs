@@ -24,6 +24,7 @@ namespace Draderel.Forms
         /// </summary>
         private string _oauthToken;
         private string _oauthTokenSecret;
+        private bool _hasAccessToken;
 
         public FormEtsyLoginNew(EtsyAccess access)
         {
@@ -53,6 +54,7 @@ namespace Draderel.Forms
                     var qscoll = HttpUtility.ParseQueryString(response.Content);
                     _oauthToken = qscoll["oauth_token"];
                     _oauthTokenSecret = qscoll["oauth_token_secret"];
+                    _hasAccessToken = false;
                     var url = qscoll["login_url"];
                     MessageBox.Show("Bitte im Browser verifizieren und den Code kopieren");
                     UnicornEnvironment.OpenUrl(url);
@@ -90,6 +92,7 @@ namespace Draderel.Forms
                     var qscoll = HttpUtility.ParseQueryString(response.Content);
                     _oauthToken = qscoll["oauth_token"];
                     _oauthTokenSecret = qscoll["oauth_token_secret"];
+                    _hasAccessToken = true;
                     return true;
                 }
 
@@ -156,7 +159,7 @@ namespace Draderel.Forms
 
             // _access is written only after the new token passes TestAuth. If the test fails, the
             // fields keep the new token but _access is unchanged.
-            if (GetPermanentToken(code))
+            if (_hasAccessToken || GetPermanentToken(code))
             {
                 if (TestAuth())
                 {

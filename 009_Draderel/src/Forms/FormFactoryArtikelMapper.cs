@@ -12,11 +12,16 @@ namespace Draderel.Forms
         {
             // The JTL connection settings are read through the first connector, so it has to be
             // created before the second one.
-            using (var unicornConnector = new DatabaseConnector(new UnicornLogin()))
-            using (var jtlConnector = new DatabaseConnector(ShopSettings.Load(unicornConnector, shop.UnicornShop).JtlAccess))
+            var unicornConnector = new DatabaseConnector(new UnicornLogin());
+            var jtlConnector = new DatabaseConnector(ShopSettings.Load(unicornConnector, shop.UnicornShop).JtlAccess);
+            var form = new FormArticleMapper(shop, unicornConnector, jtlConnector);
+            // Released when the form closes: shown modally, it is not disposed by closing.
+            form.FormClosed += (sender, e) =>
             {
-                return new FormArticleMapper(shop, unicornConnector, jtlConnector);
-            }
+                jtlConnector.Dispose();
+                unicornConnector.Dispose();
+            };
+            return form;
         }
     }
 }

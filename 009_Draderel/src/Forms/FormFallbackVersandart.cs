@@ -557,7 +557,8 @@ namespace Draderel.Forms
             // Dots become commas before parsing with the current culture, so "1.5" and "1,5" both
             // mean 1,5 where the comma is the decimal separator.
             control.Text = control.Text.Replace('.', ',');
-            double value = Convert.ToDouble(control.Text);
+            if (string.IsNullOrEmpty(control.Text)) return;
+            double value = GetDouble3Nks(control);
             // A limit must be positive. Zero or less is replaced by "0,001", the smallest value
             // with three decimals, and the neighbour checks are skipped.
             if (value <= 0)

@@ -143,7 +143,10 @@ namespace Draderel.Forms
             }
             settings.Lieferzeit = lieferzeitMapping;
             settings.IncreaseDeliveryTimeOnLowStock = cheEnableLowStock.Checked;
-            settings.LowStockIncreaseThreshold = Convert.ToInt64(txeLowStock.Text);
+            if (long.TryParse(txeLowStock.Text, out long lowStockThreshold))
+            {
+                settings.LowStockIncreaseThreshold = lowStockThreshold;
+            }
             Data.DataModel.UnicornModel.Save(settings);
             // Only edits to the mapping column set hasChanged. Changing the checkbox or threshold
             // alone saves the settings without a resync.

@@ -189,8 +189,13 @@ namespace Draderel.Forms
         private void btnAcceptShippingGroup_Click(object sender, EventArgs e)
         {
             // Shipping groups are stored under the negated group number. For example, "3" loads
-            // WawiId -3. Text that is not a whole number makes Convert.ToInt32 throw.
-            var id = Convert.ToInt32(comboBoxEdit1.Text) * -1;
+            // WawiId -3. Text that is not a whole number loads nothing.
+            int groupNumber;
+            if (!int.TryParse(comboBoxEdit1.Text, out groupNumber))
+            {
+                return;
+            }
+            var id = groupNumber * -1;
             var shippingGroup = DataModel.UnicornModel.LoadSettings(shop.UnicornShop, new Artikel {WawiId = id});
             var dic = shippingGroup.VersandkostenGroup;
             // Only keys present in the group's dictionary overwrite fields, and the rest keep what

@@ -108,28 +108,36 @@ namespace Draderel.Forms
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            // Clearing first means that any row which fails below drops that country from the
-            // caller's dictionary altogether.
-            _shippingCostFreeLimits.Clear();
+            // Rows are collected separately first, so a row which fails below leaves the
+            // caller's dictionary untouched.
+            var limits = new Dictionary<string, double>();
 
             foreach (DataGridViewRow row in dgvFree.Rows)
             {
                 try
                 {
-                    // This throws and skips the row when a cell is empty (null Value), when a
+                    // This throws when a cell is empty (null Value), when a
                     // country appears twice (duplicate key), or when the text is not a number.
                     // Parsing uses the current culture, so under a German culture "49,90" becomes
                     // 49.9.
-                    _shippingCostFreeLimits.Add(
+                    limits.Add(
                         row.Cells[0].Value.ToString(),
                         Convert.ToDouble(row.Cells[1].Value.ToString()));
                 }
                 catch (Exception exception)
                 {
-                    // Only this row is lost; the remaining rows are still stored.
+                    // Nothing is stored and the form stays open so the value can be corrected.
                     Log.Warning("ShippingCostFree value seems to be not legal.");
                     Log.Warning(exception);
+                    MessageBox.Show(this, exception.Message);
+                    return;
                 }
+            }
+
+            _shippingCostFreeLimits.Clear();
+            foreach (var limit in limits)
+            {
+                _shippingCostFreeLimits[limit.Key] = limit.Value;
             }
 
             FormClose();

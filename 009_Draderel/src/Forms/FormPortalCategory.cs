@@ -71,13 +71,14 @@ namespace Draderel.Forms
                 DialogResult = DialogResult.Abort;
                 ExceptionUtils.DoCatched(() =>
                 {
-                    _mysql.connection.Close();
+                    _mysql?.connection?.Close();
                 });
                 ExceptionUtils.DoCatched(() =>
                 {
-                    _mysql.connection.Dispose();
+                    _mysql?.connection?.Dispose();
                 });
                 Close();
+                return;
             } 
             _connector.OnCreate();
             _noEndpointNeeding = _connector.Supports(Features.CategoryPaths);

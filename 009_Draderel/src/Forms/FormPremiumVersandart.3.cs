@@ -483,12 +483,14 @@ namespace Draderel.Forms
             if ( !edit.IsModified ) return;
             txeDeGewicht1.Text = edit.Text.Replace( '.', ',' );
             edit.Text = edit.Text.Replace( '.', ',' );
-            if ( Convert.ToDouble( edit.Text ) <= 0 )
+            double weight;
+            if ( !double.TryParse( edit.Text, out weight ) ) return;
+            if ( weight <= 0 )
             {
                 MessageBoxUnicorn.Show( LanguageModel.GetText("txtWeightMustBeHeigher0") );
                 // e.Cancel is never set, so focus still moves on after the message, and the
                 // replacement value is not run through this check again.
-                txeDeGewicht1.Text = "0.001";
+                txeDeGewicht1.Text = "0,001";
             }
         }
     }

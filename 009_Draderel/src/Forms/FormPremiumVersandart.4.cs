@@ -23,6 +23,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeDeGewicht2.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeDeGewicht1.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeDeGewicht1.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeDeGewicht1.Text);
 				// Raised to just above tier 1: a tier 1 of 2,5 and an entry of 2 give 2,501.
@@ -101,7 +102,7 @@ namespace Draderel.Forms {
 			// other tiers use to stay apart.
 			if (Convert.ToDouble(tbxSender.Text) <= 0d) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher0"));
-				txeAuGewicht1.Text = "0.001";
+				txeAuGewicht1.Text = (0.001).ToString();
 			}
 		}
 
@@ -175,7 +176,7 @@ namespace Draderel.Forms {
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			if (Convert.ToDouble(tbxSender.Text) <= 0d) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher0"));
-				txeChGewicht1.Text = "0.001";
+				txeChGewicht1.Text = (0.001).ToString();
 			}
 		}
 
@@ -246,7 +247,7 @@ namespace Draderel.Forms {
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			if (Convert.ToDouble(tbxSender.Text) <= 0d) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher0"));
-				txeEuGewicht1.Text = "0.001";
+				txeEuGewicht1.Text = (0.001).ToString();
 			}
 		}
 

@@ -8,6 +8,7 @@ namespace Draderel.Forms {
             if (!txe.IsModified) return;
             txeEuGewicht4.Text = txe.Text = txe.Text.Replace('.', ',');
             txe.Text = txe.Text.Replace('.', ',');
+            if (!Utils.TextUtils.HasContent(txe.Text, false)) return;
 
             if (Utils.TextUtils.HasContent(txeEuGewicht3.Text, false) && Convert.ToDouble(txe.Text) <= Convert.ToDouble(txeEuGewicht3.Text)) {
                 MessageBoxUnicorn.Show(Data.LanguageModel.GetText("txtWeightMustBeHeigher"), txeEuGewicht3.Text);
@@ -38,9 +39,10 @@ namespace Draderel.Forms {
             txeWoGewicht1.Text = txe.Text = txe.Text.Replace('.', ',');
             txe.Text = txe.Text.Replace('.', ',');
 
-            if (Convert.ToDouble(txe.Text) <= 0) {
+            double gewicht;
+            if (double.TryParse(txe.Text, out gewicht) && gewicht <= 0) {
                 MessageBoxUnicorn.Show(Data.LanguageModel.GetText("txtWeightMustBeHeigher0"));
-                txeWoGewicht1.Text = "0.001";
+                txeWoGewicht1.Text = (0.001).ToString();
             }
         }
 

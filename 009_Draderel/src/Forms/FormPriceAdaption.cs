@@ -248,6 +248,14 @@ namespace Draderel.Forms
         }
 
         /// <summary>
+        /// Parses an amount text with the current culture. Text that is not a number gives 0.
+        /// </summary>
+        private static double ToAmount(string text)
+        {
+            return double.TryParse(text.WithFallback("0,00"), out var value) ? value : 0;
+        }
+
+        /// <summary>
         /// Copies the control state into _priceAdaptionFilter.Options without saving. It runs on
         /// every input change as well as before saving.
         /// </summary>
@@ -274,8 +282,8 @@ namespace Draderel.Forms
 
             SetOptionsValue(_priceAdaptionFilter, "ExtraChargeEnabled", extraEnable);
             SetOptionsValue(_priceAdaptionFilter, "ExtraPercentageEnabled", extraPercentageEnable);
-            SetOptionsValue(_priceAdaptionFilter, "ExtraCharge", extraEnable ? Convert.ToDouble(txbFix.Text.WithFallback("0,00")) : 0);
-            SetOptionsValue(_priceAdaptionFilter, "ExtraPercentage", extraPercentageEnable ? Convert.ToDouble(txbProzent.Text.WithFallback("0,00")) : 0);
+            SetOptionsValue(_priceAdaptionFilter, "ExtraCharge", extraEnable ? ToAmount(txbFix.Text) : 0);
+            SetOptionsValue(_priceAdaptionFilter, "ExtraPercentage", extraPercentageEnable ? ToAmount(txbProzent.Text) : 0);
 
             // "Sequence" is only written when both types are on, matching the constructor, which
             // only reads it in that case.
@@ -387,6 +395,11 @@ namespace Draderel.Forms
 
             textbox.Text = textbox.Text.Trim();
 
+            if (textbox.Text.IsNullOrEmpty())
+            {
+                return;
+            }
+
             if (textbox.Text.Contains('.'))
             {
                 textbox.Text = textbox.Text.Replace('.', ',');
@@ -482,7 +495,7 @@ namespace Draderel.Forms
 
                 // A negative fixed amount is described as a discount with the minus sign removed,
                 // so "-2,50" is shown as a discount of 2,50.
-                if (!txbFix.Text.HasContent() || Convert.ToDouble(txbFix.Text) >= 0)
+                if (!txbFix.Text.HasContent() || ToAmount(txbFix.Text) >= 0)
                 {
                     lblDescription.Text = string.Format(LanguageModel.GetText("txtAufpreisFixWirdAngewandt"), txbFix.Text.HasContent() ? txbFix.Text : "0,00");
                 }
@@ -503,7 +516,7 @@ namespace Draderel.Forms
 
                 txbFix.Text = "0,00";
 
-                if (!txbProzent.Text.HasContent() || Convert.ToDouble(txbProzent.Text) >= 0)
+                if (!txbProzent.Text.HasContent() || ToAmount(txbProzent.Text) >= 0)
                 {
                     lblDescription.Text = string.Format(LanguageModel.GetText("txtAufpreisProzentWirdAngewandt"), txbProzent.Text.HasContent() ? txbProzent.Text : "0,00");
                 }

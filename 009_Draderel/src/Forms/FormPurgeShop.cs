@@ -82,13 +82,27 @@ namespace Draderel.Forms
             {
                 Log.Verbose(myException);
             }
-            connector.OnCreate(); connector.Purge(); connector.Purge();
-            ExceptionUtils.DoCatched(() =>
+            Exception purgeError = null;
+            try
             {
-                DevExpress.XtraSplashScreen.SplashScreenManager.CloseForm(false);
-            }, false, Log.LogLevel.WARNING);
+                // Purged twice on purpose, as in FormMain: the patch queue can reinsert datasets
+                // after the first purge.
+                connector.OnCreate(); connector.Purge(); connector.Purge();
+            }
+            catch (Exception ex)
+            {
+                Log.Warning(ex);
+                purgeError = ex;
+            }
+            finally
+            {
+                ExceptionUtils.DoCatched(() =>
+                {
+                    DevExpress.XtraSplashScreen.SplashScreenManager.CloseForm(false);
+                }, false, Log.LogLevel.WARNING);
+            }
             // Shown after the wait form is closed so the message is not covered by it.
-            MessageBoxUnicorn.Show(LanguageModel.GetText("txtPurchedSuccessfully"));
+            MessageBoxUnicorn.Show(purgeError == null ? LanguageModel.GetText("txtPurchedSuccessfully") : purgeError.Message);
         }
         private void btnClose_Click(object sender, EventArgs e) {
             Close();

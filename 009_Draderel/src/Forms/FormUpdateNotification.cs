@@ -187,6 +187,7 @@ namespace Draderel.Forms
             this.PositionXLeft = width - base.Size.Width;
             this.PositionYDown = height;
             this.PositionYUp = height - base.Size.Height;
+            this.TaskbarY = height;
             Taskbar taskbar = new Taskbar();
             if (taskbar.Position == TaskbarPosition.Bottom)
             {

@@ -86,6 +86,10 @@ namespace Draderel.Forms
                     MessageBoxUnicorn.Show(LanguageModel.GetText("txtPWIsWrong"));
                 }
             }
+            else if (!this.cheNightlyBuild.Checked)
+            {
+                this.settings.UpdateChannelNightlyBuild = false;
+            }
 
             // An empty box falls back to the stored value so that Convert.ToInt64 never gets an
             // empty string, which it cannot parse.

@@ -487,6 +487,12 @@ public partial class FormVersandKlassenMapping : FormPopupTemplate
 
   private void btnAccept_Click(object sender, EventArgs e)
   {
+    if (_marketplaceVersandklassen == null)
+    {
+      btnCancel_Click(sender, e);
+      return;
+    }
+
     Save();
 
     Close();

@@ -83,7 +83,7 @@ namespace Draderel.Forms
 
         /// <summary>
         /// Flips all three controls instead of setting them. Starting from wait shown and browser
-        /// hidden, logout shows the browser, login hides it again, and the token lookup shows it.
+        /// hidden, logout shows the browser, login keeps it shown, and the token lookup flips it again.
         /// </summary>
         private void SwitchBrowserVisibility()
         {
@@ -135,7 +135,9 @@ namespace Draderel.Forms
         private void CallLoginPage()
         {
             webBrowserWish.Navigate(URL_LOGIN);
-            SwitchBrowserVisibility();
+            picWait.Visible = false;
+            lblWaitText2.Visible = false;
+            webBrowserWish.Visible = true;
         }
 
         private void ParseMerchantId()

@@ -25,6 +25,7 @@ namespace Draderel.Forms
         private readonly WishApiV3 _apiV3;
 
         private List<WishWarehouse> _warehouses;
+        private bool _warehousesLoaded;
 
         private IContainer components;
         private SimpleButton btnSave;
@@ -202,14 +203,15 @@ namespace Draderel.Forms
         private List<WishWarehouse> GetWarehouses()
         {
             var list = _apiV3.ListWarehouses();
-            // A non-zero code means the call failed. The grid then stays empty, and saving would
-            // store an empty warehouse list.
+            // A non-zero code means the call failed. The grid then stays empty, and saving keeps
+            // the stored warehouse list.
             if (list.code != 0)
             {
                 Log.Warning($"FormWishWarehouseSettings.GetWarehouses failed root.code {list.code} root.message {list.message}", _shop);
                 return new List<WishWarehouse>();
             }
             var rootList = list.data.ConvertAll(x => x.ToWishWarehouse());
+            _warehousesLoaded = true;
             foreach (var warehouse in rootList)
             {
                 // Stored settings override the API values by Id. Warehouses with no stored entry
@@ -237,6 +239,10 @@ namespace Draderel.Forms
 
         private void SaveDgvSettings()
         {
+            if (!_warehousesLoaded)
+            {
+                return;
+            }
             var wish = new List<WishWarehouse>();
             for (int i = 0; i < dgvWarehouses.Rows.Count; i++)
             {
@@ -283,9 +289,15 @@ namespace Draderel.Forms
             // Inactive rows count toward the sum too. A total of exactly 100 is allowed.
             foreach (var row in dgvWarehouses.Rows.Cast<DataGridViewRow>())
             {
-                sum += Convert.ToInt32(row.Cells[6].Value);
+                sum += CellToInt(row.Cells[6].Value);
             }
             return sum > 100;
+        }
+
+        private static int CellToInt(object value)
+        {
+            int result;
+            return int.TryParse(Convert.ToString(value), out result) ? result : 0;
         }
 
         private bool DataGridHasErrors()
@@ -306,14 +318,13 @@ namespace Draderel.Forms
         private void CalculateExamples()
         {
             // Column 1 holds a bool on every row because AddRow fills it from IsActive. Columns 5
-            // and 6 must hold digits or null, which is why callers only run this when the grid has
-            // no errors.
+            // and 6 count as 0 when they do not hold a valid number.
             foreach (DataGridViewRow row in dgvWarehouses.Rows)
             {
                 if ((bool)row.Cells[1].Value)
                 {
-                    int percent = Convert.ToInt32(row.Cells[6].Value);
-                    int stock = Convert.ToInt32(row.Cells[5].Value);
+                    int percent = CellToInt(row.Cells[6].Value);
+                    int stock = CellToInt(row.Cells[5].Value);
                     // The preview is floor(sample / 100 * percent), but only when the row's
                     // minimum stock is at most the sample amount; otherwise it is 0. The value is
                     // decimal, so nothing is truncated before the multiply. With a sample of 250
@@ -336,7 +347,7 @@ namespace Draderel.Forms
                 // An emptied cell skips validation, so it keeps whatever error text it had before.
                 if (!string.IsNullOrEmpty(value))
                 {
-                    if (!TextUtils.IsDigitsOnly(value.Trim()))
+                    if (!TextUtils.IsDigitsOnly(value.Trim()) || !int.TryParse(value.Trim(), out _))
                     {
                         dgvWarehouses.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = "Muss eine Zahl sein!";
                     }
@@ -344,24 +355,24 @@ namespace Draderel.Forms
                     {
                         dgvWarehouses.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = null;
                         // The percent sum is checked after every edit of column 5 or 6. Its error
-                        // is set on every row, so saving stays blocked until the total is fixed.
+                        // is set on every row, so saving stays blocked until the total is fixed. A
+                        // cell that does not hold a number keeps its own error.
                         if (Over100Percent())
                         {
                             foreach (DataGridViewRow row in dgvWarehouses.Rows)
                             {
-                                row.Cells[6].ErrorText = "Summe muss unter 100% liegen!";
+                                if (row.Cells[6].ErrorText != "Muss eine Zahl sein!") row.Cells[6].ErrorText = "Summe muss unter 100% liegen!";
                             }
                         }
                         else
                         {
                             foreach (DataGridViewRow row in dgvWarehouses.Rows)
                             {
-                                row.Cells[6].ErrorText = null;
+                                if (row.Cells[6].ErrorText != "Muss eine Zahl sein!") row.Cells[6].ErrorText = null;
                             }
                         }
                     }
-                    // Examples are recomputed only when no cell has an error, so Convert.ToInt32
-                    // never sees text that failed the digit check.
+                    // Examples are recomputed only when no cell has an error.
                     if (!DataGridHasErrors())
                     {
                         CalculateExamples();

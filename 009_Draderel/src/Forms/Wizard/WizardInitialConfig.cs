@@ -336,6 +336,8 @@ namespace Draderel.Forms.Wizard
                 this.nudHood.Value = this.cheHood.Checked ? 1 : 0;
             };
 
+            // Auvito is the exception: its checkbox stays disabled even when licensed (see the
+            // loop below), so its count stays at 0.
             this.cheAuvito.CheckedChanged += (sender, args) =>
             {
                 this.nudAuvito.Enabled = false;
@@ -631,8 +633,12 @@ namespace Draderel.Forms.Wizard
 
             this.applicationSettings.LoginUser = this.txeUser.Text.Trim();
             this.applicationSettings.LoginPass = this.txePass.Text.Trim();
-            // The display name in the combo is turned back into the resource key for storage.
-            this.applicationSettings.Language = this.languageMapping[this.cbeUnicornLanguage.EditValue.ToString()];
+            // The display name in the combo is turned back into the resource key for storage. With
+            // nothing selected, the stored language is kept.
+            if (this.cbeUnicornLanguage.EditValue != null)
+            {
+                this.applicationSettings.Language = this.languageMapping[this.cbeUnicornLanguage.EditValue.ToString()];
+            }
 
             // The task scheduler dialog is modal and receives the same settings object before it
             // is saved. Anything it sets on that object is therefore written by the save below.

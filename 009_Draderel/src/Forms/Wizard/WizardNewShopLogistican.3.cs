@@ -33,6 +33,8 @@ namespace Draderel.Forms.Wizard
 {
     public partial class WizardNewShopLogistican : FormPopupTemplate
     {
+        private readonly HashSet<object> wiredCarrierChecks = new HashSet<object>();
+
         /// <summary>
         /// Checks the account page on Next: stores the access settings, then for Shipcloud checks
         /// the API key and enables one checkbox per carrier the account offers. Going back skips
@@ -101,7 +103,7 @@ namespace Draderel.Forms.Wizard
 									// asks whether the user keeps their own contract in Shipcloud.
 									// "Ja" adds the carrier key once. "Nein" or unticking removes
 									// it. The Contains checks keep the list free of duplicates.
-									cheDHL.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheDHL)) cheDHL.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheDHL.Checked)
 										{
@@ -131,7 +133,7 @@ namespace Draderel.Forms.Wizard
 								if (new UPS().IsLogistiker(logistiker2.Name))
 								{
 									cheUPS.Enabled = true;
-									cheUPS.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheUPS)) cheUPS.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheUPS.Checked)
 										{
@@ -159,7 +161,7 @@ namespace Draderel.Forms.Wizard
 								if (new Hermes().IsLogistiker(logistiker2.Name))
 								{
 									cheHermes.Enabled = true;
-									cheHermes.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheHermes)) cheHermes.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheHermes.Checked)
 										{
@@ -187,7 +189,7 @@ namespace Draderel.Forms.Wizard
 								if (new GLS().IsLogistiker(logistiker2.Name))
 								{
 									cheGLS.Enabled = true;
-									cheGLS.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheGLS)) cheGLS.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheGLS.Checked)
 										{
@@ -215,7 +217,7 @@ namespace Draderel.Forms.Wizard
 								if (new DPD().IsLogistiker(logistiker2.Name))
 								{
 									cheDPD.Enabled = true;
-									cheDPD.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheDPD)) cheDPD.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheDPD.Checked)
 										{
@@ -243,7 +245,7 @@ namespace Draderel.Forms.Wizard
 								if (new ILoxx().IsLogistiker(logistiker2.Name))
 								{
 									cheIloxx.Enabled = true;
-									cheIloxx.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheIloxx)) cheIloxx.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheIloxx.Checked)
 										{
@@ -271,7 +273,7 @@ namespace Draderel.Forms.Wizard
 								if (new FedEx().IsLogistiker(logistiker2.Name))
 								{
 									cheFedEx.Enabled = true;
-									cheFedEx.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheFedEx)) cheFedEx.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheFedEx.Checked)
 										{
@@ -299,7 +301,7 @@ namespace Draderel.Forms.Wizard
 								if (new Liefery().IsLogistiker(logistiker2.Name))
 								{
 									cheLiefery.Enabled = true;
-									cheLiefery.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheLiefery)) cheLiefery.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheLiefery.Checked)
 										{
@@ -327,7 +329,7 @@ namespace Draderel.Forms.Wizard
 								if (new DeutschePost().IsLogistiker(logistiker2.Name))
 								{
 									cheDeutschePost.Enabled = true;
-									cheDeutschePost.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheDeutschePost)) cheDeutschePost.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheDeutschePost.Checked)
 										{
@@ -355,7 +357,7 @@ namespace Draderel.Forms.Wizard
 								if (new ParcelOne().IsLogistiker(logistiker2.Name))
 								{
 									cheParcelOne.Enabled = true;
-									cheParcelOne.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheParcelOne)) cheParcelOne.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheParcelOne.Checked)
 										{
@@ -383,7 +385,7 @@ namespace Draderel.Forms.Wizard
 								if (new DHLExpress().IsLogistiker(logistiker2.Name))
 								{
 									cheDhlExpress.Enabled = true;
-									cheDhlExpress.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheDhlExpress)) cheDhlExpress.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheDhlExpress.Checked)
 										{
@@ -414,7 +416,7 @@ namespace Draderel.Forms.Wizard
 								if (new Packeta().IsLogistiker(logistiker2.Name))
 								{
 									chePacketa.Enabled = true;
-									chePacketa.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(chePacketa)) chePacketa.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (chePacketa.Checked)
 										{
@@ -442,7 +444,7 @@ namespace Draderel.Forms.Wizard
 								if (new CargoInternational().IsLogistiker(logistiker2.Name))
 								{
 									cheCargoInternational.Enabled = true;
-									cheCargoInternational.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheCargoInternational)) cheCargoInternational.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheCargoInternational.Checked)
 										{
@@ -470,7 +472,7 @@ namespace Draderel.Forms.Wizard
 								if (new TNT().IsLogistiker(logistiker2.Name))
 								{
 									cheTNT.Enabled = true;
-									cheTNT.CheckStateChanged += delegate(object s, EventArgs a)
+									if (wiredCarrierChecks.Add(cheTNT)) cheTNT.CheckStateChanged += delegate(object s, EventArgs a)
 									{
 										if (cheTNT.Checked)
 										{

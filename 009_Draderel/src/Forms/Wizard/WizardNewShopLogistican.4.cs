@@ -90,9 +90,9 @@ namespace Draderel.Forms.Wizard
         {
             if (categoriesWorker.IsBusy)
             {
-                categoriesWorker.CancelAsync();
+                return;
             }
-            // The worker is started each time this method is called, so categories are loaded in
+            // The worker is started when no load is already running, so categories are loaded in
             // the background while the wizard stays responsive.
             categoriesWorker.RunWorkerAsync();
         }

@@ -133,7 +133,7 @@ namespace Draderel.Wawi.JTL
             {
                 try
                 {
-                    sA.OrderBy(VStandardArtikel.Columns.ArtNr); // Only for unicorn ordering
+                    sA.OrderBy(VStandardArtikel.Columns.Artikel); // Ordered by id for paging
                     var vArtikel = sA.Execute();
                     if (vArtikel != null && vArtikel.Count > 0)
                     {
@@ -215,7 +215,9 @@ namespace Draderel.Wawi.JTL
                     }));
                 }
 
-                paging.Results = new List<Common.Artikel>();
+                if (tasks.Count > 0)
+                    System.Threading.Tasks.Task.WaitAll(tasks.ToArray());
+                paging.Results = returnList;
                 return paging;
             }
 
@@ -417,7 +419,17 @@ namespace Draderel.Wawi.JTL
             kategorien[tKategorie.Id] = kategorie;
 
             if (recursive)
-                LoadOberkategorie(wawi, unicorn, tKategorie, tKategorien, kategorien, kategorieList, shop, kategorie, shopSettings);
+            {
+                try
+                {
+                    LoadOberkategorie(wawi, unicorn, tKategorie, tKategorien, kategorien, kategorieList, shop, kategorie, shopSettings);
+                }
+                catch (ArgumentException)
+                {
+                    kategorien.Remove(tKategorie.Id);
+                    throw;
+                }
+            }
 
             kategorieList.Add(kategorie);
             onLoadet(kategorie);

@@ -49,6 +49,7 @@ namespace Draderel.Wawi.JTL
                 {
                     // Totals are converted to the base currency before the statistic is sent.
                     // Orders with no currency are left as they are.
+                    var gesamtkosten = bestellung.Gesamtkosten;
                     if (bestellung.Waehrung != Waehrung.None)
                     {
                         try
@@ -67,8 +68,8 @@ namespace Draderel.Wawi.JTL
                             // Division converts to the base currency. With kurs 1.25 a total of
                             // 125 becomes 100. A rate of zero or below is treated as 1, so the
                             // total is never divided by zero or made negative. The converted value
-                            // replaces Gesamtkosten and is also what the payment stage books
-                            // later.
+                            // replaces Gesamtkosten only while the statistic is sent. The payment
+                            // stage books the original total.
                             bestellung.Gesamtkosten = bestellung.Gesamtkosten / (kurs > 0 ? kurs : 1);
                         }
                         catch (Exception ex)
@@ -97,6 +98,7 @@ namespace Draderel.Wawi.JTL
                         Log.ReleaseVerbose("Bestellung set statistics, {0}", ((MappingObject)bestellung).ShopId);
                         UBestellung.SetStatistic(unicorn, Shop, bestellung);
                     }
+                    bestellung.Gesamtkosten = gesamtkosten;
                 }
                 else
                 {
@@ -309,7 +311,7 @@ namespace Draderel.Wawi.JTL
                     try
                     {
                         // The Eckdaten row shares the order id. Value and payment are both set to
-                        // the converted total.
+                        // the order total.
                         var eckPosition = wawi.Select<TBestellungEckDaten>()
                            .Where(TBestellungEckDaten.Columns.ID, tbestellung.Id)
                            .ExecuteFirst();

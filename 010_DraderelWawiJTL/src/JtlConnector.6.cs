@@ -680,7 +680,7 @@ namespace Draderel.Wawi.JTL
             // language, to the configured language, to the Wawi standard. The standard is used if
             // the configured one has no Wawi id.
             if (sprache == null)
-                sprache = bestellung.Lieferanschrift != null ? bestellung.Lieferanschrift.Adresse.Land.Sprache : ((Anschrift)bestellung.Kunde).Adresse.Land.Sprache;
+                sprache = bestellung.Lieferanschrift?.Adresse?.Land != null ? bestellung.Lieferanschrift.Adresse.Land.Sprache : ((Anschrift)bestellung.Kunde).Adresse.Land.Sprache;
             if (sprache == null)
             {
                 sprache = unicornSettings.Language ?? NewTable.TSpracheUsed.GetStandard(wawi);
@@ -1332,7 +1332,7 @@ namespace Draderel.Wawi.JTL
                         Anzahl = Decimal.One,
                         String = couponName,
                         Rabatt = Decimal.Zero,
-                        VKNetto = CalcNetto(-gutschein.Rabatt, 19.0M),
+                        VKNetto = CalcNetto(-gutschein.Rabatt, steuer != null ? steuer.Satz : 19.0M),
                         ArtNr = (string)null,
                         Type = 4,
                         Hinweis = gutschein.Bemerkung,
@@ -1352,7 +1352,7 @@ namespace Draderel.Wawi.JTL
                     try
                     {
                         Procedures.Wawi.BestellposAnlegen(wawi, coupon, false);
-                        rollupDic.Add("TBestellposCoupon", coupon.Id);
+                        rollupDic["TBestellposCoupon"] = coupon.Id;
                         ExceptionUtils.DoCatched((Action)(() => logAnnotation = logAnnotation + string.Format(" {0} ({1} €),", (object)coupon.String, (object)coupon.VKPreis.ToString("F"))), false, Draderel.Common.Logging.Log.LogLevel.Release);
                     }
                     catch (Exception ex)
@@ -1577,7 +1577,7 @@ namespace Draderel.Wawi.JTL
                                     if (wawi.Select<NewTable.TZahlung>().Where((System.Enum)NewTable.TZahlung.Columns.Bestellung, (object)zahlung2.Bestellung).Where((System.Enum)NewTable.TZahlung.Columns.Betrag, (object)zahlung2.Betrag).Where((System.Enum)NewTable.TZahlung.Columns.Zahlungsart, (object)zahlung2.Zahlungsart).ExecuteFirst() == null)
                                     {
                                         wawi.Insert((TableObject)zahlung2);
-                                        rollupDic.Add("TZahlung", zahlung2.Id);
+                                        rollupDic["TZahlung"] = zahlung2.Id;
                                         num1 -= zahlung2.Betrag;
                                     }
                                 }

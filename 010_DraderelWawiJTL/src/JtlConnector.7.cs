@@ -115,10 +115,10 @@ namespace Draderel.Wawi.JTL
 						artikel.ArtikelType = 1;
 						TBestellpos tBestellpos = this.CreateBestellPos(wawi, artikel, tArtikel, tBestellung, shop, lieferland, versandland, firma, ref pos);
 
-						if (artikel is VakoArtikel)
+						if (artikel is VakoArtikel && tBestellpos != null)
 						{
 							// Property rows need the stored line's Id, so they are added only
-							// after CreateBestellPos. A null return here throws on tBestellpos.Id.
+							// after CreateBestellPos. A null return adds no property rows.
 							this.AddBestellEigenschaften(wawi, (VakoArtikel) artikel, tBestellpos.Id);
 						}
 					}

@@ -281,9 +281,9 @@ namespace Draderel.Wawi.JTL{
 				if (info.LieferscheinVersandInfos != null) {
 					Log.ReleaseVerbose("{0} Got {1} delivery notes", tempOrder, info.LieferscheinVersandInfos.Count);
 					foreach (LieferscheinVersandInfo lieferscheinVersandInfo in info.LieferscheinVersandInfos) {
-						// With getOnlyWithParcel, the order is added once, at the first delivery
-						// note that has parcels. An order with no delivery notes is never
-						// returned.
+						// The order is added once: with getOnlyWithParcel at the first delivery
+						// note that has parcels, otherwise at the first delivery note. An order
+						// with no delivery notes is not shipped yet and is not returned.
 						if (getOnlyWithParcel) {
 							if (lieferscheinVersandInfo.VersandInfos == null || lieferscheinVersandInfo.VersandInfos.Count <= 0)
 								continue;
@@ -292,6 +292,7 @@ namespace Draderel.Wawi.JTL{
 							break;
 						}
 						sentOrders.Add(info);
+						break;
 					}
 				}
 				if(getOnlyWithParcel && !hasParcels){

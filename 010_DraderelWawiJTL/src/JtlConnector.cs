@@ -480,14 +480,14 @@ namespace Draderel.Wawi.JTL
 							continue;
 						}
 						
-						// This returns from the whole method, so the remaining variants in the
-						// list are not processed.
+						// This skips only this variant; the remaining variants in the list are
+						// still processed.
 						if(checkAddActionNeedet &&
 							UVariant.ActionNotNeededAnymore(unicorn, Shop, vako, ActionValue.LazyAdd))
 						{
 							Log.ReleaseVerbose("HandleVako()syncType == LazyAdd not needet anymore");
 							Log.Verbose("~HandleArtikel({0})", vako);
-							return;
+							continue;
 						}
 						// Variants are looked up by their parent's row, since the active flag and
 						// data come from the parent article.
@@ -518,13 +518,15 @@ namespace Draderel.Wawi.JTL
 								{
 									if(vako.Parent != null && vako.Parent.VakoArtikel != null)
 									{
+										var delivered = false;
 										foreach(var y in vako.Parent.VakoArtikel)
 										{
 											// The sibling with the same VakoHash is delivered
-											// instead of this variant. Every return in this branch
-											// ends the whole method, not just this variant.
+											// instead of this variant. After that, processing moves
+											// on to the next variant in the list.
 											if(vako.VakoHash.Equals(y.VakoHash))
 											{
+												delivered = true;
 												foreach(var z in y.Eigenschaften)
 												{
 													// Configurator values are forced active whatever
@@ -546,7 +548,7 @@ namespace Draderel.Wawi.JTL
 													if(!tArtikel.Aktiv)
 													{
 														onInactiveArtikel(y);
-														return;
+														break;
 													}
 												}
 												try
@@ -559,9 +561,10 @@ namespace Draderel.Wawi.JTL
 													Log.Warning(ex, Shop);
 													onError(ex);
 												}
-												return;
+												break;
 											}
 										}
+										if(delivered) continue;
 									}
 									// A price of 0 is replaced by the parent's price, but only
 									// when the parent's price is above 0.

@@ -91,9 +91,9 @@ namespace Draderel.Wawi.JTL
         public override void SetStorno(DatabaseConnector wawi, DatabaseConnector unicorn, Storno storno, string licence, ShopSettings shopSettings, string licenceMail)
         {
             var order = UBestellung.GetByShopId(unicorn, Shop, storno.Bestellung);
-            // Only PartialCanceled requests are applied; other statuses and already cancelled
+            // Only Storno requests are applied; other statuses and already cancelled
             // orders are ignored.
-            if (order != null && !order.Canceled && storno.Bestellung.BestellStatus == Common.Enums.Status.PartialCanceled)
+            if (order != null && !order.Canceled && storno.Bestellung.BestellStatus == Common.Enums.Status.Storno)
             {
                 try
                 {

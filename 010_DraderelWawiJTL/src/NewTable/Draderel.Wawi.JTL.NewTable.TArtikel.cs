@@ -162,6 +162,7 @@ namespace Draderel.Wawi.JTL.NewTable
 							{
 								Eigenschaftswert nWert = tEigenschaftwert.ConvertWithImage(unicorn, wawi, shop, cev);
 								nWert.Lagerbestand = (LagerVariation && !LagerKleinerNull) ? tEigenschaftwert.Lagerbestand : artikel.Lagerbestand;
+								we.Wert = nWert;
 							}
 						}
 					}
@@ -217,7 +218,8 @@ namespace Draderel.Wawi.JTL.NewTable
 			// of vako ends up active.
 			foreach (WertEigenschaft we in vako.Eigenschaften)
 			{
-				we.Wert.Aktiv = true;
+				if (we.Wert != null)
+					we.Wert.Aktiv = true;
 			}
 		}
 
@@ -392,7 +394,7 @@ namespace Draderel.Wawi.JTL.NewTable
                     // Single-property prices are base plus surcharge, but 0 when the base is 0 or
                     // the sum is not positive. With OriginalPreis 20: surcharge 5 gives 25, -5
                     // gives 15, -25 gives 0. A base of 0 with surcharge 5 stays 0.
-                    VakoArtikel va = new VakoArtikel(artikel, shopSettings.InheritAttributeToParent)
+                    VakoArtikel va = new VakoArtikel(artikel, new List<WertEigenschaft> { new WertEigenschaft(artikel.EigenschaftenNamen[0], ew) }, shopSettings.InheritAttributeToParent)
                     {
                         Preis = ((artikel.OriginalPreis ?? artikel.Preis) > 0 && ((artikel.OriginalPreis ?? artikel.Preis) + ew.Aufpreis) > 0) ? (artikel.OriginalPreis ?? artikel.Preis) + ew.Aufpreis : 0,
                         PreisReduziert = ((artikel.OriginalPreisReduziert ?? artikel.PreisReduziert) > 0 && ((artikel.OriginalPreisReduziert ?? artikel.PreisReduziert) + ew.Aufpreis) > 0) ? (artikel.OriginalPreisReduziert ?? artikel.PreisReduziert) + ew.Aufpreis : 0,

@@ -22,7 +22,7 @@ namespace Draderel.Wawi.JTL.NewTable
         /// artikel.WawiId, and where found takes over the stored name and, on some paths, a missing
         /// barcode. The search order is: variant via its parent, barcode with zero padding, article
         /// number, shop id as article number, exact name, then name prefix for names ending in
-        /// "...". When nothing matches, WawiId keeps its value except in the ambiguous name case. A
+        /// "...". When nothing matches, WawiId keeps its value. A
         /// checkHinweis of false skips every CheckHinweis call. Errors are logged and never reach
         /// the caller.
         /// </summary>
@@ -51,9 +51,10 @@ namespace Draderel.Wawi.JTL.NewTable
                         if (artikel.Parent.WawiId < 0)
                         {
                             TArtikel.LoadMapping(wawi, shop, artikel.Parent, shopSettings, checkHinweis);
+                            artikel.WawiId = artikel.Parent.WawiId;
                             // The method ends here only when the parent got a positive id and
-                            // CheckHinweis returns true. This return comes before the parent's id
-                            // is copied to the variant.
+                            // CheckHinweis returns true. The parent's id has already been copied
+                            // to the variant at this point.
                             if (artikel.Parent.WawiId > 0 && checkHinweis && TArtikel.CheckHinweis(wawi, shop, artikel, shopSettings))
                             {
                                 String artikelName = TArtikel.GetName(artikel.WawiId, wawi, shopSettings);
@@ -596,12 +597,10 @@ namespace Draderel.Wawi.JTL.NewTable
                                         List<TArtikel> activeTArtikelList = new List<TArtikel>();
                                         foreach (TArtikelBeschreibung tArtikelBeschreibung in tArtikelBeschreibungList)
                                         {
-                                            // Each candidate's id is written into artikel.WawiId
-                                            // during this loop. When no single active article is
-                                            // found, WawiId is left holding the last candidate's
-                                            // id.
-                                            artikel.WawiId = tArtikelBeschreibung.Artikel;
-                                            TArtikel activetArtikel = wawi.Select<TArtikel>().Where(TArtikel.Columns.ID, artikel.WawiId).ExecuteFirst();
+                                            // Each candidate is looked up by its own id;
+                                            // artikel.WawiId is only set once a single active
+                                            // article is found.
+                                            TArtikel activetArtikel = wawi.Select<TArtikel>().Where(TArtikel.Columns.ID, tArtikelBeschreibung.Artikel).ExecuteFirst();
                                             if (activetArtikel != null)
                                             {
                                                 Boolean? isActive = TArtikelShop.IsShopActive(wawi, new WawiShop(shopSettings.ShopInsteadOfTrigger, ""), new Draderel.Common.Artikel { WawiId = activetArtikel.Id });

@@ -305,8 +305,8 @@ namespace Draderel.Wawi.JTL.NewTable
 
                 for (int i = 0; i < countbilder; i++)
                 {
-                    // Stops adding image placeholders once the index passes maxPictures.
-                    if (i > maxPictures)
+                    // Stops adding image placeholders once maxPictures placeholders have been added.
+                    if (i >= maxPictures)
                     {
                         break;
                     }
@@ -615,7 +615,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
             // Filters run only after every field they might test has been filled: stock,
             // drop-shipping, storage locations, condition and attributes.
-            foreach (FilterArtikel filter in shopFilterArtikel)
+            foreach (FilterArtikel filter in shopFilterArtikel ?? new List<FilterArtikel>())
             {
                 filter.Apply(artikel);
             }

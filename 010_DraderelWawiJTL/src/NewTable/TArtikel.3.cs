@@ -118,9 +118,8 @@ namespace Draderel.Wawi.JTL.NewTable
 
 			if (isParent == false)
 			{
-				// shopSettings is dereferenced here without a null check, although other steps
-				// tolerate a null value.
-				TArtikelbildPlattform.AddImages( unicorn, wawi, shop, artikel, Convert.ToInt32( shopSettings.ArticleDetailsFromShop ) );
+				// Like the other steps, this tolerates a null shopSettings value.
+				TArtikelbildPlattform.AddImages( unicorn, wawi, shop, artikel, Convert.ToInt32( shopSettings?.ArticleDetailsFromShop ) );
 			}
 
 			AddLinks( artikel, shopSettings );
@@ -200,13 +199,12 @@ namespace Draderel.Wawi.JTL.NewTable
 				var t_vateralatikels = wawi.Select<TArtikel>().Where( Wawi.JTL.NewTable.TArtikel.Columns.ID, this.VaterArtikel ).ExecuteFirst();
 				if (t_vateralatikels != null)
 				{
-					Artikel vaterartikel = CreateArtikel( wawi, unicorn, shop, t_vateralatikels, supportedLanguages, supportedFeatures, maxPictures, steuerRelevantesLand );
-					// Rebuilt with isParent true so the parent does not load its own images,
+					Artikel vaterartikel = new Artikel();
+					// Built with isParent true so the parent does not load its own images,
 					// children or further parents.
-					this.UpdateArtikel( wawi, unicorn, shop, supportedLanguages, knownArtikel, vaterartikel, supportedFeatures, maxPictures, steuerRelevantesLand, false, true );
+					t_vateralatikels.UpdateArtikel( wawi, unicorn, shop, supportedLanguages, knownArtikel, vaterartikel, supportedFeatures, maxPictures, steuerRelevantesLand, false, true );
 					artikel.Parent = vaterartikel;
-					// The parent built through the public CreateArtikel used its own dictionary,
-					// so it is registered here for later siblings.
+					// The parent is registered here for later siblings.
 					if (!knownArtikel.ContainsKey( vaterartikel.WawiId ))
 					{
 						knownArtikel.Add( vaterartikel.WawiId, vaterartikel );

@@ -375,7 +375,7 @@ namespace Draderel.Wawi.JTL.NewTable {
             }
 
             // With the shop setting, an empty manufacturer replaces the one loaded above.
-            if (shopSettings.NoHersteller) artikel.Hersteller = new Draderel.Common.Interface.Hersteller();
+            if (shopSettings != null && shopSettings.NoHersteller) artikel.Hersteller = new Draderel.Common.Interface.Hersteller();
 
             #endregion
 

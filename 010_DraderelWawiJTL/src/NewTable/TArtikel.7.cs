@@ -112,7 +112,7 @@ namespace Draderel.Wawi.JTL.NewTable
           if (!shopsettings.NoIsbn)
             variation.Isbn = artikel.Isbn;
           if (!shopsettings.NoEan)
-            variation.Ean = artikel.Ean;
+            variation.Ean = attribut.Ean ?? artikel.Ean;
           if (!shopsettings.NoHan)
             variation.Mpn = artikel.Mpn;
 

@@ -344,7 +344,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
             var args = wawi.Select<TEigenschaftKombiWert>()
                 .Where(TEigenschaftKombiWert.Columns.EigenschaftKombi, tArtikelKind.EigenschaftKombi)
-                .Execute().Assoc(e => e.EigenschaftWert);
+                .Execute().Assoc(e => e.Eigenschaft);
             // Only value properties found in this child's combination get a value. Free-text
             // properties are added for every parent property, whatever the combination.
             foreach (var eigenschaft in artikel.EigenschaftenNamen)
@@ -506,14 +506,15 @@ namespace Draderel.Wawi.JTL.NewTable
                                     tArtikel.VKNetto, Steuer.GetSteuer(tsteuer.Steuersatz));
 
                                 // When the item's Name flag is false and the item has a language
-                                // entry, the group's name replaces the article name.
+                                // entry, the item's own translated name replaces the article name.
                                 if (!tKonfigitem.Name)
                                 {
-                                    if (TKonfigitemsprache.GetLanguage(wawi, unicorn, shop, tKonfigitem) != null)
+                                    var konfigitemsprache = TKonfigitemsprache.GetLanguage(wawi, unicorn, shop, tKonfigitem);
+                                    if (konfigitemsprache != null)
                                     {
-                                        if (TextUtils.HasContent(kconfigitemsprache.Name))
+                                        if (TextUtils.HasContent(konfigitemsprache.Name))
                                         {
-                                            artikelbeschreibung.Name = kconfigitemsprache.Name;
+                                            artikelbeschreibung.Name = konfigitemsprache.Name;
                                         }
                                     }
                                 }

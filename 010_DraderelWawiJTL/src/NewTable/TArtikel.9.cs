@@ -93,9 +93,10 @@ namespace Draderel.Wawi.JTL.NewTable
                         var aufpreis = JtlConnector.CalcBrutto(konfigArtikel.VKNetto, Steuer.GetSteuer(steuersatz.Steuersatz));
 
                         // Name überschreiben
-                        if (!konfigItem.Name && TKonfigitemsprache.GetLanguage(wawi, unicorn, shop, konfigItem) != null && konfigGruppenSprache.Name.HasContent())
+                        var konfigItemSprache = TKonfigitemsprache.GetLanguage(wawi, unicorn, shop, konfigItem);
+                        if (!konfigItem.Name && konfigItemSprache != null && konfigItemSprache.Name.HasContent())
                         {
-                            beschreibung.Name = konfigGruppenSprache.Name;
+                            beschreibung.Name = konfigItemSprache.Name;
                         }
 
                         // wurde der Preisaufschlag gesetzt?

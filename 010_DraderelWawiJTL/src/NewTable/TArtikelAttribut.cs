@@ -478,15 +478,14 @@ namespace Draderel.Wawi.JTL.NewTable
                     if (tAttribut.IstFreifeld == 0 && tAttribut.IstMehrsprachig == 1)
                     {
                         // An attribute is dropped only when it has shop rows and none matches the
-                        // configured shop. With no rows the loop leaves found false, but a null
-                        // result keeps the attribute.
+                        // configured shop. With no rows or a null result the attribute is kept.
                         if (shopSettings.ArticleDetailsFromShop > 0)
                         {
                             var tAttributShops = wawi.Select<TAttributShop>()
                                 .Where(TAttributShop.Columns.Attribut, tAttribut.Id)
                                 .Execute();
 
-                            if (tAttributShops != null)
+                            if (tAttributShops != null && tAttributShops.Any())
                             {
                                 var found = false;
                                 foreach (var tAttributShop in tAttributShops)
@@ -593,7 +592,8 @@ namespace Draderel.Wawi.JTL.NewTable
                                             mappedValues =
                                                 supportedLanguages.Select(s => TSpracheUsed.FindByIso(wawi, s))
                                                     .Where(s => s != null)
-                                                    .Select(s => new Tuple<Sprache, TArtikelAttributSprache>(s, wawi.Select<TArtikelAttributSprache>().Where(TArtikelAttributSprache.Columns.ArtikelAttribut, tArtikelAttribut.Id).ExecuteFirst()))
+                                                    .Select(s => new Tuple<Sprache, TArtikelAttributSprache>(s, wawi.Select<TArtikelAttributSprache>().Where(TArtikelAttributSprache.Columns.ArtikelAttribut, tArtikelAttribut.Id).Where(TArtikelAttributSprache.Columns.Sprache, s.WawiId).ExecuteFirst()))
+                                                    .Where(t => t.Item2 != null)
                                                     .ToDictionary(
                                                         t => t.Item1,
                                                         t =>

@@ -263,11 +263,9 @@ namespace Draderel.Wawi.JTL.NewTable
 
         /// <summary>
         /// Returns the first non-empty Name for shopId when shopId &gt; 0. If there is none, and
-        /// shopId is 0 or fallbackShopDefault is set, it returns the first non-empty Name from any
-        /// row. Otherwise it returns string.Empty. The second pass does not filter on Shop = 0, so
-        /// the row order of the list decides which row wins. Example: rows {Shop 3: "", Shop 0:
-        /// "A", Shop 5: "B"} with shopId 3 give "A". The same rows in the order {Shop 5, Shop 0}
-        /// give "B".
+        /// shopId is 0 or fallbackShopDefault is set, it returns the first non-empty Name from a
+        /// general row (Shop = 0). Otherwise it returns string.Empty. Example: rows {Shop 3: "",
+        /// Shop 0: "A", Shop 5: "B"} with shopId 3 give "A", whatever the row order.
         /// </summary>
         private static string GetName(List<TArtikelBeschreibung> tArtikelBeschreibungen, int shopId, bool fallbackShopDefault = true)
         {
@@ -289,7 +287,7 @@ namespace Draderel.Wawi.JTL.NewTable
             {
                 foreach (TArtikelBeschreibung tArtikelBeschreibung in tArtikelBeschreibungen)
                 {
-                    if (tArtikelBeschreibung.Name.HasContent())
+                    if (tArtikelBeschreibung.Shop == 0 && tArtikelBeschreibung.Name.HasContent())
                     {
                         return tArtikelBeschreibung.Name;
                     }
@@ -319,7 +317,7 @@ namespace Draderel.Wawi.JTL.NewTable
             {
                 foreach (TArtikelBeschreibung tArtikelBeschreibung in tArtikelBeschreibungen)
                 {
-                    if (tArtikelBeschreibung.KurzBeschreibung.HasContent())
+                    if (tArtikelBeschreibung.Shop == 0 && tArtikelBeschreibung.KurzBeschreibung.HasContent())
                     {
                         return tArtikelBeschreibung.KurzBeschreibung;
                     }
@@ -349,7 +347,7 @@ namespace Draderel.Wawi.JTL.NewTable
             {
                 foreach (TArtikelBeschreibung tArtikelBeschreibung in tArtikelBeschreibungen)
                 {
-                    if (tArtikelBeschreibung.Beschreibung.HasContent())
+                    if (tArtikelBeschreibung.Shop == 0 && tArtikelBeschreibung.Beschreibung.HasContent())
                     {
                         return tArtikelBeschreibung.Beschreibung;
                     }

@@ -275,7 +275,7 @@ namespace Draderel.Wawi.JTL.NewTable
 
                     // Bytes are only assigned when they form a valid image; otherwise the Image
                     // property keeps its previous value.
-                    if ( ImageUtils.IsValidImage( imageContent.Bild ) )
+                    if ( imageContent != null && ImageUtils.IsValidImage( imageContent.Bild ) )
                     {
                         artikelBild.Image = imageContent.Bild;
 

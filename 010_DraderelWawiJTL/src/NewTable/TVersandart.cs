@@ -699,7 +699,7 @@ namespace Draderel.Wawi.JTL.NewTable
 					}
 					else
 					{
-						land = bestellung.Kunde.Adresse.Land;
+						land = bestellung.Kunde.Adresse.Land ?? land;
 					}
 				}
 				catch (Exception e)

@@ -95,8 +95,8 @@ namespace Draderel.Wawi.JTL.NewTable
                 Hersteller = new Hersteller(Hersteller ?? "unknown"),
                 ErscheinungsDatum = Erscheinungsdatum
             };
-            // Zero passes this check too, so a row with parent id zero still gets a parent object.
-            if (addParent && VaterArtikel >= 0)
+            // Only a positive parent id gets a parent object.
+            if (addParent && VaterArtikel > 0)
                 result.Parent = new Artikel {WawiId = VaterArtikel};
             return result;
         }

@@ -646,11 +646,12 @@ namespace Draderel.Wawi.JTL.Procedures
 
                     // Hidden values stay in the stored list with the suffix instead of being
                     // dropped, so article values that use them still match an entry. In the
-                    // example the list becomes [a, b#].
+                    // example the list becomes [a, b#, c#].
                     foreach (var de in toDeprecated)
                     {
                         werteListeClean.Add(de + suffix);
                     }
+                    werteListeClean.AddRange(toReDeprecated);
                     #endregion
                     #region Neue, nicht in WaWi vorhandene Merkmale in Prüfung
 

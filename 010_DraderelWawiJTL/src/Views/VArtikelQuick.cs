@@ -43,7 +43,7 @@ namespace Draderel.Wawi.JTL.Views
                 }, false, Log.LogLevel.Verbose);
                 ExceptionUtils.DoCatched(delegate ()
                 {
-                    result.Add(artikel, (bestand <= Artikel.QuickPrioLimit) ? ActionValue.Change : ActionValue.Insert);
+                    result[artikel] = (bestand <= Artikel.QuickPrioLimit) ? ActionValue.Change : ActionValue.Insert;
                 }, false, Log.LogLevel.Verbose);
             }
             return result;

@@ -91,6 +91,26 @@ namespace Draderel.Tests.Addon
 		}
 
 		/// <summary>
+		/// Writing back an article whose picture holds shop slot 01: the new picture takes slot 02.
+		/// </summary>
+		[Fact]
+		public void IcecatGivesANewPictureTheNextFreeShopSlot()
+		{
+			var shop = new UShop { Id = 44, Marketplace = Marketplaces.Etsy, Name = "Icecat slots" };
+			var settings = Save(shop, new ShopSettings { Katalogdaten = true });
+			var artikel = new Artikel { WawiId = 4401, ArtikelNummer = "ICE-2", Name = "Kamera", Hersteller = new Hersteller("Canon") };
+			artikel.ArtikelBilder.Add(new ArtikelBild { Image = new byte[] { 1, 2, 3 }, Size = 1 });
+			Wawi(wawi => DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				wawi.Execute("INSERT INTO tArtikel (kArtikel, cArtNr) VALUES (4401, 'ICE-2'); INSERT INTO tArtikelbild (kArtikel, nNr, cInetPict, nSize, nArtikelBildLfd) VALUES (4401, 1, '01', 500, 1)");
+				var icecat = new IcecatConnector(shop, settings);
+				icecat.OnCreate(wawi, unicorn);
+				ServiceJobs.Call(icecat, "SendToWawi", wawi, artikel);
+				Assert.Equal(new[] { "01", "02" }, wawi.Select<TArtikelBildFull>().WithoutCache().Where(TArtikelBildFull.Columns.FArtikel, 4401).Execute().Select(b => b.InetPict).OrderBy(x => x));
+			}));
+		}
+
+		/// <summary>
 		/// A translation is cached by text and language (a spent key still gets it, a stop word stays as it is);
 		/// a spent budget pauses translating, a key the proxy does not know switches automatic translation off.
 		/// </summary>
@@ -137,6 +157,21 @@ namespace Draderel.Tests.Addon
 				ServiceJobs.Call(deepl, "StoreTextsInWawi", wawi, artikel, new WawiShop(settings.ArticleDetailsFromShop, ""));
 				Assert.Equal("[en] Kombizange", TArtikelBeschreibung.GetArtikelName(wawi, artikel, 0, TSpracheUsed.FindByIso(wawi, Sprache.Englisch)));
 			}));
+		}
+
+		/// <summary>
+		/// A German name that is still the placeholder is translated from the English name, not from itself.
+		/// </summary>
+		[Fact]
+		public void DeepLTranslatesAPlaceholderFromAnotherLanguage()
+		{
+			var shop = new UShop { Id = 45, Marketplace = Marketplaces.Etsy, Name = "DeepL placeholder" };
+			var deepl = new DeepL(shop, Save(shop, new ShopSettings { DeepLAutomaticActive = true }));
+			ServiceJobs.Set(typeof(DeepL), "_licenceKey", "ADDON-TEST-KEY");
+			var texte = new Dictionary<Sprache, string> { [Sprache.Deutsch] = Constants.NameFolgt(), [Sprache.Englisch] = "Pliers" };
+			var translate = typeof(DeepL).GetMethod("TranslatMissingTexts", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(DatabaseConnector), typeof(Dictionary<Sprache, string>), typeof(Sprache), typeof(string) }, null);
+			DatabaseConnector.DoWithUnicorn(unicorn => Assert.True((bool)translate.Invoke(deepl, new object[] { unicorn, texte, Sprache.Deutsch, "Zange" })));
+			Assert.Equal("[de] Pliers", texte[Sprache.Deutsch]);
 		}
 
 		[Fact]

@@ -151,6 +151,29 @@ namespace Draderel.Tests.Marketplace
 			}
 		}
 
+		/// <summary>
+		/// A second Etsy shop looked up right after the first does not find the first shop's listing.
+		/// </summary>
+		[Fact]
+		public void EtsyListingOfOneShopIsNotFoundForAnother()
+		{
+			var shop = new UShop { Id = 29, Marketplace = Marketplaces.Etsy, Name = "Etsy" };
+			Save(shop, EtsySettings("tok-werkzeug"));
+			var other = new UShop { Id = 30, Marketplace = Marketplaces.Etsy, Name = "Etsy Auftraege" };
+			Save(other, new EtsyShopSettings { EtsyShopId = 611, Access = new EtsyAccess { PermanentToken = "tok-auftrag", PermanentSecret = "sec-werkzeug" } });
+			using (var connector = new EtsyConnector(shop))
+			using (var second = new EtsyConnector(other))
+			{
+				connector.OnCreate();
+				var artikel = Hammer(2901);
+				artikel.PortalFallbackId = "1633";
+				Upload((ok, error) => connector.AddArtikel(artikel, ok, error));
+				Assert.NotNull(connector.GetArtikel(new Artikel { WawiId = 2901, ArtikelNummer = "HAM-2901", Name = "Hammer" }));
+				second.OnCreate();
+				Assert.Null(second.GetArtikel(new Artikel { WawiId = 2901, ArtikelNummer = "HAM-2901", Name = "Hammer" }));
+			}
+		}
+
 		[Fact]
 		public void EtsyRefusesAnUnknownToken()
 		{

@@ -174,6 +174,27 @@ namespace Draderel.Tests.Marketplace
 			}
 		}
 
+		/// <summary>
+		/// Updating a listing reports its success once.
+		/// </summary>
+		[Fact]
+		public void EtsyListingUpdateReportsSuccessOnce()
+		{
+			var shop = new UShop { Id = 31, Marketplace = Marketplaces.Etsy, Name = "Etsy Update" };
+			Save(shop, EtsySettings("tok-werkzeug"));
+			using (var connector = new EtsyConnector(shop))
+			{
+				connector.OnCreate();
+				var artikel = Hammer(3101);
+				artikel.PortalFallbackId = "1633";
+				Upload((ok, error) => connector.AddArtikel(artikel, ok, error));
+				artikel.Name = "Hammer 300 g";
+				var successes = new List<string>();
+				connector.SetArtikel(artikel, successes.Add, errors => Assert.True(false, string.Join("; ", errors)));
+				Assert.Equal(new[] { artikel.ShopId }, successes);
+			}
+		}
+
 		[Fact]
 		public void EtsyRefusesAnUnknownToken()
 		{

@@ -51,9 +51,9 @@ namespace Draderel.Tests.Marketplace
 			return shopId;
 		}
 
-		private static string[] FeedRowUploadedAndReadBack(MarketplaceConnector connector, Artikel artikel)
+		private static string[] FeedRowUploadedAndReadBack(MarketplaceConnector connector, Artikel artikel, Dictionary<string, double> versandkosten = null)
 		{
-			DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", connector.Shop, artikel, new ArtikelSettings { VersandkostenGroup = new Dictionary<string, double> { ["ShippingCosts"] = 4.9, ["dhl"] = 0 } }));
+			DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", connector.Shop, artikel, new ArtikelSettings { VersandkostenGroup = versandkosten ?? new Dictionary<string, double> { ["ShippingCosts"] = 4.9, ["dhl"] = 0 } }));
 			connector.OnCreate();
 			Assert.Equal(artikel.WawiId.ToString(), Upload((ok, error) => connector.AddArtikel(artikel, ok, error)));
 			return new WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString(connector.GetFeedUrl()).Split(new[] { "\r\n" }, StringSplitOptions.None);
@@ -69,6 +69,22 @@ namespace Draderel.Tests.Marketplace
 				var lines = FeedRowUploadedAndReadBack(connector, Hammer(2101));
 				Assert.StartsWith("sku;sku_manufacturer;manufacturer;ean;title", lines[0]);
 				Assert.StartsWith("HAM-2101;MPN-2101;Picard;4006381333931;Hammer;Schlosserhammer 300 g;12.50;", lines[1]);
+			}
+		}
+
+		/// <summary>
+		/// A per-article surcharge as high as the shipping cost is no carrier of the feed row.
+		/// </summary>
+		[Fact]
+		public void ManoManoFeedRowListsNoCarrierForAHighSurcharge()
+		{
+			var shop = new UShop { Id = 32, Marketplace = Marketplaces.ManoMano, Name = "ManoMano Surcharge" };
+			Save(shop, new ShopSettings());
+			using (var connector = new ManoManoConnector(shop))
+			{
+				var lines = FeedRowUploadedAndReadBack(connector, Hammer(3201), new Dictionary<string, double> { ["ShippingCosts"] = 4.9, ["AddCostPerArticle"] = 4.9, ["dhl"] = 0 });
+				Assert.Contains(";DHL;", lines[1]);
+				Assert.DoesNotContain("Transportunternehmen", lines[1]);
 			}
 		}
 

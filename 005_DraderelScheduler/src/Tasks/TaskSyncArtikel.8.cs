@@ -46,7 +46,7 @@ namespace Draderel.Scheduler.Tasks
             // when the marketplace supports variations, or emulates them and the shop forces
             // emulated vakos, and neither NoVakoChildListing nor the item's novakochildlisting
             // attribute turns child listing off. Such an item then skips the assertion below.
-            if (t.VakoArtikel.Count > 0 && !(t is VakoArtikel) &&
+            if (t.VakoArtikel != null && t.VakoArtikel.Count > 0 && !(t is VakoArtikel) &&
                 (marketplace.Supports(Features.Variations) ||
                  (marketplace.Supports(Features.EmulateVakos) && shopSettings.ForceEmulatedVakos)) &&
                 !shopSettings.NoVakoChildListing && !blub)

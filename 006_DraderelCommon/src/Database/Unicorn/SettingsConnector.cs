@@ -167,14 +167,14 @@ namespace Draderel.Common.Database.Unicorn
         {
             shopSettingsCacheConcurrent.TryRemove(shop.Id, out _);
             UEinstellungenShop.SetMappings(unicorn, user, shop, settings.GetData(), true, forceRefresh);
-            shopSettingsCacheConcurrent.TryAdd(shop.Id, new Lazy<ShopSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly));
+            shopSettingsCacheConcurrent[shop.Id] = new Lazy<ShopSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly);
         }
 
         public static void SaveSettingsWithoutDelete(DatabaseConnector unicorn, string user, UShop shop, ShopSettings settings, bool forceRefresh = false)
         {
             shopSettingsCacheConcurrent.TryRemove(shop.Id, out _);
             UEinstellungenShop.SetMappings(unicorn, user, shop, settings.GetData(), false, forceRefresh);
-            shopSettingsCacheConcurrent.TryAdd(shop.Id, new Lazy<ShopSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly));
+            shopSettingsCacheConcurrent[shop.Id] = new Lazy<ShopSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly);
         }
 
         public static void SaveSettings(DatabaseConnector unicorn, string user, UShop shop, Artikel artikel, ArtikelSettings settings, bool forceRefresh = false)
@@ -182,7 +182,7 @@ namespace Draderel.Common.Database.Unicorn
             var key = $"shop.Id: {shop.Id} - artikel.WawiId: {artikel.WawiId}";
             artikelSettingsCacheConcurrent.TryRemove(key, out _);
             UEinstellungenArtikel.SetMappings(unicorn, user, shop, artikel, settings.GetData(), forceRefresh);
-            artikelSettingsCacheConcurrent.TryAdd(key, new Lazy<ArtikelSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly));
+            artikelSettingsCacheConcurrent[key] = new Lazy<ArtikelSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly);
         }
 
         public static void SaveSettings(DatabaseConnector unicorn, string user, UShop shop, Interface.Kategorie kategorie, KategorieSettings settings, bool forceRefresh = false)
@@ -190,7 +190,7 @@ namespace Draderel.Common.Database.Unicorn
             var key = $"shop.Id: {shop.Id} - kategorie.WawiId: {kategorie.WawiId}";
             kategorieSettingsCacheConcurrent.TryRemove(key, out _);
             UEinstellungenKategorie.SetMappings(unicorn, user, shop, kategorie, settings.GetData(), forceRefresh);
-            kategorieSettingsCacheConcurrent.TryAdd(key, new Lazy<KategorieSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly));
+            kategorieSettingsCacheConcurrent[key] = new Lazy<KategorieSettings>(() => { return settings; }, System.Threading.LazyThreadSafetyMode.PublicationOnly);
         }
     }
 }

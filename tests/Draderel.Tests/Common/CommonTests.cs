@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
@@ -92,6 +93,36 @@ namespace Draderel.Tests.Common
 			Assert.Equal("1,00 €/100g", grundpreis.GetCompleteString(2.50m, Waehrung.EUR).Replace('\u00a0', ' '));
 			Assert.Equal("4,00 €/l", Grundpreis.Create("l", 0.5).GetCompleteString(2m, Waehrung.EUR).Replace('\u00a0', ' '));
 			Assert.Null(Grundpreis.Create("Stück", 0));
+		}
+
+		[Fact]
+		public void AQuantityBeforeAnAreaUnitAndADecimalQuantityAreRead()
+		{
+			var flaeche = Grundpreis.Create("5 m2", 2);
+			Assert.Equal(Unit.QuadratMeter, flaeche.Unit);
+			Assert.Equal(10, flaeche.Volume);
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
+			try
+			{
+				Assert.Equal(1.5, Grundpreis.Create("1,5 l", 1).Volume);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
+		}
+	}
+
+	public class AgeRatingTests
+	{
+		[Theory]
+		[InlineData("FSK", "nicht erforderlich")]
+		[InlineData("USK", "Lehrprogramm")]
+		public void ARatingTextWithoutDigitsReadsAsNoRestriction(string titel, string wert)
+		{
+			var artikel = new Artikel { ArtikelAttribute = new List<ArtikelAttribut> { new ArtikelAttribut { Titel = titel, Wert = wert } } };
+			Assert.Equal(0, titel == "FSK" ? artikel.Fsk : artikel.Usk);
 		}
 	}
 

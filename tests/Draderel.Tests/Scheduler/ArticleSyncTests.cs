@@ -167,6 +167,22 @@ namespace Draderel.Tests.Scheduler
 			Assert.Null(DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.GetFromWawiId(unicorn, shop, new Artikel { WawiId = 704 }, new ArtikelBild())));
 		}
 
+		/// <summary>An article without a picture gets the placeholder picture (Wawi id 0) on Etsy.</summary>
+		[Fact]
+		public void AnArticleWithoutAPictureGetsThePlaceholderOnEtsy()
+		{
+			var (shop, settings) = Shop(Marketplaces.Etsy, s => new EtsyShopSettings
+			{
+				EtsyShopId = 601, EtsyVersandKlassen = new Dictionary<long, string> { [701] = "Paket" }, FallbackPortalId = "1633",
+				Access = new EtsyAccess { PermanentToken = "tok-werkzeug", PermanentSecret = "sec-werkzeug" },
+			});
+			WawiArtikel(705, "Spachtel", 5m, 2, false);
+
+			Run(SyncType.Add, shop, settings, 705, ActionValue.Add);
+
+			Assert.NotNull(DatabaseConnector.DoWithUnicorn(unicorn => UArtikel.GetFromWawiId(unicorn, shop, new Artikel { WawiId = 705 }, new ArtikelBild())));
+		}
+
 		/// <summary>A Wawi outside the versions the installation accepts: the sync switches the shop off and mails the warning address.</summary>
 		[Fact]
 		public void TaskSyncArtikelMailsTheWarningAddressAboutAWawiOfAnUnacceptedVersion()

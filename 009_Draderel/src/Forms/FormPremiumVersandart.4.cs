@@ -48,6 +48,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeDeGewicht3.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeDeGewicht2.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeDeGewicht2.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeDeGewicht2.Text);
 				txeDeGewicht3.Text = (Convert.ToDouble(txeDeGewicht2.Text) + 0.001).ToString();
@@ -66,6 +67,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeDeGewicht4.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeDeGewicht3.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeDeGewicht3.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeDeGewicht3.Text);
 				txeDeGewicht4.Text = (Convert.ToDouble(txeDeGewicht3.Text) + 0.001).ToString();
@@ -84,6 +86,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeDeGewicht5.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeDeGewicht4.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeDeGewicht4.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeDeGewicht4.Text);
 				txeDeGewicht5.Text = (Convert.ToDouble(txeDeGewicht4.Text) + 0.001).ToString();
@@ -98,6 +101,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeAuGewicht1.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			// Zero and negative weights are rejected. The replacement is the same 0.001 step the
 			// other tiers use to stay apart.
 			if (Convert.ToDouble(tbxSender.Text) <= 0d) {
@@ -114,6 +118,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeAuGewicht2.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeAuGewicht1.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeAuGewicht1.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeAuGewicht1.Text);
 				txeAuGewicht2.Text = (Convert.ToDouble(txeAuGewicht1.Text) + 0.001).ToString();
@@ -129,6 +134,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeAuGewicht3.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeAuGewicht2.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeAuGewicht2.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeAuGewicht2.Text);
 				txeAuGewicht3.Text = (Convert.ToDouble(txeAuGewicht2.Text) + 0.001).ToString();
@@ -144,6 +150,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeAuGewicht4.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeAuGewicht3.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeAuGewicht3.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeAuGewicht3.Text);
 				txeAuGewicht4.Text = (Convert.ToDouble(txeAuGewicht3.Text) + 0.001).ToString();
@@ -159,6 +166,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeAuGewicht5.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeAuGewicht4.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeAuGewicht4.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeAuGewicht4.Text);
 				txeAuGewicht5.Text = (Convert.ToDouble(txeAuGewicht4.Text) + 0.001).ToString();
@@ -174,6 +182,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeChGewicht1.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (Convert.ToDouble(tbxSender.Text) <= 0d) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher0"));
 				txeChGewicht1.Text = (0.001).ToString();
@@ -185,6 +194,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeChGewicht2.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeChGewicht1.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeChGewicht1.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeChGewicht1.Text);
 				txeChGewicht2.Text = (Convert.ToDouble(txeChGewicht1.Text) + 0.001).ToString();
@@ -200,6 +210,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeChGewicht3.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeChGewicht2.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeChGewicht2.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeChGewicht2.Text);
 				txeChGewicht3.Text = (Convert.ToDouble(txeChGewicht2.Text) + 0.001).ToString();
@@ -215,6 +226,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeChGewicht4.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeChGewicht3.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeChGewicht3.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeChGewicht3.Text);
 				txeChGewicht4.Text = (Convert.ToDouble(txeChGewicht3.Text) + 0.001).ToString();
@@ -230,6 +242,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeChGewicht5.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeChGewicht4.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeChGewicht4.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeChGewicht4.Text);
 				txeChGewicht5.Text = (Convert.ToDouble(txeChGewicht4.Text) + 0.001).ToString();
@@ -245,6 +258,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeEuGewicht1.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (Convert.ToDouble(tbxSender.Text) <= 0d) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher0"));
 				txeEuGewicht1.Text = (0.001).ToString();
@@ -256,6 +270,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeEuGewicht2.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeEuGewicht1.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeEuGewicht1.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeEuGewicht1.Text);
 				txeEuGewicht2.Text = (Convert.ToDouble(txeEuGewicht1.Text) + 0.001).ToString();
@@ -271,6 +286,7 @@ namespace Draderel.Forms {
 			if (tbxSender.IsModified == false) return;
 			txeEuGewicht3.Text = tbxSender.Text = tbxSender.Text.Replace('.', ',');
 			tbxSender.Text = tbxSender.Text.Replace('.', ',');
+			if (!TextUtils.HasContent(tbxSender.Text)) return;
 			if (TextUtils.HasContent(txeEuGewicht2.Text) && Convert.ToDouble(tbxSender.Text) <= Convert.ToDouble(txeEuGewicht2.Text)) {
 				MessageBoxUnicorn.Show(LanguageModel.GetText("txtWeightMustBeHeigher"), txeEuGewicht2.Text);
 				txeEuGewicht3.Text = (Convert.ToDouble(txeEuGewicht2.Text) + 0.001).ToString();

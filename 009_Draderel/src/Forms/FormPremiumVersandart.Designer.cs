@@ -26,6 +26,7 @@ namespace Draderel.Forms {
             if (!txe.IsModified) return;
             txeEuGewicht5.Text = txe.Text = txe.Text.Replace('.', ',');
             txe.Text = txe.Text.Replace('.', ',');
+            if (!Utils.TextUtils.HasContent(txe.Text, false)) return;
 
             if (Utils.TextUtils.HasContent(txeEuGewicht4.Text, false) && Convert.ToDouble(txe.Text) <= Convert.ToDouble(txeEuGewicht4.Text)) {
                 MessageBoxUnicorn.Show(Data.LanguageModel.GetText("txtWeightMustBeHeigher"), txeEuGewicht4.Text);
@@ -51,6 +52,7 @@ namespace Draderel.Forms {
             if (!txe.IsModified) return;
             txeWoGewicht2.Text = txe.Text = txe.Text.Replace('.', ',');
             txe.Text = txe.Text.Replace('.', ',');
+            if (!Utils.TextUtils.HasContent(txe.Text, false)) return;
 
             if (Utils.TextUtils.HasContent(txeWoGewicht1.Text, false) && Convert.ToDouble(txe.Text) <= Convert.ToDouble(txeWoGewicht1.Text)) {
                 MessageBoxUnicorn.Show(Data.LanguageModel.GetText("txtWeightMustBeHeigher"), txeWoGewicht1.Text);
@@ -69,6 +71,7 @@ namespace Draderel.Forms {
             if (!txe.IsModified) return;
             txeWoGewicht3.Text = txe.Text = txe.Text.Replace('.', ',');
             txe.Text = txe.Text.Replace('.', ',');
+            if (!Utils.TextUtils.HasContent(txe.Text, false)) return;
 
             if (Utils.TextUtils.HasContent(txeWoGewicht2.Text, false) && Convert.ToDouble(txe.Text) <= Convert.ToDouble(txeWoGewicht2.Text)) {
                 MessageBoxUnicorn.Show(Data.LanguageModel.GetText("txtWeightMustBeHeigher"), txeWoGewicht2.Text);
@@ -87,6 +90,7 @@ namespace Draderel.Forms {
             if (!txe.IsModified) return;
             txeWoGewicht4.Text = txe.Text = txe.Text.Replace('.', ',');
             txe.Text = txe.Text.Replace('.', ',');
+            if (!Utils.TextUtils.HasContent(txe.Text, false)) return;
 
             if (Utils.TextUtils.HasContent(txeWoGewicht3.Text, false) && Convert.ToDouble(txe.Text) <= Convert.ToDouble(txeWoGewicht3.Text)) {
                 MessageBoxUnicorn.Show(Data.LanguageModel.GetText("txtWeightMustBeHeigher"), txeWoGewicht3.Text);
@@ -105,6 +109,7 @@ namespace Draderel.Forms {
             if (!txe.IsModified) return;
             txeWoGewicht5.Text = txe.Text = txe.Text.Replace('.', ',');
             txe.Text = txe.Text.Replace('.', ',');
+            if (!Utils.TextUtils.HasContent(txe.Text, false)) return;
 
             if (Utils.TextUtils.HasContent(txeWoGewicht4.Text, false) && Convert.ToDouble(txe.Text) <= Convert.ToDouble(txeWoGewicht4.Text)) {
                 MessageBoxUnicorn.Show(Data.LanguageModel.GetText("txtWeightMustBeHeigher"), txeWoGewicht4.Text);

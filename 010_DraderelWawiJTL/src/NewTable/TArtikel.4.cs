@@ -63,11 +63,11 @@ namespace Draderel.Wawi.JTL.NewTable
 
             foreach (TArtikel tArtikelKind in artikelDatas)
             {
-                // Combination values of this child keyed by property value; Assoc builds a
+                // Combination values of this child keyed by property; Assoc builds a
                 // dictionary, so duplicate keys depend on Assoc's handling.
                 Dictionary<long, TEigenschaftKombiWert> eigenschaftKombiWerte = wawi.Select<TEigenschaftKombiWert>().
                     Where(TEigenschaftKombiWert.Columns.EigenschaftKombi, tArtikelKind.EigenschaftKombi).Execute().
-                    Assoc(p => p.EigenschaftWert);
+                    Assoc(p => p.Eigenschaft);
 
                 VakoArtikel vakoArtikel = new VakoArtikel(artikel, shopSettings.InheritAttributeToParent);
 
@@ -77,8 +77,7 @@ namespace Draderel.Wawi.JTL.NewTable
                     WertEigenschaft wertEigenschaft = eigenschaft as WertEigenschaft;
                     FreitextEigenschaft freitextEigenschaft = eigenschaft as FreitextEigenschaft;
 
-                    // The lookup key is the property's WawiId while the dictionary is keyed by
-                    // property value, so only matching IDs produce an entry.
+                    // Only properties found in this child's combination produce an entry.
                     if ((wertEigenschaft != null) && (eigenschaftKombiWerte.ContainsKey(eigenschaft.WawiId)))
                     {
                         TEigenschaftKombiWert kombiWert = eigenschaftKombiWerte[eigenschaft.WawiId];

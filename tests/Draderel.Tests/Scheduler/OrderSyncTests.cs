@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Globalization;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using Draderel.Common.Database;
@@ -11,6 +12,7 @@ using Draderel.Common.Settings.Access;
 using Draderel.Scheduler.Executor;
 using Draderel.Scheduler.Tasks;
 using Draderel.Tests.Database;
+using Draderel.Wawi.JTL;
 using Xunit;
 
 namespace Draderel.Tests.Scheduler
@@ -114,6 +116,33 @@ namespace Draderel.Tests.Scheduler
 			Assert.Equal(1, Run(new TaskSyncBestellungSent(shop, Settings(shop))));
 
 			Assert.True(DatabaseConnector.DoWithUnicorn(unicorn => UBestellung.GetByShopId(unicorn, shop, new Bestellung { ShopId = "M3001" }).Send));
+		}
+
+		/// <summary>
+		/// The Wawi reports an imported order as shipped only once it has a delivery note, and once however many delivery
+		/// notes it has (here two, each with its parcel).
+		/// </summary>
+		[Fact]
+		public void AnOrderIsReportedShippedOnceWhateverItsDeliveryNotes()
+		{
+			var shop = AddShop("lieferscheine");
+			Run(new TaskSyncBestellungGet(shop, Settings(shop)));
+			var order = Wawi("SELECT kBestellung FROM tBestellung WHERE cInetBestellNr LIKE 'M3101%'", 0L);
+			Func<int> reported = () => DatabaseConnector.DoWithUnicorn(unicorn => DatabaseConnector.DoWith(wawi =>
+				JtlConnector.Create(wawi, shop).GetVersand(wawi, unicorn, false, Land.DE).Count(i => i.Bestellung.ShopId == "M3101"), access));
+			Assert.Equal(0, reported());
+
+			DatabaseConnector.DoWith(wawi =>
+			{
+				wawi.Execute("INSERT INTO tversandart (cName) VALUES ('DHL')");
+				foreach (var nr in new[] { "1", "2" })
+				{
+					wawi.Execute($"INSERT INTO tLieferschein (kBestellung, cLieferscheinNr) VALUES ({order}, 'L-3101-{nr}')");
+					wawi.Execute($"INSERT INTO tVersand (kLieferschein, kVersandArt, cIdentCode) SELECT MAX(kLieferschein), (SELECT MAX(kVersandArt) FROM tversandart), 'TRK-3101-{nr}' FROM tLieferschein");
+				}
+			}, access);
+
+			Assert.Equal(1, reported());
 		}
 
 		/// <summary>An imported ManoMano order cancelled in the Wawi is refused at ManoMano and marked cancelled.</summary>

@@ -109,6 +109,7 @@ namespace Draderel.Controls.MarketAccess
             // 
             this.txbFtpPassword.Location = new System.Drawing.Point(119, 163);
             this.txbFtpPassword.Name = "txbFtpPassword";
+            this.txbFtpPassword.UseSystemPasswordChar = true;
             this.txbFtpPassword.Size = new System.Drawing.Size(526, 21);
             this.txbFtpPassword.TabIndex = 150;
             // 
@@ -201,6 +202,7 @@ namespace Draderel.Controls.MarketAccess
             // 
             this.txbPassword.Location = new System.Drawing.Point(119, 109);
             this.txbPassword.Name = "txbPassword";
+            this.txbPassword.UseSystemPasswordChar = true;
             this.txbPassword.Size = new System.Drawing.Size(526, 21);
             this.txbPassword.TabIndex = 139;
             // 

@@ -230,6 +230,7 @@ namespace Draderel.Controls.MarketAccess
             // 
             txbPassword.Location = new Point(92, 59);
             txbPassword.Name = "txbPassword";
+            txbPassword.UseSystemPasswordChar = true;
             txbPassword.Size = new Size(335, 21);
             txbPassword.TabIndex = 1;
             txbPassword.TextChanged += txb_TextChanged;

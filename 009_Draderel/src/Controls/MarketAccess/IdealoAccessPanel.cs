@@ -420,6 +420,7 @@ namespace Draderel.Controls.MarketAccess
 			// 
 			this.txbClientPasswort.Location = new System.Drawing.Point(121, 174);
 			this.txbClientPasswort.Name = "txbClientPasswort";
+			this.txbClientPasswort.UseSystemPasswordChar = true;
 			this.txbClientPasswort.Size = new System.Drawing.Size(526, 21);
 			this.txbClientPasswort.TabIndex = 139;
 			this.txbClientPasswort.TextChanged += new System.EventHandler(this.txb_TextChanged);

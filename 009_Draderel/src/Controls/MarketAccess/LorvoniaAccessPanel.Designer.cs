@@ -287,6 +287,7 @@ namespace Draderel.Controls.MarketAccess
             // 
             txbPassword.Location = new Point(91, 60);
             txbPassword.Name = "txbPassword";
+            txbPassword.UseSystemPasswordChar = true;
             txbPassword.Size = new Size(341, 21);
             txbPassword.TabIndex = 1;
             txbPassword.TextChanged += new EventHandler(txb_TextChanged);

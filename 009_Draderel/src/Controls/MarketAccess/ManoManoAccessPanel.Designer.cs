@@ -136,6 +136,7 @@ namespace Draderel.Controls.MarketAccess
             // 
             this.txbPassword.Location = new System.Drawing.Point(91, 60);
             this.txbPassword.Name = "txbPassword";
+            this.txbPassword.UseSystemPasswordChar = true;
             this.txbPassword.Size = new System.Drawing.Size(567, 21);
             this.txbPassword.TabIndex = 1;
             this.txbPassword.TextChanged += new System.EventHandler(this.txb_TextChanged);

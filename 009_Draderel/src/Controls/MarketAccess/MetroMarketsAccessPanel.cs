@@ -238,6 +238,7 @@ namespace Draderel.Controls.MarketAccess
 			// 
 			this.txbPassword.Location = new System.Drawing.Point(93, 66);
 			this.txbPassword.Name = "txbPassword";
+			this.txbPassword.UseSystemPasswordChar = true;
 			this.txbPassword.Size = new System.Drawing.Size(553, 21);
 			this.txbPassword.TabIndex = 1;
 			this.txbPassword.TextChanged += new System.EventHandler(this.txb_TextChanged);

@@ -269,6 +269,7 @@ namespace Draderel.Controls.MarketAccess
             // 
             txbPassword.Location = new Point(119, 65);
             txbPassword.Name = "txbPassword";
+            txbPassword.UseSystemPasswordChar = true;
             txbPassword.Size = new Size(526, 21);
             txbPassword.TabIndex = 139;
             // 

@@ -233,6 +233,7 @@ namespace Draderel.Controls.MarketAccess
 			// 
 			this.txbPassword.Location = new Point(92, 59);
 			this.txbPassword.Name = "txbPassword";
+			this.txbPassword.UseSystemPasswordChar = true;
 			this.txbPassword.Size = new Size(335, 21);
 			this.txbPassword.TabIndex = 1;
 			this.txbPassword.TextChanged += new EventHandler(this.txb_TextChanged);

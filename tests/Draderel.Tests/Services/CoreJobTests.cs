@@ -89,6 +89,24 @@ namespace Draderel.Tests.Services
 		}
 
 		[Fact]
+		public void AnFtpBackupTheServerRefusesFails()
+		{
+			ServiceJobs.AddShop(server, "Refused");
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				var settings = SettingsConnector.LoadSettings(unicorn);
+				settings.AutoBackupLocation = ApplicationSettings.AutoBackupLocations.FTP;
+				settings.FtpBackupUrl = "localhost";
+				settings.FtpBackupPort = 2121;
+				settings.FtpBackupUser = "backup";
+				settings.FtpBackupPass = "falsch";
+				settings.FtpBackupUsePassiv = true;
+				SettingsConnector.SaveSettings(unicorn, "test", settings, true);
+				Assert.ThrowsAny<Exception>(() => Manager.Backup(unicorn));
+			});
+		}
+
+		[Fact]
 		public void TheBackupFormListsTheFtpBackupsAndRestoresTheChosenOne()
 		{
 			// Two backups to FTP as the manager takes them, the shop of the newer one deleted after it.

@@ -22,6 +22,18 @@ namespace Draderel.Tests.Utils
 		}
 	}
 
+	public class ColorUtilsTests
+	{
+		[Fact]
+		public void ColourValuesOfAnyLengthKeepTheirChannels()
+		{
+			// 0xRRGGBB comes back with red, green and blue as the low, middle and high byte.
+			Assert.Equal(0x563412L, ColorUtils.ToLong(0x123456));
+			Assert.Equal(0xBC0A00L, ColorUtils.ToLong(0xABC));
+			Assert.Equal(0xFF0000L, ColorUtils.ToLong(0xFF));
+		}
+	}
+
 	public class AddressUtilsTests
 	{
 		[Theory]

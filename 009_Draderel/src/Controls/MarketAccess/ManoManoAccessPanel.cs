@@ -149,7 +149,15 @@ namespace Draderel.Controls.MarketAccess
 
                 // Fetched on every successful validation, even without the wait screen, so a
                 // silent save also fills the feed field.
-                feedUrl = _connector.GetFeedUrl(false);
+                try
+                {
+                    feedUrl = _connector.GetFeedUrl(false);
+                }
+                catch (Exception ex)
+                {
+                    // The wait screen is still hidden below, and the login is stored without a feed URL.
+                    Log.Warning(ex);
+                }
                 
                 if (showWaitScreen)
                 {

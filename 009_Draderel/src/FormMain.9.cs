@@ -304,7 +304,7 @@ namespace Draderel
             int pages = (count - 1) / articlesPerPage;
             int rest = count - pages * articlesPerPage;
 
-            IEnumerable<Artikel> articles = CurrentShop.Articles.Skip(pages * articlesPerPage).Take(rest);
+            IEnumerable<Artikel> articles = CurrentShop.Articles.Skip(pages * articlesPerPage).Take(rest).ToList();
 
             try
             {

@@ -102,6 +102,72 @@ namespace Draderel.Tests.Gui
 		}
 
 		[Fact]
+		public void LastPageButtonShowsTheLastFullPage()
+		{
+			SaveShop();
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				var shop = DataModel.Markets.Single(m => m.MarketplaceName == Marketplaces.Dummy).Shops.Single();
+				// Two full pages of 50.
+				for (var i = 1; i <= 100; i++)
+					shop.ArticlesDistinctAdd(new Draderel.Common.Artikel { WawiId = i, ArtikelNummer = "A-" + i, Name = "Artikel " + i });
+				using (var form = new FormMain())
+				{
+					form.Show();
+					StaGui.Call(form, "SetCurrentShop", shop);
+					StaGui.View(form, "ShopArticles");
+					StaGui.Call(form, "btnLastArticle_Click", null, EventArgs.Empty);
+					Application.DoEvents();
+					var view = StaGui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gdvArticles");
+					Assert.Equal(50, view.DataRowCount);
+					Assert.Contains(shop.Articles.Last().Name, Enumerable.Range(0, 50).Select(i => view.GetRowCellDisplayText(i, "Name")));
+				}
+			});
+		}
+
+		[Fact]
+		public void ReactivatedShopIsNoLongerStruckOutInTheTree()
+		{
+			SaveShop();
+			ShopPageTests.OnShop((form, shop) =>
+			{
+				var item = StaGui.Field<NavBarControl>(form, "nbcMarketplaces").Items.Cast<NavBarItem>().Single();
+				shop.Settings.ShopAktiv = false;
+				form.ShowMarketHierarchy();
+				Assert.True(item.Appearance.Font.Strikeout);
+				// Switched on again: drawn as an active shop.
+				shop.Settings.ShopAktiv = true;
+				form.ShowMarketHierarchy();
+				Assert.False(item.Appearance.Font.Strikeout);
+			});
+		}
+
+		[Fact]
+		public void DatabaseDialogListsTheLoginOfEachShop()
+		{
+			var saved = SaveShop();
+			StaGui.Run(() =>
+			{
+				DataModel.LoadShops();
+				using (var form = new FormMain())
+				{
+					form.Show();
+					StaGui.Click(StaGui.Field<DevExpress.XtraBars.BarItem>(form, "bbiDatenbank"));
+					using (var dialog = Application.OpenForms.OfType<Draderel.Forms.FormDatabase>().Single())
+					{
+						// The program's own database and the shop's Wawi.
+						Assert.Equal(2, StaGui.Descendants(dialog).OfType<DataGridView>().Single().Rows.Count);
+						// The shop's server is given as host and port ("127.0.0.1,14330"), without an instance.
+						var login = StaGui.Field<Dictionary<int, Draderel.Forms.DatabaseLogin>>(dialog, "_databaseLogins")[(int)saved.Id];
+						var parts = server.Instance.Split(',');
+						Assert.Equal(new object[] { parts[0], int.Parse(parts[1]) }, new object[] { login.Host, login.Port });
+					}
+				}
+			});
+		}
+
+		[Fact]
 		public void NewShopWizardOpensOnTheSavedShop()
 		{
 			// A marketplace with access and settings panels (the dummy market has none).

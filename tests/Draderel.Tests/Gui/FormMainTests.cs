@@ -157,7 +157,9 @@ namespace Draderel.Tests.Gui
 					using (var dialog = Application.OpenForms.OfType<Draderel.Forms.FormDatabase>().Single())
 					{
 						// The program's own database and the shop's Wawi.
-						Assert.Equal(2, StaGui.Descendants(dialog).OfType<DataGridView>().Single().Rows.Count);
+						var rows = StaGui.Descendants(dialog).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>();
+						Assert.Contains(rows, r => Equals(r.Cells[0].Value, -1));
+						Assert.Contains(rows, r => Equals(r.Cells[2].Value, "Werkstatt"));
 						// The shop's server is given as host and port ("127.0.0.1,14330"), without an instance.
 						var login = StaGui.Field<Dictionary<int, Draderel.Forms.DatabaseLogin>>(dialog, "_databaseLogins")[(int)saved.Id];
 						var parts = server.Instance.Split(',');

@@ -1,4 +1,0 @@
-namespace Draderel {
-    public partial class FormMain : DevExpress.XtraBars.Ribbon.RibbonForm {
-    }
-}

@@ -294,10 +294,10 @@ namespace Draderel
             Thread.Sleep(WaitTimeLong);
             CloseSplashScreen();
 
-            Program2.Start(formMain, args);
+            Launcher.Start(formMain, args);
 
             databaseConnector.Dispose();
-            // The repair runs only after Program2.Start returns. Any exception from it is not
+            // The repair runs only after Launcher.Start returns. Any exception from it is not
             // caught here.
             HackUpdateFix();
         }

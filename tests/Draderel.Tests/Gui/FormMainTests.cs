@@ -369,7 +369,7 @@ namespace Draderel.Tests.Gui
 				{
 					// The start ends the process after its first dialog (Environment.Exit): the test leaves it there.
 					StaGui.Answer = dialog => { dialog.Dispose(); throw new OperationCanceledException(dialog.GetType().Name); };
-					Assert.Equal(nameof(Draderel.Forms.FormDbRegistryAccess), Assert.Throws<OperationCanceledException>(() => Program2.Main(new string[0])).Message);
+					Assert.Equal(nameof(Draderel.Forms.FormDbRegistryAccess), Assert.Throws<OperationCanceledException>(() => Launcher.Main(new string[0])).Message);
 				});
 			}
 			finally

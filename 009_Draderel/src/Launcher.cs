@@ -25,7 +25,7 @@ using Draderel.Utils;
 namespace Draderel
 {
     using static Draderel.Data.DataModel;
-    public static class Program2
+    public static class Launcher
     {
         private const string GoodDomain = "TELMEVIK-SOFTWARE";
 

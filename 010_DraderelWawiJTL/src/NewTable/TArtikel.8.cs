@@ -20,7 +20,6 @@ namespace Draderel.Wawi.JTL.NewTable
 {
     public partial class TArtikel : WawiTable
     {
-        //#13652
         public static void AddMinimumVakos(DatabaseConnector wawi, DatabaseConnector unicorn, UShop shop, List<Sprache> supportedLanguages,
             Dictionary<long, Artikel> knownArtikel, Artikel artikel, List<Features> supportedFeatures,
             ShopSettings shopSettings, Land steuerRelevantesLand)
@@ -48,7 +47,6 @@ namespace Draderel.Wawi.JTL.NewTable
                     }
                 }
 
-                //12850
                 var cVaters = wawi.AggregateFunction<TArtikel>(0)
                     .Count(TArtikel.Columns.ID)
                     .Where(TArtikel.Columns.VaterArtikel, artikel.WawiId)
@@ -226,7 +224,6 @@ namespace Draderel.Wawi.JTL.NewTable
             }
             else
             {
-                //12850
                 var cVaters = wawi.AggregateFunction<TArtikel>(0)
                     .Count(Columns.ID)
                     .Where(Columns.VaterArtikel, artikel.WawiId)
@@ -238,7 +235,6 @@ namespace Draderel.Wawi.JTL.NewTable
                     throw new NotSupportedException("Artikel has to many vakos(" + cVaters + ")");
                 }
 
-                //#36353
                 var eigenschaften = wawi.Select<TEigenschaft>()
                     .Where(TEigenschaft.Columns.Artikel, artikel.WawiId)
                     .Where(TEigenschaft.Columns.Aktiv, "Y")
@@ -308,7 +304,6 @@ namespace Draderel.Wawi.JTL.NewTable
             }
         }
 
-        //#12852
         private static void UpdateVako(DatabaseConnector wawi, DatabaseConnector unicorn, UShop shop,
             List<Sprache> supportedLanguages, Dictionary<long, Artikel> knownArtikel, Artikel artikel,
             VakoArtikel vakoArtikel, TArtikel tArtikelKind, List<Features> supportedFeatures, int maxPictures,
@@ -325,7 +320,6 @@ namespace Draderel.Wawi.JTL.NewTable
             vakoArtikel.Kategorien.AddRange(artikel.Kategorien);
             vakoArtikel.EigenschaftenNamen.AddRange(artikel.EigenschaftenNamen);
 
-            //#3063
             if (vakoArtikel.EigenschaftenNamen.Count > 1)
             {
                 var sortList = vakoArtikel.EigenschaftenNamen.SortByProperty(e => Convert.ToString(e.Name));

@@ -3,7 +3,7 @@
 -- and view classes in 010_DraderelWawiJTL (RegisterColumns): k* int keys, c* text, n* int, f* decimal,
 -- d* datetime, b* bit. The key column of a table with an id is INTEGER PRIMARY KEY AUTOINCREMENT, so inserts
 -- without a key get one. tBestellung, tKunde, tAdresse, tLaufendeNummern and tKategorieShop have no class
--- here: their columns come from the procedure parameters and callers (Procedures/Wawi.cs, JtlConnector.4.cs).
+-- here: their columns come from the procedure parameters and callers (Procedures/Wawi.cs, JtlConnector.CheckFlags.cs).
 -- Table-valued parameters of Kunde.spKunde*/spAdresse* fill tKunde/tAdresse by column position in this order.
 -- Host views are plain tables here; the program's own draderel_* objects are not seeded.
 CREATE TABLE IF NOT EXISTS [tArtikel] (

@@ -93,7 +93,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
       }
       catch (Exception ex)
       {
-        Log.Warning("Could not save task job {0} to database", (object) job);
+        Log.Warning("Could not save task job {0} to database", job);
         Log.Warning(ex);
       }
     }
@@ -230,7 +230,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
             ExceptionUtils.DoCatched((Action)(() => uArtikelListList1.AddRange((IEnumerable<List<Draderel.Common.Database.Unicorn.UArtikel>>)uArtikelListList2)), false, ~Log.LogLevel.Info);
           if (uVariantListList2 != null)
             ExceptionUtils.DoCatched((Action)(() => uVariantListList1.AddRange((IEnumerable<List<UVariant>>)uVariantListList2)), false, ~Log.LogLevel.Info);
-          this.SetJob(unicorn, uShop, string.Format("Found {0} articleLists to upload", (object) uArtikelListList1.Count));
+          this.SetJob(unicorn, uShop, string.Format("Found {0} articleLists to upload", uArtikelListList1.Count));
           var counter1 = 0;
           var count1 = uArtikelListList1.Count;
           // Chunk order is randomised when there is more than one chunk. That way a daily limit
@@ -248,7 +248,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
               var taskUploadEan1 = this;
               var unicorn1 = unicorn;
               var shop1 = uShop;
-              var str1 = string.Format("Create artikelListPre {0} / {1}", (object) counter1, (object) count1);
+              var str1 = string.Format("Create artikelListPre {0} / {1}", counter1, count1);
               counter1++;
               var job1 = str1;
               taskUploadEan1.SetJob(unicorn1, shop1, job1);
@@ -262,8 +262,8 @@ namespace Draderel.Scheduler.Tasks.Tasks
               {
                 foreach (var uArtikel in collection1)
                 {
-                  this.SetJob(unicorn, uShop, string.Format("Create artikelListPre {0} / {3}, Artikel {1} / {2}", (object) counter1, (object) counter2++, (object) count2, (object) count1));
-                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.ID, (object) uArtikel.WawiArtId).ExecuteFirst();
+                  this.SetJob(unicorn, uShop, string.Format("Create artikelListPre {0} / {3}, Artikel {1} / {2}", counter1, counter2++, count2, count1));
+                  var tarticel = wawi.Select<TArtikel2>().Where(TArtikel2.Columns.ID, uArtikel.WawiArtId).ExecuteFirst();
                   if (tarticel != null)
                   {
                     var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.SupportedLanguages);
@@ -281,8 +281,8 @@ namespace Draderel.Scheduler.Tasks.Tasks
                 {
                   try
                   {
-                    this.SetJob(unicorn, uShop, string.Format("Create artikelListPre {0} / {3}, Artikel {1} / {2}", (object) counter1, (object) counter2++, (object) count2, (object) count1));
-                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.ID, (object) uArtikel.WawiArtId).ExecuteFirst();
+                    this.SetJob(unicorn, uShop, string.Format("Create artikelListPre {0} / {3}, Artikel {1} / {2}", counter1, counter2++, count2, count1));
+                    var tarticel = wawi.Select<TArtikel>().Where(TArtikel.Columns.ID, uArtikel.WawiArtId).ExecuteFirst();
                     if (tarticel != null)
                     {
                       var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.MaxPicturesOnMarketplace, hitmeisterConnector.SupportedLanguages);
@@ -300,7 +300,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
               }
               if (artikelList != null && artikelList.Count > 0)
               {
-                this.SetJob(unicorn, uShop, string.Format("Check EAN on artikelListPre {0}", (object) counter1));
+                this.SetJob(unicorn, uShop, string.Format("Check EAN on artikelListPre {0}", counter1));
                 var list = new List<Draderel.Common.Artikel>();
                 foreach (var artikel in artikelList)
                 {
@@ -315,7 +315,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                     Draderel.Common.Database.Unicorn.UArtikel.Error(unicorn, uShop, artikel, ((ItemError) ItemError.Artikel.Allgemeines.ArticleHasNoEan).ToList());
                   }
                 }
-                this.SetJob(unicorn, uShop, string.Format("Create propertiesPre {0}", (object) counter1));
+                this.SetJob(unicorn, uShop, string.Format("Create propertiesPre {0}", counter1));
                 // Attribute titles mapped to Constants.NoMapping are left out of the CSV entirely.
                 var source = list.Select(artikel => artikel.ArtikelAttribute.Concat(artikel.ArtikelMerkmale).ToList()).SelectMany(i => i).Select(attribut => attribut.Titel).Where(titel => !Equals(shopSettings.AttributMapping.Get(titel, (string)null), Constants.NoMapping)).ToHashSet();
                 var propertiesHashset = new HashSet<string>();
@@ -328,12 +328,12 @@ namespace Draderel.Scheduler.Tasks.Tasks
                         propertiesHashset.Add(property);
                 }
 
-                this.SetJob(unicorn, uShop, string.Format("Create CSV body {0}", (object) counter1));
+                this.SetJob(unicorn, uShop, string.Format("Create CSV body {0}", counter1));
                 // The CSV is semicolon separated, so semicolons inside values become commas. Line
                 // breaks are removed so each article stays on one row. Null values become empty
                 // cells, which keeps the columns aligned.
                 var func1 = new Func<IEnumerable<string>, string>(i => ListExtension.Implode<string>(Enumerable.ToList<string>(Enumerable.Select<string, string>(i, (Func<string, string>) (s => HttpUtility.HtmlDecode(s ?? string.Empty).Replace(";", ",").Replace("\n", string.Empty).Replace("\r", string.Empty)))), ";", false));
-                this.SetJob(unicorn, uShop, string.Format("Check images {0}", (object) counter1));
+                this.SetJob(unicorn, uShop, string.Format("Check images {0}", counter1));
                 var bild = ArtikelBild.CreateDummyImage();
                 // num1 becomes the largest count of real image URLs on any single article,
                 // ignoring the dummy image. It fixes how many "picture" columns the header gets.
@@ -352,7 +352,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                   if (num2 > num1)
                     num1 = num2;
                 }
-                this.SetJob(unicorn, uShop, string.Format("Write CSV header {0}", (object) counter1));
+                this.SetJob(unicorn, uShop, string.Format("Write CSV header {0}", counter1));
                 // The header and every row are built from the same propertiesHashset and the same
                 // image count, so the columns line up only as long as both sides use the same
                 // filtering rules.
@@ -360,12 +360,12 @@ namespace Draderel.Scheduler.Tasks.Tasks
                 var stringList1 = new List<string>();
                 var count3 = list.Count;
                 var num3 = 1;
-                this.SetJob(unicorn, uShop, string.Format("Write CSV {0}", (object) counter1));
+                this.SetJob(unicorn, uShop, string.Format("Write CSV {0}", counter1));
                 foreach (var artikel in list)
                 {
                   try
                   {
-                    this.SetJob(unicorn, uShop, string.Format("Write artikel {1} / {2} to CSV {0}", (object) counter1, (object) num3++, (object) count3));
+                    this.SetJob(unicorn, uShop, string.Format("Write artikel {1} / {2} to CSV {0}", counter1, num3++, count3));
                     var values = TaskUploadEan.ArtikelToCsv(artikel, propertiesHashset, shopSettings, num1);
                     if (values != null && Enumerable.Any<string>(values))
                     {
@@ -393,7 +393,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                           stringList1.Add(line);
                       }
                       else
-                        this.SetJob(unicorn, uShop, string.Format("artikel already exist {1} / {2} on CSV {0}", (object) counter1, (object) num3, (object) count3));
+                        this.SetJob(unicorn, uShop, string.Format("artikel already exist {1} / {2} on CSV {0}", counter1, num3, count3));
                     }
                   }
                   catch (Exception ex)
@@ -403,7 +403,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                 }
                 if (Enumerable.Any<string>((IEnumerable<string>) stringList1) && TextUtils.CountLines(ListExtension.Implode<string>(stringList1, "\r\n", true)) > 0)
                 {
-                  this.SetJob(unicorn, uShop, string.Format("Upload CSV and send URL to marketplace {0}", (object) counter1));
+                  this.SetJob(unicorn, uShop, string.Format("Upload CSV and send URL to marketplace {0}", counter1));
                   // The header is joined with a bare line feed and the rows with CRLF. The success
                   // callback and the error callback are the only places that change flags or the
                   // stop state.
@@ -418,14 +418,14 @@ namespace Draderel.Scheduler.Tasks.Tasks
                     {
                       Log.Warning(ex.Message, uShop);
                     }
-                    Log.Info("Successfully uploaded CSV to marketplace: {0}", (object) url);
+                    Log.Info("Successfully uploaded CSV to marketplace: {0}", url);
                     this.SetJob(unicorn, uShop, "Successfully uploaded CSV to marketplace: " + url);
                     // If the daily limit was hit by an earlier chunk, a late success callback
                     // leaves the ProductData flags untouched. The suppression at the end of the
                     // run handles those items instead.
                     if (stopBecauseCsvLimitReached)
                       return;
-                    this.SetJob(unicorn, uShop, string.Format("Remove upload flag {0}", (object) counter1));
+                    this.SetJob(unicorn, uShop, string.Format("Remove upload flag {0}", counter1));
                     // Only articles that reached the CSV (those with an EAN) move from ProductData
                     // to ProductDataInProcess, with a timestamp one hour ahead. Articles dropped
                     // for a missing EAN keep their flag and their error.
@@ -469,7 +469,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
               Log.Warning(ex.Message, uShop);
             }
           }
-          this.SetJob(unicorn, uShop, string.Format("Found {0} variantLists to upload", (object) uVariantListList1.Count));
+          this.SetJob(unicorn, uShop, string.Format("Found {0} variantLists to upload", uVariantListList1.Count));
           var counter3 = 1;
           var count4 = uVariantListList1.Count;
           if (count4 > 1)
@@ -483,7 +483,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
               var taskUploadEan1 = this;
               var unicorn1 = unicorn;
               var shop1 = uShop;
-              var str1 = string.Format("Create variantListPre {0} / {1}", (object) counter3, (object) count4);
+              var str1 = string.Format("Create variantListPre {0} / {1}", counter3, count4);
               counter3++;
               var job1 = str1;
               taskUploadEan1.SetJob(unicorn1, shop1, job1);
@@ -494,10 +494,10 @@ namespace Draderel.Scheduler.Tasks.Tasks
               {
                 foreach (var uvariant in collection2)
                 {
-                  this.SetJob(unicorn, uShop, string.Format("Create variantListPre {0} / {3}, Artikel {1} / {2}", (object) counter3, (object) counter2++, (object) count2, (object) count4));
+                  this.SetJob(unicorn, uShop, string.Format("Create variantListPre {0} / {3}, Artikel {1} / {2}", counter3, counter2++, count2, count4));
                   // The Wawi row is taken from the first set id: the sub article id first, then
                   // the sub-sub article id, and only then the main article id.
-                  var tarticel = wawi.Select<TArtikel2>().Where((System.Enum) TArtikel2.Columns.ID, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
+                  var tarticel = wawi.Select<TArtikel2>().Where(TArtikel2.Columns.ID, (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
                   if (tarticel != null)
                   {
                     var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.SupportedLanguages);
@@ -515,8 +515,8 @@ namespace Draderel.Scheduler.Tasks.Tasks
                 {
                   try
                   {
-                    this.SetJob(unicorn, uShop, string.Format("Create variantListPre {0} / {3}, Artikel {1} / {2}", (object) counter3, (object) counter2++, (object) count2, (object) count4));
-                    var tarticel = wawi.Select<TArtikel>().Where((System.Enum) TArtikel.Columns.ID, (object) (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
+                    this.SetJob(unicorn, uShop, string.Format("Create variantListPre {0} / {3}, Artikel {1} / {2}", counter3, counter2++, count2, count4));
+                    var tarticel = wawi.Select<TArtikel>().Where(TArtikel.Columns.ID, (uvariant.SubWawiArtId > 0L ? uvariant.SubWawiArtId : (uvariant.SubSubWawiArtId > 0L ? uvariant.SubSubWawiArtId : uvariant.WawiArtId))).ExecuteFirst();
                     if (tarticel != null)
                     {
                       var artikel = TaskUploadEan.CreateArtikel(wawi, unicorn, uShop, tarticel, hitmeisterConnector.MaxPicturesOnMarketplace, hitmeisterConnector.SupportedLanguages);
@@ -534,7 +534,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
               }
               if (artikelList != null && artikelList.Count > 0)
               {
-                this.SetJob(unicorn, uShop, string.Format("Check EAN on variantListPre {0}", (object) counter3));
+                this.SetJob(unicorn, uShop, string.Format("Check EAN on variantListPre {0}", counter3));
                 var artikelList1 = new List<Draderel.Common.Artikel>();
                 foreach (var artikel in artikelList)
                 {
@@ -547,7 +547,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                     UVariant.Error(unicorn, uShop, (VakoArtikel) artikel, ((ItemError) ItemError.Artikel.Allgemeines.ArticleHasNoEan).ToList(), false);
                   }
                 }
-                this.SetJob(unicorn, uShop, string.Format("Create propertiesPre {0}", (object) counter3));
+                this.SetJob(unicorn, uShop, string.Format("Create propertiesPre {0}", counter3));
                 var source = artikelList1.Select(artikel => artikel.ArtikelAttribute.Concat(artikel.ArtikelMerkmale).ToList()).SelectMany(i => i).Select(attribut => attribut.Titel).Where(titel => !Equals(shopSettings.AttributMapping.Get(titel, (string)null), Constants.NoMapping)).ToHashSet();
                 var propertiesHashset = new HashSet<string>();
 
@@ -556,11 +556,11 @@ namespace Draderel.Scheduler.Tasks.Tasks
                     if (!propertiesHashset.Contains(property) && !property.ToLower().Trim().Equals("zustand") && !property.ToLower().Trim().Equals("condition"))
                         propertiesHashset.Add(property);
                 }
-                this.SetJob(unicorn, uShop, string.Format("Create CSV body {0}", (object) counter3));
+                this.SetJob(unicorn, uShop, string.Format("Create CSV body {0}", counter3));
                 // This row builder removes only carriage returns and keeps line feeds, unlike the
                 // article builder above, so a value containing a line feed still spans lines here.
                 var func1 = new Func<IEnumerable<string>, string>(i => ListExtension.Implode<string>(Enumerable.ToList<string>(Enumerable.Select<string, string>(i, (Func<string, string>) (s => HttpUtility.HtmlDecode(s ?? string.Empty).Replace(";", ",").Replace("\r", string.Empty)))), ";", false));
-                this.SetJob(unicorn, uShop, string.Format("Check images {0}", (object) counter3));
+                this.SetJob(unicorn, uShop, string.Format("Check images {0}", counter3));
                 var num1 = 0;
                 foreach (var artikel in artikelList1)
                 {
@@ -573,17 +573,17 @@ namespace Draderel.Scheduler.Tasks.Tasks
                   if (num2 > num1)
                     num1 = num2;
                 }
-                this.SetJob(unicorn, uShop, string.Format("Write CSV header {0}", (object) counter3));
+                this.SetJob(unicorn, uShop, string.Format("Write CSV header {0}", counter3));
                 var str2 = func1(CreateCsvHeader(propertiesHashset, num1));
                 var stringList1 = new List<string>();
-                this.SetJob(unicorn, uShop, string.Format("Write CSV {0}", (object) counter3));
+                this.SetJob(unicorn, uShop, string.Format("Write CSV {0}", counter3));
                 var count3 = artikelList1.Count;
                 var num3 = 1;
                 foreach (var artikel in artikelList1)
                 {
                   try
                   {
-                    this.SetJob(unicorn, uShop, string.Format("Write artikel {0} / {1} to CSV {2}", (object) num3++, (object) count3, (object) counter3));
+                    this.SetJob(unicorn, uShop, string.Format("Write artikel {0} / {1} to CSV {2}", num3++, count3, counter3));
                     var values = TaskUploadEan.ArtikelToCsv(artikel, propertiesHashset, shopSettings, num1);
                     if (values != null && Enumerable.Any<string>(values))
                     {
@@ -606,7 +606,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                           stringList1.Add(line);
                       }
                       else
-                        this.SetJob(unicorn, uShop, string.Format("artikel already exist {0} / {1} on CSV {2}", (object) num3, (object) count3, (object) counter3));
+                        this.SetJob(unicorn, uShop, string.Format("artikel already exist {0} / {1} on CSV {2}", num3, count3, counter3));
                     }
                   }
                   catch (Exception ex)
@@ -616,7 +616,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                 }
                 if (Enumerable.Any<string>((IEnumerable<string>) stringList1) && TextUtils.CountLines(ListExtension.Implode<string>(stringList1, "\r\n", true)) > 0)
                 {
-                  this.SetJob(unicorn, uShop, string.Format("Upload CSV and send URL to marketplace {0}", (object) counter3));
+                  this.SetJob(unicorn, uShop, string.Format("Upload CSV and send URL to marketplace {0}", counter3));
                   hitmeisterConnector.UploadEan(str2 + "\n" + ListExtension.Implode<string>(stringList1, "\r\n", true), (Action<string>) (url =>
                   {
                     try
@@ -628,11 +628,11 @@ namespace Draderel.Scheduler.Tasks.Tasks
                     {
                       Log.Warning(ex.Message, uShop);
                     }
-                    Log.Info("Successfully uploaded CSV to marketplace: {0}", (object) url);
+                    Log.Info("Successfully uploaded CSV to marketplace: {0}", url);
                     this.SetJob(unicorn, uShop, "Successfully uploaded CSV to marketplace: " + url);
                     if (stopBecauseCsvLimitReached)
                       return;
-                    this.SetJob(unicorn, uShop, string.Format("Remove upload flag {0}", (object) counter3));
+                    this.SetJob(unicorn, uShop, string.Format("Remove upload flag {0}", counter3));
                     foreach (var artikel in artikelList1)
                     {
                       try
@@ -642,18 +642,18 @@ namespace Draderel.Scheduler.Tasks.Tasks
                         // each of those must match exactly one row. The last lookup, by child id,
                         // accepts the first of many. A variant that none of these find keeps its
                         // ProductData flag.
-                        var uvariantList = unicorn.Select<UVariant>().Where((System.Enum) UVariant.Columns.kShop, (object) uShop.Id).Where((System.Enum) UVariant.Columns.kArtikel, (object) artikel.WawiId).Execute();
+                        var uvariantList = unicorn.Select<UVariant>().Where(UVariant.Columns.kShop, uShop.Id).Where(UVariant.Columns.kArtikel, artikel.WawiId).Execute();
                         if (uvariantList != null && uvariantList.Count == 1)
                           uvariant = uvariantList[0];
                         if (uvariant == null)
                         {
-                          uvariantList = unicorn.Select<UVariant>().Where((System.Enum) UVariant.Columns.kShop, (object) uShop.Id).Where((System.Enum) UVariant.Columns.kArtikelElter, (object) artikel.WawiId).Execute();
+                          uvariantList = unicorn.Select<UVariant>().Where(UVariant.Columns.kShop, uShop.Id).Where(UVariant.Columns.kArtikelElter, artikel.WawiId).Execute();
                           if (uvariantList != null && uvariantList.Count == 1)
                             uvariant = uvariantList[0];
                         }
                         if (uvariant == null)
                         {
-                          uvariantList = unicorn.Select<UVariant>().Where((System.Enum) UVariant.Columns.kShop, (object) uShop.Id).Where((System.Enum) UVariant.Columns.kArtikelKind, (object) artikel.WawiId).Execute();
+                          uvariantList = unicorn.Select<UVariant>().Where(UVariant.Columns.kShop, uShop.Id).Where(UVariant.Columns.kArtikelKind, artikel.WawiId).Execute();
                           if (uvariantList != null && uvariantList.Count > 0)
                             uvariant = uvariantList[0];
                         }
@@ -790,7 +790,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
             this.explicitArticle
           };
         var count = uArtikelList.Count;
-        this.SetJob(unicorn, uShop, string.Format("Found {0} products on database marked for uploading productdata", (object) count));
+        this.SetJob(unicorn, uShop, string.Format("Found {0} products on database marked for uploading productdata", count));
         if (count <= 0)
           return;
 
@@ -1031,8 +1031,8 @@ namespace Draderel.Scheduler.Tasks.Tasks
           TextUtils.HasContent(artikel.FindAttribute("category"), true) ? artikel.FindAttribute("category") : artikel.PortalName,
           artikel.Ean,
           (artikel.Name ?? string.Empty).Replace(Constants.NameFolgt((Sprache) null), string.Empty),
-          HtmlUtils.StripTag(string.Concat((object) (artikel.KurzBeschreibung ?? string.Empty).Replace(Constants.KurzBeschreibungFolgt((Sprache) null), string.Empty).Replace(Constants.BeschreibungFolgt((Sprache) null), string.Empty)), "xml").Replace("\n", string.Empty).Replace("\r", string.Empty),
-          HtmlUtils.StripTag(string.Concat((object) (artikel.Beschreibung ?? string.Empty).Replace(Constants.KurzBeschreibungFolgt((Sprache) null), string.Empty).Replace(Constants.BeschreibungFolgt((Sprache) null), string.Empty)), "xml").Replace("\n", string.Empty).Replace("\r", string.Empty),
+          HtmlUtils.StripTag((artikel.KurzBeschreibung ?? string.Empty).Replace(Constants.KurzBeschreibungFolgt((Sprache) null), string.Empty).Replace(Constants.BeschreibungFolgt((Sprache) null), string.Empty), "xml").Replace("\n", string.Empty).Replace("\r", string.Empty),
+          HtmlUtils.StripTag((artikel.Beschreibung ?? string.Empty).Replace(Constants.KurzBeschreibungFolgt((Sprache) null), string.Empty).Replace(Constants.BeschreibungFolgt((Sprache) null), string.Empty), "xml").Replace("\n", string.Empty).Replace("\r", string.Empty),
           artikel.Hersteller != null ? (TextUtils.HasContent(artikel.Hersteller.Name, false) ? artikel.Hersteller.Name : "Sonstige") : "Sonstige",
           artikel.Mpn,
           artikel.Grundpreis == null ? string.Empty : (artikel.Grundpreis.Unit == Unit.Milliliter ? artikel.Grundpreis.Volume.ToString("0.####") + "ml" : (artikel.Grundpreis.Unit == Unit.Liter ? artikel.Grundpreis.Volume.ToString("0.####") + "l" : (artikel.Grundpreis.Unit == Unit.Cups ? artikel.Grundpreis.Volume.ToString("0.####") + " fl oz" : (artikel.Grundpreis.Unit == Unit.Gallon ? artikel.Grundpreis.Volume.ToString("0.####") + "gal" : string.Empty)))),
@@ -1075,7 +1075,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
                   case "usk":
                     // Age ratings keep only the first run of digits, and a missing number falls
                     // back to 0. For example, "FSK 16" is written with 16 in FreigegebenAbFormat.
-                    return string.Format(Constants.FreigegebenAbFormat, (object) Option<string>.Create(pair.Value).Map<string>((Func<string, string>) (s => Regex.Match(s, "\\d+").Value)).ParseInt32().GetOrDefault(0));
+                    return string.Format(Constants.FreigegebenAbFormat, Option<string>.Create(pair.Value).Map<string>((Func<string, string>) (s => Regex.Match(s, "\\d+").Value)).ParseInt32().GetOrDefault(0));
                   default:
                     return pair.Value.Replace(";", ",");
                 }
@@ -1087,7 +1087,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
         }
         catch (Exception ex)
         {
-          Log.Warning("Exception #1 on article: " + (object) artikel, new object[0]);
+          Log.Warning("Exception #1 on article: " + artikel);
           Log.Warning(ex);
         }
         var stringList = new List<string>();
@@ -1119,7 +1119,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
         }
         catch (Exception ex)
         {
-          Log.Warning("Exception #2 on article: " + (object) artikel, new object[0]);
+          Log.Warning("Exception #2 on article: " + artikel);
           Log.Warning(ex);
         }
         var strings = Enumerable.AsEnumerable<string>((IEnumerable<string>) data);
@@ -1130,7 +1130,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
         }
         catch (Exception ex)
         {
-          Log.Warning("Exception on concating propertyValues on article: " + (object) artikel, new object[0]);
+          Log.Warning("Exception on concating propertyValues on article: " + artikel);
           Log.Warning(ex);
         }
         try
@@ -1140,14 +1140,14 @@ namespace Draderel.Scheduler.Tasks.Tasks
         }
         catch (Exception ex)
         {
-          Log.Warning("Exception on concating images on article: " + (object) artikel, new object[0]);
+          Log.Warning("Exception on concating images on article: " + artikel);
           Log.Warning(ex);
         }
         return Enumerable.ToList<string>(strings);
       }
       catch (Exception ex)
       {
-        Log.Warning("Exception on #3 article: " + (object) artikel, new object[0]);
+        Log.Warning("Exception on #3 article: " + artikel);
         Log.Warning(ex);
         return new List<string>();
       }

@@ -51,7 +51,7 @@ namespace Draderel.Wawi.JTL
         public override List<Storno> GetStorno(DatabaseConnector wawi, DatabaseConnector unicorn, int days)
         {
             var list = new List<Storno>();
-            var orders = wawi.Select<TBestellung>().Where(TBestellung.Columns.Storno, 1).Where(TBestellung.Columns.Platform, 140)
+            var orders = wawi.Select<TBestellung>().Where(TBestellung.Columns.Storno, 1).Where(TBestellung.Columns.Platform, PlatformDraderel)
                             .Where(TBestellung.Columns.Erstellt, ">=", System.DateTime.Now.AddDays(-days)).Execute();
             foreach (var order in orders)
             {

@@ -346,7 +346,7 @@ namespace Draderel.Wawi.JTL.NewTable
 				// tqueue Eintrag zum Löschen erzeugen
 				var tQueue = new TQueue
 				             {
-					             Wert = ( int )artikel.WawiId, Shop = ( int )wawiShop.WawiId, Plattform = 140,
+					             Wert = ( int )artikel.WawiId, Shop = ( int )wawiShop.WawiId, Plattform = JtlConnector.PlatformDraderel,
 					             Name = "tArtikel", Action = DELETE_ACTION, InBearbeitung = 0
 				             };
 				wawi.Insert( tQueue );

@@ -89,7 +89,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
       {
         // The job is always stored against a new empty shop and no key, so there is one job row
         // for this task type. DeleteJob removes that row using the same key.
-        UTask.SetJob(unicorn, new Draderel.Common.Database.Unicorn.UShop(), this.GetType(), (string) null, -1, this.lastExecutor, job);
+        UTask.SetJob(unicorn, new Draderel.Common.Database.Unicorn.UShop(), this.GetType(), null, -1, this.lastExecutor, job);
       }
       catch (Exception ex)
       {
@@ -104,7 +104,7 @@ namespace Draderel.Scheduler.Tasks.Tasks
       {
         DatabaseConnector.DoWithUnicorn(new Action<DatabaseConnector>(delegate(DatabaseConnector unicorn)
         {
-          UTask.Delete(unicorn, new Draderel.Common.Database.Unicorn.UShop(), this.GetType(), (string) null, -1);
+          UTask.Delete(unicorn, new Draderel.Common.Database.Unicorn.UShop(), this.GetType(), null, -1);
         }), (ILogin) null);
       }
       catch (Exception ex)
@@ -1030,9 +1030,9 @@ namespace Draderel.Scheduler.Tasks.Tasks
           TextUtils.HasContent(artikel.FindAttribute("id_category"), true) ? artikel.FindAttribute("id_category") : (TextUtils.HasContent(artikel.FindAttribute("category_id"), true) ? artikel.FindAttribute("category_id") : artikel.PortalId),
           TextUtils.HasContent(artikel.FindAttribute("category"), true) ? artikel.FindAttribute("category") : artikel.PortalName,
           artikel.Ean,
-          (artikel.Name ?? string.Empty).Replace(Constants.NameFolgt((Sprache) null), string.Empty),
-          HtmlUtils.StripTag((artikel.KurzBeschreibung ?? string.Empty).Replace(Constants.KurzBeschreibungFolgt((Sprache) null), string.Empty).Replace(Constants.BeschreibungFolgt((Sprache) null), string.Empty), "xml").Replace("\n", string.Empty).Replace("\r", string.Empty),
-          HtmlUtils.StripTag((artikel.Beschreibung ?? string.Empty).Replace(Constants.KurzBeschreibungFolgt((Sprache) null), string.Empty).Replace(Constants.BeschreibungFolgt((Sprache) null), string.Empty), "xml").Replace("\n", string.Empty).Replace("\r", string.Empty),
+          (artikel.Name ?? string.Empty).Replace(Constants.NameFolgt(null), string.Empty),
+          HtmlUtils.StripTag((artikel.KurzBeschreibung ?? string.Empty).Replace(Constants.KurzBeschreibungFolgt(null), string.Empty).Replace(Constants.BeschreibungFolgt(null), string.Empty), "xml").Replace("\n", string.Empty).Replace("\r", string.Empty),
+          HtmlUtils.StripTag((artikel.Beschreibung ?? string.Empty).Replace(Constants.KurzBeschreibungFolgt(null), string.Empty).Replace(Constants.BeschreibungFolgt(null), string.Empty), "xml").Replace("\n", string.Empty).Replace("\r", string.Empty),
           artikel.Hersteller != null ? (TextUtils.HasContent(artikel.Hersteller.Name, false) ? artikel.Hersteller.Name : "Sonstige") : "Sonstige",
           artikel.Mpn,
           artikel.Grundpreis == null ? string.Empty : (artikel.Grundpreis.Unit == Unit.Milliliter ? artikel.Grundpreis.Volume.ToString("0.####") + "ml" : (artikel.Grundpreis.Unit == Unit.Liter ? artikel.Grundpreis.Volume.ToString("0.####") + "l" : (artikel.Grundpreis.Unit == Unit.Cups ? artikel.Grundpreis.Volume.ToString("0.####") + " fl oz" : (artikel.Grundpreis.Unit == Unit.Gallon ? artikel.Grundpreis.Volume.ToString("0.####") + "gal" : string.Empty)))),

@@ -88,25 +88,25 @@ namespace Draderel.Wawi.JTL
                             // template separately.
                             string value = string.Empty;
                             StringBuilder stringBuilder = new StringBuilder();
-                            stringBuilder.AppendLine(string.Format("Sehr geehrter Anwender, sehr geehrte Anwenderin,", new object[0]));
-                            stringBuilder.AppendLine(string.Format(string.Empty, new object[0]));
+                            stringBuilder.AppendLine("Sehr geehrter Anwender, sehr geehrte Anwenderin,");
+                            stringBuilder.AppendLine(string.Empty);
                             stringBuilder.AppendLine(string.Format("die Bestellung {0} vom {1} (Marktplatz: {2})", ubestellung.MarketplaceOrderId, ubestellung.OrderDate, ubestellung.Marketplace));
-                            stringBuilder.AppendLine(string.Format("wurde storniert.", new object[0]));
-                            stringBuilder.AppendLine(string.Format("In der Wawi existiert jedoch bereits eine Pickliste, auf der diese Bestellung aufgeführt ist,", new object[0]));
-                            stringBuilder.AppendLine(string.Format("weshalb ein Storno daher nicht automatisch in der Wawi gesetzt werden kann.", new object[0]));
-                            stringBuilder.AppendLine(string.Format("Bitte achten Sie daher darauf, die stornierte Bestellung nicht auszuliefern.", new object[0]));
-                            stringBuilder.AppendLine(string.Format(string.Empty, new object[0]));
-                            stringBuilder.AppendLine(string.Format("Mit freundlichen Grüßen", new object[0]));
-                            stringBuilder.AppendLine(string.Format("und den besten Wünschen,", new object[0]));
-                            stringBuilder.AppendLine(string.Format(string.Empty, new object[0]));
-                            stringBuilder.AppendLine(string.Format("Beispielfirma GmbH", new object[0]));
+                            stringBuilder.AppendLine("wurde storniert.");
+                            stringBuilder.AppendLine("In der Wawi existiert jedoch bereits eine Pickliste, auf der diese Bestellung aufgeführt ist,");
+                            stringBuilder.AppendLine("weshalb ein Storno daher nicht automatisch in der Wawi gesetzt werden kann.");
+                            stringBuilder.AppendLine("Bitte achten Sie daher darauf, die stornierte Bestellung nicht auszuliefern.");
+                            stringBuilder.AppendLine(string.Empty);
+                            stringBuilder.AppendLine("Mit freundlichen Grüßen");
+                            stringBuilder.AppendLine("und den besten Wünschen,");
+                            stringBuilder.AppendLine(string.Empty);
+                            stringBuilder.AppendLine("Beispielfirma GmbH");
                             value = stringBuilder.ToString();
                             string value2 = string.Empty;
                             StringBuilder stringBuilder2 = new StringBuilder();
                             stringBuilder2.AppendLine(string.Format("die Bestellung {0} vom {1} (Marktplatz: {2})<br>", ubestellung.MarketplaceOrderId, ubestellung.OrderDate, ubestellung.Marketplace));
-                            stringBuilder2.AppendLine(string.Format("wurde storniert.<br>", new object[0]));
-                            stringBuilder2.AppendLine(string.Format("In der Wawi existiert jedoch bereits eine Pickliste, auf der diese Bestellung aufgeführt ist, weshalb ein Storno daher nicht automatisch in der Wawi gesetzt werden kann.<br>", new object[0]));
-                            stringBuilder2.AppendLine(string.Format("<b>Bitte achten Sie daher darauf, die stornierte Bestellung nicht auszuliefern.</b><br>", new object[0]));
+                            stringBuilder2.AppendLine("wurde storniert.<br>");
+                            stringBuilder2.AppendLine("In der Wawi existiert jedoch bereits eine Pickliste, auf der diese Bestellung aufgeführt ist, weshalb ein Storno daher nicht automatisch in der Wawi gesetzt werden kann.<br>");
+                            stringBuilder2.AppendLine("<b>Bitte achten Sie daher darauf, die stornierte Bestellung nicht auszuliefern.</b><br>");
                             value2 = stringBuilder2.ToString();
                             // A mail failure is only logged and does not stop the local cancel
                             // flag or the statistic below.

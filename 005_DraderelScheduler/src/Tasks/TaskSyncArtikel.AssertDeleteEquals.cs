@@ -23,7 +23,7 @@ namespace Draderel.Scheduler.Tasks
 
         protected void Assert<T>(DatabaseConnector unicorn, T t, Action<T> onValid) where T : Common.Artikel
         {
-            var blub = false;
+            var articleNoVakoChildListing = false;
 
             // A novakochildlisting value that can't be decoded is logged and counts as false, so
             // child listing stays enabled.
@@ -33,7 +33,7 @@ namespace Draderel.Scheduler.Tasks
                 {
                     if (t.FunktionsAttribute["novakochildlisting"].HasContent())
                     {
-                        blub = t.FunktionsAttribute["novakochildlisting"].DecodeBool();
+                        articleNoVakoChildListing = t.FunktionsAttribute["novakochildlisting"].DecodeBool();
                     }
                 }
                 catch (Exception ex)
@@ -49,7 +49,7 @@ namespace Draderel.Scheduler.Tasks
             if (t.VakoArtikel != null && t.VakoArtikel.Count > 0 && !(t is VakoArtikel) &&
                 (marketplace.Supports(Features.Variations) ||
                  (marketplace.Supports(Features.EmulateVakos) && shopSettings.ForceEmulatedVakos)) &&
-                !shopSettings.NoVakoChildListing && !blub)
+                !shopSettings.NoVakoChildListing && !articleNoVakoChildListing)
             {
                 onValid(t);
                 return;

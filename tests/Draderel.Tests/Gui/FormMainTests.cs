@@ -223,7 +223,7 @@ namespace Draderel.Tests.Gui
 					// Not marked as having a wrong Wawi database.
 					Assert.All(listed, s => Assert.False(s.WawiDbWrong));
 				}
-			});
+			}, 4); // each wizard first tries the default Wawi instance, which waits out the SQL client's connect timeout
 			var saved = DatabaseConnector.DoWithUnicorn(unicorn => unicorn.Select<UShop>().Execute().ToDictionary(s => s.Marketplace, s => ShopSettings.Load(unicorn, s)));
 			foreach (var settings in new[] { saved[Marketplaces.ManoMano], saved[Marketplaces.Wish] })
 			{

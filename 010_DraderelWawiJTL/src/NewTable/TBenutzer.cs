@@ -163,8 +163,9 @@ namespace Draderel.Wawi.JTL.NewTable
                     User = setting.JtlAccess.User,
                 };
                 // The hash uses the iSalt already in the row, so the user must be inserted with a
-                // salt before this runs.
-                DatabaseConnector.DoWith(wawi => wawi.Execute("UPDATE tBenutzer SET cPasswort=master.dbo.fn_varbintohexsubstring(0, HASHBYTES('SHA1', CONVERT(varchar(255), iSalt)+'JTL'+'" + unicornBenutzerPass + "'), 1, 0) WHERE cLogin='" + unicornBenutzerLogin + "'"), wawiAccess);
+                // salt before this runs. The password comes as a parameter (nvarchar); CONVERT keeps the
+                // hashed text varchar, as it was with the password written into the SQL.
+                DatabaseConnector.DoWith(wawi => wawi.ExecuteWithParameters("UPDATE tBenutzer SET cPasswort=master.dbo.fn_varbintohexsubstring(0, HASHBYTES('SHA1', CONVERT(varchar(255), iSalt)+'JTL'+CONVERT(varchar(255), @p0)), 1, 0) WHERE cLogin=@p1", unicornBenutzerPass, unicornBenutzerLogin), wawiAccess);
             }
             catch (System.Exception e)
             {

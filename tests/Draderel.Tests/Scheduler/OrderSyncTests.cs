@@ -1,18 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Globalization;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
+using Draderel.Common.Logging;
 using Draderel.Common.Settings;
 using Draderel.Common.Settings.Access;
 using Draderel.Scheduler.Executor;
 using Draderel.Scheduler.Tasks;
 using Draderel.Tests.Database;
 using Draderel.Wawi.JTL;
+using Draderel.Wawi.JTL.NewTable;
 using Xunit;
 
 namespace Draderel.Tests.Scheduler
@@ -176,6 +180,46 @@ namespace Draderel.Tests.Scheduler
 			var shop = AddShop("auftraege");
 
 			Assert.Equal(0, Run(new TaskSyncBestellungFiles(shop, Settings(shop))));
+		}
+
+		/// <summary>
+		/// The order import's Wawi user gets its password in the restore's UPDATE as a parameter: when the UPDATE fails
+		/// (the stand-in has no master.dbo.fn_varbintohexsubstring), the warning logged with its SQL holds no password.
+		/// </summary>
+		[Fact]
+		public void TheWawiUsersPasswordStaysOutOfTheLoggedSql()
+		{
+			var shop = AddShop("benutzer");
+			var password = (string)typeof(TBenutzer).GetField("unicornBenutzerPass", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			var log = new CapturedLog();
+			var providers = ((Log.LoggerGroup)Log.Provider).Providers;
+			providers.Add(log);
+			try
+			{
+				DatabaseConnector.DoWithUnicorn(unicorn => TBenutzer.RestoreUnicornBenutzerpass(unicorn, shop));
+			}
+			finally
+			{
+				providers.Remove(log);
+			}
+
+			Assert.Contains(log.Messages, m => m.Contains("UPDATE tBenutzer"));
+			Assert.DoesNotContain(log.Messages, m => m.Contains(password));
+		}
+
+		private class CapturedLog : LogProvider
+		{
+			public readonly List<string> Messages = new List<string>();
+
+			public CapturedLog() : base(false)
+			{
+			}
+
+			protected override LogMessage OnHandle(LogMessage message, bool writeLive = false)
+			{
+				Messages.Add(message.Message);
+				return message;
+			}
 		}
 	}
 }

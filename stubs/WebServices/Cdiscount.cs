@@ -6,7 +6,9 @@
 //        ZipFileFullPath, e.g. the blob storage, and integrated at once), GetOfferPackageSubmissionResult,
 //        GetOfferList, GetOfferListPaginated, GetProductListByIdentifier (EAN).
 // An offer is refused when its EAN is in no submitted product or its price is not above 0; a product when its
-// EAN is not 8 or 13 digits or its SellerProductId or label is empty.
+// EAN is not 8 or 13 digits or its SellerProductId or label is empty. An account's "pages" (optional) is the least
+// number of offer pages GetOfferListPaginated reports, as the service does when offers are withdrawn while a client
+// pages through them: the pages past the offers are empty.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -273,7 +275,8 @@ namespace WebServicesStandIn
 			{
 				var offers = _s.List("offers").Where(o => o.Value<string>("user") == user).ToList();
 				var result = Base(true, null);
-				result.Add(new XElement(Ns + "CurrentPageNumber", page), new XElement(Ns + "NumberOfPages", (offers.Count + PageSize - 1) / PageSize),
+				result.Add(new XElement(Ns + "CurrentPageNumber", page), new XElement(Ns + "NumberOfPages", Math.Max((offers.Count + PageSize - 1) / PageSize,
+					_s.List("accounts").FirstOrDefault(a => a.Value<string>("user") == user)?.Value<int?>("pages") ?? 0)),
 					new XElement(Ns + "OfferList", offers.Skip((Math.Max(1, page) - 1) * PageSize).Take(PageSize).Select(Offer)));
 				return result;
 			}

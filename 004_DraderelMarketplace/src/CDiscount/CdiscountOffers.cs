@@ -769,9 +769,9 @@ namespace Draderel.Marketplace.CDiscount
 
                 Log.Verbose($"Cdiscount: Finished search for online offers. ({fullOfferList.Count} offers found)");
 
-                // This tests only the last page fetched. With several pages, an empty final page
-                // returns nothing even if earlier pages held offers.
-                if (offerListMsg.OfferList.Length == 0) { return result; }
+                // Only when no page held an offer is there nothing to look up; an empty last page
+                // keeps the offers of the earlier pages.
+                if (fullOfferList.Count == 0) { return result; }
 
                 List<List<string>> splitEanList = new List<List<string>>();
                 if (eanList.Count > 100)

@@ -46,5 +46,20 @@ namespace Draderel.Tests.Marketplace
 				Assert.Equal("Hammer 300 g", offer.Name);
 			}
 		}
+
+		/// <summary>The service reports a second page of offers that holds none (offers withdrawn while paging): the offer of the first page is still listed.</summary>
+		[Fact]
+		public void OffersOfEarlierPagesAreListedWhenTheLastPageIsEmpty()
+		{
+			var shop = new UShop { Id = 33, Marketplace = Marketplaces.Cdiscount, Name = "Cdiscount Seiten" };
+			DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", shop, new CdiscountShopSettings { Access = new CDiscountAccess { User = "seiten", Password = "geheim" } }));
+			using (var connector = new CdiscountConnector(shop))
+			{
+				connector.OnCreate();
+				var listed = new List<Artikel>();
+				connector.GetArtikel(listed.Add, false);
+				Assert.Equal("ZAN-3301", Assert.Single(listed).ShopSku);
+			}
+		}
 	}
 }

@@ -413,8 +413,8 @@ namespace Draderel.Marketplace.CDiscount
         {
             List<XElement> openUpdatesList = new List<XElement>();
 
-            // This reads the file "openUpdates" from the base temp path, and throws if it does not
-            // exist.
+            // This reads the file "openUpdates.dat" that SaveOpenUpdates writes into the folder
+            // "openUpdates" of the base temp path; without that file there are no open updates.
             var openUpdatesFile = Path.Combine(CdiscountUpload.GetTempPath(CdiscountUpload.TempPathEnum.Base, CdiscountUpload.PackageTypeEnum.StockAndPrice, shop.Id.ToString()), "openUpdates", "openUpdates.dat");
             var openUpdates = File.Exists(openUpdatesFile) ? File.ReadAllLines(openUpdatesFile).ToList() : new List<string>();
 

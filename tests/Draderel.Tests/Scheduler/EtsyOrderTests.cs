@@ -52,6 +52,16 @@ namespace Draderel.Tests.Scheduler
 			Assert.Equal("ETS-1", Wawi($"SELECT cArtNr FROM tBestellpos WHERE tBestellung_kBestellung = {order} AND fVKPreis = 12.5 AND nAnzahl = 2", ""));
 		}
 
+		/// <summary>The order keeps the receipt's creation time to the second (a time stamp that is not a multiple of 128 s).</summary>
+		[Fact]
+		public void GetKeepsTheReceiptsCreationTime()
+		{
+			var shop = AddShop(611, "tok-auftrag");
+
+			var bestellung = DatabaseConnector.DoWithUnicorn(unicorn => UBestellung.GetByShopId(unicorn, shop, new Bestellung { ShopId = "7310001" }));
+			Assert.Equal(System.DateTimeOffset.FromUnixTimeSeconds(2127427250).LocalDateTime, bestellung.OrderDate);
+		}
+
 		/// <summary>The Wawi ships the imported receipt with a tracking number; Sent submits it to Etsy and marks the order sent.</summary>
 		[Fact]
 		public void SentSubmitsTheTrackingToEtsy()

@@ -56,19 +56,19 @@ namespace Draderel.Marketplace.Etsy.Models
         }
 
         /// <summary>
-        /// float Epoch timestamp representing the date and time this transaction was created.
+        /// double Epoch timestamp representing the date and time this transaction was created.
         /// </summary>
-        public float creation_tsz
+        public double creation_tsz
         {
-            // A float keeps 24 significant bits, so an epoch near 1.6 billion is stored to the
-            // nearest 128 seconds. ToBestellung converts this value with Convert.ToInt32.
+            // A double keeps epoch seconds exact. ToBestellung converts this value with
+            // Convert.ToInt32.
             get; set;
         }
 
         /// <summary>
-        /// float Epoch timestamp representing the date and time of the last change to this receipt.
+        /// double Epoch timestamp representing the date and time of the last change to this receipt.
         /// </summary>
-        public float last_modified_tsz
+        public double last_modified_tsz
         {
             get; set;
         }

@@ -19,8 +19,8 @@ namespace Draderel.Marketplace.Etsy.Models
         public int shop_total_adjustment_amount { get; set; }
         public int buyer_total_adjustment_amount { get; set; }
         public int total_fee_adjustment_amount { get; set; } //money-scale=2
-        public float create_date { get; set; }
-        public float update_date { get; set; }
+        public double create_date { get; set; }
+        public double update_date { get; set; }
         
 
         /// <summary>

@@ -37,9 +37,9 @@ namespace Draderel.Marketplace.Etsy.Models
         public Int64 shipping_address_id { get; set; }
         public Int64 billing_address_id { get; set; }
         public string status { get; set; } // maxLength=32 pattern=^[a-z_]+$ confStr=paymentStatus
-        public float? shipped_date { get; set; }
-        public float create_date { get; set; }
-        public float update_date { get; set; }
+        public double? shipped_date { get; set; }
+        public double create_date { get; set; }
+        public double update_date { get; set; }
 
         /// <summary>
         /// Returns the payments for one receipt. Any failure is logged as a warning against shop

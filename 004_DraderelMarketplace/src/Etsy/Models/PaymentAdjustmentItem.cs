@@ -16,7 +16,7 @@ namespace Draderel.Marketplace.Etsy.Models
         public string adjustment_type { get; set; } // maxLength=32 pattern=^[a-z_]+$
         public int amount { get; set; } // money-scale=2
         public Int64? transaction_id { get; set; }
-        public float create_date { get; set; }
+        public double create_date { get; set; }
         
 
         /// <summary>

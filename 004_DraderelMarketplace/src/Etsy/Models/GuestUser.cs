@@ -14,7 +14,7 @@ namespace Draderel.Marketplace.Etsy.Models
         public long user_id { get; set; }
         public string login_name { get; set; }
         public string primary_email { get; set; }
-        public float creation_tsz { get; set; }
+        public double creation_tsz { get; set; }
         public dynamic user_pub_key { get; set; }
         public long? referred_by_user_id { get; set; }
         public FeedbackInfo feedback_info { get; set; }

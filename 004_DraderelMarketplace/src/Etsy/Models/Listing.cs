@@ -28,13 +28,13 @@ namespace Draderel.Marketplace.Etsy.Models
 
         public string description { get; set; }
 
-        public float creation_tsz { get; set; }
+        public double creation_tsz { get; set; }
 
-        public float ending_tsz { get; set; }
+        public double ending_tsz { get; set; }
 
-        public float original_creation_tsz { get; set; }
+        public double original_creation_tsz { get; set; }
 
-        public float last_modified_tsz { get; set; }
+        public double last_modified_tsz { get; set; }
 
         public float price { get; set; }
 
@@ -62,7 +62,7 @@ namespace Draderel.Marketplace.Etsy.Models
 
         public int? featured_rank { get; set; }
 
-        public float state_tsz { get; set; }
+        public double state_tsz { get; set; }
 
         public string url { get; set; }
 

@@ -26,7 +26,7 @@ namespace Draderel.Marketplace.Etsy.Models
         public int? saturation { get; set; }
         public int? brightness { get; set; } // gt=0, lt=100
         public bool? is_black_and_white { get; set; }
-        public float creation_tsz { get; set; }
+        public double creation_tsz { get; set; }
         public long listing_id { get; set; }
         public int rank { get; set; }
         public string url_75x75 { get; set; }

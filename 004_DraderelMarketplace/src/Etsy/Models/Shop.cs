@@ -112,10 +112,9 @@ namespace Draderel.Marketplace.Etsy.Models
 
 		public long user_id { get; set; }
 		/// <summary>
-		/// Timestamps are held as float, which cannot keep every digit of large epoch-second
-		/// values.
+		/// Timestamps are held as double, which keeps every digit of epoch-second values.
 		/// </summary>
-		public float creation_tsz { get; set; }
+		public double creation_tsz { get; set; }
 		public string title { get; set; }
 		public string announcement { get; set; }
 		public string currency_code { get; set; }
@@ -123,7 +122,7 @@ namespace Draderel.Marketplace.Etsy.Models
 		public string vacation_message { get; set; }
 		public string sale_message { get; set; }
 		public string digital_sale_message { get; set; }
-		public float last_updated_tsz { get; set; }
+		public double last_updated_tsz { get; set; }
 		public int listing_active_count { get; set; }
 		/// <summary>
 		/// The name is kept as it stands because it is matched to the JSON field by name.
@@ -139,7 +138,7 @@ namespace Draderel.Marketplace.Etsy.Models
 		public string policy_refunds { get; set; }
 		public string policy_additional { get; set; }
 		public string policy_seller_info { get; set; }
-		public float? policy_updated_tsz { get; set; }
+		public double? policy_updated_tsz { get; set; }
 		public bool policy_has_private_receipt_info { get; set; }
 		public string vacation_autoreply { get; set; }
 		public string ga_code { get; set; }

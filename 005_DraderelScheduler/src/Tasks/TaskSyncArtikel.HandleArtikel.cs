@@ -711,9 +711,9 @@ namespace Draderel.Scheduler.Tasks
             }
             else
             {
-                // The tier stock is only applied when the ERP stock differs from it by 0.0001 or
-                // more, so an article already at the tier value is left as it is.
-                if (!artikel.LagerbestandWawi.IsApproximatelyEqual(currentStaffel.Stock, 0.0001m))
+                // The tier stock is only applied when the stock after the buffers differs from it
+                // by 0.0001 or more, so an article already at the tier value is left as it is.
+                if (!artikel.Lagerbestand.IsApproximatelyEqual(currentStaffel.Stock, 0.0001m))
                 {
                     Log.ReleaseVerbose("Successfully set Lagerbestand to staffel.stock: " + currentStaffel.Stock + " (from original: " + artikel.LagerbestandWawi + ")");
                     // This adds the buffers to the shared tier object itself, so the increase

@@ -458,6 +458,19 @@ namespace Draderel.Tests.Scheduler
 			Assert.Equal(StatusValue.Created, lost.Status);
 		}
 
+		/// <summary>Stock up to 10 shows 5: an article whose Wawi stock is 5, less a buffer of 1, shows 5 as well.</summary>
+		[Fact]
+		public void AnArticleWhoseWawiStockEqualsTheTierStockShowsTheTierStockAfterItsBuffer()
+		{
+			var tiers = new ApplicationSettings { BestandsstaffelungActive = true, BestandsstaffelungSteps = new List<BestandsstaffelungStep> { new BestandsstaffelungStep { UpTo = 10, Stock = 5 } } };
+			var artikel = new Artikel { LagerbestandWawi = 5, GlobalPuffer = 1 };
+
+			typeof(TaskSyncArtikel).GetMethod("CalculateBestandsstaffelung", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.Invoke(new TaskSyncArtikel(SyncType.Update, new UShop(), new ShopSettings(), tiers), new object[] { artikel });
+
+			Assert.Equal(5m, artikel.Lagerbestand);
+		}
+
 		[Fact]
 		public void TaskAsyncUploadResultPlansAnUpdateForAnOpenUploadJob()
 		{

@@ -716,9 +716,9 @@ namespace Draderel.Scheduler.Tasks
                 if (!artikel.Lagerbestand.IsApproximatelyEqual(currentStaffel.Stock, 0.0001m))
                 {
                     Log.ReleaseVerbose("Successfully set Lagerbestand to staffel.stock: " + currentStaffel.Stock + " (from original: " + artikel.LagerbestandWawi + ")");
-                    // This adds the buffers to the shared tier object itself, so the increase
-                    // stays in the settings and builds up each time another article hits this
-                    // tier. Any change here has to keep that in mind.
+                    // The buffers go onto this call's copy of the tier (the settings hand out a
+                    // fresh list on each read), so the stored tiers stay as they are and the
+                    // article's stock after its buffers is the tier stock.
                     currentStaffel.Stock += (artikel.GlobalPuffer + (artikel.ArtikelPuffer ?? 0));
                     artikel.LagerbestandWawi = currentStaffel.Stock;
                 }

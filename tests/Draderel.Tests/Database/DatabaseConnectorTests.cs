@@ -69,6 +69,17 @@ namespace Draderel.Tests.Database
 		}
 
 		[Fact]
+		public void UniqueIdsAreHandedOutOnce()
+		{
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Truncate<UEinstellungen>().Execute();
+				Assert.Equal(2, UEinstellungen.CreateUniqueId(unicorn));
+				Assert.Equal(3, UEinstellungen.CreateUniqueId(unicorn));
+			});
+		}
+
+		[Fact]
 		public void WrongPasswordIsRefused()
 		{
 			var login = new MasterLogin { Instance = server.Instance, Password = "falsch", Database = "DRADEREL" };

@@ -7,6 +7,7 @@ using Draderel.Common.Enums;
 using Draderel.Common.Exchange.Logistiker;
 using Draderel.Common.Interface;
 using Draderel.Common.Settings;
+using Draderel.Common.Settings.Shops;
 using Xunit;
 
 namespace Draderel.Tests.Common
@@ -73,6 +74,16 @@ namespace Draderel.Tests.Common
 			Assert.True(settings.GetBoolSetting("Missing", true));
 			settings.SetMapping("Map", new Dictionary<long, string> { { 3, "drei" } });
 			Assert.Equal("drei", settings.GetIsMapping("Map")[3]);
+		}
+
+		[Fact]
+		public void WishWarehousesEditedInPlaceAreSaved()
+		{
+			var settings = new WishShopSettings();
+			var warehouses = settings.Warehouses;
+			warehouses.Add(new WishWarehouse { Id = "W1" });
+			settings.Warehouses = warehouses;
+			Assert.Contains("W1", settings.GetSetting("WishWarehouses"));
 		}
 	}
 

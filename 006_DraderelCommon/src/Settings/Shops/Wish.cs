@@ -31,15 +31,11 @@ namespace Draderel.Common.Settings.Shops
             }
             set
             {
-                // Assigning the cached list back to itself skips the write, so changes made in
-                // place on that list are not saved this way.
-                if (!ReferenceEquals(_warehouses, value))
-                {
-                    SetCustomSetting("WishWarehouses", value);
-                    // A null value is still written to the store, but the cache holds an empty
-                    // list so the getter never returns null.
-                    _warehouses = value ?? new List<WishWarehouse>();
-                }
+                // Always written, so a cached list edited in place and assigned back is saved too.
+                SetCustomSetting("WishWarehouses", value);
+                // A null value is still written to the store, but the cache holds an empty
+                // list so the getter never returns null.
+                _warehouses = value ?? new List<WishWarehouse>();
             }
         }
 

@@ -96,7 +96,17 @@ namespace Draderel.Common.Database
                 }
 
                 // make sure we only return cloned objects (so the caller cannot modify our cached objects)
-                return tmp.Value.Clone();
+                try
+                {
+                    return tmp.Value.Clone();
+                }
+                catch
+                {
+                    // A failed query is not kept: its entry is removed, so the next identical
+                    // statement runs the query again instead of rethrowing the cached exception.
+                    cache.Remove(databaseAction.ToString());
+                    throw;
+                }
             }
 
 

@@ -80,6 +80,17 @@ namespace Draderel.Tests.Database
 		}
 
 		[Fact]
+		public void ACachedSelectThatFailedOnceIsRunAgain()
+		{
+			var connector = new DatabaseConnector();
+			var select = connector.Select<UShop>().Where(UShop.Columns.Name, "Transient");
+			var calls = 0;
+			Func<List<UShop>> query = () => ++calls == 1 ? throw new InvalidOperationException("transient") : new List<UShop>();
+			Assert.Throws<InvalidOperationException>(() => DatabaseCache.DoWithCache(connector, select, query));
+			Assert.Empty(DatabaseCache.DoWithCache(connector, select, query));
+		}
+
+		[Fact]
 		public void WrongPasswordIsRefused()
 		{
 			var login = new MasterLogin { Instance = server.Instance, Password = "falsch", Database = "DRADEREL" };

@@ -551,19 +551,37 @@ namespace Draderel.Common.Database
                     try
                     {
 #pragma warning disable CS0618 // Typ oder Element ist veraltet
-                        command.BeginExecuteNonQuery(callback, stateObject);
+                        // The connection stays open while the procedure runs; it is closed once the
+                        // command has ended, before the caller's callback is invoked.
+                        command.BeginExecuteNonQuery(result =>
+                        {
+                            try
+                            {
+                                command.EndExecuteNonQuery(result);
+                            }
+                            catch (Exception e)
+                            {
+                                ProcessUtils.CheckDatabaseException(e as SqlException, connection.Instance, connection.Database);
+                            }
+                            finally
+                            {
+                                connection.Close();
+                            }
+                            callback(result);
+                        }, stateObject);
 #pragma warning restore CS0618 // Typ oder Element ist veraltet
                     }
                     catch (SqlException e)
                     {
+                        connection.Close();
                         ProcessUtils.CheckDatabaseException(e, connection.Instance, connection.Database);
                         throw new ReadException(e, command);
                     }
-                    finally
+                    catch
                     {
-                        // The connection is closed in finally, right after the asynchronous call
-                        // has started, while the command may still be running.
+                        // Only a call that could not be started closes the connection here.
                         connection.Close();
+                        throw;
                     }
                 }
             }

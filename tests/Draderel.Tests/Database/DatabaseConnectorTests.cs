@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Threading.Tasks;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
@@ -88,6 +89,28 @@ namespace Draderel.Tests.Database
 			Func<List<UShop>> query = () => ++calls == 1 ? throw new InvalidOperationException("transient") : new List<UShop>();
 			Assert.Throws<InvalidOperationException>(() => DatabaseCache.DoWithCache(connector, select, query));
 			Assert.Empty(DatabaseCache.DoWithCache(connector, select, query));
+		}
+
+		[Fact]
+		public void AProcedureStartedWithoutWaitingRunsToItsEnd()
+		{
+			var wawiLogin = new MasterLogin { Instance = server.Instance, Password = SqlServerFixture.Password, Database = "eazybusiness" };
+			var nummer = "Async" + Guid.NewGuid().ToString("N");
+			DatabaseConnector.DoWith(wawi =>
+			{
+				using (var done = new System.Threading.ManualResetEventSlim())
+				{
+					var status = TaskStatus.Created;
+					wawi.ExecuteProcedureWithoutWaiting("spBestellungAnlegen", new Dictionary<string, object> { { "cBestellNr", nummer } }, result =>
+					{
+						status = ((Task)result).Status;
+						done.Set();
+					}, null);
+					Assert.True(done.Wait(10000));
+					Assert.Equal(TaskStatus.RanToCompletion, status);
+				}
+				Assert.Equal(1L, wawi.Execute("SELECT COUNT(*) FROM tBestellung WHERE cBestellNr = '" + nummer + "'", 0L));
+			}, wawiLogin);
 		}
 
 		[Fact]

@@ -122,9 +122,9 @@ namespace Draderel.Controls.MarketAccess
 			}
 			if (StringExtensions.HasContent(_access.PermanentToken))
 			{
-				// Success needs a non-empty token and either no previous token or an identical
-				// one, so a replaced token leaves Success false.
-				if (StringExtensions.IsNullOrEmpty(permanentToken) || permanentToken.Equals(_access.PermanentToken))
+				// Success needs a non-empty token that the dialog stored: either no previous token
+				// or a different one, so a dialog closed without a new token leaves Success false.
+				if (StringExtensions.IsNullOrEmpty(permanentToken) || !permanentToken.Equals(_access.PermanentToken))
 				{
 					Success = true;
 					_shop.Settings.MarketCredentialFailureCount = 0L;

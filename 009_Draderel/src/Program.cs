@@ -680,16 +680,16 @@ namespace Draderel
 
             Log.Info("Manual update detectet, update database");
 
-            // The marker is deleted before any work starts, so this path runs once per marker even
-            // when a later step fails.
-            File.Delete(pathToManualUpdateFile);
-
             SetSplashScreenData(5, "Manual update detectet, update database");
 
             if (!AdminUtils.IsAdministrator())
             {
                 RestartAsAdminAndExit(LanguageModel.GetText("txtPleaseRestartWithAdminPrivileges"));
             }
+
+            // The marker is kept for the restart with admin rights and deleted before the update
+            // work starts, so this path runs once per marker even when a later step fails.
+            File.Delete(pathToManualUpdateFile);
 
             Log.Info("Update databases");
 

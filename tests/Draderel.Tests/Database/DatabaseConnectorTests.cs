@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
+using Draderel.Common;
 using Draderel.Common.Database;
 using Draderel.Common.Database.Unicorn;
 using Draderel.Common.Interface;
@@ -77,6 +78,19 @@ namespace Draderel.Tests.Database
 				unicorn.Truncate<UEinstellungen>().Execute();
 				Assert.Equal(2, UEinstellungen.CreateUniqueId(unicorn));
 				Assert.Equal(3, UEinstellungen.CreateUniqueId(unicorn));
+			});
+		}
+
+		[Fact]
+		public void AMappingForACutNumberAlreadyTakenKeepsToTheLimit()
+		{
+			DatabaseConnector.DoWithUnicorn(unicorn =>
+			{
+				unicorn.Truncate<UMapping>().Execute();
+				var shop = new UShop { Id = 7 };
+				var cut = new string('A', 232);
+				Assert.Equal(cut, UMapping.GetOrCreateMapping(unicorn, shop, new Artikel { WawiId = 1, ArtikelNummer = new string('A', 300) }));
+				Assert.Equal(cut + "_2", UMapping.GetOrCreateMapping(unicorn, shop, new Artikel { WawiId = 2, ArtikelNummer = new string('A', 300) }));
 			});
 		}
 

@@ -86,10 +86,10 @@ namespace Draderel.Common.Database.Unicorn
 			if (number.Length > (checkUniquenessAfterPosition -= 8))
 				number = TextUtils.Cut(number, checkUniquenessAfterPosition);
 
-			// Appends _2, _3 and so on to the full, uncut number until no mapping in this shop
+			// Appends _2, _3 and so on to the (cut) number until no mapping in this shop
 			// uses it, e.g. "A1" taken yields "A1_2".
 			while (unicorn.Select<UMapping>().WithoutCache().Where(Columns.ArtNr, number).Where(Columns.ShopId, shop.Id).ExecuteFirst() != null)
-				number = artikel.ArtikelNummer + "_" + (i++);
+				number = TextUtils.Cut(artikel.ArtikelNummer, checkUniquenessAfterPosition) + "_" + (i++);
 
 			long id = artikel.WawiId;
 			if (artikel.WawiId < 0 && artikel.Parent != null && artikel.Parent.WawiId > 0)

@@ -1467,7 +1467,7 @@ namespace Draderel
                                     if (line.ToUpper().Contains(missingColumn.ToUpper()))
                                     {
                                         Log.ReleaseVerbose("Found column");
-                                        columnQuery = "ALTER TABLE " + tableOrView + " ADD " + line;
+                                        columnQuery = "ALTER TABLE " + (actualTableFullNames.Contains(tableOrView) ? tableOrView : "draderel_" + tableOrView) + " ADD " + line;
                                         Log.ReleaseVerbose("ColumnQuery is: {0}", columnQuery);
                                         break;
                                     }

@@ -521,11 +521,12 @@ namespace Draderel.Marketplace.CDiscount
                     $"{striketPrice:F2}".Replace(',', '.')));
             }
 
-            // Unlike the full offer, an empty but non-null ShopSku is sent as is here, and
-            // ArtikelNummer is used only when ShopSku is null.
+            // As in the full offer, the SKU falls back to ArtikelNummer when ShopSku is null or
+            // has no content.
             var offerElement = new XElement("Offer",
                 new XAttribute("SellerProductId",
-                    cdiscArtikel.ShopSku ?? cdiscArtikel.ArtikelNummer ?? ""),
+                    cdiscArtikel.ShopSku?.HasContent() == true ? cdiscArtikel.ShopSku : cdiscArtikel.ArtikelNummer
+                    ?? ""),
                 new XAttribute("ProductEan", cdiscArtikel.Ean ?? ""),
                 new XAttribute("Price", $"{actPrice:F2}".Replace(',', '.')),
                 new XAttribute("Stock", $"{(int)cdiscArtikel.Lagerbestand}".Replace(',', '.')),
@@ -717,7 +718,7 @@ namespace Draderel.Marketplace.CDiscount
             var service = new MarketplaceAPIServiceClient();
             var filter = new OfferFilter
             {
-                SellerProductIdList = new[] { artikel.ShopSku ?? artikel.ArtikelNummer }
+                SellerProductIdList = new[] { artikel.ShopSku?.HasContent() == true ? artikel.ShopSku : artikel.ArtikelNummer }
             };
 
             var result = service.GetOfferList(header, filter);

@@ -61,5 +61,25 @@ namespace Draderel.Tests.Marketplace
 				Assert.Equal("ZAN-3301", Assert.Single(listed).ShopSku);
 			}
 		}
+
+		/// <summary>A stock and price update of an article whose ShopSku is empty reaches the offer under its article number, as the full offer does.</summary>
+		[Fact]
+		public void StockAndPriceUpdateOfAnArticleWithAnEmptyShopSkuUsesItsArticleNumber()
+		{
+			var shop = new UShop { Id = 71, Marketplace = Marketplaces.Cdiscount, Name = "Cdiscount Lager" };
+			DatabaseConnector.DoWithUnicorn(unicorn => SettingsConnector.SaveSettings(unicorn, "test", shop, new CdiscountShopSettings { Access = new CDiscountAccess { User = "lager", Password = "geheim" } }));
+			using (var connector = new CdiscountConnector(shop))
+			{
+				connector.OnCreate();
+				var artikel = new Artikel { WawiId = 7101, ArtikelNummer = "ZAN-7101", ShopSku = "", Ean = "4006381333948", Name = "Zange", Preis = 9.9m, LagerbestandWawi = 5 };
+				List<ItemError> errors = null;
+				connector.SetArtikelQuick(artikel, ok => { }, e => errors = e);
+				connector.Flush();
+				Assert.True(errors == null, string.Join("; ", errors ?? new List<ItemError>()));
+				var listed = new List<Artikel>();
+				connector.GetArtikel(listed.Add, false);
+				Assert.Equal("ZAN-7101", Assert.Single(listed).ShopSku);
+			}
+		}
 	}
 }

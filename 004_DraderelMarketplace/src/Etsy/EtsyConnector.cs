@@ -1704,9 +1704,9 @@ namespace Draderel.Marketplace.Etsy
 
         private void SetArtikelQuickEinzelArtikel(Artikel artikel, Action<string> onSuccess, Action<List<ItemError>> onError)
         {
-            // Zero stock is reported as a success without an API call, so the marketplace quantity
-            // is not lowered to zero on this path.
-            if ((int)artikel.Lagerbestand == 0)
+            // Zero stock without a price is reported as a success without an API call, as for a
+            // variation article without any price; zero stock with a price is written as quantity 0.
+            if ((int)artikel.Lagerbestand == 0 && (float)artikel.FinalPreis <= 0)
             {
                 onSuccess(artikel.ShopId);
                 UArtikel.Success(unicorn, Shop, artikel, HashUtils.CalculateUnicornHash(artikel), ActionValue.Update, true, null);
@@ -1818,8 +1818,9 @@ namespace Draderel.Marketplace.Etsy
         private void SetArtikelQuickVaKo(Artikel artikel, Action<string> onSuccess, Action<List<ItemError>> onError)
         {
             List<VakoArtikel> vakoArtikels = GetVakoArtikels(artikel);
-            // If no variant has both stock and a price, nothing is sent and success is reported.
-            if (!vakoArtikels.Exists(a => (int)a.Lagerbestand > 0 && a.FinalPreis > 0))
+            // If no variant has a price, nothing is sent and success is reported. Variants without
+            // stock are sent with quantity 0.
+            if (!vakoArtikels.Exists(a => a.FinalPreis > 0))
             {
                 onSuccess(artikel.ShopId);
                 UArtikel.Success(unicorn, Shop, artikel, HashUtils.CalculateUnicornHash(artikel), ActionValue.Update, true, null);

@@ -211,6 +211,25 @@ namespace Draderel.Tests.Marketplace
 			}
 		}
 
+		/// <summary>A quick update of a listed article whose stock dropped to zero takes the listing's quantity to zero.</summary>
+		[Fact]
+		public void EtsyQuickUpdateTakesTheQuantityOfAnArticleOutOfStockToZero()
+		{
+			var shop = new UShop { Id = 72, Marketplace = Marketplaces.Etsy, Name = "Etsy Bestand" };
+			Save(shop, EtsySettings("tok-werkzeug"));
+			using (var connector = new EtsyConnector(shop))
+			{
+				connector.OnCreate();
+				var artikel = Hammer(7201);
+				artikel.PortalFallbackId = "1633";
+				var listingId = Upload((ok, error) => connector.AddArtikel(artikel, ok, error));
+				artikel.LagerbestandWawi = 0;
+				Upload((ok, error) => connector.SetArtikelQuick(artikel, ok, error));
+				var inventory = Draderel.Marketplace.Etsy.Models.ListingInventory.GetInventory(connector, long.Parse(listingId), false).Item2;
+				Assert.Equal(0, Assert.Single(inventory.products).offerings[0].quantity);
+			}
+		}
+
 		[Fact]
 		public void EtsyRefusesAnUnknownToken()
 		{

@@ -761,8 +761,8 @@ namespace Draderel.Marketplace.ManoMano
                 { "order_ref", orderRef },
             };
 
-            // Only this call reports through callbacks as well as its return value; any OK
-            // response calls onSuccess, whatever result code it carries.
+            // Only this call reports through callbacks as well as its return value; an OK
+            // response calls onSuccess only with result code 0, otherwise onError with its message.
             Request(dic, response =>
             {
                 if (response.StatusCode == HttpStatusCode.OK)
@@ -771,7 +771,14 @@ namespace Draderel.Marketplace.ManoMano
                     using (TextReader reader = new StringReader(response.Content))
                     {
                         result = (ManoManoResult<object>)manoSerializer.Deserialize(reader);
-                        onSuccess(result.Message);
+                        if (result.Code == 0)
+                        {
+                            onSuccess(result.Message);
+                        }
+                        else
+                        {
+                            onError(new ItemError(result.Message, true).ToList());
+                        }
                     }
                 }
                 else

@@ -123,6 +123,21 @@ namespace Draderel.Tests.Marketplace
 			}
 		}
 
+		/// <summary>An order confirmation that ManoMano answers with an error code (order unknown) reaches onError with its message.</summary>
+		[Fact]
+		public void ManoManoOrderConfirmationWithAnErrorCodeFails()
+		{
+			var shop = new UShop { Id = 33, Marketplace = Marketplaces.ManoMano, Name = "ManoMano Confirmation" };
+			Save(shop, new ShopSettings { Access = new ManoManoAccess { Login = "haendler", Password = "richtig" } });
+			using (var connector = new ManoManoConnector(shop))
+			{
+				connector.OnCreate();
+				List<ItemError> errors = null;
+				connector.SetAuftragsbestätigung(new BestellungsInfo(new Bestellung { ShopId = "M9001" }), ok => { }, e => errors = e);
+				Assert.Equal("Order M9001 not found", Assert.Single(errors ?? new List<ItemError>()).Message);
+			}
+		}
+
 		[Fact]
 		public void WishProductIsCreatedAndListed()
 		{

@@ -785,7 +785,7 @@ namespace Draderel.Marketplace.ManoMano
                 {
                     string message = $"AcceptOrder failed: {(response.Content.HasContent() ? response.Content : response.StatusDescription)}";
                     Console.WriteLine(message);
-                    result = new ManoManoResult<object>() { Message = message };
+                    result = new ManoManoResult<object>() { Code = -1, Message = message };
 
                     onError(new ItemError(message, true).ToList());
                 }
@@ -820,7 +820,7 @@ namespace Draderel.Marketplace.ManoMano
                 {
                     string message = $"RefuseOrder failed: {(response.Content.HasContent() ? response.Content : response.StatusDescription)}";
                     Console.WriteLine(message);
-                    result = new ManoManoResult<object>() { Message = message };
+                    result = new ManoManoResult<object>() { Code = -1, Message = message };
                 }
             });
             return result;
@@ -873,7 +873,7 @@ namespace Draderel.Marketplace.ManoMano
                 {
                     string message = $"CreateShipping failed: {(response.Content.HasContent() ? response.Content : response.StatusDescription)}";
                     Console.WriteLine(message);
-                    result = new ManoManoResult<object>() { Message = message };
+                    result = new ManoManoResult<object>() { Code = -1, Message = message };
                 }
             });
             return result;
@@ -908,7 +908,7 @@ namespace Draderel.Marketplace.ManoMano
                 {
                     string message = $"AddInvoice failed: {(response.Content.HasContent() ? response.Content : response.StatusDescription)}";
                     Console.WriteLine(message);
-                    result = new ManoManoResult<object>() { Message = message };
+                    result = new ManoManoResult<object>() { Code = -1, Message = message };
                 }
             });
             return result;
@@ -945,7 +945,7 @@ namespace Draderel.Marketplace.ManoMano
                 {
                     string message = $"CreateRefund failed: {(response.Content.HasContent() ? response.Content : response.StatusDescription)}";
                     Console.WriteLine(message);
-                    result = new ManoManoResult<object>() { Message = message };
+                    result = new ManoManoResult<object>() { Code = -1, Message = message };
                 }
             });
             return result;

@@ -28,7 +28,7 @@ namespace Draderel.Utils
 
 		public static void StartAsAdminUser(string user, string pass, string domain, string path, bool killCurrentApplication, string[] arguments)
 		{
-			var arg = string.Format("runas /user:{0} /savecred \"{1}\"",
+			var arg = string.Format("{0}: \"{1}\"",
 				TextUtils.HasContent(domain, false) ? string.Format("{0}\\{1}", domain, user) : user,
 				path);
 			MessageBox.Show(arg);
@@ -36,8 +36,11 @@ namespace Draderel.Utils
 			Process process = new Process();
 			ProcessStartInfo startInfo = new ProcessStartInfo();
 			startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-			startInfo.FileName = "cmd.exe";
-			startInfo.Arguments = arg;
+			startInfo.FileName = path;
+			startInfo.UserName = user;
+			startInfo.Password = new System.Net.NetworkCredential(string.Empty, pass).SecurePassword;
+			startInfo.Domain = domain;
+			startInfo.UseShellExecute = false;
 			process.StartInfo = startInfo;
 			try
 			{

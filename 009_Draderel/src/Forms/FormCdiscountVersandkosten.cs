@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
@@ -152,15 +153,20 @@ namespace Draderel.Forms
         /// <summary>
         /// Loads the chosen shipping class's template, stored under the negated class number (class
         /// "3" reads WawiId -3). Its costs are applied over the current fields. Fields whose key is
-        /// missing from the template keep their text, unless a group switch clears them. The combo
-        /// text must parse as an integer.
+        /// missing from the template keep their text, unless a group switch clears them. Combo
+        /// text that is not a whole number, and a class without saved costs, load nothing.
         /// </summary>
         void btnAcceptShippingGroup_Click(object sender, EventArgs e)
         {
-            Common.Artikel art = new Common.Artikel {WawiId = Convert.ToInt32(cbVersandklasse.Text) * -1};
+            int groupNumber;
+            if (!int.TryParse(cbVersandklasse.Text, out groupNumber))
+            {
+                return;
+            }
+            Common.Artikel art = new Common.Artikel {WawiId = groupNumber * -1};
             Common.Settings.ArtikelSettings templateSettings = DataModel.UnicornModel.LoadSettings(shop.UnicornShop, art);
 
-            this.EnableShippingClasses(templateSettings.VersandkostenGroup);
+            this.EnableShippingClasses(templateSettings.VersandkostenGroup ?? new Dictionary<string, double>());
         }
 
         void btnOk_Click(object sender, EventArgs e)
@@ -168,7 +174,16 @@ namespace Draderel.Forms
             // Each field's Text is read whether or not the field is enabled. Clearing a field when
             // its group or method is switched off is therefore what keeps it out of the saved set.
             // Values are parsed with the current culture, matching the "0.00" formatting used when
-            // loading. Text that does not parse as a number throws.
+            // loading. Text that does not parse as a number is named in a message, the dialog stays
+            // open and nothing is saved.
+            foreach (TextBox tb in this.Controls.OfType<TextBox>())
+            {
+                if (tb.Text.HasContent(false) && !double.TryParse(tb.Text, out _))
+                {
+                    MessageBoxUnicorn.Show(true, LanguageModel.GetText("txtShippingCost", "Versandkosten") + ": " + tb.Name.Substring(2));
+                    return;
+                }
+            }
             Dictionary<string, double> dic = new Dictionary<string, double>();
             if (tbStandardMain.Text.HasContent(false))
                 dic.Add("StandardMain", Convert.ToDouble(tbStandardMain.Text));
